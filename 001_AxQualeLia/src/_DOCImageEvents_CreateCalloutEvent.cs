@@ -1,0 +1,19 @@
+namespace AxQualeLia
+{
+    using System.Security.Permissions;
+    using System.Windows.Forms;
+
+    /// <summary>
+    ///  Event arguments for the event.
+    /// </summary>
+    public class _DOCImageEvents_CreateCalloutEvent
+    {
+        
+        public int hCallout;
+        
+        public _DOCImageEvents_CreateCalloutEvent(int hCallout)
+        {
+            this.hCallout = hCallout;
+        }
+    }
+}

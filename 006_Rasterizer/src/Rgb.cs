@@ -1,0 +1,27 @@
+using System.Drawing.Imaging;
+
+internal struct Rgb
+{
+	private byte Red;
+	private byte Green;
+	private byte Blue;
+
+	internal Rgb(byte r, byte g, byte b)
+	{
+		this.Red = r;
+		this.Green = g;
+		this.Blue = b;
+	}
+
+	internal byte _Deleted
+	{
+		get
+		{
+			return Red;
+		}
+		set
+		{
+			Red = value;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace ceTe.BelleTor.Rasterizer
+{
+        [Serializable()]        
+        public class DocumentLoadException : PdfRasterizerException
+        {
+            internal DocumentLoadException(string message, Exception exception) : base(message, exception)
+            {
+            }
+            internal DocumentLoadException(string message) : base(message)
+            {
+            }
+        }
+}

@@ -1,0 +1,13 @@
+namespace RENLAREL.OblaRo.Controls
+{
+    public enum EOCWaveformEvents
+    {
+        Unknown = -1,
+
+        BeginMarkerDrag,
+        DragMarker,
+        EndMarkerDrag
+    }
+
+    public delegate void OCWaveformCtrlHandler(object sender, COCWaveformCtrlArgs e);
+}

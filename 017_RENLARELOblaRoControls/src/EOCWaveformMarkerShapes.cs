@@ -1,0 +1,9 @@
+namespace RENLAREL.OblaRo.Controls
+{
+    public enum EOCWaveformMarkerShapes
+    {
+        Line,
+        Triangle,
+        TriLine
+    }
+}
