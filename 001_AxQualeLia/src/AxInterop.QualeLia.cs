@@ -45,6 +45,13 @@ namespace AxQualeLia
 		public AxOCImage() : base("3f77089b-7f95-4c31-bca0-f2fb77820453")
 		{
 			SetAboutBoxDelegate(new AboutBoxDelegate(AboutBox));
+			// No COM here: the stand-in is the control.
+			ocx = new QualeLia.OCImageStandIn(this);
+		}
+
+		// AxHost would create the COM control here; the stand-in shows itself beside the wrapper.
+		protected override void CreateHandle()
+		{
 		}
 
 		/// <summary>
@@ -419,7 +426,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("RotatorFillColor", AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return AxHost.GetColorFromOleColor(ocx.RotatorFillColor);
+				return ColorTranslator.FromOle((int)ocx.RotatorFillColor);
 			}
 			set
 			{
@@ -427,7 +434,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("RotatorFillColor", AxHost.ActiveXInvokeKind.PropertySet);
 				}
-				ocx.RotatorFillColor = (uint)AxHost.GetOleColorFromColor(value);
+				ocx.RotatorFillColor = (uint)ColorTranslator.ToOle(value);
 			}
 		}
 
@@ -515,7 +522,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("AnnToolColor", AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return AxHost.GetColorFromOleColor(ocx.AnnToolColor);
+				return ColorTranslator.FromOle((int)ocx.AnnToolColor);
 			}
 			set
 			{
@@ -523,7 +530,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("AnnToolColor", AxHost.ActiveXInvokeKind.PropertySet);
 				}
-				ocx.AnnToolColor = (uint)AxHost.GetOleColorFromColor(value);
+				ocx.AnnToolColor = (uint)ColorTranslator.ToOle(value);
 			}
 		}
 
@@ -539,7 +546,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("RedactColor", AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return AxHost.GetColorFromOleColor(ocx.RedactColor);
+				return ColorTranslator.FromOle((int)ocx.RedactColor);
 			}
 			set
 			{
@@ -547,7 +554,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("RedactColor", AxHost.ActiveXInvokeKind.PropertySet);
 				}
-				ocx.RedactColor = (uint)AxHost.GetOleColorFromColor(value);
+				ocx.RedactColor = (uint)ColorTranslator.ToOle(value);
 			}
 		}
 
@@ -563,7 +570,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("HighlightColor", AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return AxHost.GetColorFromOleColor(ocx.HighlightColor);
+				return ColorTranslator.FromOle((int)ocx.HighlightColor);
 			}
 			set
 			{
@@ -571,7 +578,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("HighlightColor", AxHost.ActiveXInvokeKind.PropertySet);
 				}
-				ocx.HighlightColor = (uint)AxHost.GetOleColorFromColor(value);
+				ocx.HighlightColor = (uint)ColorTranslator.ToOle(value);
 			}
 		}
 
@@ -587,7 +594,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("CalloutColor", AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return AxHost.GetColorFromOleColor(ocx.CalloutColor);
+				return ColorTranslator.FromOle((int)ocx.CalloutColor);
 			}
 			set
 			{
@@ -595,7 +602,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("CalloutColor", AxHost.ActiveXInvokeKind.PropertySet);
 				}
-				ocx.CalloutColor = (uint)AxHost.GetOleColorFromColor(value);
+				ocx.CalloutColor = (uint)ColorTranslator.ToOle(value);
 			}
 		}
 
@@ -635,7 +642,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("CalloutFrameColor", AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return AxHost.GetColorFromOleColor(ocx.CalloutFrameColor);
+				return ColorTranslator.FromOle((int)ocx.CalloutFrameColor);
 			}
 			set
 			{
@@ -643,7 +650,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("CalloutFrameColor", AxHost.ActiveXInvokeKind.PropertySet);
 				}
-				ocx.CalloutFrameColor = (uint)AxHost.GetOleColorFromColor(value);
+				ocx.CalloutFrameColor = (uint)ColorTranslator.ToOle(value);
 			}
 		}
 
@@ -659,7 +666,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("CalloutHandleColor", AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return AxHost.GetColorFromOleColor(ocx.CalloutHandleColor);
+				return ColorTranslator.FromOle((int)ocx.CalloutHandleColor);
 			}
 			set
 			{
@@ -667,7 +674,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("CalloutHandleColor", AxHost.ActiveXInvokeKind.PropertySet);
 				}
-				ocx.CalloutHandleColor = (uint)AxHost.GetOleColorFromColor(value);
+				ocx.CalloutHandleColor = (uint)ColorTranslator.ToOle(value);
 			}
 		}
 
@@ -707,7 +714,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("SplitFrameColor", AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return AxHost.GetColorFromOleColor(ocx.SplitFrameColor);
+				return ColorTranslator.FromOle((int)ocx.SplitFrameColor);
 			}
 			set
 			{
@@ -715,7 +722,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("SplitFrameColor", AxHost.ActiveXInvokeKind.PropertySet);
 				}
-				ocx.SplitFrameColor = (uint)AxHost.GetOleColorFromColor(value);
+				ocx.SplitFrameColor = (uint)ColorTranslator.ToOle(value);
 			}
 		}
 
@@ -923,7 +930,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("PrintBorderColor", AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return AxHost.GetColorFromOleColor(ocx.PrintBorderColor);
+				return ColorTranslator.FromOle((int)ocx.PrintBorderColor);
 			}
 			set
 			{
@@ -931,7 +938,7 @@ namespace AxQualeLia
 				{
 					throw new AxHost.InvalidActiveXStateException("PrintBorderColor", AxHost.ActiveXInvokeKind.PropertySet);
 				}
-				ocx.PrintBorderColor = (uint)AxHost.GetOleColorFromColor(value);
+				ocx.PrintBorderColor = (uint)ColorTranslator.ToOle(value);
 			}
 		}
 
@@ -1567,9 +1574,10 @@ namespace AxQualeLia
 		{
 			get
 			{
-				if ((object)ocx != null && PropsValid())
+				// Mono's AxHost.PropsValid throws; the stand-in's properties are always valid.
+				if ((object)ocx != null)
 				{
-					return AxHost.GetColorFromOleColor(ocx.BackColor);
+					return ColorTranslator.FromOle((int)ocx.BackColor);
 				}
 				return base.BackColor;
 			}
@@ -1578,7 +1586,7 @@ namespace AxQualeLia
 				base.BackColor = value;
 				if ((object)ocx != null)
 				{
-					ocx.BackColor = (uint)AxHost.GetOleColorFromColor(value);
+					ocx.BackColor = (uint)ColorTranslator.ToOle(value);
 				}
 			}
 		}
@@ -2374,7 +2382,7 @@ namespace AxQualeLia
 				throw new AxHost.InvalidActiveXStateException("GetColor", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 			uint lOleColor = ocx.GetColor();
-			return AxHost.GetColorFromOleColor(lOleColor);
+			return ColorTranslator.FromOle((int)lOleColor);
 		}
 
 		/// <summary>

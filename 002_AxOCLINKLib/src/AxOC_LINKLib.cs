@@ -22,6 +22,13 @@ namespace AxOC_LINKLib
                 base("6344a096-2ea9-45f1-8329-76e1f8b1c8ac")
         {
             SetAboutBoxDelegate(new AboutBoxDelegate(AboutBox));
+            // No COM here: the stand-in is the control.
+            ocx = new OC_LINKLib.OCLinkStandIn(this);
+        }
+
+        // AxHost would create the COM control here; the control has nothing to show.
+        protected override void CreateHandle()
+        {
         }
         
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

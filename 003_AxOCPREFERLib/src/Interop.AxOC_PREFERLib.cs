@@ -18,6 +18,13 @@ namespace AxOC_PREFERLib
 
         public AxOCPrefer() : base("362E3029-C5DA-4A76-A5F7-4ACE6EE799F8")
         {
+            // No COM here: the stand-in is the control.
+            ocx = new OC_PREFERLib.OCPreferStandIn(this);
+        }
+
+        // AxHost would create the COM control here; the control has nothing to show.
+        protected override void CreateHandle()
+        {
         }
 
         public event _DOCPreferEvents_AxVersionEventHandler AxVersion

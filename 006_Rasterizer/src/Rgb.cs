@@ -13,6 +13,10 @@ internal struct Rgb
 		this.Blue = b;
 	}
 
+	internal byte R { get { return Red; } }
+	internal byte G { get { return Green; } }
+	internal byte B { get { return Blue; } }
+
 	internal byte _Deleted
 	{
 		get

@@ -142,6 +142,28 @@ namespace TordaLin
 		[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
 		[DispId(0x201)]
 		public virtual extern short Terminate();
+		public virtual extern double StartPosition { get; set; }
+		public virtual extern double StopPosition { get; set; }
+		public virtual extern string Filename { get; set; }
+		public virtual extern sbyte UseLegacyPlayer { get; set; }
+		public virtual extern event _DFenbeRixEvents_FileChangeEventHandler FileChange;
+		public virtual extern event _DFenbeRixEvents_StateChangeEventHandler StateChange;
+		public virtual extern event _DFenbeRixEvents_DepoRunStateEventHandler DepoRunState;
+		public virtual extern event _DFenbeRixEvents_PlaybackCompleteEventHandler PlaybackComplete;
+		public virtual extern event _DFenbeRixEvents_LineChangeEventHandler LineChange;
+		public virtual extern event _DFenbeRixEvents_DepoRunTimeEventHandler DepoRunTime;
+		public virtual extern event _DFenbeRixEvents_DesignationTimeEventHandler DesignationTime;
+		public virtual extern event _DFenbeRixEvents_ElapsedTimesEventHandler ElapsedTimes;
+		public virtual extern event _DFenbeRixEvents_DesignationChangeEventHandler DesignationChange;
+		public virtual extern event _DFenbeRixEvents_LinkChangeEventHandler LinkChange;
+		public virtual extern event _DFenbeRixEvents_MouseDblClickEventHandler MouseDblClick;
+		public virtual extern event _DFenbeRixEvents_PositionChangeEventHandler PositionChange;
+		public virtual extern event _DFenbeRixEvents_VelneTecErrorEventHandler VelneTecError;
+		public virtual extern event _DFenbeRixEvents_VelneTecDiagnosticEventHandler VelneTecDiagnostic;
+		public virtual extern event _DFenbeRixEvents_MouseDownEventHandler MouseDown;
+		public virtual extern event _DFenbeRixEvents_MouseMoveEventHandler MouseMove;
+		public virtual extern event _DFenbeRixEvents_MouseUpEventHandler MouseUp;
+		public virtual extern event _DFenbeRixEvents_DblClickEventHandler DblClick;
 	}
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
@@ -280,5 +302,37 @@ namespace TordaLin
 		[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
 		[DispId(0x201)]
 		short Terminate();
+		double StartPosition { get; set; }
+		double StopPosition { get; set; }
+		string Filename { get; set; }
+		sbyte UseLegacyPlayer { get; set; }
+	}
+
+	[TypeLibType(TypeLibTypeFlags.FHidden), ComVisible(false)]
+	public interface _DFenbeRixEvents_Event
+	{
+		event _DFenbeRixEvents_FileChangeEventHandler FileChange;
+		event _DFenbeRixEvents_StateChangeEventHandler StateChange;
+		event _DFenbeRixEvents_DepoRunStateEventHandler DepoRunState;
+		event _DFenbeRixEvents_PlaybackCompleteEventHandler PlaybackComplete;
+		event _DFenbeRixEvents_LineChangeEventHandler LineChange;
+		event _DFenbeRixEvents_DepoRunTimeEventHandler DepoRunTime;
+		event _DFenbeRixEvents_DesignationTimeEventHandler DesignationTime;
+		event _DFenbeRixEvents_ElapsedTimesEventHandler ElapsedTimes;
+		event _DFenbeRixEvents_DesignationChangeEventHandler DesignationChange;
+		event _DFenbeRixEvents_LinkChangeEventHandler LinkChange;
+		event _DFenbeRixEvents_MouseDblClickEventHandler MouseDblClick;
+		event _DFenbeRixEvents_PositionChangeEventHandler PositionChange;
+		event _DFenbeRixEvents_VelneTecErrorEventHandler VelneTecError;
+		event _DFenbeRixEvents_VelneTecDiagnosticEventHandler VelneTecDiagnostic;
+		event _DFenbeRixEvents_MouseDownEventHandler MouseDown;
+		event _DFenbeRixEvents_MouseMoveEventHandler MouseMove;
+		event _DFenbeRixEvents_MouseUpEventHandler MouseUp;
+		event _DFenbeRixEvents_DblClickEventHandler DblClick;
+	}
+
+	[ComImport, Guid("2AB06E66-9130-4CBF-B5BB-8C3F67E178BB"), CoClass(typeof(FenbeRixClass))]
+	public interface FenbeRix : _DFenbeRix, _DFenbeRixEvents_Event
+	{
 	}
 }

@@ -635,7 +635,7 @@ namespace QualeLia
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
+            typeof(_DOCImageEvents_EventProvider).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             // Must come after Finalize so the object is not finalized again later.
             System.GC.SuppressFinalize(this);
         }

@@ -70,4 +70,39 @@ namespace QualeLia
     
     [ComVisible(false)]
     public delegate void _DOCImageEvents_StopTextEditEventHandler(short sPane);
+
+    [ComEventInterface(typeof(_DOCImageEvents), typeof(_DOCImageEvents_EventProvider)), TypeLibType(TypeLibTypeFlags.FHidden), ComVisible(false)]
+    public interface _DOCImageEvents_Event
+    {
+        event _DOCImageEvents_CreateCalloutEventHandler CreateCallout;
+        event _DOCImageEvents_DestroyCalloutEventHandler DestroyCallout;
+        event _DOCImageEvents_SelectPaneEventHandler SelectPane;
+        event _DOCImageEvents_OpenTextBoxEventHandler OpenTextBox;
+        event _DOCImageEvents_CloseTextBoxEventHandler CloseTextBox;
+        event _DOCImageEvents_StartTextEditEventHandler StartTextEdit;
+        event _DOCImageEvents_StopTextEditEventHandler StopTextEdit;
+        event _DOCImageEvents_RotatorStateChangeEventHandler RotatorStateChange;
+        event _DOCImageEvents_VelneTecErrorEventHandler VelneTecError;
+        event _DOCImageEvents_VelneTecDiagnosticEventHandler VelneTecDiagnostic;
+    }
+
+    [ComImport, Guid("2FC74C43-9906-46AC-B36E-02DC56034F97"), CoClass(typeof(OCImageClass))]
+    public interface OCImage : _DOCImage, _DOCImageEvents_Event
+    {
+    }
+
+    // The provider's add_/remove_ methods serve the event interface.
+    internal sealed partial class _DOCImageEvents_EventProvider
+    {
+        event _DOCImageEvents_CreateCalloutEventHandler _DOCImageEvents_Event.CreateCallout { add { add_CreateCallout(value); } remove { remove_CreateCallout(value); } }
+        event _DOCImageEvents_DestroyCalloutEventHandler _DOCImageEvents_Event.DestroyCallout { add { add_DestroyCallout(value); } remove { remove_DestroyCallout(value); } }
+        event _DOCImageEvents_SelectPaneEventHandler _DOCImageEvents_Event.SelectPane { add { add_SelectPane(value); } remove { remove_SelectPane(value); } }
+        event _DOCImageEvents_OpenTextBoxEventHandler _DOCImageEvents_Event.OpenTextBox { add { add_OpenTextBox(value); } remove { remove_OpenTextBox(value); } }
+        event _DOCImageEvents_CloseTextBoxEventHandler _DOCImageEvents_Event.CloseTextBox { add { add_CloseTextBox(value); } remove { remove_CloseTextBox(value); } }
+        event _DOCImageEvents_StartTextEditEventHandler _DOCImageEvents_Event.StartTextEdit { add { add_StartTextEdit(value); } remove { remove_StartTextEdit(value); } }
+        event _DOCImageEvents_StopTextEditEventHandler _DOCImageEvents_Event.StopTextEdit { add { add_StopTextEdit(value); } remove { remove_StopTextEdit(value); } }
+        event _DOCImageEvents_RotatorStateChangeEventHandler _DOCImageEvents_Event.RotatorStateChange { add { add_RotatorStateChange(value); } remove { remove_RotatorStateChange(value); } }
+        event _DOCImageEvents_VelneTecErrorEventHandler _DOCImageEvents_Event.VelneTecError { add { add_VelneTecError(value); } remove { remove_VelneTecError(value); } }
+        event _DOCImageEvents_VelneTecDiagnosticEventHandler _DOCImageEvents_Event.VelneTecDiagnostic { add { add_VelneTecDiagnostic(value); } remove { remove_VelneTecDiagnostic(value); } }
+    }
 }

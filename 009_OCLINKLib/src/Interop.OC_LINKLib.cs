@@ -138,6 +138,26 @@ namespace OC_LINKLib
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         [DispId(-552)]
         public virtual extern void AboutBox();
+        [DispId(1)] public virtual extern short Owner { get; set; }
+        [DispId(2)] public virtual extern int Command { get; set; }
+        [DispId(3)] public virtual extern string Params { get; set; }
+        [DispId(4)] public virtual extern string LinkedAppPath { get; set; }
+        [DispId(256)] public virtual extern short VerMajor { get; set; }
+        [DispId(257)] public virtual extern short VerMinor { get; set; }
+        [DispId(258)] public virtual extern short VerUpdate { get; set; }
+        [DispId(259)] public virtual extern short VerBuild { get; set; }
+        [DispId(260)] public virtual extern string VerTextFull { get; set; }
+        [DispId(261)] public virtual extern string VerTextShort { get; set; }
+        [DispId(262)] public virtual extern string VerBuildDate { get; set; }
+        [DispId(263)] public virtual extern string VerName { get; set; }
+        [DispId(264)] public virtual extern string VerDescription { get; set; }
+        [DispId(265)] public virtual extern string VerLocation { get; set; }
+        [DispId(266)] public virtual extern string VerCLSID { get; set; }
+        [DispId(267)] public virtual extern int VerPacked { get; set; }
+        public virtual extern event _DOCLinkEvents_LinkedRequestEventHandler LinkedRequest;
+        public virtual extern event _DOCLinkEvents_LinkedResponseEventHandler LinkedResponse;
+        public virtual extern event _DOCLinkEvents_VelneTecErrorEventHandler VelneTecError;
+        public virtual extern event _DOCLinkEvents_VelneTecDiagnosticEventHandler VelneTecDiagnostic;
     }
 
     // Summary:
@@ -216,6 +236,22 @@ namespace OC_LINKLib
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         [DispId(-552)]
         void AboutBox();
+        [DispId(1)] short Owner { get; set; }
+        [DispId(2)] int Command { get; set; }
+        [DispId(3)] string Params { get; set; }
+        [DispId(4)] string LinkedAppPath { get; set; }
+        [DispId(256)] short VerMajor { get; set; }
+        [DispId(257)] short VerMinor { get; set; }
+        [DispId(258)] short VerUpdate { get; set; }
+        [DispId(259)] short VerBuild { get; set; }
+        [DispId(260)] string VerTextFull { get; set; }
+        [DispId(261)] string VerTextShort { get; set; }
+        [DispId(262)] string VerBuildDate { get; set; }
+        [DispId(263)] string VerName { get; set; }
+        [DispId(264)] string VerDescription { get; set; }
+        [DispId(265)] string VerLocation { get; set; }
+        [DispId(266)] string VerCLSID { get; set; }
+        [DispId(267)] int VerPacked { get; set; }
     }
 
     // Summary:
@@ -277,4 +313,18 @@ namespace OC_LINKLib
     //     Signature for special delegate used with helper class.
     [ComVisible(false)]
     public delegate void _DOCLinkEvents_VelneTecErrorEventHandler([MarshalAs(UnmanagedType.BStr)] string Module, [MarshalAs(UnmanagedType.BStr)] string Method, short Level, [MarshalAs(UnmanagedType.BStr)] string Message);
+
+    [ComEventInterface(typeof(_DOCLinkEvents), typeof(_DOCLinkEvents_EventProvider)), TypeLibType(TypeLibTypeFlags.FHidden), ComVisible(false)]
+    public interface _DOCLinkEvents_Event
+    {
+        event _DOCLinkEvents_LinkedRequestEventHandler LinkedRequest;
+        event _DOCLinkEvents_LinkedResponseEventHandler LinkedResponse;
+        event _DOCLinkEvents_VelneTecErrorEventHandler VelneTecError;
+        event _DOCLinkEvents_VelneTecDiagnosticEventHandler VelneTecDiagnostic;
+    }
+
+    [ComImport, Guid("BF8C1449-5DEC-4996-94B2-BB0A74973425"), CoClass(typeof(OCLinkClass))]
+    public interface OCLink : _DOCLink, _DOCLinkEvents_Event
+    {
+    }
 }

@@ -281,7 +281,7 @@ namespace OC_PREFERLib
         {
             // Runs the class's Finalize cleanup directly, then suppresses the finalizer so the
             // garbage collector does not run it again.
-            Finalize();
+            typeof(_DOCPreferEvents_EventProvider).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             GC.SuppressFinalize(this);
         }
     }

@@ -63,6 +63,26 @@ namespace OC_PREFERLib
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
         [System.Runtime.InteropServices.DispIdAttribute(33)]
         public virtual extern void EnumAxVersions([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string bszAppFolder);
+        [System.Runtime.InteropServices.DispIdAttribute(1)] public virtual extern string Filename { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(2)] public virtual extern short GroupMask { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(3)] public virtual extern string CaseName { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(4)] public virtual extern string CaseFolder { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(5)] public virtual extern string ComputerName { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x100)] public virtual extern short VerMajor { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x101)] public virtual extern short VerMinor { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x102)] public virtual extern short VerUpdate { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x103)] public virtual extern short VerBuild { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(260)] public virtual extern string VerTextFull { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x105)] public virtual extern string VerTextShort { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x106)] public virtual extern string VerBuildDate { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x107)] public virtual extern string VerName { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x108)] public virtual extern string VerDescription { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x109)] public virtual extern string VerLocation { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x10a)] public virtual extern string VerCLSID { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x10b)] public virtual extern int VerPacked { get; set; }
+        public virtual extern event _DOCPreferEvents_AxVersionEventHandler AxVersion;
+        public virtual extern event _DOCPreferEvents_VelneTecErrorEventHandler VelneTecError;
+        public virtual extern event _DOCPreferEvents_VelneTecDiagnosticEventHandler VelneTecDiagnostic;
     }
     
     [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden | System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
@@ -78,6 +98,23 @@ namespace OC_PREFERLib
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
         [System.Runtime.InteropServices.DispIdAttribute(33)]
         void EnumAxVersions([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string bszAppFolder);
+        [System.Runtime.InteropServices.DispIdAttribute(1)] string Filename { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(2)] short GroupMask { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(3)] string CaseName { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(4)] string CaseFolder { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(5)] string ComputerName { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x100)] short VerMajor { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x101)] short VerMinor { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x102)] short VerUpdate { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x103)] short VerBuild { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(260)] string VerTextFull { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x105)] string VerTextShort { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x106)] string VerBuildDate { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x107)] string VerName { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x108)] string VerDescription { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x109)] string VerLocation { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x10a)] string VerCLSID { get; set; }
+        [System.Runtime.InteropServices.DispIdAttribute(0x10b)] int VerPacked { get; set; }
     }
     
     [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
@@ -107,5 +144,30 @@ namespace OC_PREFERLib
     
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _DOCPreferEvents_VelneTecErrorEventHandler([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string Module, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string Method, [System.Runtime.InteropServices.InAttribute()] short Level, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string Message);
+}
+namespace OC_PREFERLib
+{
+    using System.Runtime.InteropServices;
+
+    [ComEventInterface(typeof(_DOCPreferEvents), typeof(_DOCPreferEvents_EventProvider)), TypeLibType(TypeLibTypeFlags.FHidden), ComVisible(false)]
+    public interface _DOCPreferEvents_Event
+    {
+        event _DOCPreferEvents_AxVersionEventHandler AxVersion;
+        event _DOCPreferEvents_VelneTecErrorEventHandler VelneTecError;
+        event _DOCPreferEvents_VelneTecDiagnosticEventHandler VelneTecDiagnostic;
+    }
+
+    [ComImport, Guid("A198DE7C-82FA-4601-83A2-834E62D6AC9F"), CoClass(typeof(OCPreferClass))]
+    public interface OCPrefer : _DOCPrefer, _DOCPreferEvents_Event
+    {
+    }
+
+    // The provider's add_/remove_ methods serve the event interface.
+    internal sealed partial class _DOCPreferEvents_EventProvider
+    {
+        event _DOCPreferEvents_AxVersionEventHandler _DOCPreferEvents_Event.AxVersion { add { add_AxVersion(value); } remove { remove_AxVersion(value); } }
+        event _DOCPreferEvents_VelneTecErrorEventHandler _DOCPreferEvents_Event.VelneTecError { add { add_VelneTecError(value); } remove { remove_VelneTecError(value); } }
+        event _DOCPreferEvents_VelneTecDiagnosticEventHandler _DOCPreferEvents_Event.VelneTecDiagnostic { add { add_VelneTecDiagnostic(value); } remove { remove_VelneTecDiagnostic(value); } }
+    }
 }
 #pragma warning restore 1591

@@ -89,6 +89,26 @@ namespace oc_printerLib {
     [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
     [System.Runtime.InteropServices.PreserveSigAttribute()]
     public virtual extern short Terminate();
+    public virtual extern string Printer { get; set; }
+    public virtual extern string TemplateName { get; set; }
+    public virtual extern string JobName { get; set; }
+    public virtual extern string SettingsFile { get; set; }
+    public virtual extern string BarcodeFont { get; set; }
+    public virtual extern short Copies { get; set; }
+    public virtual extern int PrintJobFlags { get; set; }
+    public virtual extern uint CalloutFrameColor { get; set; }
+    public virtual extern event _DOCPrinterEvents_StartJobEventHandler StartJob;
+    public virtual extern event _DOCPrinterEvents_EndJobEventHandler EndJob;
+    public virtual extern event _DOCPrinterEvents_FirstPrinterEventHandler FirstPrinter;
+    public virtual extern event _DOCPrinterEvents_NextPrinterEventHandler NextPrinter;
+    public virtual extern event _DOCPrinterEvents_FirstTemplateEventHandler FirstTemplate;
+    public virtual extern event _DOCPrinterEvents_NextTemplateEventHandler NextTemplate;
+    public virtual extern event _DOCPrinterEvents_FirstDataFieldEventHandler FirstDataField;
+    public virtual extern event _DOCPrinterEvents_NextDataFieldEventHandler NextDataField;
+    public virtual extern event _DOCPrinterEvents_FirstTextFieldEventHandler FirstTextField;
+    public virtual extern event _DOCPrinterEvents_NextTextFieldEventHandler NextTextField;
+    public virtual extern event _DOCPrinterEvents_VelneTecErrorEventHandler VelneTecError;
+    public virtual extern event _DOCPrinterEvents_VelneTecDiagnosticEventHandler VelneTecDiagnostic;
   }
   
   [System.Runtime.InteropServices.ComImportAttribute()]
@@ -177,6 +197,14 @@ namespace oc_printerLib {
     [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType=System.Runtime.CompilerServices.MethodCodeType.Runtime)]
     [System.Runtime.InteropServices.PreserveSigAttribute()]
     short Terminate();
+    string Printer { get; set; }
+    string TemplateName { get; set; }
+    string JobName { get; set; }
+    string SettingsFile { get; set; }
+    string BarcodeFont { get; set; }
+    short Copies { get; set; }
+    int PrintJobFlags { get; set; }
+    uint CalloutFrameColor { get; set; }
   }
   
   [System.Runtime.InteropServices.ComImportAttribute()]
@@ -281,4 +309,40 @@ namespace oc_printerLib {
   
   [ComVisible(false)]
   public delegate void _DOCPrinterEvents_VelneTecDiagnosticEventHandler([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string Module, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string Method, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string Message);
+
+  [ComEventInterface(typeof(_DOCPrinterEvents), typeof(_DOCPrinterEvents_EventProvider)), TypeLibType(TypeLibTypeFlags.FHidden), ComVisible(false)]
+  public interface _DOCPrinterEvents_Event {
+    event _DOCPrinterEvents_StartJobEventHandler StartJob;
+    event _DOCPrinterEvents_EndJobEventHandler EndJob;
+    event _DOCPrinterEvents_FirstPrinterEventHandler FirstPrinter;
+    event _DOCPrinterEvents_NextPrinterEventHandler NextPrinter;
+    event _DOCPrinterEvents_FirstTemplateEventHandler FirstTemplate;
+    event _DOCPrinterEvents_NextTemplateEventHandler NextTemplate;
+    event _DOCPrinterEvents_FirstDataFieldEventHandler FirstDataField;
+    event _DOCPrinterEvents_NextDataFieldEventHandler NextDataField;
+    event _DOCPrinterEvents_FirstTextFieldEventHandler FirstTextField;
+    event _DOCPrinterEvents_NextTextFieldEventHandler NextTextField;
+    event _DOCPrinterEvents_VelneTecErrorEventHandler VelneTecError;
+    event _DOCPrinterEvents_VelneTecDiagnosticEventHandler VelneTecDiagnostic;
+  }
+
+  [ComImport, Guid("92B6C7C1-A528-4601-B667-7EC905A3A2B7"), CoClass(typeof(OCPrinterClass))]
+  public interface OCPrinter : _DOCPrinter, _DOCPrinterEvents_Event {
+  }
+
+  // The provider's add_/remove_ methods serve the event interface.
+  internal sealed partial class _DOCPrinterEvents_EventProvider {
+    event _DOCPrinterEvents_StartJobEventHandler _DOCPrinterEvents_Event.StartJob { add { add_StartJob(value); } remove { remove_StartJob(value); } }
+    event _DOCPrinterEvents_EndJobEventHandler _DOCPrinterEvents_Event.EndJob { add { add_EndJob(value); } remove { remove_EndJob(value); } }
+    event _DOCPrinterEvents_FirstPrinterEventHandler _DOCPrinterEvents_Event.FirstPrinter { add { add_FirstPrinter(value); } remove { remove_FirstPrinter(value); } }
+    event _DOCPrinterEvents_NextPrinterEventHandler _DOCPrinterEvents_Event.NextPrinter { add { add_NextPrinter(value); } remove { remove_NextPrinter(value); } }
+    event _DOCPrinterEvents_FirstTemplateEventHandler _DOCPrinterEvents_Event.FirstTemplate { add { add_FirstTemplate(value); } remove { remove_FirstTemplate(value); } }
+    event _DOCPrinterEvents_NextTemplateEventHandler _DOCPrinterEvents_Event.NextTemplate { add { add_NextTemplate(value); } remove { remove_NextTemplate(value); } }
+    event _DOCPrinterEvents_FirstDataFieldEventHandler _DOCPrinterEvents_Event.FirstDataField { add { add_FirstDataField(value); } remove { remove_FirstDataField(value); } }
+    event _DOCPrinterEvents_NextDataFieldEventHandler _DOCPrinterEvents_Event.NextDataField { add { add_NextDataField(value); } remove { remove_NextDataField(value); } }
+    event _DOCPrinterEvents_FirstTextFieldEventHandler _DOCPrinterEvents_Event.FirstTextField { add { add_FirstTextField(value); } remove { remove_FirstTextField(value); } }
+    event _DOCPrinterEvents_NextTextFieldEventHandler _DOCPrinterEvents_Event.NextTextField { add { add_NextTextField(value); } remove { remove_NextTextField(value); } }
+    event _DOCPrinterEvents_VelneTecErrorEventHandler _DOCPrinterEvents_Event.VelneTecError { add { add_VelneTecError(value); } remove { remove_VelneTecError(value); } }
+    event _DOCPrinterEvents_VelneTecDiagnosticEventHandler _DOCPrinterEvents_Event.VelneTecDiagnostic { add { add_VelneTecDiagnostic(value); } remove { remove_VelneTecDiagnostic(value); } }
+  }
 }

@@ -6,7 +6,7 @@
  * rather than thrown.
  */
 using System;
-using RENLAREL.OblaRo.Core;
+using OblaRo.Core;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -278,7 +278,7 @@ namespace RENLAREL.OblaRo.Admin
 			// The dialog stays open when Exchange reports a failure.
 			if (Exchange(true))
 			{
-				DialogResult = DialogResult.Cancel;
+				DialogResult = DialogResult.OK;
 				Close();
 			}
 		}

@@ -13,7 +13,7 @@ using System.Windows.Forms;
 
 using System.IO;
 using RENLAREL.OblaRo.CSLib;
-using PLUSManaged;
+using com.softwarekey.Client.Licensing;
 
 
 namespace RENLAREL.OblaRo.Admin

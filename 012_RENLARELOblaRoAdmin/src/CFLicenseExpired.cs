@@ -5,7 +5,7 @@
  * and Renew shows an informational message box.
  */
 using System;
-using RENLAREL.OblaRo.Core;
+using OblaRo.Core;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using RENLAREL.OblaRo.CSLib;
-using RENLAREL.OblaRo.CSLib.Extensions;
+using OblaRo.Core.Extensions;
 
 namespace RENLAREL.OblaRo.Admin
 {
@@ -476,6 +476,8 @@ namespace RENLAREL.OblaRo.Admin
                 {
                     qlmLicense.UseProxyServer = false;
                 }
+
+                success = true;
             }
             catch
             {

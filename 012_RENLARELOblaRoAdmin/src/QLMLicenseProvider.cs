@@ -434,6 +434,8 @@ namespace RENLAREL.OblaRo.Admin
 
                 // Only the first returned instance is used. Both paths break after it, and a null
                 // value adds nothing, so each row contributes at most one line.
+                try
+                {
                 foreach (ManagementObject wmi_HD in moSearcher.Get())
                 {
                     RetVal = wmi_HD[deviceDetails[i, 1]] as String;
@@ -443,6 +445,11 @@ namespace RENLAREL.OblaRo.Admin
                     }
                     sb.AppendLine(RetVal);
                     break;
+                }
+                }
+                catch (NotImplementedException)
+                {
+                    // Mono has no WMI: the row adds nothing, as an absent value does.
                 }
             }
 

@@ -105,6 +105,7 @@ namespace RENLAREL.OblaRo.Base.Controls
                     m_errFormatter = null;
                 }
             }
+            base.Dispose(disposing);
         }
         protected virtual void InitializeComponent()
         {
@@ -292,8 +293,8 @@ namespace RENLAREL.OblaRo.Base.Controls
 
                 aObj.IAppListener = (IOCListener) this;    // this
 
-                if ((caFire = FireCommand((bNotify) ? EOCCommands.ADD_APPLISTENER :
-                                                      EOCCommands.REMOVE_APPLISTENER, aObj)) != null)
+                if ((caFire = FireCommand((bNotify) ? EOCCommands.AddListener :
+                                                      EOCCommands.RemoveListener, aObj)) != null)
                 {
                     bReturn = caFire.Successful;
                 }

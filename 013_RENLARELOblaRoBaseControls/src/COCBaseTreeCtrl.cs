@@ -130,7 +130,7 @@ namespace RENLAREL.OblaRo.Base.Controls
                     {
                         aSorter = new COCBaseTreeSorter();
 
-                        aSorter.SortOn    = EOCTreeSortFields.Position;
+                        aSorter.SortOn    = EOCTreeSortFields.TreePosition;
                         aSorter.Ascending = true;
 
                         baseNodes.Sorter     = aSorter;

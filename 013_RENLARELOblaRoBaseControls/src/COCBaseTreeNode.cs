@@ -51,8 +51,8 @@ namespace RENLAREL.OblaRo.Base.Controls
 
 			switch (eField)
 			{
-				// Index compares the two nodes' positions and gives -1, 0 or 1.
-				case EOCTreeSortFields.Index:
+				// TreePosition compares the two nodes' positions and gives -1, 0 or 1.
+				case EOCTreeSortFields.TreePosition:
 					if (Index == baseNode.Index)
 						return 0;
 					else if (Index > baseNode.Index)

@@ -79,11 +79,10 @@ namespace RENLAREL.OblaRo.Base.Views
 
         /// <summary>
         /// Filled by OnStartRegisterDrag from the source and media type tables and set back to 0 by
-        /// ResetDragDrop. The register type starts as SourcePreferences until the first reset sets
-        /// it to Unknown.
+        /// ResetDragDrop. The register type starts as Unknown, as after a reset.
         /// </summary>
         protected EOCMediaTypes	m_eSourceMediaType;
-        protected EOCSourceTypes	m_eSourceRegisterType = EOCSourceTypes.SourcePreferences;
+        protected EOCSourceTypes	m_eSourceRegisterType = EOCSourceTypes.Unknown;
 
         /// <summary>
         /// Holds the arguments of the one command posted by FireAsyncCommand; a second post before
@@ -1078,11 +1077,11 @@ namespace RENLAREL.OblaRo.Base.Views
 
             switch(caseRecord.MediaType)
             {
-                case EOCMediaTypes.DigitalPhoto:
-                case EOCMediaTypes.DigitalVideo:
+                case EOCMediaTypes.Page:
+                case EOCMediaTypes.Segment:
                     return true;
 
-                case EOCMediaTypes.L1Image:
+                case EOCMediaTypes.Presentation:
                     // An L1 record is decided by its first L2 record only. When none are loaded,
                     // Fill is called first to populate them.
                     cxL1 = (CCxL1Record)caseRecord;
@@ -1092,10 +1091,10 @@ namespace RENLAREL.OblaRo.Base.Views
 
                     return cxL1.CxL2Records.Count > 0 && cxL1.CxL2Records[0].GetSource() != null && CanRotate(cxL1.CxL2Records[0].GetSource());
 
-                case EOCMediaTypes.L2Image:
+                case EOCMediaTypes.Scene:
                     return ((CCxL2Record)caseRecord).GetSource() != null && CanRotate(((CCxL2Record)caseRecord).GetSource());
 
-                case EOCMediaTypes.L4Image:
+                case EOCMediaTypes.Link:
                     return ((CCxL4Record)caseRecord).GetSource() != null && CanRotate(((CCxL4Record)caseRecord).GetSource());
             }
 

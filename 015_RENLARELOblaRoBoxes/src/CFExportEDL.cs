@@ -10,7 +10,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using RENLAREL.OblaRo.CSLib;
-using RENLAREL.OblaRo.ControlLib;
+using RENLAREL.OblaRo.Controls;
 namespace RENLAREL.OblaRo.Boxes
 {
 	public class CFExportEDL : RENLAREL.OblaRo.Boxes.CFOCBase

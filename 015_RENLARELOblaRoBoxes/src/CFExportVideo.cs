@@ -13,7 +13,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using RENLAREL.OblaRo.CSLib;
-using RENLAREL.OblaRo.ControlLib;
+using RENLAREL.OblaRo.Controls;
 namespace RENLAREL.OblaRo.Boxes
 {
 	public class CFExportVideo : RENLAREL.OblaRo.Boxes.CFOCBase
@@ -111,10 +111,10 @@ namespace RENLAREL.OblaRo.Boxes
 					// order of the combo items must match the enum's values.
 					m_exportSettings.ClosedCaptionFormat = ((EClosedCaptionFormats)m_ccFormats.SelectedIndex).ToString();
 					if(m_ctrlMPEG1.Checked)
-						m_exportSettings.VideoFormat = EFenbeRixFormats.eMPEG1;
+						m_exportSettings.VideoFormat = EFenbeRixFormats.MPEG1;
 					else if (m_ctrlWMV.Checked)
 					{
-						m_exportSettings.VideoFormat = EFenbeRixFormats.eWMV;
+						m_exportSettings.VideoFormat = EFenbeRixFormats.WMV;
 						// With an empty profile list, SelectedWMVProfile keeps its earlier value.
 						// If the label has no registered ID, the label itself is stored, and
 						// GetWMVProfileIndex can still match it later.
@@ -143,7 +143,7 @@ namespace RENLAREL.OblaRo.Boxes
 					m_ctrlConfirmOverwrite.Checked = m_exportSettings.ConfirmOverwrite;
 					m_ctrlSubNotebooks.Checked = m_exportSettings.SubNotebooks;
 					m_ctrlOutputFolder.Text = m_exportSettings.OutputFolder;
-					m_ctrlMPEG1.Checked = (m_exportSettings.VideoFormat == EFenbeRixFormats.eMPEG1);
+					m_ctrlMPEG1.Checked = (m_exportSettings.VideoFormat == EFenbeRixFormats.MPEG1);
 					// Any stored format other than MPEG1 selects WMV. Setting Checked in code does
 					// not raise Click, so OnClickFormat is called directly to refresh the profile
 					// combo's enabled state.

@@ -59,7 +59,7 @@ namespace RENLAREL.OblaRo.Boxes
 		/// <summary>
 		/// Stored and exposed only through ImportFormat. No other code in this form reads it.
 		/// </summary>
-		private EOCImportFormats m_importFormat = EOCImportFormats.eIF_Ascii;
+		private EOCImportFormats m_importFormat = EOCImportFormats.AsciiPresentation;
 
 		/// <summary>
 		/// Default constructor
@@ -140,7 +140,7 @@ namespace RENLAREL.OblaRo.Boxes
 		}//OnLoad
 
 		/// <summary>
-		/// The first-line checkbox is enabled only when the selected mode is eDM_Append. Any
+		/// The first-line checkbox is enabled only when the selected mode is AdjoiningPages. Any
 		/// exception leaves its enabled state as it was.
 		/// </summary>
 		private void OnMergeDesignationsIndexChanged (System.Object sender, EventArgs e)
@@ -148,7 +148,7 @@ namespace RENLAREL.OblaRo.Boxes
 			EOCDesignationMergeModes eMode = new EOCDesignationMergeModes ();
 			try {
 				eMode = GetMergeDesignations ();
-				m_ctrlIgnoreFirstLine.Enabled = eMode == EOCDesignationMergeModes.eDM_Append;
+				m_ctrlIgnoreFirstLine.Enabled = eMode == EOCDesignationMergeModes.AdjoiningPages;
 			} catch {
 			}//yrt
 		}//OnMergeDesignationsIndexChanged
@@ -160,14 +160,14 @@ namespace RENLAREL.OblaRo.Boxes
 		{
 			// Adds the enum values themselves rather than strings, so GetDelimiter can cast
 			// SelectedItem back to the enum and SetDelimiter can match items by their ToString
-			// name. eID_TABELLO is left out of the list. The method is called only from OnLoad, so
+			// name. Expression is left out of the list. The method is called only from OnLoad, so
 			// the items are added once.
 			bool bFilled = false;
 
 			try {
 				Array arrDelimiters = System.Enum.GetValues (typeof (EOCImportDelimiters));
 				foreach (EOCImportDelimiters eDelimiter in arrDelimiters)
-					if (eDelimiter != EOCImportDelimiters.eID_TABELLO)
+					if (eDelimiter != EOCImportDelimiters.Expression)
 						m_ctrlDelimiters.Items.Add (eDelimiter);
 				bFilled = true;
 			} catch (System.Exception err) {
@@ -202,7 +202,7 @@ namespace RENLAREL.OblaRo.Boxes
 
 		/// <summary>
 		/// Finds the item whose text equals the enum name. If no item matches, for example
-		/// eID_TABELLO, which is never listed, it selects the first delimiter in the list instead.
+		/// Expression, which is never listed, it selects the first delimiter in the list instead.
 		/// </summary>
 		private bool SetDelimiter (EOCImportDelimiters eDelimiter)
 		{
@@ -225,7 +225,7 @@ namespace RENLAREL.OblaRo.Boxes
 		}//SetDelimiter
 
 		/// <summary>
-		/// Selects the index equal to the mode's numeric value. When that value is greater than the
+		/// Selects the index equal to the mode's numeric value. When that value is not below the
 		/// item count, the selection is left unchanged and the method returns false.
 		/// </summary>
 		private bool SetMergeDesignations (EOCDesignationMergeModes eMethod)
@@ -237,7 +237,7 @@ namespace RENLAREL.OblaRo.Boxes
 			if (m_ctrlMergeDesignations.Items.Count == 0)
 				return false;
 			try {
-				if ((int) eMethod <= m_ctrlMergeDesignations.Items.Count) {
+				if ((int) eMethod < m_ctrlMergeDesignations.Items.Count) {
 					m_ctrlMergeDesignations.SelectedIndex = (int) eMethod;
 					bSucceeded = true;
 				}//fi
@@ -248,12 +248,12 @@ namespace RENLAREL.OblaRo.Boxes
 		}//SetMergeDesignations
 
 		/// <summary>
-		/// Returns eID_SPACE when the combo has no items or nothing is selected. Otherwise the cast
+		/// Returns Tab when the combo has no items or nothing is selected. Otherwise the cast
 		/// works because the items are enum values.
 		/// </summary>
 		private EOCImportDelimiters GetDelimiter ()
 		{
-			EOCImportDelimiters eDelimiter = EOCImportDelimiters.eID_SPACE;
+			EOCImportDelimiters eDelimiter = EOCImportDelimiters.Tab;
 			if (m_ctrlDelimiters.Items == null)
 				return eDelimiter;
 			if (m_ctrlDelimiters.Items.Count == 0)
@@ -267,12 +267,12 @@ namespace RENLAREL.OblaRo.Boxes
 		}//GetDelimiter
 
 		/// <summary>
-		/// Returns eDM_NoMerge when nothing is selected, that is, when SelectedIndex is -1.
+		/// Returns None when nothing is selected, that is, when SelectedIndex is -1.
 		/// Otherwise the index is cast straight to the mode.
 		/// </summary>
 		private EOCDesignationMergeModes GetMergeDesignations ()
 		{
-			EOCDesignationMergeModes eMethod = EOCDesignationMergeModes.eDM_NoMerge;
+			EOCDesignationMergeModes eMethod = EOCDesignationMergeModes.None;
 			if (m_ctrlMergeDesignations.Items == null)
 				return eMethod;
 			if (m_ctrlMergeDesignations.Items.Count == 0)

@@ -11,7 +11,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using RENLAREL.CSLib;
+using RENLAREL.OblaRo.CSLib;
 using RENLAREL.OblaRo.CSLib;
 using RENLAREL.OblaRo.Controls;
 
@@ -143,7 +143,7 @@ namespace RENLAREL.OblaRo.Boxes
 
 				foreach ( EOCImportDelimiters eDelimiter in theDelimiters )
 				{
-					if ( eDelimiter != EOCImportDelimiters.EODL_NONE_EX )
+					if ( eDelimiter != EOCImportDelimiters.Expression )
 						m_ctrlDelimiters.Items.Add( eDelimiter );
 				}
 
@@ -443,7 +443,7 @@ namespace RENLAREL.OblaRo.Boxes
 		#endregion
 		#region Members
 
-		EOCImportFormats	m_importFormat	=	EOCImportFormats.EIF_CSV_EX;
+		EOCImportFormats	m_importFormat	=	EOCImportFormats.AsciiBates;
 		COCImportSettings	m_importSettings = null;
 		private void assignSubsequentBatesCheck_CheckedChanged( object sender, EventArgs e )
 		{

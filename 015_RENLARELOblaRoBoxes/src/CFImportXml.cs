@@ -204,7 +204,7 @@ namespace RENLAREL.OblaRo.Boxes
 				try
 				{
 					// Make a check
-					if ((int)eMethod > (int)m_ctrlMergeDesignations.Items.Count) break;
+					if ((int)eMethod >= (int)m_ctrlMergeDesignations.Items.Count) break;
 
 					// Set the selection
 					m_ctrlMergeDesignations.SelectedIndex = (int)eMethod;
@@ -228,7 +228,7 @@ namespace RENLAREL.OblaRo.Boxes
 		/// </summary>
 		private EOCDesignationMergeModes GetMergeDesignations ()
 		{
-			EOCDesignationMergeModes eMethod = EOCDesignationMergeModes.OC_DESIGNATIONS_MERGE_SKIP_DUPLICATES;
+			EOCDesignationMergeModes eMethod = EOCDesignationMergeModes.None;
 			for (;;)
 			{
 				if (m_ctrlMergeDesignations.Items == null) break;

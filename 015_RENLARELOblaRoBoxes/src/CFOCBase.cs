@@ -373,12 +373,12 @@ namespace RENLAREL.OblaRo.Boxes
                 if ((ocObject = new COCObject()) != null)
                 {
                     // The form registers itself by placing its own IOCListener reference on a
-                    // fresh COCObject, which the EC_ENABLE_APP or EC_DISABLE_APP command then
+                    // fresh COCObject, which the AddListener or RemoveListener command then
                     // carries to the host.
                     ocObject.IAppListener = this;
 
-                    if ((Args = SendCommand(bEnabled ? EOCCommands.EC_ENABLE_APP :
-                                                       EOCCommands.EC_DISABLE_APP, ocObject)) != null)
+                    if ((Args = SendCommand(bEnabled ? EOCCommands.AddListener :
+                                                       EOCCommands.RemoveListener, ocObject)) != null)
                     {
                         bResult = Args.Successful;
                     }

@@ -48,8 +48,8 @@ namespace    RENLAREL.OblaRo.Boxes
 		/// </summary>
 		private class COCPdfPageFormat
 		{
-			private EPdfSplitterColors m_ePdfSplitterColors = EPdfSplitterColors.OC_PDF_SPLITTER_COLOR;
-			private EPdfSplitterResolutions m_ePdfSplitterResolution = EPdfSplitterResolutions.OC_PDF_SPLITTER_72DPI;
+			private EPdfSplitterColors m_ePdfSplitterColors = EPdfSplitterColors.RGB;
+			private EPdfSplitterResolutions m_ePdfSplitterResolution = EPdfSplitterResolutions.Low;
 
 			public COCPdfPageFormat()
 			{
@@ -76,9 +76,9 @@ namespace    RENLAREL.OblaRo.Boxes
 				// Default
 				string strColors = "";
 
-				if (this.PdfSplitterColors == EPdfSplitterColors.OC_PDF_SPLITTER_BW) strColors = "Black & White";
-				else if (this.PdfSplitterColors == EPdfSplitterColors.OC_PDF_SPLITTER_COLOR) strColors = "Color";
-                else if (this.PdfSplitterColors == EPdfSplitterColors.OC_PDF_SPLITTER_COLOR_AUTO) strColors = "Auto-detect";
+				if (this.PdfSplitterColors == EPdfSplitterColors.Monochrome) strColors = "Black & White";
+				else if (this.PdfSplitterColors == EPdfSplitterColors.RGB) strColors = "Color";
+                else if (this.PdfSplitterColors == EPdfSplitterColors.Detect) strColors = "Auto-detect";
 				else strColors =this.PdfSplitterColors.ToString();
 
 				// Return
@@ -342,7 +342,7 @@ namespace    RENLAREL.OblaRo.Boxes
 
 		private void OnClickOk(object sender, System.EventArgs e)
 		{
-			EOCRegisterSplitModes eMode = EOCRegisterSplitModes.OC_REGISTER_SPLIT_LIBPDF;
+			EOCRegisterSplitModes eMode = EOCRegisterSplitModes.Space;
 			int nResolution = 0;
 			bool bDone = false;
 			try
@@ -355,10 +355,10 @@ namespace    RENLAREL.OblaRo.Boxes
 				{
 					// Update the splitter
 					if (m_ctrlSplitters.SelectedIndex >= 0) eMode = (EOCRegisterSplitModes)m_ctrlSplitters.SelectedIndex;
-					else eMode = EOCRegisterSplitModes.OC_REGISTER_SPLIT_NONE;
+					else eMode = EOCRegisterSplitModes.None;
 
 					// Check for custom without setting the character
-					if (eMode == EOCRegisterSplitModes.OC_REGISTER_SPLIT_CUSTOM)
+					if (eMode == EOCRegisterSplitModes.Custom)
 					{
 						// An empty character is rejected only in custom mode. For example,
 						// choosing custom with a blank box shows the error and keeps the dialog
@@ -452,11 +452,11 @@ namespace    RENLAREL.OblaRo.Boxes
 			try
 			{
 				m_ctrlPdfPageFormats.Items.Add(new COCPdfPageFormat(
-				    EPdfSplitterColors.OC_PDF_SPLITTER_COLOR_AUTO, m_registerSettings.PdfSplitterResolution));
+				    EPdfSplitterColors.Detect, m_registerSettings.PdfSplitterResolution));
 				m_ctrlPdfPageFormats.Items.Add (new COCPdfPageFormat (
-				    EPdfSplitterColors.OC_PDF_SPLITTER_BW, m_registerSettings.PdfSplitterResolution));
+				    EPdfSplitterColors.Monochrome, m_registerSettings.PdfSplitterResolution));
 				m_ctrlPdfPageFormats.Items.Add (new COCPdfPageFormat (
-				    EPdfSplitterColors.OC_PDF_SPLITTER_COLOR, m_registerSettings.PdfSplitterResolution));
+				    EPdfSplitterColors.RGB, m_registerSettings.PdfSplitterResolution));
 				
 				// Set the initial selection
 				foreach (COCPdfPageFormat item in m_ctrlPdfPageFormats.Items)
@@ -486,7 +486,7 @@ namespace    RENLAREL.OblaRo.Boxes
 			{
 				if (m_ctrlSplitters.SelectedItem != null)
                 {
-					m_ctrlCustomSplitter.Enabled = (m_ctrlSplitters.SelectedItem.ToString() == EOCRegisterSplitModes.OC_REGISTER_SPLIT_CUSTOM.ToString());
+					m_ctrlCustomSplitter.Enabled = (m_ctrlSplitters.SelectedItem.ToString() == EOCRegisterSplitModes.Custom.ToString());
                 }
 				else m_ctrlCustomSplitter.Enabled = false;
 			}

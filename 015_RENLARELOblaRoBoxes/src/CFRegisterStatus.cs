@@ -16,9 +16,9 @@ using System.Threading;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinProgressBar;
 
-using RENLAREL.Win32.Debug;
+using RENLAREL.Win32;
 using RENLAREL.OblaRo.CSLib;
-using RENLAREL.OblaRo.Documents;
+using RENLAREL.OblaRo.Database;
 using RENLAREL.OblaRo.Controls;
 
 namespace RENLAREL.OblaRo.Boxes
@@ -600,7 +600,7 @@ namespace RENLAREL.OblaRo.Boxes
       // m_ctrlSaveErrors
       // 
       this.m_ctrlSaveErrors.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-      this.m_ctrlSaveErrors.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+      this.m_ctrlSaveErrors.DialogResult = System.Windows.Forms.DialogResult.None;
       this.m_ctrlSaveErrors.Enabled = false;
       this.m_ctrlSaveErrors.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
       this.m_ctrlSaveErrors.Location = new System.Drawing.Point(324, 403);
@@ -649,7 +649,7 @@ namespace RENLAREL.OblaRo.Boxes
       this.m_ctrlIDConflicts.AddTop = false;
       this.m_ctrlIDConflicts.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
       this.m_ctrlIDConflicts.ClearOnDblClick = false;
-      this.m_ctrlIDConflicts.Format = RENLAREL.OblaRo.Controls.EOCSysMessageCtrlFormats.TipOnly;
+      this.m_ctrlIDConflicts.Format = RENLAREL.OblaRo.Controls.EOCSysMessageCtrlFormats.PlainText;
       this.m_ctrlIDConflicts.Location = new System.Drawing.Point(9, 246);
       this.m_ctrlIDConflicts.MaxRows = 0;
       this.m_ctrlIDConflicts.Name = "m_ctrlIDConflicts";
@@ -700,7 +700,7 @@ namespace RENLAREL.OblaRo.Boxes
       this.m_ctrlErrorMessages.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
         | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
       this.m_ctrlErrorMessages.ClearOnDblClick = false;
-      this.m_ctrlErrorMessages.Format = RENLAREL.OblaRo.Controls.EOCSysMessageCtrlFormats.TipOnly;
+      this.m_ctrlErrorMessages.Format = RENLAREL.OblaRo.Controls.EOCSysMessageCtrlFormats.PlainText;
       this.m_ctrlErrorMessages.Location = new System.Drawing.Point(9, 102);
       this.m_ctrlErrorMessages.MaxRows = 0;
       this.m_ctrlErrorMessages.Name = "m_ctrlErrorMessages";

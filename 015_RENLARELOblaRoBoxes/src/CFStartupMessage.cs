@@ -7,7 +7,7 @@
  * visible bottom edge passes the reading end, and checking it enables OK.
  */
 using Infragistics.Win.UltraWinEditors;
-using RENLAREL.CSLib;
+using RENLAREL.OblaRo.CSLib;
 using RENLAREL.OblaRo.CSLib;
 using System;
 using System.ComponentModel;

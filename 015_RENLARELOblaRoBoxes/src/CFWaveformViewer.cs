@@ -1635,12 +1635,12 @@ namespace RENLAREL.OblaRo.Boxes
         {
             try
             {
-                if (e.Event == EOCWaveformEvents.eMove)
+                if (e.Event == EOCWaveformEvents.DragMarker)
                 {
                     // Set before touching a bar, so OnPositionBarValueChanged skips sending this
                     // same position back to the control.
                     this.m_bIgnoreBarValueChange = true;
-                    if (e.Marker == EOCWaveformMarkers.eCurrentPosition)
+                    if (e.Marker == EOCWaveformMarkers.CurrentPosition)
                     {
                         // The cast truncates, so a move to 12.9 shows 12. A position outside the
                         // bar's range makes the Value setter throw; the catch then shows the
@@ -1648,12 +1648,12 @@ namespace RENLAREL.OblaRo.Boxes
                         this.m_ctrlCurrentPositionBar.Value = (int)e.Position;
                         this.m_ctrlCurrentPosition.Text = this.m_ctrlCurrentPositionBar.Value.ToString();
                     }
-                    else if (e.Marker == EOCWaveformMarkers.eStartPosition)
+                    else if (e.Marker == EOCWaveformMarkers.StartPosition)
                     {
                         this.m_ctrlStartPositionBar.Value = (int)e.Position;
                         this.m_ctrlStartPosition.Text = this.m_ctrlStartPositionBar.Value.ToString();
                     }
-                    else if (e.Marker == EOCWaveformMarkers.eStopPosition)
+                    else if (e.Marker == EOCWaveformMarkers.StopPosition)
                     {
                         this.m_ctrlStopPositionBar.Value = (int)e.Position;
                         this.m_ctrlStopPosition.Text = this.m_ctrlStopPositionBar.Value.ToString();

@@ -9,7 +9,7 @@ namespace RENLAREL.OblaRo.CSLib
     /// </summary>
     public class COCExportMessage : IOCComparable
     {
-        private EOCAlertLevels m_eAlertLevel = EOCAlertLevels.None;
+        private EOCAlertLevels m_eAlertLevel = EOCAlertLevels.Text;
         private string m_strFilename = "";
         private string m_strMessage = "";
 

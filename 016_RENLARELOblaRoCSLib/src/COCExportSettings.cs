@@ -58,7 +58,7 @@ namespace RENLAREL.OblaRo.CSLib
 		COCSysEventTrigger						m_sysEventTrigger				= new COCSysEventTrigger();
 		// ------------------------------------> DO NOT CHANGE ORDER BELOW THIS LINE <------------
 		private EOCExportDelimiters				m_eDelimiter					= EOCExportDelimiters.Tab;
-		private EFenbeRixFormats					m_eVideoFormat					= EFenbeRixFormats.VideoObjectNames;
+		private EFenbeRixFormats					m_eVideoFormat					= EFenbeRixFormats.MPEG1;
 		private EOCExportCRLF					m_eCRLFReplacement				= EOCExportCRLF.Pipe;
 		private EOCExportConcatenators			m_eConcatenator					= EOCExportConcatenators.Comma;
 		private COCExportDesignationFormats		m_designationFormats			= new COCExportDesignationFormats();

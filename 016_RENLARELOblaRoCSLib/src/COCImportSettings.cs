@@ -9,7 +9,6 @@
 using System;
 
 
-using RENLAREL.OblaRo.Win32;
 
 using RENLAREL.OblaRo.CSLib.Xml;
 

@@ -5,7 +5,6 @@
  */
 using System;
 
-using RENLAREL.OblaRo.Win32;
 using RENLAREL.OblaRo.CSLib.Xml;
 
 namespace RENLAREL.OblaRo.CSLib

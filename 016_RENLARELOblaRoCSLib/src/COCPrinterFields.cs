@@ -9,7 +9,6 @@ using System.Security.Cryptography;
 using System.Drawing.Printing;
 
 using RENLAREL.OblaRo.CSLib.Xml;
-using RENLAREL.OblaRo.Win32;
 
 namespace RENLAREL.OblaRo.CSLib
 {

@@ -93,7 +93,7 @@ namespace RENLAREL.OblaRo.CSLib
 
                 // A stored None is replaced with OblaRoApp, so after the section is read Feature
                 // is never None.
-                if (m_eFeature == EOCProductFeature.None)
+                if (m_eFeature == EOCProductFeature.Unknown)
                     m_eFeature = EOCProductFeature.OblaRoApp;
 
                 // The previous group is restored only when it was non-empty; an empty previous

@@ -20,7 +20,6 @@ using Infragistics.Win.UltraWinStatusBar;
 
 using Alvas.Audio;
 
-using RENLAREL.OblaRo.Base.Constants;
 using RENLAREL.OblaRo.Base.Controls;
 
 using RENLAREL.OblaRo.CSLib;
@@ -787,7 +786,7 @@ namespace RENLAREL.OblaRo.Controls
 		{
 			CFenbeRixCtrlArgs args = new CFenbeRixCtrlArgs();
         
-			args.EventId = EFenbeRixCtrlEvents.GetSourceDbId;
+			args.EventId = EFenbeRixCtrlEvents.QueryLinkSourceDbId;
         
 			args.LinkSourceMediaId = strSourceMediaID;
 			
@@ -1196,7 +1195,7 @@ namespace RENLAREL.OblaRo.Controls
 			if (xmlLink != null  &&  m_xmlDesignation != null  &&  m_xmlDesignation.Links != null)
 				iIndex = m_xmlDesignation.Links.IndexOf(xmlLink);
 			
-			args.EventId = EFenbeRixCtrlEvents.LinkChanged;
+			args.EventId = EFenbeRixCtrlEvents.SelectLink;
 			args.XmlDesignation = m_xmlDesignation;
 			args.LinkIndex = iIndex;
 			args.XmlLink = xmlLink;
@@ -1874,7 +1873,7 @@ namespace RENLAREL.OblaRo.Controls
                         }
                         
 						args = new CFenbeRixCtrlArgs();
-						args.EventId = EFenbeRixCtrlEvents.LinkAdd;
+						args.EventId = EFenbeRixCtrlEvents.AddLink;
 						args.XmlDesignation = m_xmlDesignation;
 						args.XmlLink = link;
 						
@@ -1901,7 +1900,7 @@ namespace RENLAREL.OblaRo.Controls
 				if (m_xmlDesignation != null  &&  m_xmlDesignation.Links != null  &&  m_xmlLink != null)
 				{
 					args = new CFenbeRixCtrlArgs();
-					args.EventId = EFenbeRixCtrlEvents.LinkDelete;
+					args.EventId = EFenbeRixCtrlEvents.DeleteLink;
 					args.XmlDesignation = m_xmlDesignation;
 					args.XmlLink = m_xmlLink;
 					

@@ -90,7 +90,7 @@ namespace RENLAREL.OblaRo.Controls
         #endregion CONSTANTS - DNEO_CONTROL_IMAGE_LIST
 
         #region ATTRIBUTES
-        private EFenbeRixCtrlTunePositions m_eTunePosition = EFenbeRixCtrlTunePositions.TP_Off;
+        private EFenbeRixCtrlTunePositions m_eTunePosition = EFenbeRixCtrlTunePositions.None;
         private System.Windows.Forms.ImageList m_ctrlImages;
         private Infragistics.Win.UltraWinToolbars.UltraToolbarsManager m_ctrlToolbarManager;
         private Infragistics.Win.UltraWinToolbars.UltraToolbarsDockArea m_ctrlToolbars_Dock_Area_Left;
@@ -315,9 +315,9 @@ namespace RENLAREL.OblaRo.Controls
         {
             RefreshAll();
 
-            if (m_xmlLink != null && m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Link)
+            if (m_xmlLink != null && m_eTunePosition == EFenbeRixCtrlTunePositions.Link)
             {
-                SetTunePosition(EFenbeRixCtrlTunePositions.TP_Link);
+                SetTunePosition(EFenbeRixCtrlTunePositions.Link);
             }
             else
             {
@@ -331,25 +331,25 @@ namespace RENLAREL.OblaRo.Controls
         {
             switch (e.EventId)
             {
-                case EFenbeRixCtrlEvents.EC_TUNE_POSITION_CHANGED:
+                case EFenbeRixCtrlEvents.SetTunePosition:
                     SetTunePosition(e.TunePosition);
                     break;
 
-                case EFenbeRixCtrlEvents.EC_DESIGNATION_PREROLL_CHANGED:
+                case EFenbeRixCtrlEvents.SetPrerollTime:
                     if (e.PrerollTime > 0.0)
                     {
                         PrerollTime = e.PrerollTime;
                     }
                     break;
 
-                case EFenbeRixCtrlEvents.EC_QUERY_POSITION:
+                case EFenbeRixCtrlEvents.QueryPlayerPosition:
                     e.Position = PlayerPosition;
                     e.QueryHandled = true;
                     break;
 
-                case EFenbeRixCtrlEvents.EC_QUERY_STATE:
+                case EFenbeRixCtrlEvents.QueryPlayerState:
                     e.Position = PlayerPosition;
-                    e.State = TranslateOcxState(m_ctrlViewer.State);
+                    e.State = TranslateOcxState(m_ctrlViewer.OcxState);
                     e.QueryHandled = true;
                     break;
             }
@@ -406,7 +406,7 @@ namespace RENLAREL.OblaRo.Controls
             if (m_ctrlViewer.Play(strFileSpec, dStart, dStop, false))
             {
                 m_strFileSpec = strFileSpec;
-                m_dPosition = m_ctrlViewer.Position;
+                m_dPosition = m_ctrlViewer.OcxPosition;
             }
 
             RefreshAll();
@@ -466,26 +466,26 @@ namespace RENLAREL.OblaRo.Controls
             {
                 switch (eMode)
                 {
-                    case EFenbeRixCtrlTunePositions.TP_Start:
+                    case EFenbeRixCtrlTunePositions.Start:
                         if (StartPosition >= 0.0)
                         {
-                            m_ctrlViewer.Cue(EOcxViewerCuePositions.NP_ABSOLUTE_TIME, StartPosition, false);
+                            m_ctrlViewer.Cue(EOcxViewerCuePositions.Absolute, StartPosition, false);
                             dPosition = StartPosition;
                         }
                         break;
 
-                    case EFenbeRixCtrlTunePositions.TP_Stop:
+                    case EFenbeRixCtrlTunePositions.End:
                         if (StopPosition >= 0.0)
                         {
-                            m_ctrlViewer.Cue(EOcxViewerCuePositions.NP_ABSOLUTE_TIME, StopPosition, false);
+                            m_ctrlViewer.Cue(EOcxViewerCuePositions.Absolute, StopPosition, false);
                             dPosition = StopPosition;
                         }
                         break;
                     
-                    case EFenbeRixCtrlTunePositions.TP_Link:
+                    case EFenbeRixCtrlTunePositions.Link:
                         if (LinkPosition >= 0.0)
                         {
-                            m_ctrlViewer.Cue(EOcxViewerCuePositions.NP_ABSOLUTE_TIME, LinkPosition, false);
+                            m_ctrlViewer.Cue(EOcxViewerCuePositions.Absolute, LinkPosition, false);
                             dPosition = LinkPosition;
                         }
                         break;
@@ -526,9 +526,9 @@ namespace RENLAREL.OblaRo.Controls
 
             try
             {
-                if (dPosition >= m_ctrlViewer.MinimumPosition && dPosition <= m_ctrlViewer.MaximumPosition)
+                if (dPosition >= m_ctrlViewer.OcxMinPosition && dPosition <= m_ctrlViewer.OcxMaxPosition)
                 {
-                    m_ctrlViewer.Cue(EOcxViewerCuePositions.NP_ABSOLUTE_TIME, dPosition, bResume);
+                    m_ctrlViewer.Cue(EOcxViewerCuePositions.Absolute, dPosition, bResume);
 
                     SetCommandStates();
 
@@ -615,15 +615,15 @@ namespace RENLAREL.OblaRo.Controls
         protected void OnCmdPlayPause()
         {
             // toggle state
-            if (m_ctrlViewer.State == EOcxViewerStates.OCX_STATE_PLAYING)
+            if (m_ctrlViewer.OcxState == EOcxViewerStates.Playing)
             {
                 m_ctrlViewer.Pause();
             }
-            else if (m_ctrlViewer.Position >= m_xmlDesignation.StopTime - VIDEO_CUE_TOLERANCE)
+            else if (m_ctrlViewer.OcxPosition >= m_xmlDesignation.StopTime - VIDEO_CUE_TOLERANCE)
             {
-                if (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Off)
+                if (m_eTunePosition == EFenbeRixCtrlTunePositions.None)
                 {
-                    m_ctrlViewer.Cue(EOcxViewerCuePositions.NP_INCREMENT_FROM_START, 0, true);
+                    m_ctrlViewer.Cue(EOcxViewerCuePositions.Start, 0, true);
                 }
                 else
                 {
@@ -642,13 +642,11 @@ namespace RENLAREL.OblaRo.Controls
         {
             switch (eOcxState)
             {
-                case EOcxViewerStates.OCX_STATE_DONE: return EFenbeRixCtrlStates.VS_Complete;
-                case EOcxViewerStates.OCX_STATE_PAUSED: return EFenbeRixCtrlStates.VS_Paused;
-                case EOcxViewerStates.OCX_STATE_PLAYING: return EFenbeRixCtrlStates.VS_Playing;
-                case EOcxViewerStates.OCX_STATE_STOPPED: return EFenbeRixCtrlStates.VS_Stopped;
-                case EOcxViewerStates.OCX_STATE_LOADING:
-                case EOcxViewerStates.OCX_STATE_LOADED: return EFenbeRixCtrlStates.VS_Loaded;
-                default: return EFenbeRixCtrlStates.VS_NONE;
+                case EOcxViewerStates.Paused: return EFenbeRixCtrlStates.Paused;
+                case EOcxViewerStates.Playing: return EFenbeRixCtrlStates.Playing;
+                case EOcxViewerStates.Stopped: return EFenbeRixCtrlStates.Stopped;
+                case EOcxViewerStates.Loaded: return EFenbeRixCtrlStates.Loaded;
+                default: return EFenbeRixCtrlStates.Invalid;
             }
         }
 
@@ -657,7 +655,7 @@ namespace RENLAREL.OblaRo.Controls
             double dBump = 0.0;
 
             // save the current position
-            m_dPosition = m_ctrlViewer.Position;
+            m_dPosition = m_ctrlViewer.OcxPosition;
 
             // verify that this is a valid command
             if (!GetCommandEnabled(eCommand)) return;
@@ -668,7 +666,7 @@ namespace RENLAREL.OblaRo.Controls
             if (dBump != 0.0)
             {
                 // don't let tuner cue outside the a/b range
-                if (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Link && StartPosition > 0.0 && StopPosition > 0.0 && StopPosition > StartPosition)
+                if (m_eTunePosition == EFenbeRixCtrlTunePositions.Link && StartPosition > 0.0 && StopPosition > 0.0 && StopPosition > StartPosition)
                 {
                     if (dBump < 0.0)
                     {
@@ -697,7 +695,7 @@ namespace RENLAREL.OblaRo.Controls
                     }
                     else
                     {
-                        m_ctrlViewer.Cue(EOcxViewerCuePositions.NP_INCREMENT_FROM_CURRENT, dBump, false);
+                        m_ctrlViewer.Cue(EOcxViewerCuePositions.Relative, dBump, false);
                     }
                 }
 
@@ -711,11 +709,11 @@ namespace RENLAREL.OblaRo.Controls
             {
                 if (eCommand == EFenbeRixPlayerCommands.GoPrevious)
                 {
-                    FireNavigate(EFenbeRixCtrlNavigatorPositions.NP_PREVIOUS);
+                    FireNavigate(EFenbeRixCtrlNavigatorPositions.Previous);
                 }
                 else
                 {
-                    FireNavigate(EFenbeRixCtrlNavigatorPositions.NP_NEXT);
+                    FireNavigate(EFenbeRixCtrlNavigatorPositions.Next);
                 }
             }
         }
@@ -727,28 +725,28 @@ namespace RENLAREL.OblaRo.Controls
         {
             double dStart = 0.0, dStop = 0.0;
 
-            if (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Start)
+            if (m_eTunePosition == EFenbeRixCtrlTunePositions.Start)
             {
-                dStart = m_ctrlViewer.Position;
+                dStart = m_ctrlViewer.OcxPosition;
 
                 dStop = dStart + m_dPrerollTime;
 
-                if (dStop > m_ctrlViewer.MaximumPosition)
+                if (dStop > m_ctrlViewer.OcxMaxPosition)
                 {
-                    dStop = m_ctrlViewer.MaximumPosition;
+                    dStop = m_ctrlViewer.OcxMaxPosition;
                 }
 
                 m_dPreviewReturn = dStart;
             }
             else
             {
-                dStop = m_ctrlViewer.Position;
+                dStop = m_ctrlViewer.OcxPosition;
 
                 dStart = dStop - m_dPrerollTime;
 
-                if (dStart < m_ctrlViewer.MinimumPosition)
+                if (dStart < m_ctrlViewer.OcxMinPosition)
                 {
-                    dStart = m_ctrlViewer.MinimumPosition;
+                    dStart = m_ctrlViewer.OcxMinPosition;
                 }
 
                 m_dPreviewReturn = -1.0;
@@ -772,7 +770,7 @@ namespace RENLAREL.OblaRo.Controls
 
             if (m_xmlDesignation != null)
             {
-                Args.EventId = EFenbeRixCtrlEvents.EC_EDIT_DESIGNATION_PROPERTIES;
+                Args.EventId = EFenbeRixCtrlEvents.EditDesignationExtents;
                 Args.XmlDesignation = m_xmlDesignation;
 
                 FireFenbeRixCtrlEvent(Args);
@@ -785,7 +783,7 @@ namespace RENLAREL.OblaRo.Controls
 
             if (m_xmlDesignation != null)
             {
-                Args.EventId = EFenbeRixCtrlEvents.EC_EDIT_DESIGNATION_TEXT;
+                Args.EventId = EFenbeRixCtrlEvents.EditDesignationText;
                 Args.XmlDesignation = m_xmlDesignation;
 
                 FireFenbeRixCtrlEvent(Args);
@@ -836,7 +834,7 @@ namespace RENLAREL.OblaRo.Controls
             switch (eCommand)
             {
                 case EFenbeRixPlayerCommands.Back5:
-                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Off ? StartPosition : m_ctrlViewer.MinimumPosition);
+                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.None ? StartPosition : m_ctrlViewer.OcxMinPosition);
                     if (m_dPosition > dEnd)
                     {
                         if ((m_dPosition - dEnd) >= m_dCueStepLarge)
@@ -851,7 +849,7 @@ namespace RENLAREL.OblaRo.Controls
                     break;
 
                 case EFenbeRixPlayerCommands.Fwd5:
-                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Off ? StopPosition : m_ctrlViewer.MaximumPosition);
+                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.None ? StopPosition : m_ctrlViewer.OcxMaxPosition);
                     if (m_dPosition < dEnd)
                     {
                         if ((dEnd - m_dPosition) >= m_dCueStepLarge)
@@ -866,7 +864,7 @@ namespace RENLAREL.OblaRo.Controls
                     break;
 
                 case EFenbeRixPlayerCommands.Back1:
-                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Off ? StartPosition : m_ctrlViewer.MinimumPosition);
+                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.None ? StartPosition : m_ctrlViewer.OcxMinPosition);
                     if (m_dPosition > dEnd)
                     {
                         if ((m_dPosition - dEnd) >= m_dCueStepMedium)
@@ -881,7 +879,7 @@ namespace RENLAREL.OblaRo.Controls
                     break;
 
                 case EFenbeRixPlayerCommands.Fwd1:
-                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Off ? StopPosition : m_ctrlViewer.MaximumPosition);
+                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.None ? StopPosition : m_ctrlViewer.OcxMaxPosition);
                     if (m_dPosition < dEnd)
                     {
                         if ((dEnd - m_dPosition) >= m_dCueStepMedium)
@@ -896,7 +894,7 @@ namespace RENLAREL.OblaRo.Controls
                     break;
 
                 case EFenbeRixPlayerCommands.StepBack:
-                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Off ? StartPosition : m_ctrlViewer.MinimumPosition);
+                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.None ? StartPosition : m_ctrlViewer.OcxMinPosition);
                     if (m_dPosition > dEnd)
                     {
                         if ((m_dPosition - dEnd) >= m_dCueStepSmall)
@@ -911,7 +909,7 @@ namespace RENLAREL.OblaRo.Controls
                     break;
 
                 case EFenbeRixPlayerCommands.StepFwd:
-                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Off ? StopPosition : m_ctrlViewer.MaximumPosition);
+                    dEnd = (m_eTunePosition == EFenbeRixCtrlTunePositions.None ? StopPosition : m_ctrlViewer.OcxMaxPosition);
                     if (m_dPosition < dEnd)
                     {
                         if ((dEnd - m_dPosition) >= m_dCueStepSmall)
@@ -933,11 +931,11 @@ namespace RENLAREL.OblaRo.Controls
         {
             switch(Args.Event)
             {
-                case EOcxViewerEvents.OCX_EVENT_STATE_CHANGED:
+                case EOcxViewerEvents.StateChange:
                     OnOcxStateChange();
                     break;
 
-                case EOcxViewerEvents.OCX_EVENT_POSITION_CHANGED:
+                case EOcxViewerEvents.PositionChange:
                     OnOcxPositionChange();
                     break;
             }
@@ -949,7 +947,7 @@ namespace RENLAREL.OblaRo.Controls
             if (m_ctrlViewer.IsDisposed) return;
 
             // save the current position
-            m_dPosition = m_ctrlViewer.Position;
+            m_dPosition = m_ctrlViewer.OcxPosition;
 
             // position the waveform within the window
             if (m_bShowWaveform)
@@ -975,20 +973,20 @@ namespace RENLAREL.OblaRo.Controls
 
         protected void OnOcxStateChange()
         {
-            if (m_ctrlViewer.State != EOcxViewerStates.OCX_STATE_PLAYING)
+            if (m_ctrlViewer.OcxState != EOcxViewerStates.Playing)
             {
                 if (m_bPreviewing)
                 {
                     m_bPreviewing = false;
                     if (m_dPreviewReturn > 0.0)
                     {
-                        m_ctrlViewer.Cue(EOcxViewerCuePositions.NP_ABSOLUTE_TIME, m_dPreviewReturn, false);
+                        m_ctrlViewer.Cue(EOcxViewerCuePositions.Absolute, m_dPreviewReturn, false);
                     }
                 }
             }
 
             // if the state has changed to STOP or DONE, then the designation has completed
-            if (m_ctrlViewer.State == EOcxViewerStates.OCX_STATE_STOPPED || m_ctrlViewer.State == EOcxViewerStates.OCX_STATE_DONE)
+            if (m_ctrlViewer.OcxState == EOcxViewerStates.Stopped)
             {
                 if (m_xmlDesignation != null && Math.Abs(PlayerPosition - m_xmlDesignation.StopTime) <= VIDEO_CUE_TOLERANCE)
                 {
@@ -997,7 +995,7 @@ namespace RENLAREL.OblaRo.Controls
             }
 
             // send the message to any listeners
-            FireStateChanged(m_ctrlViewer.State);
+            FireStateChanged(m_ctrlViewer.OcxState);
 
             // update the control state
             SetCommandStates();
@@ -1071,7 +1069,7 @@ namespace RENLAREL.OblaRo.Controls
                         // special case: play/pause bitmaps
                         if (eCommand == EFenbeRixPlayerCommands.PlayPause)
                         {
-                            if (m_ctrlViewer.State == EOcxViewerStates.OCX_STATE_PLAYING)
+                            if (m_ctrlViewer.OcxState == EOcxViewerStates.Playing)
                             {
                                 tool.SharedProps.AppearancesSmall.Appearance.Image = 8;
                                 tool.SharedProps.ToolTipText = "Pause";
@@ -1288,16 +1286,16 @@ namespace RENLAREL.OblaRo.Controls
                     return true;
 
                 case EFenbeRixPlayerCommands.GoPrevious:
-                    return FireQueryNavigatorEnabled(EFenbeRixCtrlNavigatorPositions.NP_PREVIOUS);
+                    return FireQueryNavigatorEnabled(EFenbeRixCtrlNavigatorPositions.Previous);
 
                 case EFenbeRixPlayerCommands.GoNext:
-                    return FireQueryNavigatorEnabled(EFenbeRixCtrlNavigatorPositions.NP_NEXT);
+                    return FireQueryNavigatorEnabled(EFenbeRixCtrlNavigatorPositions.Next);
 
                 case EFenbeRixPlayerCommands.Back5:
                 case EFenbeRixPlayerCommands.Back1:
                 case EFenbeRixPlayerCommands.StepBack:
                     // special handling for toolbar cuing between start and stop positions
-                    if (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Off || m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Link)
+                    if (m_eTunePosition == EFenbeRixCtrlTunePositions.None || m_eTunePosition == EFenbeRixCtrlTunePositions.Link)
                     {
                         if (m_dPosition <= StartPosition + VIDEO_CUE_TOLERANCE) return false;
                     }
@@ -1311,14 +1309,14 @@ namespace RENLAREL.OblaRo.Controls
                 case EFenbeRixPlayerCommands.Fwd1:
                 case EFenbeRixPlayerCommands.Fwd5:
                     // special handling for toolbar cuing between start and stop positions
-                    if (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Off || m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Link)
+                    if (m_eTunePosition == EFenbeRixCtrlTunePositions.None || m_eTunePosition == EFenbeRixCtrlTunePositions.Link)
                     {
                         if (m_dPosition >= StopPosition - VIDEO_CUE_TOLERANCE) return false;
                     }
                     return true;
 
                 case EFenbeRixPlayerCommands.Preview:
-                    if (m_eTunePosition == EFenbeRixCtrlTunePositions.TP_Off) return false;
+                    if (m_eTunePosition == EFenbeRixCtrlTunePositions.None) return false;
                     if (m_dPrerollTime <= 0.0) return false;
                     if (GetVideoPosition(m_eTunePosition) < 0.0) return false;
                     return true;
@@ -1425,7 +1423,7 @@ namespace RENLAREL.OblaRo.Controls
         {
             CFenbeRixCtrlArgs Args = new CFenbeRixCtrlArgs();
 
-            Args.EventId = EFenbeRixCtrlEvents.EC_POSITION_CHANGED;
+            Args.EventId = EFenbeRixCtrlEvents.PlayerPositionChanged;
             Args.Position = dPosition;
 
             FireFenbeRixCtrlEvent(Args);
@@ -1435,7 +1433,7 @@ namespace RENLAREL.OblaRo.Controls
         {
             CFenbeRixCtrlArgs Args = new CFenbeRixCtrlArgs();
 
-            Args.EventId = EFenbeRixCtrlEvents.EC_STATE_CHANGED;
+            Args.EventId = EFenbeRixCtrlEvents.PlayerStateChanged;
             Args.State = eState;
             Args.Position = m_dPosition;
 
@@ -1446,7 +1444,7 @@ namespace RENLAREL.OblaRo.Controls
         {
             EFenbeRixCtrlStates eState = TranslateOcxState(eOcxState);
 
-            if (eState != EFenbeRixCtrlStates.VS_NONE)
+            if (eState != EFenbeRixCtrlStates.Invalid)
             {
                 FireStateChanged(eState);
             }
@@ -1456,7 +1454,7 @@ namespace RENLAREL.OblaRo.Controls
         {
             CFenbeRixCtrlArgs Args = new CFenbeRixCtrlArgs();
 
-            Args.EventId = EFenbeRixCtrlEvents.EC_TRANSCRIPT_CHANGED;
+            Args.EventId = EFenbeRixCtrlEvents.PlayerTranscriptChanged;
             Args.Position = m_dPosition;
             Args.XmlDesignation = m_xmlDesignation;
             Args.TranscriptIndex = iDepoIndex;
@@ -1469,7 +1467,7 @@ namespace RENLAREL.OblaRo.Controls
         {
             CFenbeRixCtrlArgs Args = new CFenbeRixCtrlArgs();
 
-            Args.EventId = EFenbeRixCtrlEvents.EC_LINK_CHANGED;
+            Args.EventId = EFenbeRixCtrlEvents.PlayerLinkChanged;
             Args.Position = m_dPosition;
             Args.XmlDesignation = m_xmlDesignation;
             Args.LinkIndex = iLink;
@@ -1482,7 +1480,7 @@ namespace RENLAREL.OblaRo.Controls
         {
             CFenbeRixCtrlArgs Args = new CFenbeRixCtrlArgs();
 
-            Args.EventId = EFenbeRixCtrlEvents.EC_DESIGNATION_COMPLETE;
+            Args.EventId = EFenbeRixCtrlEvents.PlayerDesignationComplete;
             Args.Position = m_dPosition;
             Args.XmlDesignation = m_xmlDesignation;
 
@@ -1498,7 +1496,7 @@ namespace RENLAREL.OblaRo.Controls
             {
                 e = new CFenbeRixCtrlArgs();
                 e.NavigatorPosition = ePosition;
-                e.EventId = EFenbeRixCtrlEvents.EC_QUERY_NAVIGATOR_ENABLED;
+                e.EventId = EFenbeRixCtrlEvents.QueryNavigatorEnabled;
 
                 if (FireFenbeRixCtrlEvent(e))
                 {
@@ -1523,7 +1521,7 @@ namespace RENLAREL.OblaRo.Controls
             {
                 e = new CFenbeRixCtrlArgs();
                 e.NavigatorPosition = ePosition;
-                e.EventId = EFenbeRixCtrlEvents.EC_NAVIGATE;
+                e.EventId = EFenbeRixCtrlEvents.Navigate;
 
                 FireFenbeRixCtrlEvent(e);
             }
@@ -1945,10 +1943,10 @@ namespace RENLAREL.OblaRo.Controls
             this.m_ctrlViewer.EnableToolbar = true;
             this.m_ctrlViewer.ForeColor = System.Drawing.Color.White;
             this.m_ctrlViewer.Location = new System.Drawing.Point(4, 4);
-            this.m_ctrlViewer.LockVideoRange = false;
+            this.m_ctrlViewer.LockRange = false;
             this.m_ctrlViewer.Name = "m_ctrlViewer";
             m_ctrlViewerOcxSettings.CroppedZoom = false;
-            m_ctrlViewerOcxSettings.ScreenMode = RENLAREL.OblaRo.OCX.EOcxViewerScreenModes.OCX_SM_UNDEFINED;
+            m_ctrlViewerOcxSettings.ScreenMode = RENLAREL.OblaRo.OCX.EOcxViewerScreenModes.None;
             m_ctrlViewerOcxSettings.StandardScreenRatio = 1.3333333333333333D;
             m_ctrlViewerOcxSettings.WideScreenRatio = 1.7777777777777777D;
             this.m_ctrlViewer.OcxViewerSettings = m_ctrlViewerOcxSettings;
@@ -2394,15 +2392,15 @@ namespace RENLAREL.OblaRo.Controls
             if (m_ctrlViewer.IsLoaded())
             {
                 // update the time display position
-                if (eMode == EFenbeRixCtrlTunePositions.TP_Start)
+                if (eMode == EFenbeRixCtrlTunePositions.Start)
                 {
                     dTunePosition = StartPosition;
                 }
-                else if (eMode == EFenbeRixCtrlTunePositions.TP_Link)
+                else if (eMode == EFenbeRixCtrlTunePositions.Link)
                 {
                     dTunePosition = LinkPosition;
                 }
-                else if (eMode == EFenbeRixCtrlTunePositions.TP_Stop)
+                else if (eMode == EFenbeRixCtrlTunePositions.End)
                 {
                     dTunePosition = StopPosition;
                 }
@@ -2554,7 +2552,7 @@ namespace RENLAREL.OblaRo.Controls
 
                 Args = new CFenbeRixCtrlArgs();
                 
-                Args.EventId = EFenbeRixCtrlEvents.EC_DESIGNATION_PREROLL_CHANGED;
+                Args.EventId = EFenbeRixCtrlEvents.SetPrerollTime;
                 Args.PrerollTime = m_dPrerollTime;
 
                 FireFenbeRixCtrlEvent(Args);

@@ -90,12 +90,12 @@ namespace RENLAREL.OblaRo.Controls {
 				return true;
 			}
 			// Check for Is Tuned state change
-			if (m_bSetTuned && m_eTunePosition != EFenbeRixCtrlTunePositions.TunePosLink) {
+			if (m_bSetTuned && m_eTunePosition != EFenbeRixCtrlTunePositions.Link) {
 				if (aDescriptions != null) {
-					if (m_eTunePosition == EFenbeRixCtrlTunePositions.TunePosStart) {
+					if (m_eTunePosition == EFenbeRixCtrlTunePositions.Start) {
 						aDescriptions.Add("The start IsTuned state has changed");
 					}
-					else if (m_eTunePosition == EFenbeRixCtrlTunePositions.TunePosEnd) {
+					else if (m_eTunePosition == EFenbeRixCtrlTunePositions.End) {
 						aDescriptions.Add("The end IsTuned state has changed");
 					}
 				}
@@ -108,12 +108,12 @@ namespace RENLAREL.OblaRo.Controls {
 			if (!IsPlayerLoaded()) {
 				return false;
 			}
-			if (GetPlayerState() == EFenbeRixCtrlStates.PlayerStatePlaying) {
+			if (GetPlayerState() == EFenbeRixCtrlStates.Playing) {
 				return false;
 			}
 
 			switch (m_eTunePosition) {
-			case EFenbeRixCtrlTunePositions.TunePosStart:
+			case EFenbeRixCtrlTunePositions.Start:
 				//  is start position modified?
 				if (ComparePositions(m_dPosition, StartPosition) != 0) {
 					// Yes, create string
@@ -126,7 +126,7 @@ namespace RENLAREL.OblaRo.Controls {
 					bModified = true;
 				}
 				break;
-			case EFenbeRixCtrlTunePositions.TunePosEnd:
+			case EFenbeRixCtrlTunePositions.End:
 				//  is stop position modified?
 				if (ComparePositions(m_dPosition, StopPosition) != 0) {
 					// Yes, create string
@@ -178,7 +178,7 @@ namespace RENLAREL.OblaRo.Controls {
 				return true;
 			}
 			// Check for Is Tuned state change
-			if (m_bSetTuned && m_eTunePosition == EFenbeRixCtrlTunePositions.TunePosLink) {
+			if (m_bSetTuned && m_eTunePosition == EFenbeRixCtrlTunePositions.Link) {
 				if (aDescriptions != null) {
 					aDescriptions.Add("The link IsTuned state has changed");
 				}
@@ -188,12 +188,12 @@ namespace RENLAREL.OblaRo.Controls {
 			UpdatePlayerPosition();
 
 			// Query the player
-			if (GetPlayerState() == EFenbeRixCtrlStates.PlayerStatePlaying) {
+			if (GetPlayerState() == EFenbeRixCtrlStates.Playing) {
 				// Player is playing. Error messages can be annoying and impractical.
 				return false;
 			}
 
-			if (m_eTunePosition == EFenbeRixCtrlTunePositions.TunePosLink) {
+			if (m_eTunePosition == EFenbeRixCtrlTunePositions.Link) {
 				//  is link position modified?
 				if (ComparePositions(m_dPosition, LinkPosition) != 0) {
 					// Yes, create string
@@ -224,14 +224,14 @@ namespace RENLAREL.OblaRo.Controls {
 			}
 
 			switch (m_eTunePosition) {
-			case EFenbeRixCtrlTunePositions.TunePosStart:
+			case EFenbeRixCtrlTunePositions.Start:
 				if (!CheckValues(true, false)) {
 					return false;
 				}
 				xmlDesignation.StartTime = m_dPosition;
 				xmlDesignation.StartTuned = true;
 				break;
-			case EFenbeRixCtrlTunePositions.TunePosEnd:
+			case EFenbeRixCtrlTunePositions.End:
 				if (!CheckValues(true, false)) {
 					return false;
 				}
@@ -256,7 +256,7 @@ namespace RENLAREL.OblaRo.Controls {
 				return true;
 			}
 
-			if (m_eTunePosition == EFenbeRixCtrlTunePositions.TunePosLink &&
+			if (m_eTunePosition == EFenbeRixCtrlTunePositions.Link &&
 				object.ReferenceEquals(m_xmlLink, xmlLink)) {
 				if (!CheckValues(false, true)) {
 					return false;
@@ -324,10 +324,10 @@ namespace RENLAREL.OblaRo.Controls {
 				// Set Tune position to Start or End.
 				if ((StartPosition >= 0) && (StopPosition >= 0) &&
 					StartPosition < StopPosition && IsSynchronized()) {
-					SetTunePosition(EFenbeRixCtrlTunePositions.TunePosStart);
+					SetTunePosition(EFenbeRixCtrlTunePositions.Start);
 				}
 				else {
-					SetTunePosition(EFenbeRixCtrlTunePositions.TunePosNone);
+					SetTunePosition(EFenbeRixCtrlTunePositions.None);
 				}
 			}
 			else {
@@ -359,16 +359,16 @@ namespace RENLAREL.OblaRo.Controls {
 		/// </summary>
 		public override void OnFenbeRixCtrlEvent(object sender, CFenbeRixCtrlArgs e) {
 			switch (e.EventId) {
-			case EFenbeRixCtrlEvents.VideoCtrlEventPositionChange:
+			case EFenbeRixCtrlEvents.PlayerPositionChanged:
 				PlayerPosition = e.Position;
 				OnPlayerPositionChanged();
 				break;
 
-			case EFenbeRixCtrlEvents.VideoCtrlEventStateChanged:
+			case EFenbeRixCtrlEvents.PlayerStateChanged:
 				RefreshAll();
 				break;
 
-			case EFenbeRixCtrlEvents.VideoCtrlEventPrerollTime:
+			case EFenbeRixCtrlEvents.SetPrerollTime:
 				if (e.PrerollTime > 0)
 					PrerollTime = e.PrerollTime;
 				break;
@@ -380,7 +380,7 @@ namespace RENLAREL.OblaRo.Controls {
 		/// </summary>
 		public override bool PlayPresentation() {
 			m_bPlayingPresentation = true;
-			SetTunePosition(EFenbeRixCtrlTunePositions.TunePosNone);
+			SetTunePosition(EFenbeRixCtrlTunePositions.None);
 			RefreshAll();
 			return true;
 		}
@@ -430,7 +430,7 @@ namespace RENLAREL.OblaRo.Controls {
 			}
 
 			switch (m_eTunePosition) {
-			case EFenbeRixCtrlTunePositions.TunePosStart:
+			case EFenbeRixCtrlTunePositions.Start:
 				if (bDesignation) {
 					if (m_dPosition >= m_xmlDesignation.StopTime) {
 						return Warn(m_errFormatter.Message(EF_INVALID_START_POSITION));
@@ -443,7 +443,7 @@ namespace RENLAREL.OblaRo.Controls {
 					}
 				}
 				break;
-			case EFenbeRixCtrlTunePositions.TunePosEnd:
+			case EFenbeRixCtrlTunePositions.End:
 				if (bDesignation) {
 					if (m_dPosition <= m_xmlDesignation.StartTime) {
 						return Warn(m_errFormatter.Message(EF_INVALID_STOP_POSITION));
@@ -456,7 +456,7 @@ namespace RENLAREL.OblaRo.Controls {
 					}
 				}
 				break;
-			case EFenbeRixCtrlTunePositions.TunePosLink:
+			case EFenbeRixCtrlTunePositions.Link:
 				if (bLink) {
 					if ((m_dPosition < m_xmlDesignation.StartTime - .02) || (m_dPosition > m_xmlDesignation.StopTime + .02)) {
 						// Allow a 20 millisecond window
@@ -618,17 +618,17 @@ namespace RENLAREL.OblaRo.Controls {
 		/// Manage the mode buttons.
 		/// </summary>
 		protected void OnModeClick(object sender, EventArgs e) {
-			EFenbeRixCtrlTunePositions ePosition = EFenbeRixCtrlTunePositions.TunePosNone;
+			EFenbeRixCtrlTunePositions ePosition = EFenbeRixCtrlTunePositions.None;
 			bool bCanceled = false;
 
 			if (object.ReferenceEquals(sender, m_ctrlTuneStartButton)) {
-				ePosition = EFenbeRixCtrlTunePositions.TunePosStart;
+				ePosition = EFenbeRixCtrlTunePositions.Start;
 			}
 			else if (object.ReferenceEquals(sender, m_ctrlTuneEndButton)) {
-				ePosition = EFenbeRixCtrlTunePositions.TunePosEnd;
+				ePosition = EFenbeRixCtrlTunePositions.End;
 			}
 			else if (object.ReferenceEquals(sender, m_ctrlTuneLinkButton)) {
-				ePosition = EFenbeRixCtrlTunePositions.TunePosLink;
+				ePosition = EFenbeRixCtrlTunePositions.Link;
 			}
 
 			// Check if the position is changing.
@@ -660,11 +660,11 @@ namespace RENLAREL.OblaRo.Controls {
 				return true;
 			}
 			switch (m_eTunePosition) {
-			case EFenbeRixCtrlTunePositions.TunePosStart:
+			case EFenbeRixCtrlTunePositions.Start:
 				return m_xmlDesignation.StartTuned;
-			case EFenbeRixCtrlTunePositions.TunePosEnd:
+			case EFenbeRixCtrlTunePositions.End:
 				return m_xmlDesignation.StopTuned;
-			case EFenbeRixCtrlTunePositions.TunePosLink:
+			case EFenbeRixCtrlTunePositions.Link:
 				return m_xmlLink == null || m_xmlLink.IsTuned;
 			}
 			return true;
@@ -716,7 +716,7 @@ namespace RENLAREL.OblaRo.Controls {
 		protected bool FireSetTunePosition(EFenbeRixCtrlTunePositions eMode) {
 			CFenbeRixCtrlArgs e = new CFenbeRixCtrlArgs();
 
-			e.EventId = EFenbeRixCtrlEvents.VideoCtrlCommandEx;
+			e.EventId = EFenbeRixCtrlEvents.SetTunePosition;
 			e.TunePosition = eMode;
 			bool bHandled = FireFenbeRixCtrlEvent(e);
 			return bHandled;
@@ -735,13 +735,13 @@ namespace RENLAREL.OblaRo.Controls {
 			try {
 				// Find the static control
 				switch (m_eTunePosition) {
-				case EFenbeRixCtrlTunePositions.TunePosStart:
+				case EFenbeRixCtrlTunePositions.Start:
 					ctrlStaticLabel = m_ctrlTuneStartLabel;
 					break;
-				case EFenbeRixCtrlTunePositions.TunePosEnd:
+				case EFenbeRixCtrlTunePositions.End:
 					ctrlStaticLabel = m_ctrlTuneEndLabel;
 					break;
-				case EFenbeRixCtrlTunePositions.TunePosLink:
+				case EFenbeRixCtrlTunePositions.Link:
 					ctrlStaticLabel = m_ctrlTuneLinkLabel;
 					break;
 				}
@@ -766,21 +766,21 @@ namespace RENLAREL.OblaRo.Controls {
 			UpdatePlayerPosition();
 			
 			// Make sure label for non active controls say the generic tune lable.
-			if ((m_eTunePosition != EFenbeRixCtrlTunePositions.TunePosStart) &&
+			if ((m_eTunePosition != EFenbeRixCtrlTunePositions.Start) &&
 				(m_ctrlTuneStartLabel.Text != TUNE_MODE_START_LABEL)) {
 				m_ctrlTuneStartLabel.Text = TUNE_MODE_START_LABEL;
 			}
-			if (m_eTunePosition != EFenbeRixCtrlTunePositions.TunePosEnd &&
+			if (m_eTunePosition != EFenbeRixCtrlTunePositions.End &&
 				(m_ctrlTuneEndLabel.Text != TUNE_MODE_END_LABEL)) {
 				m_ctrlTuneEndLabel.Text = TUNE_MODE_END_LABEL;
 			}
-			if (m_eTunePosition != EFenbeRixCtrlTunePositions.TunePosLink &&
+			if (m_eTunePosition != EFenbeRixCtrlTunePositions.Link &&
 				(m_ctrlTuneLinkLabel.Text != TUNE_MODE_LINK_LABEL)) {
 				m_ctrlTuneLinkLabel.Text = TUNE_MODE_LINK_LABEL;
 			}
 
 			if (IsPlayerLoaded() && (StartPosition >= 0.0) && IsSynchronized()) {
-				m_ctrlTuneStartLabel.Enabled = (m_eTunePosition == EFenbeRixCtrlTunePositions.TunePosStart) && !m_bPlayingPresentation;
+				m_ctrlTuneStartLabel.Enabled = (m_eTunePosition == EFenbeRixCtrlTunePositions.Start) && !m_bPlayingPresentation;
 				m_ctrlTuneStartButton.Enabled = !m_bPlayingPresentation;
 				m_ctrlTuneStartButton.Text = COCHelper.SecondsToString(StartPosition, TimeStampPrecision);
 				if (GetStartTuned()) {
@@ -801,7 +801,7 @@ namespace RENLAREL.OblaRo.Controls {
 			}
 
 			if (IsPlayerLoaded() && (StopPosition >= 0.0) && IsSynchronized()) {
-				m_ctrlTuneEndLabel.Enabled = (m_eTunePosition == EFenbeRixCtrlTunePositions.TunePosEnd) && !m_bPlayingPresentation;
+				m_ctrlTuneEndLabel.Enabled = (m_eTunePosition == EFenbeRixCtrlTunePositions.End) && !m_bPlayingPresentation;
 				m_ctrlTuneEndButton.Enabled = !m_bPlayingPresentation;
 				m_ctrlTuneEndButton.Text = COCHelper.SecondsToString(StopPosition, TimeStampPrecision);
 				if (GetEndTuned()) {
@@ -822,7 +822,7 @@ namespace RENLAREL.OblaRo.Controls {
 			}
 
 			if (IsPlayerLoaded() && (LinkPosition >= 0.0) && IsSynchronized()) {
-				m_ctrlTuneLinkLabel.Enabled = (m_eTunePosition == EFenbeRixCtrlTunePositions.TunePosLink) && !m_bPlayingPresentation;
+				m_ctrlTuneLinkLabel.Enabled = (m_eTunePosition == EFenbeRixCtrlTunePositions.Link) && !m_bPlayingPresentation;
 				m_ctrlTuneLinkButton.Enabled = !m_bPlayingPresentation;
 				m_ctrlTuneLinkButton.Text = COCHelper.SecondsToString(LinkPosition, TimeStampPrecision);
 				if (GetLinkTuned()) {
@@ -859,7 +859,7 @@ namespace RENLAREL.OblaRo.Controls {
 			try {
 				// Create the argument block
 				e = new CFenbeRixCtrlArgs();
-				e.EventId = EFenbeRixCtrlEvents.VideoCtrlQueryPosition;
+				e.EventId = EFenbeRixCtrlEvents.QueryPlayerPosition;
 
 				// Fire the event
 				FireFenbeRixCtrlEvent(e);
@@ -881,12 +881,12 @@ namespace RENLAREL.OblaRo.Controls {
 		/// Query PlayerState.
 		/// </summary>
 		protected EFenbeRixCtrlStates GetPlayerState() {
-			EFenbeRixCtrlStates playerState = EFenbeRixCtrlStates.PlayerStateUnitialized;
+			EFenbeRixCtrlStates playerState = EFenbeRixCtrlStates.Invalid;
 			CFenbeRixCtrlArgs e = null;
 
 			try {
 				e = new CFenbeRixCtrlArgs();
-				e.EventId = EFenbeRixCtrlEvents.VideoCtrlQueryPlayerState;
+				e.EventId = EFenbeRixCtrlEvents.QueryPlayerState;
 				FireFenbeRixCtrlEvent(e);
 				if (e.QueryHandled) {
 					playerState = e.State;
@@ -917,14 +917,14 @@ namespace RENLAREL.OblaRo.Controls {
 		private void SetCheckStates(EFenbeRixCtrlTunePositions ePosition) {
 			// The Infragistics check editor may send a click event when the value of the buttons changes.
 			// In turn, this triggers RefreshAll() which unchecks all the buttons.
-			if (ePosition == EFenbeRixCtrlTunePositions.TunePosStart) {
+			if (ePosition == EFenbeRixCtrlTunePositions.Start) {
 				m_ctrlTuneStartButton.Checked = true;
 			}
 			else {
 				m_ctrlTuneStartButton.Checked = false;
 			}
-			m_ctrlTuneEndButton.Checked = (ePosition == EFenbeRixCtrlTunePositions.TunePosEnd);
-			m_ctrlTuneLinkButton.Checked = (ePosition == EFenbeRixCtrlTunePositions.TunePosLink);
+			m_ctrlTuneEndButton.Checked = (ePosition == EFenbeRixCtrlTunePositions.End);
+			m_ctrlTuneLinkButton.Checked = (ePosition == EFenbeRixCtrlTunePositions.Link);
 		}
 
 		#region Public Properties

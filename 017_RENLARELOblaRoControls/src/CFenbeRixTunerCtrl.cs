@@ -323,7 +323,7 @@ namespace RENLAREL.OblaRo.Controls
             // from a NONE result.
             if((m_videoTuneBarCtrl != null) && (!m_videoTuneBarCtrl.IsDisposed))
                 return m_videoTuneBarCtrl.SetTunePosition(ePosition, bSilent);
-            return EFenbeRixCtrlTunePositions.NONE;
+            return EFenbeRixCtrlTunePositions.None;
         }
         public EFenbeRixCtrlTunePositions SetTunePosition(EFenbeRixCtrlTunePositions ePosition)
         {
@@ -393,7 +393,7 @@ namespace RENLAREL.OblaRo.Controls
             this.m_videoTuneBarCtrl.StopPosition = -1;
             this.m_videoTuneBarCtrl.TabIndex = 0;
             this.m_videoTuneBarCtrl.TimeStampPrecision = 2;
-            this.m_videoTuneBarCtrl.TunePosition = RENLAREL.OblaRo.Base.Controls.EFenbeRixCtrlTunePositions.NONE;
+            this.m_videoTuneBarCtrl.TunePosition = RENLAREL.OblaRo.Base.Controls.EFenbeRixCtrlTunePositions.None;
             // 
             // m_videoPlayerCtrl
             // 
@@ -420,7 +420,7 @@ namespace RENLAREL.OblaRo.Controls
             this.m_videoPlayerCtrl.StartPosition = -1;
             this.m_videoPlayerCtrl.StopPosition = -1;
             this.m_videoPlayerCtrl.TabIndex = 1;
-            this.m_videoPlayerCtrl.TunePosition = RENLAREL.OblaRo.Base.Controls.EFenbeRixCtrlTunePositions.NONE;
+            this.m_videoPlayerCtrl.TunePosition = RENLAREL.OblaRo.Base.Controls.EFenbeRixCtrlTunePositions.None;
             this.m_videoPlayerCtrl.VisibleDepoLines = 3;
             // 
             // CFenbeRixTunerCtrl
@@ -476,7 +476,7 @@ namespace RENLAREL.OblaRo.Controls
                 // bar.
                 if((m_videoTuneBarCtrl != null) && (!m_videoTuneBarCtrl.IsDisposed))
                     return m_videoTuneBarCtrl.TunePosition;
-                return EFenbeRixCtrlTunePositions.NONE;
+                return EFenbeRixCtrlTunePositions.None;
             }
         }
         public int TimeStampPrecision

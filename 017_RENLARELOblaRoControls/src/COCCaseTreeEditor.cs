@@ -332,7 +332,7 @@ namespace RENLAREL.OblaRo.Controls
 
 			try
 			{
-				if( this.TextLength > 0 && this.SelectionStart <= m_iDelimiterEndIndex )
+				if( this.TextLength > 0 && this.SelectionStart >= m_iDelimiterEndIndex )
 				{
 					bRetValue = true;
 				}

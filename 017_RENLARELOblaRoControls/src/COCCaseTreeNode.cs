@@ -40,11 +40,11 @@ namespace RENLAREL.OblaRo.Controls
 
 			switch( eField )
 			{
-				case EOCTreeSortFields.eoctvTagId :
-				case EOCTreeSortFields.eoctvName :
+				case EOCTreeSortFields.TreePosition :
+				case EOCTreeSortFields.Text :
 					return base.Compare( baseNode, eField, bCaseSensitive ) ;
 
-				case EOCTreeSortFields.eoctvPosition :
+				case EOCTreeSortFields.DisplayOrder :
 					ICaseRecord1 = GetCaseRecord( false ) ;
 					ICaseRecord2 = ( ( COCCaseTreeNode ) baseNode ).GetCaseRecord( false ) ;
 					if ( ICaseRecord1 != null && ICaseRecord2 != null )
@@ -56,21 +56,21 @@ namespace RENLAREL.OblaRo.Controls
 					}
 					break ;
 
-				case EOCTreeSortFields.eoctvMediaId :
+				case EOCTreeSortFields.MediaID :
 					ICaseRecord1 = GetCaseRecord( false ) ;
 					ICaseRecord2 = ( ( COCCaseTreeNode ) baseNode ).GetCaseRecord( false ) ;
 					if ( ICaseRecord1 != null && ICaseRecord2 != null )
 						iReturn = COCHelper.StrCompare( ICaseRecord1.GetMediaId(), ICaseRecord2.GetMediaId(), true ) ;
 					break ;
 
-				case EOCTreeSortFields.eoctvMediaName :
+				case EOCTreeSortFields.Name :
 					ICaseRecord1 = GetCaseRecord( false ) ;
 					ICaseRecord2 = ( ( COCCaseTreeNode ) baseNode ).GetCaseRecord( false ) ;
 					if ( ICaseRecord1 != null && ICaseRecord2 != null )
 						iReturn = COCHelper.StrCompare( ICaseRecord1.GetName(), ICaseRecord2.GetName(), true ) ;
 					break ;
 
-				case EOCTreeSortFields.eoctvModifiedOn :
+				case EOCTreeSortFields.Modified :
 					ICaseRecord1 = GetCaseRecord( false ) ;
 					ICaseRecord2 = ( ( COCCaseTreeNode ) baseNode ).GetCaseRecord( false ) ;
 					if ( ICaseRecord1 != null && ICaseRecord2 != null )
@@ -82,7 +82,7 @@ namespace RENLAREL.OblaRo.Controls
 					}
 					break ;
 
-				case EOCTreeSortFields.eoctvAutoId :
+				case EOCTreeSortFields.DatabaseId :
 				default :
 					ICaseRecord1 = GetCaseRecord( false ) ;
 					ICaseRecord2 = ( ( COCCaseTreeNode ) baseNode ).GetCaseRecord( false ) ;
@@ -168,17 +168,17 @@ namespace RENLAREL.OblaRo.Controls
 				default :
 					return ;
 
-				case EOCMediaLevels.eoclvSet :
+				case EOCMediaLevels.L1 :
 					m_ICxL1 = ICaseRecord ;
 					return ;
 
-				case EOCMediaLevels.eoclvSession :
+				case EOCMediaLevels.L2 :
 					m_ICxL2 = ICaseRecord ;
 					// find the case ...
 					m_ICxL1 = m_ICxL2.GetParent() ;
 					return ;
 
-				case EOCMediaLevels.eoclvGroup :
+				case EOCMediaLevels.L3 :
 					m_ICxL3 = ICaseRecord ;
 					// find the session ...
 					m_ICxL2 = m_ICxL3.GetParent() ;
@@ -189,7 +189,7 @@ namespace RENLAREL.OblaRo.Controls
 					}
 					return ;
 
-				case EOCMediaLevels.eoclvMedia :
+				case EOCMediaLevels.L4 :
 					m_ICxL4 = ICaseRecord ;
 					// find the group ...
 					m_ICxL3 = m_ICxL4.GetParent() ;
@@ -229,13 +229,13 @@ namespace RENLAREL.OblaRo.Controls
 
 			switch ( m_eMediaLevel )
 			{
-				case EOCMediaLevels.eoclvSet :  
+				case EOCMediaLevels.L1 :  
 					return m_ICxL1 ;
-				case EOCMediaLevels.eoclvSession :   
+				case EOCMediaLevels.L2 :   
 					return m_ICxL2 ;
-				case EOCMediaLevels.eoclvGroup :   
+				case EOCMediaLevels.L3 :   
 					return m_ICxL3 ;
-				case EOCMediaLevels.eoclvMedia :   
+				case EOCMediaLevels.L4 :   
 					return m_ICxL4 ;
 				default :
 					return null ;
@@ -255,7 +255,7 @@ namespace RENLAREL.OblaRo.Controls
 
 				switch ( MediaLevel )
 				{
-					case EOCMediaLevels.eoclvSet :
+					case EOCMediaLevels.L1 :
 						if ( ICxL1 != null && ICxL1.GetChildCount() > 0 )
 						{
 							// is set, and has sessions ...
@@ -267,7 +267,7 @@ namespace RENLAREL.OblaRo.Controls
 							base.Override.ShowExpansionIndicator = ShowExpansionIndicator.CheckOnDisplay ;
 						}
 						break ;
-					case EOCMediaLevels.eoclvSession :
+					case EOCMediaLevels.L2 :
 						if ( ICxL2 != null && ICxL2.GetChildCount() > 0 )
 						{
 							// is session with groups ...
@@ -284,8 +284,8 @@ namespace RENLAREL.OblaRo.Controls
 							base.Override.ShowExpansionIndicator = ShowExpansionIndicator.CheckOnDisplay ;
 						}
 						break ;
-					case EOCMediaLevels.eoclvGroup :
-						if ( ICxL3 != null && ICxL3.GetMediaType() == EOCMediaTypes.eocmtPhotoGroup )
+					case EOCMediaLevels.L3 :
+						if ( ICxL3 != null && ICxL3.GetMediaType() == EOCMediaTypes.Designation )
 						{
 							// is group with media
 							if ( ICxL3.GetChildCount() > 0 )
@@ -303,7 +303,7 @@ namespace RENLAREL.OblaRo.Controls
 							base.Override.ShowExpansionIndicator = ShowExpansionIndicator.Never ;
 						}
 						break ;
-					case EOCMediaLevels.eoclvMedia :
+					case EOCMediaLevels.L4 :
 						base.Override.ShowExpansionIndicator = ShowExpansionIndicator.Never ;
 						break ;
 					default :

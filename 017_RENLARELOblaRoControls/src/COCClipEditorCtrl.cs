@@ -143,6 +143,7 @@ namespace RENLAREL.OblaRo.Controls
 				{
 					SetClipExtents( -1, -1 );
 				}
+				bRetValue = true;
 			}
 			catch( Exception e)
 			{
@@ -161,6 +162,7 @@ namespace RENLAREL.OblaRo.Controls
 				m_waveformCtrl.StopMarkerPosition = dStopTime;
 				m_waveformCtrl.StartMarkerVisible = (dStartTime >= 0)? true : false;
 				m_waveformCtrl.StopMarkerVisible = (dStopTime > 0)? true : false;
+				bRetValue = true;
 			}
 			catch( Exception e)
 			{

@@ -917,6 +917,428 @@ namespace RENLAREL.OblaRo.Database
 				l2Comparer = new TL2Media();
 				notebookComparer = new TNotebook();
 			}
+			
+			/// <summary>
+			/// Notebooks by the notebook comparer, L1 records by the L1 comparer and the lower
+			/// levels by the L2 comparer; records of different levels go in level order.
+			/// </summary>
+			public int Compare(CCxCaseRecord a, CCxCaseRecord b)
+			{
+				if (a is CCxNotebookRecord && b is CCxNotebookRecord) {
+					return notebookComparer.Compare(a, b);
+				}
+				if (a.GetMediaLevel() != b.GetMediaLevel()) {
+					return ((int)a.GetMediaLevel()).CompareTo((int)b.GetMediaLevel());
+				}
+				if (a is CCxL1Record) {
+					return l1Comparer.Compare(a, b);
+				}
+				return l2Comparer.Compare(a, b);
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Base of the record collections: one table of the database, read into records through the
+	/// field buffer m_dbFields (field i is named GetFieldNames()[i]) and the subclass's Exchange,
+	/// and written with the SQL its subclass builds. Add, InsertList, AddList and RemoveList work
+	/// on the list only; Update, Delete and Flush write to the table.
+	/// </summary>
+	public class CCxBaseRecords : RENLAREL.OblaRo.CSLib.COCSortedCollection
+	{
+		
+		protected COCBaseDatabase m_database;
+		
+		protected string m_strTableName = "";
+		
+		protected COCRecordFields m_dbFields;
+		
+		private object m_owner1;
+		
+		public CCxBaseRecords()
+		{
+			SetNames();
+			SetFields();
+		}
+		
+		public CCxBaseRecords(COCBaseDatabase database) : this()
+		{
+			m_database = database;
+		}
+		
+		public void SetDatabase(COCBaseDatabase database)
+		{
+			m_database = database;
+		}
+		
+		public virtual CCxBaseRecords Dispose()
+		{
+			Clear();
+			return null;
+		}
+		
+		/// <summary>
+		/// True when the table can be read: a database is assigned and open.
+		/// </summary>
+		public bool Open()
+		{
+			if ((Database == null)) {
+				return false;
+			}
+			if ((Database.IsConnected == false)) {
+				FireError("Open", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_OPEN_CLOSED, TableName), null);
+				return false;
+			}
+			SetNames();
+			SetFields();
+			return true;
+		}
+		
+		/// <summary>
+		/// Adds the rows of GetSQLSelect to the list.
+		/// </summary>
+		public virtual bool Fill()
+		{
+			return Fill(GetSQLSelect(), null, false, null);
+		}
+		
+		/// <summary>
+		/// Adds the row with the given AutoId to the list.
+		/// </summary>
+		public bool Fill(long lAutoId)
+		{
+			COCRecordFields dbParameters = new COCRecordFields();
+			dbParameters.Add(new COCRecordField("AutoId", lAutoId));
+			return Fill("SELECT * FROM " + TableName + " WHERE AutoId = @AutoId", dbParameters, false, null);
+		}
+		
+		/// <summary>
+		/// Reads the rows of strSQL. With a list the records go into it instead of this collection,
+		/// and with bFindLoaded a record this collection already holds is given in place of the
+		/// row read.
+		/// </summary>
+		public bool Fill(string strSQL, bool bFindLoaded, System.Collections.Generic.List<CCxBaseRecord> aRecords)
+		{
+			return Fill(strSQL, null, bFindLoaded, aRecords);
+		}
+		
+		protected bool Fill(string strSQL, COCRecordFields dbParameters, bool bFindLoaded, System.Collections.Generic.List<CCxBaseRecord> aRecords)
+		{
+			CCxBaseRecord baseRecord;
+			int[] aOrdinals;
+			int i;
+			int j;
+			if ((Database == null)) {
+				return false;
+			}
+			if ((Database.IsConnected == false)) {
+				FireError("Fill", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_FILL_CLOSED, TableName), null);
+				return false;
+			}
+			if (((strSQL == null) || (strSQL.Length == 0))) {
+				return false;
+			}
+			try {
+				using (System.Data.Common.DbCommand dbCommand = Database.CreateCommand(strSQL, dbParameters)) {
+					using (System.Data.Common.DbDataReader dbReader = dbCommand.ExecuteReader()) {
+						aOrdinals = new int[m_dbFields.Count];
+						for (i = 0; (i < m_dbFields.Count); i++) {
+							aOrdinals[i] = -1;
+							for (j = 0; (j < dbReader.FieldCount); j++) {
+								if ((string.Compare(dbReader.GetName(j), m_dbFields[i].Name, true) == 0)) {
+									aOrdinals[i] = j;
+									break;
+								}
+							}
+							if ((aOrdinals[i] < 0)) {
+								FireError("Fill", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_FILL_NO_FIELD, TableName, m_dbFields[i].Name), null);
+								return false;
+							}
+						}
+						while (dbReader.Read()) {
+							for (i = 0; (i < m_dbFields.Count); i++) {
+								m_dbFields[i].Value = COCSafeDbReader.GetValue(dbReader, aOrdinals[i]);
+							}
+							if (((baseRecord = GetNewRecord()) == null)) {
+								return false;
+							}
+							if ((baseRecord.Collection == null)) {
+								baseRecord.Collection = this;
+							}
+							if ((Exchange(baseRecord, false) == false)) {
+								return false;
+							}
+							if ((aRecords == null)) {
+								AddList(baseRecord);
+								continue;
+							}
+							if ((bFindLoaded == true)) {
+								foreach (CCxBaseRecord loadedRecord in m_aList) {
+									if ((loadedRecord.GetKeyId() == baseRecord.GetKeyId())) {
+										baseRecord = loadedRecord;
+										break;
+									}
+								}
+							}
+							aRecords.Add(baseRecord);
+						}
+					}
+				}
+				return true;
+			}
+			catch (System.Exception e) {
+				FireError("Fill", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_FILL_EX, TableName, strSQL), e, null);
+			}
+			return false;
+		}
+		
+		/// <summary>
+		/// Deletes the rows of GetSQLFlush from the table and empties the list.
+		/// </summary>
+		public bool Flush()
+		{
+			string strSQL = GetSQLFlush();
+			bool bSuccess = true;
+			if (((Database != null) && (strSQL != null) && (strSQL.Length > 0))) {
+				if (((bSuccess = Database.Execute(strSQL)) == false)) {
+					FireError("Flush", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_FLUSH_FAILED, TableName, strSQL), null);
+				}
+			}
+			Clear();
+			return bSuccess;
+		}
+		
+		/// <summary>
+		/// Puts the record in the list; the subclasses write it to the table first.
+		/// </summary>
+		public virtual CCxBaseRecord Add(CCxBaseRecord baseRecord)
+		{
+			if ((baseRecord == null)) {
+				return null;
+			}
+			AddList(baseRecord);
+			return baseRecord;
+		}
+		
+		/// <summary>
+		/// Writes the record with GetSQLUpdate; a statement with @ parameters takes them from the
+		/// fields that Exchange sets from the record.
+		/// </summary>
+		public virtual bool Update(CCxBaseRecord baseRecord)
+		{
+			string strSQL = "";
+			if (((baseRecord == null) || (Database == null))) {
+				return false;
+			}
+			try {
+				strSQL = GetSQLUpdate(baseRecord);
+				if ((strSQL.IndexOf('@') >= 0) && (Exchange(baseRecord, true) == true)) {
+					return Database.Execute(strSQL, m_dbFields);
+				}
+				return Database.Execute(strSQL);
+			}
+			catch (System.Exception e) {
+				FireError("Update", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_UPDATE_EX, TableName, strSQL), e, GetErrorItems(baseRecord));
+			}
+			return false;
+		}
+		
+		/// <summary>
+		/// Deletes the record's row (by AutoId) and takes it out of the list.
+		/// </summary>
+		public virtual bool Delete(CCxBaseRecord baseRecord)
+		{
+			COCRecordFields dbKey = new COCRecordFields();
+			if (((baseRecord == null) || (Database == null))) {
+				return false;
+			}
+			try {
+				dbKey.Add(new COCRecordField("AutoId", System.Convert.ToInt64(baseRecord.GetKeyId())));
+				if ((Database.Execute("DELETE FROM " + TableName + " WHERE AutoId = @AutoId", dbKey) == true)) {
+					RemoveList(baseRecord);
+					return true;
+				}
+				FireError("Delete", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_DELETE_FAILED, TableName, baseRecord.GetKeyId()), GetErrorItems(baseRecord));
+			}
+			catch (System.Exception e) {
+				FireError("Delete", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_DELETE_EX, TableName, baseRecord.GetKeyId()), e, GetErrorItems(baseRecord));
+			}
+			return false;
+		}
+		
+		/// <summary>
+		/// Adds the record to the table with the values that Exchange puts in the fields, as
+		/// parameters of GetSQLInsert, and then to the list with the auto id it was given.
+		/// </summary>
+		protected CCxBaseRecord Insert(CCxBaseRecord baseRecord)
+		{
+			string strSQL = "";
+			if (((baseRecord == null) || (Database == null) || (Database.IsConnected == false))) {
+				return null;
+			}
+			try {
+				strSQL = GetSQLInsert(baseRecord);
+				if (((Exchange(baseRecord, true) == true) && (Database.Execute(strSQL, m_dbFields) == true))) {
+					if (((((CCxCaseRecord)(baseRecord)).AutoId = Database.GetAutoNumber()) != 0)) {
+						baseRecord.Collection = this;
+						AddList(baseRecord);
+						return baseRecord;
+					}
+					FireError("Insert", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_INSERT_INVALID_AUTO_ID, TableName), GetErrorItems(baseRecord));
+				}
+			}
+			catch (System.Exception e) {
+				FireError("Insert", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_INSERT_EX, TableName, strSQL), e, GetErrorItems(baseRecord));
+			}
+			return null;
+		}
+		
+		public void AddList(CCxBaseRecord baseRecord)
+		{
+			base.Add(baseRecord);
+		}
+		
+		public void InsertList(int iIndex, CCxBaseRecord baseRecord)
+		{
+			base.Insert(iIndex, baseRecord);
+		}
+		
+		public void RemoveList(CCxBaseRecord baseRecord)
+		{
+			base.Remove(baseRecord);
+		}
+		
+		public string SQLEncode(string strValue)
+		{
+			return ((strValue != null) ? strValue.Replace("'", "''") : "");
+		}
+		
+		/// <summary>
+		/// INSERT of every field but the AutoId, the values as parameters named after the fields.
+		/// </summary>
+		public virtual string GetSQLInsert(CCxBaseRecord baseRecord)
+		{
+			string[] aNames = GetFieldNames();
+			string strSQL = "INSERT INTO " + TableName + "(" + string.Join(",", aNames, 1, (aNames.Length - 1)) + ")";
+			return strSQL + " VALUES(@" + string.Join(",@", aNames, 1, (aNames.Length - 1)) + ")";
+		}
+		
+		/// <summary>
+		/// UPDATE of every field but the AutoId, which picks the row; values as parameters.
+		/// </summary>
+		public virtual string GetSQLUpdate(CCxBaseRecord baseRecord)
+		{
+			string[] aNames = GetFieldNames();
+			string strSQL = "UPDATE " + TableName + " SET ";
+			int i;
+			for (i = 1; (i < aNames.Length); i++) {
+				strSQL += aNames[i] + " = @" + aNames[i] + ((i < (aNames.Length - 1)) ? "," : "");
+			}
+			return strSQL + " WHERE " + aNames[0] + " = @" + aNames[0] + ";";
+		}
+		
+		public virtual string GetSQLSelect()
+		{
+			return "SELECT * FROM " + m_strTableName + ";";
+		}
+		
+		public virtual string GetSQLFlush()
+		{
+			return "";
+		}
+		
+		protected virtual string[] GetFieldNames()
+		{
+			return new string[] {"AutoId"};
+		}
+		
+		protected virtual CCxBaseRecord GetNewRecord()
+		{
+			return new CCxBaseRecord(this);
+		}
+		
+		protected virtual bool Exchange(CCxBaseRecord baseRecord, bool bSetFields)
+		{
+			return false;
+		}
+		
+		protected virtual void SetNames()
+		{
+		}
+		
+		/// <summary>
+		/// One field for each name of GetFieldNames, in that order.
+		/// </summary>
+		protected virtual void SetFields()
+		{
+			string[] aNames = GetFieldNames();
+			m_dbFields = new COCRecordFields();
+			for (int i = 0; (i < aNames.Length); i++) {
+				m_dbFields.Add(new COCRecordField(aNames[i])).Index = i;
+			}
+		}
+		
+		protected RENLAREL.OblaRo.CSLib.COCSysEventObjects GetErrorItems(CCxBaseRecord baseRecord)
+		{
+			RENLAREL.OblaRo.CSLib.COCSysEventObjects aItems = new RENLAREL.OblaRo.CSLib.COCSysEventObjects();
+			aItems.Add(new RENLAREL.OblaRo.CSLib.COCSysEventObject("Table", TableName));
+			if ((baseRecord != null)) {
+				aItems.Add(new RENLAREL.OblaRo.CSLib.COCSysEventObject("Record", baseRecord.GetKeyId()));
+			}
+			return aItems;
+		}
+		
+		/// <summary>
+		/// Reports through the database, or through this collection's trigger when it has none.
+		/// </summary>
+		protected void FireError(string strMethod, string strMessage, System.Exception Ex, RENLAREL.OblaRo.CSLib.COCSysEventObjects aItems)
+		{
+			RENLAREL.OblaRo.CSLib.COCSysEventArgs Args;
+			string strSource = GetType().Name + "." + strMethod;
+			if ((Ex != null)) {
+				Args = new RENLAREL.OblaRo.CSLib.COCSysEventArgs(m_sysEventTrigger.Name, strSource, strMessage, Ex, aItems);
+			}
+			else {
+				Args = new RENLAREL.OblaRo.CSLib.COCSysEventArgs(m_sysEventTrigger.Name, strSource, strMessage, aItems);
+			}
+			if ((Database != null)) {
+				Database.FireError(Args);
+			}
+			else {
+				m_sysEventTrigger.FireError(this, Args);
+			}
+		}
+		
+		protected void FireError(string strMethod, string strMessage, RENLAREL.OblaRo.CSLib.COCSysEventObjects aItems)
+		{
+			FireError(strMethod, strMessage, null, aItems);
+		}
+		
+		public COCBaseDatabase Database {
+			get {
+				return m_database;
+			}
+		}
+		
+		public RENLAREL.OblaRo.CSLib.COCMessageFormatter ErrFormatter {
+			get {
+				return ((m_database != null) ? m_database.ErrFormatter : new RENLAREL.OblaRo.CSLib.COCMessageFormatter());
+			}
+		}
+		
+		public string TableName {
+			get {
+				return m_strTableName;
+			}
+		}
+		
+		public object Owner1 {
+			get {
+				return m_owner1;
+			}
+			set {
+				m_owner1 = value;
+			}
 		}
 	}
 }

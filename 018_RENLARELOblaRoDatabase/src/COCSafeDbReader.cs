@@ -1,6 +1,7 @@
 using System;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
+using System.Globalization;
 using System.Data.SqlClient;
 
 namespace RENLAREL.OblaRo.Database
@@ -9,7 +10,7 @@ namespace RENLAREL.OblaRo.Database
     {
         // create some individual getter functions for the COCSafeDbReader class
         // that prevent type mismatch exceptions.
-        public COCSafeDbReader(OleDbDataReader oleDbReader)
+        public COCSafeDbReader(DbDataReader oleDbReader)
         {
             m_oleDbReader = oleDbReader;
         }
@@ -18,13 +19,45 @@ namespace RENLAREL.OblaRo.Database
         {
         }
 
-        public OleDbDataReader OleDbReader
+        public DbDataReader OleDbReader
         {
             get { return m_oleDbReader; }
             set { m_oleDbReader = value; }
         }
 
-        public static string GetString(OleDbDataReader dbReader, int iIndex, string strDefault, ref bool rbIsValid)
+        /// <summary>
+        /// The column's value as the Jet engine returned it: Int32 for integer columns (the auto id
+        /// included), Int16, Double, DateTime, String or DBNull. The engine's stand-in keeps dates
+        /// as the text they were written with (DateTime.ToString() or a parameter), and decimals
+        /// in the current culture's format, so both are parsed here.
+        /// </summary>
+        public static object GetValue(DbDataReader dbReader, int iIndex)
+        {
+            Type fieldType = dbReader.GetFieldType(iIndex);
+            object objValue = null;
+
+            if (dbReader.IsDBNull(iIndex))
+                return DBNull.Value;
+            if (fieldType == typeof(DateTime))
+            {
+                DateTime dtValue;
+                string strValue = dbReader.GetString(iIndex);
+                if (DateTime.TryParse(strValue, CultureInfo.CurrentCulture, DateTimeStyles.None, out dtValue) == false)
+                    dtValue = DateTime.Parse(strValue, CultureInfo.InvariantCulture);
+                return dtValue;
+            }
+            if (fieldType == typeof(Double) && NumberFormatInfo.CurrentInfo.NumberDecimalSeparator != ".")
+            {
+                try { return Double.Parse(dbReader.GetString(iIndex), CultureInfo.CurrentCulture); }
+                catch (InvalidCastException) { }
+            }
+            objValue = dbReader.GetValue(iIndex);
+            if (objValue is Int64)
+                return Convert.ToInt32(objValue);
+            return objValue;
+        }
+
+        public static string GetString(DbDataReader dbReader, int iIndex, string strDefault, ref bool rbIsValid)
         {
             string strRes = "";
 
@@ -34,7 +67,7 @@ namespace RENLAREL.OblaRo.Database
 
                 if ((dbReader != null) && (iIndex >= 0) && !dbReader.IsDBNull(iIndex))
                 {
-                    strRes = dbReader.GetValue(iIndex).ToString();
+                    strRes = GetValue(dbReader, iIndex).ToString();
                     rbIsValid = true;
                 }
             }
@@ -58,18 +91,18 @@ namespace RENLAREL.OblaRo.Database
             return strRes;
         }
 
-        public static string GetString(OleDbDataReader dbReader, int iIndex, string strDefault)
+        public static string GetString(DbDataReader dbReader, int iIndex, string strDefault)
         {
             bool bIsValid = false;
             return GetString(dbReader, iIndex, strDefault, ref bIsValid);
         }
 
-        public static string GetString(OleDbDataReader dbReader, int iIndex)
+        public static string GetString(DbDataReader dbReader, int iIndex)
         {
             return GetString(dbReader, iIndex, "");
         }
 
-        public static string GetString(OleDbDataReader dbReader, int iIndex, ref bool rbIsValid)
+        public static string GetString(DbDataReader dbReader, int iIndex, ref bool rbIsValid)
         {
             return GetString(dbReader, iIndex, "", ref rbIsValid);
         }
@@ -96,7 +129,7 @@ namespace RENLAREL.OblaRo.Database
         }
 
         // ------------------------------------ GetInteger ------------------------------------
-        public static int GetInteger(OleDbDataReader dbReader, int iIndex, int iDefault, ref bool rbIsValid)
+        public static int GetInteger(DbDataReader dbReader, int iIndex, int iDefault, ref bool rbIsValid)
         {
             string strRes = "";
             int iRes = iDefault;
@@ -121,18 +154,18 @@ namespace RENLAREL.OblaRo.Database
             return iRes;
         }
 
-        public static int GetInteger(OleDbDataReader dbReader, int iIndex, int iDefault)
+        public static int GetInteger(DbDataReader dbReader, int iIndex, int iDefault)
         {
             bool bIsValid = false;
             return GetInteger(dbReader, iIndex, iDefault, ref bIsValid);
         }
 
-        public static int GetInteger(OleDbDataReader dbReader, int iIndex, ref bool rbIsValid)
+        public static int GetInteger(DbDataReader dbReader, int iIndex, ref bool rbIsValid)
         {
             return GetInteger(dbReader, iIndex, 0, ref rbIsValid);
         }
 
-        public static int GetInteger(OleDbDataReader dbReader, int iIndex)
+        public static int GetInteger(DbDataReader dbReader, int iIndex)
         {
             return GetInteger(dbReader, iIndex, 0);
         }
@@ -158,7 +191,7 @@ namespace RENLAREL.OblaRo.Database
         }
 
         // ------------------------------------ GetLong ------------------------------------
-        public static long GetLong(OleDbDataReader dbReader, int iIndex, long lDefault, ref bool rbIsValid)
+        public static long GetLong(DbDataReader dbReader, int iIndex, long lDefault, ref bool rbIsValid)
         {
             string strRes = "";
             long lRes = lDefault; ;
@@ -183,18 +216,18 @@ namespace RENLAREL.OblaRo.Database
             return lRes;
         }
 
-        public static long GetLong(OleDbDataReader dbReader, int iIndex, long lDefault)
+        public static long GetLong(DbDataReader dbReader, int iIndex, long lDefault)
         {
             bool bIsValid = false;
             return GetLong(dbReader, iIndex, lDefault, ref bIsValid);
         }
 
-        public static long GetLong(OleDbDataReader dbReader, int iIndex, ref bool rbIsValid)
+        public static long GetLong(DbDataReader dbReader, int iIndex, ref bool rbIsValid)
         {
             return GetLong(dbReader, iIndex, 0, ref rbIsValid);
         }
 
-        public static long GetLong(OleDbDataReader dbReader, int iIndex)
+        public static long GetLong(DbDataReader dbReader, int iIndex)
         {
             return GetLong(dbReader, iIndex, 0);
         }
@@ -220,7 +253,7 @@ namespace RENLAREL.OblaRo.Database
         }
 
         // ------------------------------------ GetSingle ------------------------------------
-        public static float GetSingle(OleDbDataReader dbReader, int iIndex, float fDefault, ref bool rbIsValid)
+        public static float GetSingle(DbDataReader dbReader, int iIndex, float fDefault, ref bool rbIsValid)
         {
             string strRes = "";
             float iRes = fDefault;
@@ -245,18 +278,18 @@ namespace RENLAREL.OblaRo.Database
             return iRes;
         }
 
-        public static float GetSingle(OleDbDataReader dbReader, int iIndex, float fDefault)
+        public static float GetSingle(DbDataReader dbReader, int iIndex, float fDefault)
         {
             bool bIsValid = false;
             return GetSingle(dbReader, iIndex, fDefault, ref bIsValid);
         }
 
-        public static float GetSingle(OleDbDataReader dbReader, int iIndex, ref bool rbIsValid)
+        public static float GetSingle(DbDataReader dbReader, int iIndex, ref bool rbIsValid)
         {
             return GetSingle(dbReader, iIndex, 0, ref rbIsValid);
         }
 
-        public static float GetSingle(OleDbDataReader dbReader, int iIndex)
+        public static float GetSingle(DbDataReader dbReader, int iIndex)
         {
             return GetSingle(dbReader, iIndex, 0);
         }
@@ -282,7 +315,7 @@ namespace RENLAREL.OblaRo.Database
         }
 
         // ------------------------------------ GetDouble ------------------------------------
-        public static Double GetDouble(OleDbDataReader dbReader, int iIndex, Double dDefault, ref bool rbIsValid)
+        public static Double GetDouble(DbDataReader dbReader, int iIndex, Double dDefault, ref bool rbIsValid)
         {
             string strRes = "";
             Double dRes = dDefault;
@@ -307,18 +340,18 @@ namespace RENLAREL.OblaRo.Database
             return dRes;
         }
 
-        public static Double GetDouble(OleDbDataReader dbReader, int iIndex, Double dDefault)
+        public static Double GetDouble(DbDataReader dbReader, int iIndex, Double dDefault)
         {
             bool bIsValid = false;
             return GetDouble(dbReader, iIndex, dDefault, ref bIsValid);
         }
 
-        public static Double GetDouble(OleDbDataReader dbReader, int iIndex, ref bool rbIsValid)
+        public static Double GetDouble(DbDataReader dbReader, int iIndex, ref bool rbIsValid)
         {
             return GetDouble(dbReader, iIndex, 0, ref rbIsValid);
         }
 
-        public static Double GetDouble(OleDbDataReader dbReader, int iIndex)
+        public static Double GetDouble(DbDataReader dbReader, int iIndex)
         {
             return GetDouble(dbReader, iIndex, 0);
         }
@@ -344,7 +377,7 @@ namespace RENLAREL.OblaRo.Database
         }
 
         // ------------------------------------ GetDateTime ------------------------------------
-        public static DateTime GetDateTime(OleDbDataReader dbReader, int iIndex, DateTime dtDefault, ref bool rbIsValid)
+        public static DateTime GetDateTime(DbDataReader dbReader, int iIndex, DateTime dtDefault, ref bool rbIsValid)
         {
             DateTime dtRes = DateTime.Parse("01-01-1980");
             try
@@ -370,18 +403,18 @@ namespace RENLAREL.OblaRo.Database
             return dtRes;
         }
 
-        public static DateTime GetDateTime(OleDbDataReader dbReader, int iIndex, DateTime dtDefault)
+        public static DateTime GetDateTime(DbDataReader dbReader, int iIndex, DateTime dtDefault)
         {
             bool bIsValid = false;
             return GetDateTime(dbReader, iIndex, dtDefault, ref bIsValid);
         }
 
-        public static DateTime GetDateTime(OleDbDataReader dbReader, int iIndex, ref bool rbIsValid)
+        public static DateTime GetDateTime(DbDataReader dbReader, int iIndex, ref bool rbIsValid)
         {
             return GetDateTime(dbReader, iIndex, DateTime.Parse("01-01-1980"), ref rbIsValid);
         }
 
-        public static DateTime GetDateTime(OleDbDataReader dbReader, int iIndex)
+        public static DateTime GetDateTime(DbDataReader dbReader, int iIndex)
         {
             bool bIsValid = false;
             return GetDateTime(dbReader, iIndex, ref bIsValid);
@@ -408,7 +441,7 @@ namespace RENLAREL.OblaRo.Database
         }
 
         // ------------------------------------ GetBoolean ------------------------------------
-        public static bool GetBoolean(OleDbDataReader dbReader, int iIndex, bool bDefault, ref bool rbIsValid)
+        public static bool GetBoolean(DbDataReader dbReader, int iIndex, bool bDefault, ref bool rbIsValid)
         {
             bool bRes = false;
 
@@ -436,18 +469,18 @@ namespace RENLAREL.OblaRo.Database
             return bRes;
         }
 
-        public static bool GetBoolean(OleDbDataReader dbReader, int iIndex, bool bDefault)
+        public static bool GetBoolean(DbDataReader dbReader, int iIndex, bool bDefault)
         {
             bool bIsValid = false;
             return GetBoolean(dbReader, iIndex, bDefault, ref bIsValid);
         }
 
-        public static bool GetBoolean(OleDbDataReader dbReader, int iIndex, ref bool rbIsValid)
+        public static bool GetBoolean(DbDataReader dbReader, int iIndex, ref bool rbIsValid)
         {
             return GetBoolean(dbReader, iIndex, false, ref rbIsValid);
         }
 
-        public static bool GetBoolean(OleDbDataReader dbReader, int iIndex)
+        public static bool GetBoolean(DbDataReader dbReader, int iIndex)
         {
             return GetBoolean(dbReader, iIndex, false);
         }
@@ -472,6 +505,6 @@ namespace RENLAREL.OblaRo.Database
             return GetBoolean(m_oleDbReader, iIndex);
         }
 
-        private OleDbDataReader m_oleDbReader;
+        private DbDataReader m_oleDbReader;
     }
 }

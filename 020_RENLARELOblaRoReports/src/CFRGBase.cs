@@ -6,12 +6,8 @@ using System.Windows.Forms;
 
 using OCDB = RENLAREL.OblaRo.Database;
 using OCBox = RENLAREL.OblaRo.Boxes;
-using OCPrompt = RENLAREL.OblaRo.Prompts;
-using OCUI = RENLAREL.OblaRo.UserInterface;
 using OCCSLib = RENLAREL.OblaRo.CSLib;
-using OCUtil = RENLAREL.Win32.Util;
 using OCWin = RENLAREL.Win32;
-using CDX = ceTe.BelleTor.ReportWriter.ReportExport;
 
 namespace RENLAREL.OblaRo.Reports
 {

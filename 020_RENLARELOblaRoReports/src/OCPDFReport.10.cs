@@ -1,4 +1,3 @@
-using ceTe.BelleTor.Text;
 using Microsoft.Win32;
 using ceTe.BelleTor;
 using ceTe.BelleTor.PageElements;

@@ -5,10 +5,7 @@ using System.Drawing;
 
 using ceTe.BelleTor;
 using ceTe.BelleTor.PageElements;
-using RENLAREL.OblaRo.Client;
 using RENLAREL.OblaRo.Boxes;
-using RENLAREL.OblaRo.Library;
-using RENLAREL.OblaRo.DataLayer;
 using Font = ceTe.BelleTor.Font;
 using Label = ceTe.BelleTor.PageElements.Label;
 using Rectangle = ceTe.BelleTor.PageElements.Rectangle;

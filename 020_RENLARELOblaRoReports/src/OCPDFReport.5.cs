@@ -4,9 +4,9 @@ using ceTe.BelleTor.PageElements;
 using System.IO;
 using System.Xml;
 using System.Data;
-using oc_cslib;
+using RENLAREL.OblaRo.CSLib;
 using System.Drawing;
-using oc_boxes;
+using RENLAREL.OblaRo.Boxes;
 
 namespace RENLAREL.OblaRo.Reports
 {

@@ -5,9 +5,8 @@ using System.Xml;
 using ceTe.BelleTor;
 using ceTe.BelleTor.PageElements;
 using RENLAREL.OblaRo.CSLib;
-using RENLAREL.OblaRo.DBase;
+using RENLAREL.OblaRo.Database;
 using RENLAREL.OblaRo.Boxes;
-using RENLAREL.OblaRo.Win32;
 
 namespace RENLAREL.OblaRo.Reports
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using Infragistics.Win;
 using ceTe.BelleTor;
 using ceTe.BelleTor.PageElements;
-using ceTe.BelleTor.PageElements.Barcoding;
 
 
 namespace RENLAREL.OblaRo.Reports

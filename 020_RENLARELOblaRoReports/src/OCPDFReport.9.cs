@@ -5,12 +5,10 @@ using System.Windows.Forms;
 using System.Xml;
 using ceTe.BelleTor;
 using ceTe.BelleTor.PageElements;
-using ceTe.BelleTor.Printing;
 using Infragistics.Win.UltraWinEditors;
-using RENLAREL.OblaRo.Win32;
 using System.IO;
 using RENLAREL.OblaRo.CSLib;
-using RENLAREL.OblaRo.DBase;
+using RENLAREL.OblaRo.Database;
 
 namespace RENLAREL.OblaRo.Reports
 {

@@ -7,8 +7,7 @@ using System.Drawing;
 
 
 using RENLAREL.OblaRo.CSLib;
-using RENLAREL.OblaRo.DBase;
-using Settings = RENLAREL.OblaRo.CSLib.Settings;
+using RENLAREL.OblaRo.Database;
 using System.IO;
 
 namespace RENLAREL.OblaRo.Reports

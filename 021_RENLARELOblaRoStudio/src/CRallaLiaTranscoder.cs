@@ -120,6 +120,7 @@ namespace RENLAREL.OblaRo.Studio
                         }
 
                         m_bUserCancelled = m_wndStatus.ShowDialog(m_exporterStatusWnd) == System.Windows.Forms.DialogResult.Cancel;
+                        bSucceeded = !m_bUserCancelled;
 
                         m_sysEventTrigger.FireElapsed(this, "Transcode", m_studioJob.StudioVideos[0].FileSpec.ToLower());
 
@@ -271,7 +272,7 @@ namespace RENLAREL.OblaRo.Studio
                             
                             options.CutMedia(TimeSpan.FromSeconds(studioClip.Start), TimeSpan.FromSeconds(studioClip.Duration));
 
-                            if (m_exportSettings.VideoFormat == EFenbeRixFormats.EOC_VIDEO_FORMAT_WMV && !String.IsNullOrEmpty(m_exportSettings.SelectedWMVProfile))
+                            if (m_exportSettings.VideoFormat == EFenbeRixFormats.WMV && !String.IsNullOrEmpty(m_exportSettings.SelectedWMVProfile))
                             {
                                 // http://msdn.microsoft.com/en-us/library/dd564586.aspx
                                 if (m_exportSettings.SelectedWMVProfile.StartsWith("Windows Media") == true)
@@ -289,7 +290,7 @@ namespace RENLAREL.OblaRo.Studio
                                     options.VideoCodec = VideoCodec.wmv2;
                                 }
                             }
-                            else if (m_exportSettings.VideoFormat == EFenbeRixFormats.EOC_VIDEO_FORMAT_MPEG1)
+                            else if (m_exportSettings.VideoFormat == EFenbeRixFormats.MPEG1)
                             {
                                 options.VideoBitRate = (int)m_exportSettings.MpegBitrateKbps;
                                 options.VideoCodec = VideoCodec.mpeg1;
@@ -370,12 +371,18 @@ namespace RENLAREL.OblaRo.Studio
             {
                 OnError("Transcode", m_errFormatter.Message(EF_TRANSCODE_EX, studioVideo.FileSpec), ex);
                 CFStudioStatus wndStatus = m_wndStatus;
+                if (!m_bUserCancelled)
                 ControlExtensions.Invoke(wndStatus, new MethodInvoker(delegate
                 {
                     MessageBox.Show(m_wndStatus.Owner, "An error occurred while exporting the video.", "Export Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     wndStatus.DialogResult = System.Windows.Forms.DialogResult.Cancel;
                     wndStatus.Close();
                 } ));
+            }
+            finally
+            {
+                foreach (string temp in temps)
+                    try { System.IO.File.Delete(temp); } catch {}
             }
             return (bSucceeded);
         }

@@ -10,7 +10,7 @@ namespace RENLAREL.OblaRo.Studio
         private CRallaLiaClips              m_studioClips;
         
         private string                      m_strFileSpec   = "";
-        private EFenbeRixFormats             m_videoFormat   = EFenbeRixFormats.eWMV;
+        private EFenbeRixFormats             m_videoFormat   = EFenbeRixFormats.WMV;
 
         private const string XML_ELEMENT_VIDEO = "Video";
         private const string XML_ATTRIBUTE_VIDEO_FILESPEC = "filename";
@@ -73,9 +73,9 @@ namespace RENLAREL.OblaRo.Studio
 		{
 			switch (eFormat)
 			{
-                case EFenbeRixFormats.eMPEG1:
+                case EFenbeRixFormats.MPEG1:
 					return "MPEG1";
-                case EFenbeRixFormats.eWMV:
+                case EFenbeRixFormats.WMV:
                     return "WMV";
 				default:
 					return eFormat.ToString();

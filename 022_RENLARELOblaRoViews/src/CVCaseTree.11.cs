@@ -7,14 +7,8 @@ namespace RENLAREL.OblaRo.Views
 	using RENLAREL.OblaRo.Common;
 	using RENLAREL.OblaRo.Controls;
 	using RENLAREL.OblaRo.Database;
-	using RENLAREL.OblaRo.Forms;
-	using RENLAREL.OblaRo.Helpers;
-	using RENLAREL.OblaRo.Win32;
 	using Infragistics.Win;
 	using Infragistics.Win.UltraWinTree;
-	using OCScrubber;
-	using OCAudioKick;
-	using Helpers;
 
 	public partial class CVCaseTree : RENLAREL.OblaRo.Base.Views.COCBaseView
 	{

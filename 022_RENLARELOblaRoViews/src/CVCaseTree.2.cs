@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 
 using RENLAREL.OblaRo.CSLib;
-using RENLAREL.OblaRo.CSLib.Resources;
-using RENLAREL.OblaRo.CSLib.Resources.Strings;
 using RENLAREL.OblaRo.CSLib.Xml;
 
 using RENLAREL.OblaRo.Boxes;

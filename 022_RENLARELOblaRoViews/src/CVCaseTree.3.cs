@@ -12,8 +12,6 @@ namespace RENLAREL.OblaRo.Views
     using CSLib;
     using Database;
     using Base.Controls;
-    using Base.Exceptions;
-    using Base.Boxes;
     using Base.Views;
 
 

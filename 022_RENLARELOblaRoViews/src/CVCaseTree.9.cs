@@ -3,8 +3,6 @@ using System.Windows.Forms;
 
 using RENLAREL.OblaRo.Base;
 using RENLAREL.OblaRo.Base.Views;
-using RENLAREL.OblaRo.Boxes.CfgBoxes;
-using RENLAREL.OblaRo.Boxes.ErrorBoxes;
 using RENLAREL.OblaRo.Controls;
 using RENLAREL.OblaRo.CSLib;
 using RENLAREL.OblaRo.Database;

@@ -18,10 +18,6 @@ using Infragistics.Win.UltraWinExplorerBar;
 using RENLAREL.OblaRo.CSLib;
 using RENLAREL.OblaRo.CSLib.Xml;
 using RENLAREL.OblaRo.Database;
-using RENLAREL.OblaRo.Boxes.Common;
-using RENLAREL.OblaRo.Boxes.Exchange;
-using RENLAREL.OblaRo.Boxes.Global;
-using RENLAREL.OblaRo.Boxes.Components;
 
 using RENLAREL.OblaRo.Base.Controls;
 using RENLAREL.OblaRo.Base.Views;

@@ -8,9 +8,7 @@ using Infragistics.Win.UltraWinExplorerBar;
 using RENLAREL.OblaRo.Controls;
 using RENLAREL.OblaRo.Base.Controls;
 
-using RENLAREL.OblaRo.DBase;
 using RENLAREL.OblaRo.CSLib;
-using RENLAREL.OblaRo.Base.Forms;
 
 namespace RENLAREL.OblaRo.Views
 {

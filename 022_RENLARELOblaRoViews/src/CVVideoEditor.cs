@@ -22,7 +22,6 @@ using RENLAREL.OblaRo.Base.Controls;
 using RENLAREL.OblaRo.Base.Views;
 using RENLAREL.OblaRo.Boxes;
 using RENLAREL.OblaRo.CSLib;
-using RENLAREL.OblaRo.CSLib.Db;
 using RENLAREL.OblaRo.CSLib.Xml;
 using RENLAREL.OblaRo.Database;
 using RENLAREL.OblaRo.Controls;

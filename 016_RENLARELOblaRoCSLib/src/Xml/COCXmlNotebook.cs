@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Xml;
 using System.Xml.XPath;
-using RENLAREL.OblaRo.CSLib.Common;
 
 namespace RENLAREL.OblaRo.CSLib.Xml
 {

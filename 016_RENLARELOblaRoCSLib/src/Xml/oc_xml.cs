@@ -15,7 +15,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 
-using RENLAREL.CSLib.Win32;
 
 namespace RENLAREL.OblaRo.CSLib.Xml
 {

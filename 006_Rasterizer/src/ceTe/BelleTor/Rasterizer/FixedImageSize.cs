@@ -116,7 +116,7 @@ namespace ceTe.BelleTor.Rasterizer
             }
             else
             {
-                return new PixelSize((int)(scaledWidth / 25.399999618530273 + 0.5), (int)(scaledHeight / 25.399999618530273 + 0.5));
+                return new PixelSize((int)(scaledWidth / 2.5399999618530273 + 0.5), (int)(scaledHeight / 2.5399999618530273 + 0.5));
             }
         }
     }

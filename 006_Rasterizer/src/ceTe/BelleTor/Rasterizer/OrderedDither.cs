@@ -83,7 +83,7 @@ namespace ceTe.BelleTor.Rasterizer
             matrix[0, 1] = 0x80;
             matrix[0, 2] = 0x20;
             matrix[0, 3] = 160;
-            matrix[0, 4] = 9;
+            matrix[0, 4] = 8;
             matrix[0, 5] = 0x88;
             matrix[0, 6] = 40;
             matrix[0, 7] = 0xa8;
@@ -179,7 +179,7 @@ namespace ceTe.BelleTor.Rasterizer
             matrix[6, 1] = 0xbc;
             matrix[6, 2] = 0x1c;
             matrix[6, 3] = 0x9c;
-            matrix[6, 4] = 0x38;
+            matrix[6, 4] = 0x34;
             matrix[6, 5] = 180;
             matrix[6, 6] = 20;
             matrix[6, 7] = 0x94;
@@ -187,7 +187,7 @@ namespace ceTe.BelleTor.Rasterizer
             matrix[6, 9] = 190;
             matrix[6, 10] = 30;
             matrix[6, 11] = 0x9e;
-            matrix[6, 12] = 0x3a;
+            matrix[6, 12] = 0x36;
             matrix[6, 13] = 0xb6;
             matrix[6, 14] = 0x16;
             matrix[6, 15] = 150;
@@ -240,7 +240,7 @@ namespace ceTe.BelleTor.Rasterizer
             matrix[9, 14] = 0xe9;
             matrix[9, 15] = 0x69;
             matrix[10, 0] = 0x33;
-            matrix[10, 1] = 0xb1;
+            matrix[10, 1] = 0xb3;
             matrix[10, 2] = 0x13;
             matrix[10, 3] = 0x93;
             matrix[10, 4] = 0x3b;
@@ -307,7 +307,7 @@ namespace ceTe.BelleTor.Rasterizer
             matrix[14, 1] = 0xbf;
             matrix[14, 2] = 0x1f;
             matrix[14, 3] = 0x9f;
-            matrix[14, 4] = 0x3b;
+            matrix[14, 4] = 0x37;
             matrix[14, 5] = 0xb7;
             matrix[14, 6] = 0x17;
             matrix[14, 7] = 0x97;
@@ -315,7 +315,7 @@ namespace ceTe.BelleTor.Rasterizer
             matrix[14, 9] = 0xbd;
             matrix[14, 10] = 0x1d;
             matrix[14, 11] = 0x9d;
-            matrix[14, 12] = 0x39;
+            matrix[14, 12] = 0x35;
             matrix[14, 13] = 0xb5;
             matrix[14, 14] = 0x15;
             matrix[14, 15] = 0x95;

@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using RENLAREL.OblaRo.Common;
+using RENLAREL.OblaRo.CSLib;
 using AxQualeLia;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;
@@ -1177,7 +1178,7 @@ namespace RENLAREL.OblaRo.OCX
             try
             {
                 // Find rotation
-                if (((eAutoSubActions.AutoSubActionScrubberPageRotation) & ((eAutoSubActions)lActions)) != 0)
+                if (((EOCScrubberActions.Rotate) & ((EOCScrubberActions)lActions)) != 0)
                 {
                     // Rotation set on Scrubber
                     if (m_appSettings != null)
@@ -1188,30 +1189,30 @@ namespace RENLAREL.OblaRo.OCX
                         }
                     }
                 }
-                else if (((eAutoSubActions.AutoSubActionRotatePageCW) & ((eAutoSubActions)lActions)) != 0)
+                else if (((EOCScrubberActions.RotateCw) & ((EOCScrubberActions)lActions)) != 0)
                 {
                     dAngle = 90.0d;
                 }
-                else if (((eAutoSubActions.AutoSubActionRotatePageCCW) & ((eAutoSubActions)lActions)) != 0)
+                else if (((EOCScrubberActions.RotateCcw) & ((EOCScrubberActions)lActions)) != 0)
                 {
                     dAngle = -90.0d;
                 }
-                else if (((eAutoSubActions.AutoSubActionRotatePageSmallCW) & ((eAutoSubActions)lActions)) != 0)
+                else if (((EOCScrubberActions.RotateSmallCw) & ((EOCScrubberActions)lActions)) != 0)
                 {
                     // Get small rotation angle
                     dAngle = m_ctrlOCImage.SmallRotation;
                 }
-                else if (((eAutoSubActions.AutoSubActionRotatePageSmallCCW) & ((eAutoSubActions)lActions)) != 0)
+                else if (((EOCScrubberActions.RotateSmallCcw) & ((EOCScrubberActions)lActions)) != 0)
                 {
                     // Get small rotation angle, counter-clockwise
                     dAngle = m_ctrlOCImage.SmallRotation * -1;
                 }
-                else if (((eAutoSubActions.AutoSubActionRotatePageLargeCW) & ((eAutoSubActions)lActions)) != 0)
+                else if (((EOCScrubberActions.RotateLargeCw) & ((EOCScrubberActions)lActions)) != 0)
                 {
                     // Get large rotation angle
                     dAngle = m_ctrlOCImage.LargeRotation;
                 }
-                else if (((eAutoSubActions.AutoSubActionRotatePageLargeCCW) & ((eAutoSubActions)lActions)) != 0)
+                else if (((EOCScrubberActions.RotateLargeCcw) & ((EOCScrubberActions)lActions)) != 0)
                 {
                     // Get large rotation angle, counter-clockwise
                     dAngle = m_ctrlOCImage.LargeRotation * -1;
@@ -1229,7 +1230,7 @@ namespace RENLAREL.OblaRo.OCX
                 }
 
                 // Deskew
-                if (((eAutoSubActions.AutoSubActionDeskew) & ((eAutoSubActions)lActions)) != 0)
+                if (((EOCScrubberActions.Deskew) & ((EOCScrubberActions)lActions)) != 0)
                 {
                     if (Deskew() == true)
                     {
@@ -1238,7 +1239,7 @@ namespace RENLAREL.OblaRo.OCX
                 }
 
                 // Remove Hole Punches
-                if (((eAutoSubActions.AutoSubActionRemoveHolePunch) & ((eAutoSubActions)lActions)) != 0)
+                if (((EOCScrubberActions.RemoveHolePunches) & ((EOCScrubberActions)lActions)) != 0)
                 {
                     if (RemoveHolePunches() == true)
                     {
@@ -1852,7 +1853,7 @@ namespace RENLAREL.OblaRo.OCX
         {
             if (m_sysEventTrigger != null)
             {
-                m_sysEventTrigger.FireError(this, "OcxImage", e.message);
+                m_sysEventTrigger.FireDiagnostic(this, e.method, e.message);
             }
         }
 
@@ -1866,7 +1867,7 @@ namespace RENLAREL.OblaRo.OCX
         {
             if (m_sysEventTrigger != null)
             {
-                m_sysEventTrigger.FireDiagnostic(this, e.method, e.message);
+                m_sysEventTrigger.FireError(this, "OcxImage", e.message);
             }
         }
 

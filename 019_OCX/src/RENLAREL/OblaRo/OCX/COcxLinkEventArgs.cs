@@ -233,7 +233,7 @@ namespace RENLAREL.OblaRo.OCX
                         case PARAM_TAG_L4_ID:           L4Id            = (strVal.Length > 0) ? Convert.ToInt32(strVal)           : -1;     break;
                         case PARAM_TAG_DISPLAY_ORDER:   DisplayOrder    = (strVal.Length > 0) ? Convert.ToInt32(strVal)           : -1;     break;
                         case PARAM_TAG_FIRST_PGLN:      FirstPGLN       = (strVal.Length > 0) ? Convert.ToInt64(strVal)           : -1;     break;
-                        case PARAM_TAG_LAST_PGLN:       LastPGLN        = (strVal.Length > 0) ? Convert.ToInt32(strVal)           : -1;     break;
+                        case PARAM_TAG_LAST_PGLN:       LastPGLN        = (strVal.Length > 0) ? Convert.ToInt64(strVal)           : -1;     break;
                         case PARAM_TAG_FLAGS:           Flags           = (strVal.Length > 0) ? Convert.ToInt32(strVal)           : 0;      break;
                     }
                 }

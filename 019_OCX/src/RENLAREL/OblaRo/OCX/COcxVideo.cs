@@ -16,7 +16,6 @@ using System.Windows.Forms;
 
 using Infragistics.Win.UltraWinToolbars;
 
-using RENLAREL.OblaRo.Core;
 using RENLAREL.OblaRo.Shared;
 
 namespace RENLAREL.OblaRo.OCX

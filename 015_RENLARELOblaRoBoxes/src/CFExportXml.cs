@@ -1,0 +1,275 @@
+/*
+ * Lets the user set the options for exporting XML presentations or notebooks and copies them into
+ * the shared export settings object: overwrite confirmation, automatic file names, whether the
+ * source depositions and the treatments go into the file, sub-notebooks and the output folder.
+ * The caller assigns ExportSettings and SourceNotebooks before showing the form. On load
+ * Exchange(false) copies the settings into the controls, and OK calls Exchange(true) to copy them
+ * back before closing with DialogResult.OK. Cancel closes without writing.
+ */
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using RENLAREL.OblaRo.CSLib;
+
+namespace RENLAREL.OblaRo.Boxes
+{
+	public class CFExportXml : RENLAREL.OblaRo.Boxes.CFOCBase
+	{
+		#region ERROR MESSAGES
+		protected const int EF_EXCHANGE_EX		= 8;
+		#endregion
+
+		#region MEMBER CONTROLS
+		private System.Windows.Forms.Button m_ctrlCancel;
+		private System.Windows.Forms.Button m_ctrlOk;
+		private System.Windows.Forms.GroupBox m_ctrlOptionsGroup;
+		private System.Windows.Forms.CheckBox m_ctrlIncludeDepositions;
+		private System.Windows.Forms.CheckBox m_ctrlIncludeTreatments;
+		private System.Windows.Forms.CheckBox m_ctrlSubNotebooks;
+		private System.Windows.Forms.CheckBox m_ctrlAutoFilenames;
+		private System.Windows.Forms.CheckBox m_ctrlConfirmOverwrite;
+		private System.Windows.Forms.Label m_ctrlOutputFolderLabel;
+		private System.Windows.Forms.TextBox m_ctrlOutputFolder;
+		private System.Windows.Forms.Button m_ctrlBrowseOutputFolder;
+		#endregion
+
+		#region MEMBER VARIABLES
+		private RENLAREL.OblaRo.CSLib.COCExportSettings m_exportSettings	= null;
+		private bool m_bSourceNotebooks								= false;
+		#endregion
+
+		public CFExportXml()
+		{
+			InitializeComponent();
+		}
+
+		#region OVERRIDES
+		protected override void FillFormatter()
+		{
+			if(m_errFormatter == null)
+				return;
+			if(m_errFormatter.FormatStrings == null)
+				return;
+
+			base.FillFormatter();
+
+			m_errFormatter.FormatStrings.Add("Exception raised while attempting to exchange the values: SetValues = %1");
+		}
+		protected override void OnLoad(System.EventArgs e)
+		{
+			base.OnLoad (e);
+			m_ctrlOk.Enabled = Exchange(false);
+			m_ctrlSubNotebooks.Visible = m_bSourceNotebooks;
+		}
+
+		private bool Exchange(bool bSetMembers)
+		{
+			bool bRet = false;
+
+			try
+			{
+				if (bSetMembers)
+				{
+					m_exportSettings.IncludeDepositions = m_ctrlIncludeDepositions.Checked;
+					m_exportSettings.IncludeTreatments = m_ctrlIncludeTreatments.Checked;
+					m_exportSettings.SubNotebooks = m_ctrlSubNotebooks.Checked;
+					m_exportSettings.AutoFilenames = m_ctrlAutoFilenames.Checked;
+					m_exportSettings.ConfirmOverwrite = m_ctrlConfirmOverwrite.Checked;
+					m_exportSettings.OutputFolder = m_ctrlOutputFolder.Text;
+				}
+				else
+				{
+					m_ctrlIncludeDepositions.Checked = m_exportSettings.IncludeDepositions;
+					m_ctrlIncludeTreatments.Checked = m_exportSettings.IncludeTreatments;
+					m_ctrlSubNotebooks.Checked = m_exportSettings.SubNotebooks;
+					m_ctrlAutoFilenames.Checked = m_exportSettings.AutoFilenames;
+					m_ctrlConfirmOverwrite.Checked = m_exportSettings.ConfirmOverwrite;
+					m_ctrlOutputFolder.Text = m_exportSettings.OutputFolder;
+				}
+				bRet = true;
+			}
+			catch(System.Exception e1)
+			{
+				m_sysEventTrigger.FireError(this,"Exchange",m_errFormatter.Message(EF_EXCHANGE_EX,bSetMembers),e1);
+			}
+			return bRet;
+		}
+		#endregion
+
+		#region VISUAL STUDIO CODE
+		private void InitializeComponent()
+		{
+			this.m_ctrlCancel = new System.Windows.Forms.Button();
+			this.m_ctrlOk = new System.Windows.Forms.Button();
+			this.m_ctrlOptionsGroup = new System.Windows.Forms.GroupBox();
+			this.m_ctrlIncludeDepositions = new System.Windows.Forms.CheckBox();
+			this.m_ctrlIncludeTreatments = new System.Windows.Forms.CheckBox();
+			this.m_ctrlSubNotebooks = new System.Windows.Forms.CheckBox();
+			this.m_ctrlAutoFilenames = new System.Windows.Forms.CheckBox();
+			this.m_ctrlConfirmOverwrite = new System.Windows.Forms.CheckBox();
+			this.m_ctrlOutputFolderLabel = new System.Windows.Forms.Label();
+			this.m_ctrlOutputFolder = new System.Windows.Forms.TextBox();
+			this.m_ctrlBrowseOutputFolder = new System.Windows.Forms.Button();
+			this.m_ctrlOptionsGroup.SuspendLayout();
+			this.SuspendLayout();
+			// 
+			// m_ctrlCancel
+			// 
+			this.m_ctrlCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.m_ctrlCancel.Location = new System.Drawing.Point(270, 216);
+			this.m_ctrlCancel.Name = "m_ctrlCancel";
+			this.m_ctrlCancel.Size = new System.Drawing.Size(75, 23);
+			this.m_ctrlCancel.TabIndex = 2;
+			this.m_ctrlCancel.Text = "&Cancel";
+			this.m_ctrlCancel.Click += new System.EventHandler(this.OnClickCancel);
+			// 
+			// m_ctrlOk
+			// 
+			this.m_ctrlOk.Location = new System.Drawing.Point(185, 216);
+			this.m_ctrlOk.Name = "m_ctrlOk";
+			this.m_ctrlOk.Size = new System.Drawing.Size(75, 23);
+			this.m_ctrlOk.TabIndex = 1;
+			this.m_ctrlOk.Text = "&OK";
+			this.m_ctrlOk.Click += new System.EventHandler(this.OnClickOk);
+			// 
+			// m_ctrlOptionsGroup
+			// 
+			this.m_ctrlOptionsGroup.Controls.Add(this.m_ctrlIncludeDepositions);
+			this.m_ctrlOptionsGroup.Controls.Add(this.m_ctrlIncludeTreatments);
+			this.m_ctrlOptionsGroup.Controls.Add(this.m_ctrlSubNotebooks);
+			this.m_ctrlOptionsGroup.Controls.Add(this.m_ctrlAutoFilenames);
+			this.m_ctrlOptionsGroup.Controls.Add(this.m_ctrlConfirmOverwrite);
+			this.m_ctrlOptionsGroup.Controls.Add(this.m_ctrlOutputFolderLabel);
+			this.m_ctrlOptionsGroup.Controls.Add(this.m_ctrlOutputFolder);
+			this.m_ctrlOptionsGroup.Controls.Add(this.m_ctrlBrowseOutputFolder);
+			this.m_ctrlOptionsGroup.Location = new System.Drawing.Point(8, 8);
+			this.m_ctrlOptionsGroup.Name = "m_ctrlOptionsGroup";
+			this.m_ctrlOptionsGroup.Size = new System.Drawing.Size(335, 199);
+			this.m_ctrlOptionsGroup.TabIndex = 0;
+			this.m_ctrlOptionsGroup.TabStop = false;
+			this.m_ctrlOptionsGroup.Text = "Options";
+			// 
+			// m_ctrlIncludeDepositions
+			// 
+			this.m_ctrlIncludeDepositions.Location = new System.Drawing.Point(15, 19);
+			this.m_ctrlIncludeDepositions.Name = "m_ctrlIncludeDepositions";
+			this.m_ctrlIncludeDepositions.Size = new System.Drawing.Size(300, 22);
+			this.m_ctrlIncludeDepositions.TabIndex = 0;
+			this.m_ctrlIncludeDepositions.Text = "Include the source depositions";
+			// 
+			// m_ctrlIncludeTreatments
+			// 
+			this.m_ctrlIncludeTreatments.Location = new System.Drawing.Point(15, 43);
+			this.m_ctrlIncludeTreatments.Name = "m_ctrlIncludeTreatments";
+			this.m_ctrlIncludeTreatments.Size = new System.Drawing.Size(300, 22);
+			this.m_ctrlIncludeTreatments.TabIndex = 1;
+			this.m_ctrlIncludeTreatments.Text = "Include the treatments";
+			// 
+			// m_ctrlSubNotebooks
+			// 
+			this.m_ctrlSubNotebooks.Location = new System.Drawing.Point(15, 67);
+			this.m_ctrlSubNotebooks.Name = "m_ctrlSubNotebooks";
+			this.m_ctrlSubNotebooks.Size = new System.Drawing.Size(300, 22);
+			this.m_ctrlSubNotebooks.TabIndex = 2;
+			this.m_ctrlSubNotebooks.Text = "Include sub-notebooks";
+			this.m_ctrlSubNotebooks.Visible = false;
+			// 
+			// m_ctrlAutoFilenames
+			// 
+			this.m_ctrlAutoFilenames.Location = new System.Drawing.Point(15, 91);
+			this.m_ctrlAutoFilenames.Name = "m_ctrlAutoFilenames";
+			this.m_ctrlAutoFilenames.Size = new System.Drawing.Size(300, 22);
+			this.m_ctrlAutoFilenames.TabIndex = 3;
+			this.m_ctrlAutoFilenames.Text = "Name the files automatically";
+			// 
+			// m_ctrlConfirmOverwrite
+			// 
+			this.m_ctrlConfirmOverwrite.Location = new System.Drawing.Point(15, 115);
+			this.m_ctrlConfirmOverwrite.Name = "m_ctrlConfirmOverwrite";
+			this.m_ctrlConfirmOverwrite.Size = new System.Drawing.Size(300, 22);
+			this.m_ctrlConfirmOverwrite.TabIndex = 4;
+			this.m_ctrlConfirmOverwrite.Text = "Confirm overwrite if file(s) exists";
+			// 
+			// m_ctrlOutputFolderLabel
+			// 
+			this.m_ctrlOutputFolderLabel.Location = new System.Drawing.Point(15, 145);
+			this.m_ctrlOutputFolderLabel.Name = "m_ctrlOutputFolderLabel";
+			this.m_ctrlOutputFolderLabel.Size = new System.Drawing.Size(179, 16);
+			this.m_ctrlOutputFolderLabel.Text = "Output Folder";
+			// 
+			// m_ctrlOutputFolder
+			// 
+			this.m_ctrlOutputFolder.Location = new System.Drawing.Point(15, 164);
+			this.m_ctrlOutputFolder.Name = "m_ctrlOutputFolder";
+			this.m_ctrlOutputFolder.Size = new System.Drawing.Size(278, 20);
+			this.m_ctrlOutputFolder.TabIndex = 5;
+			// 
+			// m_ctrlBrowseOutputFolder
+			// 
+			this.m_ctrlBrowseOutputFolder.Location = new System.Drawing.Point(298, 162);
+			this.m_ctrlBrowseOutputFolder.Name = "m_ctrlBrowseOutputFolder";
+			this.m_ctrlBrowseOutputFolder.Size = new System.Drawing.Size(24, 24);
+			this.m_ctrlBrowseOutputFolder.TabIndex = 6;
+			this.m_ctrlBrowseOutputFolder.Text = "...";
+			this.m_ctrlBrowseOutputFolder.Click += new System.EventHandler(this.OnClickBrowseFolder);
+			// 
+			// CFExportXml
+			// 
+			this.AcceptButton = this.m_ctrlOk;
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.CancelButton = this.m_ctrlCancel;
+			this.ClientSize = new System.Drawing.Size(355, 251);
+			this.ControlBox = false;
+			this.Controls.Add(this.m_ctrlOptionsGroup);
+			this.Controls.Add(this.m_ctrlCancel);
+			this.Controls.Add(this.m_ctrlOk);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "CFExportXml";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			this.Text = "Export XML";
+			this.m_ctrlOptionsGroup.ResumeLayout(false);
+			this.m_ctrlOptionsGroup.PerformLayout();
+			this.ResumeLayout(false);
+		}
+		#endregion
+
+		#region CONTROL EVENTS
+		private void OnClickOk(object sender, System.EventArgs e)
+		{
+			Exchange(true);
+			DialogResult = DialogResult.OK;
+			Close();
+		}
+		private void OnClickBrowseFolder(object sender, System.EventArgs e)
+		{
+			string strFolder = m_ctrlOutputFolder.Text;
+
+			if(strFolder.Length == 0)
+				strFolder = m_exportSettings.OutputFolder;
+
+			if(BrowseFolder(ref strFolder,"Choose An Output Folder"))
+				m_ctrlOutputFolder.Text = strFolder;
+		}
+		private void OnClickCancel(object sender, System.EventArgs e)
+		{
+			DialogResult = DialogResult.Cancel;
+			Close();
+		}
+		#endregion
+
+		#region PROPERTIES
+		public RENLAREL.OblaRo.CSLib.COCExportSettings ExportSettings
+		{
+			get{ return m_exportSettings; }
+			set{ m_exportSettings = value; }
+		}
+		public bool SourceNotebooks
+		{
+			get{ return m_bSourceNotebooks; }
+			set{ m_bSourceNotebooks = value; }
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,110 @@
+// Tests of part 016 (CSLib): the application settings file, the command line hand-off between
+// instances, command parameters, message formatting on an error path, and sorted collections.
+using System;
+using System.Drawing;
+using System.IO;
+using RENLAREL.OblaRo.CSLib;
+using RENLAREL.OblaRo.CSLib.Xml;
+using Xunit;
+
+namespace OblaRo.Tests
+{
+    public class CSLibTests : IDisposable
+    {
+        private readonly string m_strFolder;
+
+        public CSLibTests()
+        {
+            m_strFolder = Path.Combine(Path.GetTempPath(), "cslibtests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(m_strFolder);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(m_strFolder, true); } catch { }
+        }
+
+        [Fact]
+        public void AppSettings_SavedToFile_LoadBackIntoNewObjects()
+        {
+            string strFile = Path.Combine(m_strFolder, "oblaro.xml");
+            COCXmlSettings xmlSettings = new COCXmlSettings();
+            COCAppSettings appSettings = new COCAppSettings();
+
+            Assert.True(xmlSettings.Open(strFile));          // created when missing
+            appSettings.AddMRU(@"C:\Cases\Smith");
+            appSettings.AddMRU(@"C:\Cases\Jones\");
+            appSettings.LoadLastCase = !appSettings.LoadLastCase;
+            appSettings.DrawColor = Color.FromArgb(12, 34, 56);
+            appSettings.ScrubberSettings.PageRotation = 45;
+            appSettings.Save(xmlSettings);
+            Assert.True(xmlSettings.Save(COCAppSettings.OBLARO_APP_SETTINGS_VERSION));
+
+            COCXmlSettings xmlSettings2 = new COCXmlSettings();
+            COCAppSettings appSettings2 = new COCAppSettings();
+            Assert.True(xmlSettings2.Open(strFile));
+            appSettings2.Load(xmlSettings2);
+
+            Assert.Equal(new object[] { @"C:\Cases\Jones", @"C:\Cases\Smith" }, appSettings2.MRU.ToArray());
+            Assert.Equal(appSettings.LoadLastCase, appSettings2.LoadLastCase);
+            Assert.Equal(Color.FromArgb(12, 34, 56).ToArgb(), appSettings2.DrawColor.ToArgb());
+            Assert.Equal(45.0, appSettings2.ScrubberSettings.PageRotation);
+        }
+
+        [Fact]
+        public void AppCmdLine_SavedByOneInstance_IsReadByTheNext()
+        {
+            COCAppCmdLine cmdLine = new COCAppCmdLine();
+            cmdLine.Folder = m_strFolder;
+            cmdLine.SetProperties(new string[] { @"D:\Cases\Smith v. Jones", "ignored" });
+            Assert.True(cmdLine.Save());
+
+            COCAppCmdLine received = new COCAppCmdLine();
+            received.Folder = m_strFolder;
+            Assert.True(received.Open(false));
+            Assert.Equal(@"D:\Cases\Smith v. Jones", received.CaseFolder);
+        }
+
+        [Fact]
+        public void AppCmdLine_OpenOfAFileWithoutCommandLine_ReportsTheFormattedError()
+        {
+            string strFile = Path.Combine(m_strFolder, "oblaro_cmdline.xml");
+            File.WriteAllText(strFile, "<oblaRo><other/></oblaRo>");
+            COCAppCmdLine cmdLine = new COCAppCmdLine();
+            string strError = null;
+            cmdLine.SysEventTrigger.ErrorEvent += delegate (object O, COCSysEventArgs Args) { strError = Args.Message; };
+            cmdLine.Folder = m_strFolder;
+
+            Assert.False(cmdLine.Open(false));
+            Assert.Equal(strFile + " is not a valid OblaRo command line file.", strError);
+        }
+
+        [Fact]
+        public void CommandParameters_AreFoundByEnumNameAndKeepTheirTypes()
+        {
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            cmdParameters.Add(EOCCommandParameters.AllowDuplicates, true);
+            cmdParameters.Add(EOCCommandParameters.FirstPGLN, 12005L);
+
+            Assert.True(cmdParameters["allowduplicates"].AsBoolean());
+            Assert.Equal(12005L, cmdParameters[EOCCommandParameters.FirstPGLN].AsLong());
+            Assert.Null(cmdParameters.Find(EOCCommandParameters.LastPGLN));
+        }
+
+        [Fact]
+        public void SourceFiles_AreKeptInNameThenExtensionOrder()
+        {
+            foreach (string strName in new string[] { "b.txt", "a.txt", "c.pdf", "a.pdf" })
+                File.WriteAllText(Path.Combine(m_strFolder, strName), "x");
+            COCSourceFiles sourceFiles = new COCSourceFiles();
+
+            Assert.Equal(4, sourceFiles.Fill(m_strFolder, "*.txt;*.pdf", true));
+            sourceFiles.Add(new COCSourceFile(Path.Combine(m_strFolder, "0.txt")));   // sorted in on add
+
+            string[] aNames = new string[sourceFiles.Count];
+            for (int i = 0; i < sourceFiles.Count; i++)
+                aNames[i] = Path.GetFileName(((COCSourceFile)sourceFiles.GetAt(i)).FullPath.Replace('\\', '/'));
+            Assert.Equal(new string[] { "0.txt", "a.pdf", "a.txt", "b.txt", "c.pdf" }, aNames);
+        }
+    }
+}
