@@ -47,7 +47,7 @@ namespace RENLAREL.OblaRo
                 licenseService.Save(xmlSettings);
 
                 if (status.IsActive())
-                    Application.Run(new CMainWnd(appSettings, cmdLine.CaseFolder));
+                    Application.Run(new CMainWnd(appSettings, cmdLine.CaseFolder, xmlSettings));
             }
 
             appSettings.Save(xmlSettings);

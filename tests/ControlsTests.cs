@@ -257,7 +257,7 @@ namespace OblaRo.Tests
             System.Collections.Generic.List<EFenbeRixCtrlEvents> events = new System.Collections.Generic.List<EFenbeRixCtrlEvents>();
             tuner.FenbeRixCtrlEvent += delegate (object s, CFenbeRixCtrlArgs e) { events.Add(e.EventId); };
             COCXmlDesignation desig = new COCXmlDesignation();
-            desig.StartTime = 1.0; desig.StopTime = 3.0;
+            desig.StartTime = 1.0; desig.StopTime = 3.0; desig.HasText = false;   // a clip, tuned by time only
             COCXmlLink link = new COCXmlLink();
             link.VideoPos = 2.0;
             desig.Links.Add(link);
@@ -306,7 +306,7 @@ namespace OblaRo.Tests
         {
             CFenbeRixLinksCtrl links = new CFenbeRixLinksCtrl();
             COCXmlDesignation desig = new COCXmlDesignation();
-            desig.StartTime = 0; desig.StopTime = 60;
+            desig.StartTime = 0; desig.StopTime = 60; desig.HasText = false;
             COCXmlLink first = new COCXmlLink();
             first.VideoPos = 10; first.SourceMediaID = "DOC-1";
             desig.Links.Add(first);

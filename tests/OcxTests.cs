@@ -148,7 +148,7 @@ namespace OblaRo.Tests
             while (video.OcxState == EOcxViewerStates.Playing && DateTime.Now < tEnd)
                 Application.DoEvents();
 
-            Assert.Equal(new[] { EOcxViewerStates.Unloaded, EOcxViewerStates.Loaded, EOcxViewerStates.Playing, EOcxViewerStates.Stopped }, states);
+            Assert.Equal(new[] { EOcxViewerStates.Unloaded, EOcxViewerStates.Loaded, EOcxViewerStates.Playing, EOcxViewerStates.Stopped }, states.ToArray());
             Assert.Equal(1.5, video.OcxPosition, 2);
         }
     }

@@ -132,7 +132,7 @@ namespace RENLAREL.OblaRo.Boxes
 					FillWMVProfiles();
 					m_ccUseHighlighter.Checked = m_exportSettings.UseHighlightersInClosedCaptions;
 					m_ccIncludeCheck.Checked = m_exportSettings.IncludeClosedCaptions;
-					EClosedCaptionFormats format = EClosedCaptionFormats.WebVTT;
+					EClosedCaptionFormats format = EClosedCaptionFormats.WEBVTT;
 					// When parsing fails, TryParse sets format to the enum's zero value, so the
 					// combo falls back to index 0. A numeric string also parses, and an index
 					// beyond the three items makes the next assignment throw, which fails the

@@ -157,5 +157,6 @@ namespace RENLAREL.OblaRo.CSLib
     AddToLiveNotebook,
     AddToActivePresentation, 
     OptimizePageNow, 
+    AddMediaBarItems,
   }
 }

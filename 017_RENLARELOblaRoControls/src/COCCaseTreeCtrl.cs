@@ -55,5 +55,16 @@ namespace RENLAREL.OblaRo.Controls
 		{
 			return ( COCCaseTreeNode ) base.GetNode() ;
 		}
+		// sets each node's expansion indicator again, so a node whose children were cleared
+		// checks for them anew on its next expand ...
+		public void ResetExpansionIndicator( Infragistics.Win.UltraWinTree.TreeNodesCollection aNodes, bool bRecursive )
+		{
+			foreach( Infragistics.Win.UltraWinTree.UltraTreeNode node in aNodes )
+			{
+				node.Override.ShowExpansionIndicator = node.Override.ShowExpansionIndicator ;
+				if ( bRecursive && node.Nodes != null )
+					ResetExpansionIndicator( node.Nodes, true ) ;
+			}
+		}
 	}
 }

@@ -22,7 +22,7 @@ namespace RENLAREL.OblaRo.Database
 		
 		public virtual RENLAREL.OblaRo.CSLib.EOCDataTypes GetDataType()
 		{
-			return RENLAREL.OblaRo.CSLib.EOCDataTypes.NONE;
+			return RENLAREL.OblaRo.CSLib.EOCDataTypes.Unknown;
 		}
 		
 		public virtual string GetKeyId()
@@ -297,12 +297,12 @@ namespace RENLAREL.OblaRo.Database
 		
 		public override RENLAREL.OblaRo.CSLib.EOCDataTypes GetDataType()
 		{
-			return RENLAREL.OblaRo.CSLib.EOCDataTypes.DATA_RECORD;
+			return RENLAREL.OblaRo.CSLib.EOCDataTypes.Media;
 		}
 		
 		public virtual RENLAREL.OblaRo.CSLib.EOCMediaLevels GetMediaLevel()
 		{
-			return RENLAREL.OblaRo.CSLib.EOCMediaLevels.NONE;
+			return RENLAREL.OblaRo.CSLib.EOCMediaLevels.None;
 		}
 		
 		public virtual System.DateTime GetCreatedOn()
@@ -362,7 +362,7 @@ namespace RENLAREL.OblaRo.Database
 			if ((GetParent() != null)) {
 				return GetParent().MediaType;
 			}
-			return RENLAREL.OblaRo.CSLib.EOCMediaTypes.NONE;
+			return RENLAREL.OblaRo.CSLib.EOCMediaTypes.Unknown;
 		}
 		
 		public virtual RENLAREL.OblaRo.CSLib.EOCRelationships GetRelationship(CCxCaseRecord caseRecord, bool bCheckGrandparent)
@@ -402,38 +402,38 @@ namespace RENLAREL.OblaRo.Database
 				}
 			}
 			if ((object.ReferenceEquals(this, caseRecord) == true)) {
-				return RENLAREL.OblaRo.CSLib.EOCRelationships.SELF;
+				return RENLAREL.OblaRo.CSLib.EOCRelationships.Same;
 			}
 			else {
 				if (((thisParent != null) 
 						&& (object.ReferenceEquals(thisParent, caseRecord) == true))) {
-					return RENLAREL.OblaRo.CSLib.EOCRelationships.PARENT;
+					return RENLAREL.OblaRo.CSLib.EOCRelationships.Parent;
 				}
 				else {
 					if (((this == recordParent) 
 								|| ((recordParent == null) 
 								&& ((this.GetCxChildren() != null) 
 								&& (this.GetCxChildren().Contains(caseRecord) == true))))) {
-						return RENLAREL.OblaRo.CSLib.EOCRelationships.CHILD;
+						return RENLAREL.OblaRo.CSLib.EOCRelationships.Child;
 					}
 					else {
 						if (((thisParent != null) 
 									&& ((recordParent != null) 
 									&& (object.ReferenceEquals(thisParent, recordParent) == true)))) {
-							return RENLAREL.OblaRo.CSLib.EOCRelationships.SIBLING;
+							return RENLAREL.OblaRo.CSLib.EOCRelationships.None;
 						}
 						else {
 							if (((this == recordGrandpa) 
 										|| ((this == recordGreatgrandpa) 
 										|| (this == recordGreatgreatgrandpa)))) {
-								return RENLAREL.OblaRo.CSLib.EOCRelationships.DESCENDANT;
+								return RENLAREL.OblaRo.CSLib.EOCRelationships.Grandchild;
 							}
 							else {
 								if ((bCheckGrandparent == true)) {
 									if (((caseRecord == thisGrandpa) 
 												|| ((caseRecord == thisGreatgrandpa) 
 												|| (caseRecord == thisGreatgreatgrandpa)))) {
-										return RENLAREL.OblaRo.CSLib.EOCRelationships.COUSIN;
+										return RENLAREL.OblaRo.CSLib.EOCRelationships.Grandparent;
 									}
 								}
 							}
@@ -441,7 +441,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 				}
 			}
-			return RENLAREL.OblaRo.CSLib.EOCRelationships.NONE;
+			return RENLAREL.OblaRo.CSLib.EOCRelationships.None;
 		}
 		
 		public virtual bool IsDescendant(CCxCaseRecord caseRecord)
@@ -534,13 +534,13 @@ namespace RENLAREL.OblaRo.Database
 		
 		public virtual void FillPropertiesBag(RENLAREL.OblaRo.CSLib.COCProperties propertyBag)
 		{
-			propertyBag.Add(OCCASE_RECORD_PROP_AUTOID, "Database Id", m_lAutoId, RENLAREL.OblaRo.CSLib.EOCPropertyCategories.READ_ONLY, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.NONE);
-			propertyBag.Add(OCCASE_RECORD_PROP_CASE_ID, "Case Id", this.Collection.Database.GetUniqueId(this), RENLAREL.OblaRo.CSLib.EOCPropertyCategories.READ_ONLY, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.NONE);
-			propertyBag.Add(OCCASE_RECORD_PROP_ATTRIBUTES, "Flags", m_lFlags, RENLAREL.OblaRo.CSLib.EOCPropertyCategories.READ_ONLY, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.NONE);
-			propertyBag.Add(OCCASE_RECORD_PROP_CREATED_BY, "Created By", this.Collection.Database.GetUserName(m_lCreatedBy), RENLAREL.OblaRo.CSLib.EOCPropertyCategories.READ_ONLY, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.NONE);
-			propertyBag.Add(OCCASE_RECORD_PROP_CREATED_ON, "Created On", m_tsCreatedOn, RENLAREL.OblaRo.CSLib.EOCPropertyCategories.READ_ONLY, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.NONE);
-			propertyBag.Add(OCCASE_RECORD_PROP_MODIFIED_BY, "Modified By", this.Collection.Database.GetUserName(m_lModifiedBy), RENLAREL.OblaRo.CSLib.EOCPropertyCategories.READ_ONLY, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.NONE);
-			propertyBag.Add(OCCASE_RECORD_PROP_MODIFIED_ON, "Modified On", m_tsModifiedOn, RENLAREL.OblaRo.CSLib.EOCPropertyCategories.READ_ONLY, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.NONE);
+			propertyBag.Add(OCCASE_RECORD_PROP_AUTOID, "Database Id", m_lAutoId, RENLAREL.OblaRo.CSLib.EOCPropertyCategories.Database, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.None);
+			propertyBag.Add(OCCASE_RECORD_PROP_CASE_ID, "Case Id", this.Collection.Database.GetUniqueId(this), RENLAREL.OblaRo.CSLib.EOCPropertyCategories.Database, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.None);
+			propertyBag.Add(OCCASE_RECORD_PROP_ATTRIBUTES, "Flags", m_lFlags, RENLAREL.OblaRo.CSLib.EOCPropertyCategories.Database, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.None);
+			propertyBag.Add(OCCASE_RECORD_PROP_CREATED_BY, "Created By", this.Collection.Database.GetUserName(m_lCreatedBy), RENLAREL.OblaRo.CSLib.EOCPropertyCategories.Database, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.None);
+			propertyBag.Add(OCCASE_RECORD_PROP_CREATED_ON, "Created On", m_tsCreatedOn, RENLAREL.OblaRo.CSLib.EOCPropertyCategories.Database, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.None);
+			propertyBag.Add(OCCASE_RECORD_PROP_MODIFIED_BY, "Modified By", this.Collection.Database.GetUserName(m_lModifiedBy), RENLAREL.OblaRo.CSLib.EOCPropertyCategories.Database, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.None);
+			propertyBag.Add(OCCASE_RECORD_PROP_MODIFIED_ON, "Modified On", m_tsModifiedOn, RENLAREL.OblaRo.CSLib.EOCPropertyCategories.Database, RENLAREL.OblaRo.CSLib.EOCPropGridEditors.None);
 		}
 		
 		public virtual int GetPropertyId(string strName)
@@ -1100,8 +1100,12 @@ namespace RENLAREL.OblaRo.Database
 			string strSQL = GetSQLFlush();
 			bool bSuccess = true;
 			if (((Database != null) && (strSQL != null) && (strSQL.Length > 0))) {
-				if (((bSuccess = Database.Execute(strSQL)) == false)) {
-					FireError("Flush", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_FLUSH_FAILED, TableName, strSQL), null);
+				try {
+					bSuccess = Database.Execute(strSQL);
+				}
+				catch (System.Exception e) {
+					FireError("Flush", ErrFormatter.Message(COCBaseDatabase.EF_RECORDS_FLUSH_EX, TableName, strSQL), e, null);
+					bSuccess = false;
 				}
 			}
 			Clear();

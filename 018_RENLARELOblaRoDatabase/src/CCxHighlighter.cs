@@ -32,12 +32,12 @@ namespace RENLAREL.OblaRo.Database
 
         public override EOCDataTypes GetDataType()
         {
-            return EOCDataTypes.DATA_HIGHLIGHTER;
+            return EOCDataTypes.Highlighter;
         }
 
         public override EOCMediaLevels GetMediaLevel()
         {
-            return EOCMediaLevels.MEDIA_LEVEL_UNKNOWN;
+            return EOCMediaLevels.None;
         }
 
         /// <summary>
@@ -156,10 +156,10 @@ namespace RENLAREL.OblaRo.Database
         //================ Property-bag support
         public override void FillPropertiesBag(COCProperties propertyBag)
         {
-            propertyBag.Add(HIGHLIGHTER_PROP_ID, "Highlighter Id", AutoId, EOCPropertyCategories.PROPERTY_CATEGORY_MEDIA, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-            propertyBag.Add(HIGHLIGHTER_PROP_GROUP_ID, "Highlighter Group", m_eGroupID, EOCPropertyCategories.PROPERTY_CATEGORY_MEDIA, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-            propertyBag.Add(HIGHLIGHTER_PROP_DESCRIPTION, "Highlighter Description", Description, EOCPropertyCategories.PROPERTY_CATEGORY_MEDIA, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-            propertyBag.Add(HIGHLIGHTER_PROP_SYS_COLOR, "Highlighter Color", SysColor, EOCPropertyCategories.PROPERTY_CATEGORY_MEDIA, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
+            propertyBag.Add(HIGHLIGHTER_PROP_ID, "Highlighter Id", AutoId, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+            propertyBag.Add(HIGHLIGHTER_PROP_GROUP_ID, "Highlighter Group", m_eGroupID, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+            propertyBag.Add(HIGHLIGHTER_PROP_DESCRIPTION, "Highlighter Description", Description, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+            propertyBag.Add(HIGHLIGHTER_PROP_SYS_COLOR, "Highlighter Color", SysColor, EOCPropertyCategories.Media, EOCPropGridEditors.None);
         }
 
         public override void RefreshProperty(COCProperty ocProperty)

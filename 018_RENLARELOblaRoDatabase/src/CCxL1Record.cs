@@ -86,29 +86,29 @@ namespace RENLAREL.OblaRo.Database
         {
             get
             {
-                return GetFlag(EOCFlags.L1FLAG_PUSH);
+                return GetFlag((long)EOCL1Flags.Playlist);
             }
         }
         public bool PDFSourced
         {
             get
             {
-                return GetFlag(EOCFlags.L1FLAG_PDFSOURCED);
+                return GetFlag((long)EOCL1Flags.PDFSourced);
             }
             set
             {
-                SetFlag(EOCFlags.L1FLAG_PDFSOURCED, value);
+                SetFlag((long)EOCL1Flags.PDFSourced, value);
             }
         }
         public bool PresentationTypeFixed
         {
             get
             {
-                return GetFlag(EOCFlags.L1FLAG_VIDEOLIST_LOCK);
+                return GetFlag((long)EOCL1Flags.PresentationTypeFixed);
             }
             set
             {
-                SetFlag(EOCFlags.L1FLAG_VIDEOLIST_LOCK, value);
+                SetFlag((long)EOCL1Flags.PresentationTypeFixed, value);
             }
         }
         // Transcript
@@ -333,11 +333,11 @@ namespace RENLAREL.OblaRo.Database
         }
         public override EOCMediaLevels GetMediaLevel()
         {
-            return EOCMediaLevels.Level1;
+            return EOCMediaLevels.L1;
         }
         public override EOCDataTypes GetDataType()
         {
-            return EOCDataTypes.Video; 
+            return EOCDataTypes.Media; 
         }
         public override string GetDefaultName()
         {
@@ -385,51 +385,51 @@ namespace RENLAREL.OblaRo.Database
             base.FillPropertiesBag(propertyBag);
             switch (m_eMediaType)
             {
-                case EOCMediaTypes.Image   :
+                case EOCMediaTypes.AudioVisual   :
                 case EOCMediaTypes.Document:
-                    propertyBag.Add(L1_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_ID, "ID", m_strMediaId, EOCPropertyCategories.MetaData, EOCPropGridEditors.Text);
-                    propertyBag.Add((int)ENamePropIds.Name, "Name", m_strName, EOCPropertyCategories.MetaData, EOCPropGridEditors.Text);
-                    propertyBag.Add(L1_PROP_RELATIVE_PATH, "Relative Path", RelativePath, EOCPropertyCategories.MetaData, EOCPropGridEditors.FilePath);
-                    propertyBag.Add(L1_PROP_MEDIA_TYPE, "Media Type", m_eMediaType, EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_MEDIA_PATH, "Media Path", Database.GetFolderSpec(this), EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    if (MediaType == EOCMediaTypes.Image)
+                    propertyBag.Add(L1_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_ID, "ID", m_strMediaId, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
+                    propertyBag.Add(OCCASE_RECORD_PROP_NAME, "Name", m_strName, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
+                    propertyBag.Add(L1_PROP_RELATIVE_PATH, "Relative Path", RelativePath, EOCPropertyCategories.Media, EOCPropGridEditors.Custom);
+                    propertyBag.Add(L1_PROP_MEDIA_TYPE, "Media Type", m_eMediaType, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_MEDIA_PATH, "Media Path", Database.GetFolderSpec(this), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    if (MediaType == EOCMediaTypes.AudioVisual)
                     {
-                        propertyBag.Add(L1_PROP_DURATION, "Duration", COCHelper.SecondsToString(GetDuration()), EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
+                        propertyBag.Add(L1_PROP_DURATION, "Duration", COCHelper.SecondsToString(GetDuration()), EOCPropertyCategories.Media, EOCPropGridEditors.None);
                     }
                     else
                     {
-                        propertyBag.Add(L1_PROP_PDF_SOURCED, "PDFSourced", PDFSourced, EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
+                        propertyBag.Add(L1_PROP_PDF_SOURCED, "PDFSourced", PDFSourced, EOCPropertyCategories.Media, EOCPropGridEditors.None);
                     }
-                    propertyBag.Add(L1_PROP_ROOT_PATH, "Case Media Path", Database.GetCasePath(this), EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.AppSettings, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_FIRST_FILE, "First File", Filename, EOCPropertyCategories.AppSettings, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_REGISTERED_FROM, "Registered From", m_strRegisteredFrom, EOCPropertyCategories.AppSettings, EOCPropGridEditors.ReadOnlyText);
+                    propertyBag.Add(L1_PROP_ROOT_PATH, "Case Media Path", Database.GetCasePath(this), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_FIRST_FILE, "First File", Filename, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_REGISTERED_FROM, "Registered From", m_strRegisteredFrom, EOCPropertyCategories.Database, EOCPropGridEditors.None);
                     break;
-                case EOCMediaTypes.Video   :
-                    propertyBag.Add(L1_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add((int)ENamePropIds.Name, "Name", m_strName, EOCPropertyCategories.MetaData, EOCPropGridEditors.Text);
-                    propertyBag.Add(L1_PROP_MEDIA_TYPE, "Media Type", m_eMediaType, EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_ID, "ID", m_strMediaId, EOCPropertyCategories.MetaData, EOCPropGridEditors.Text);
+                case EOCMediaTypes.Presentation   :
+                    propertyBag.Add(L1_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    propertyBag.Add(OCCASE_RECORD_PROP_NAME, "Name", m_strName, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
+                    propertyBag.Add(L1_PROP_MEDIA_TYPE, "Media Type", m_eMediaType, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_ID, "ID", m_strMediaId, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
                     fSeconds = GetDuration();
                     if (fSeconds >= 0)
-                        propertyBag.Add(L1_PROP_DURATION, "Duration", COCHelper.SecondsToString(fSeconds), EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
+                        propertyBag.Add(L1_PROP_DURATION, "Duration", COCHelper.SecondsToString(fSeconds), EOCPropertyCategories.Media, EOCPropGridEditors.None);
                     else
-                        propertyBag.Add(L1_PROP_DURATION, "Duration", "Manual", EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_PLAYLIST, "Playlist", Playlist, EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.AppSettings, EOCPropGridEditors.ReadOnlyText);
+                        propertyBag.Add(L1_PROP_DURATION, "Duration", "Manual", EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_PLAYLIST, "Playlist", Playlist, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.Database, EOCPropGridEditors.None);
                     break;
                 case EOCMediaTypes.Deposition   :
-                    propertyBag.Add(L1_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add((int)ENamePropIds.Name, "Name", m_strName, EOCPropertyCategories.MetaData, EOCPropGridEditors.Text);
-                    propertyBag.Add(L1_PROP_RELATIVE_PATH, "Relative Path", RelativePath, EOCPropertyCategories.MetaData, EOCPropGridEditors.FilePath);
-                    propertyBag.Add(L1_PROP_MEDIA_TYPE, "Media Type", m_eMediaType, EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_ID, "ID", m_strMediaId, EOCPropertyCategories.MetaData, EOCPropGridEditors.Text);
-                    propertyBag.Add(L1_PROP_DURATION, "Duration", COCHelper.SecondsToString(GetDuration()), EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_ROOT_PATH, "Case Video Path", Database.GetCasePath(EOCMediaTypes.Deposition), EOCPropertyCategories.MetaData, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.AppSettings, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_FIRST_FILE, "First File", Filename, EOCPropertyCategories.AppSettings, EOCPropGridEditors.ReadOnlyText);
-                    propertyBag.Add(L1_PROP_REGISTERED_FROM, "Registered From", m_strRegisteredFrom, EOCPropertyCategories.AppSettings, EOCPropGridEditors.ReadOnlyText);
+                    propertyBag.Add(L1_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    propertyBag.Add(OCCASE_RECORD_PROP_NAME, "Name", m_strName, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
+                    propertyBag.Add(L1_PROP_RELATIVE_PATH, "Relative Path", RelativePath, EOCPropertyCategories.Media, EOCPropGridEditors.Custom);
+                    propertyBag.Add(L1_PROP_MEDIA_TYPE, "Media Type", m_eMediaType, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_ID, "ID", m_strMediaId, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
+                    propertyBag.Add(L1_PROP_DURATION, "Duration", COCHelper.SecondsToString(GetDuration()), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_ROOT_PATH, "Case Video Path", Database.GetCasePath(EOCMediaTypes.Deposition), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_FIRST_FILE, "First File", Filename, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                    propertyBag.Add(L1_PROP_REGISTERED_FROM, "Registered From", m_strRegisteredFrom, EOCPropertyCategories.Database, EOCPropGridEditors.None);
                     if (GetCxTranscript() != null)
                         GetCxTranscript().FillPropertiesBag(propertyBag);
                     break;
@@ -580,7 +580,7 @@ namespace RENLAREL.OblaRo.Database
             {
                 case EOCMediaTypes.Document:
                     break;
-                case EOCMediaTypes.Image:
+                case EOCMediaTypes.AudioVisual:
                 case EOCMediaTypes.Deposition:
                     if ((CxL2Records == null) || (CxL2Records.Count == 0))
                         Fill();
@@ -589,7 +589,7 @@ namespace RENLAREL.OblaRo.Database
                     foreach (CCxL2Record cxL2 in CxL2Records)
                          fSeconds += cxL2.GetDuration();
                     break;
-                case EOCMediaTypes.Video:
+                case EOCMediaTypes.Presentation:
                     if ((CxL2Records == null) || (CxL2Records.Count == 0))
                         Fill();
 
@@ -600,8 +600,8 @@ namespace RENLAREL.OblaRo.Database
                             switch (CxL2Records[iIndex].GetSource().MediaType)
                             {
                                 case EOCMediaTypes.Clip:
-                                case EOCMediaTypes.Sound:
-                                case EOCMediaTypes.Scene:
+                                case EOCMediaTypes.Segment:
+                                case EOCMediaTypes.Designation:
                                     fSeconds += CxL2Records[iIndex].GetSource().GetDuration();
                                     break;
 
@@ -622,19 +622,19 @@ namespace RENLAREL.OblaRo.Database
         }
         public void SetPlaylistFlag(bool bPlaylist)
         {
-           SetFlag(EOCFlags.L1FLAG_PUSH, bPlaylist);
+           SetFlag((long)EOCL1Flags.Playlist, bPlaylist);
         }
         public void SetPlaylistFlag()
         {
             if (!PresentationTypeFixed)
-                SetFlag(EOCFlags.L1FLAG_PUSH, CheckPlaylistFromChildren());
+                SetFlag((long)EOCL1Flags.Playlist, CheckPlaylistFromChildren());
         }
         public override bool CanBeCleaned(bool bFill)
         {
             switch (MediaType)
             {
                 case EOCMediaTypes.Document:
-                case EOCMediaTypes.Video:
+                case EOCMediaTypes.Presentation:
                     if (ChildCount > 0)
                     {
                         if (CxL2Records.Count == 0)
@@ -672,13 +672,13 @@ namespace RENLAREL.OblaRo.Database
                     return GetText(EOCTextModes.Name);
             }
 
-            return GetText(EOCTextModes.ID);
+            return GetText(EOCTextModes.MediaId);
         }
         public override string GetText(EOCTextModes eMode)
         {
             string strText = "";
 
-            if ((((int)eMode) & (int)EOCTextModes.ID) == (int)EOCTextModes.ID)
+            if ((((int)eMode) & (int)EOCTextModes.MediaId) == (int)EOCTextModes.MediaId)
                 strText = m_strMediaId;
 
             if ((((int)eMode) & (int)EOCTextModes.Name) == (int)EOCTextModes.Name)
@@ -700,7 +700,7 @@ namespace RENLAREL.OblaRo.Database
             CCxL2Record cxScene = null;
 
             if (Database != null)
-                if (MediaType == EOCMediaTypes.Video)
+                if (MediaType == EOCMediaTypes.Presentation)
                     cxScene = Database.GetSceneFromSource(this, cxSource);
 
             return cxScene;
@@ -710,7 +710,7 @@ namespace RENLAREL.OblaRo.Database
             CCxL2Record cxScene = null;
 
             if (Database != null)
-                if (MediaType == EOCMediaTypes.Video)
+                if (MediaType == EOCMediaTypes.Presentation)
                     cxScene = Database.GetSceneFromLink(this, cxLink);
 
             return cxScene;
@@ -719,7 +719,7 @@ namespace RENLAREL.OblaRo.Database
         {
             bool bResult = false;
 
-            if (MediaType == EOCMediaTypes.Video)
+            if (MediaType == EOCMediaTypes.Presentation)
             {
                 if (PresentationTypeFixed)
                     bResult = Playlist;
@@ -739,7 +739,7 @@ namespace RENLAREL.OblaRo.Database
                                 break;
                             }
 
-                            if (cxL2.GetSource().MediaType != EOCMediaTypes.Scene)
+                            if (cxL2.GetSource().MediaType != EOCMediaTypes.Designation)
                             {
                                 bResult = false;
                                 break;
@@ -842,7 +842,7 @@ namespace RENLAREL.OblaRo.Database
                 iCount = cxScenes.Count;
                 foreach(CCxL2Record cxL2 in CxL2Records)
                     if (cxL2.GetSource() != null)
-                        if (cxL2.GetSource().MediaType == EOCMediaTypes.Scene)
+                        if (cxL2.GetSource().MediaType == EOCMediaTypes.Designation)
                             cxScenes.AddList(cxL2);
 
                 iAddedCount = cxScenes.Count - iCount;

@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using System.Data.Common;
 
 using RENLAREL.OblaRo.CSLib;
 using RENLAREL.OblaRo.CSLib.Xml;
@@ -193,7 +193,7 @@ namespace RENLAREL.OblaRo.Database
 
             if (base.Update(baseRecord) == true)
             {
-                if (((CCxL1Record)baseRecord).MediaType == EOCMediaTypes.Transcript)
+                if (((CCxL1Record)baseRecord).MediaType == EOCMediaTypes.Deposition)
                 {
                     cxTranscripts = ((CCxL1Record)baseRecord).CxTranscripts;
                     if (cxTranscripts != null && cxTranscripts.Count > 0)
@@ -214,7 +214,7 @@ namespace RENLAREL.OblaRo.Database
 
             if (base.Delete(baseRecord) == true)
             {
-                if (((CCxL1Record)baseRecord).MediaType == EOCMediaTypes.Transcript)
+                if (((CCxL1Record)baseRecord).MediaType == EOCMediaTypes.Deposition)
                 {
                     cxTranscript = ((CCxL1Record)baseRecord).CxTranscript;
                     if (cxTranscript != null && cxTranscript.Collection != null)
@@ -252,7 +252,7 @@ namespace RENLAREL.OblaRo.Database
 
 				return 0;
 			}
-			catch(OleDbException)
+			catch(DbException)
 			{
 				return 1;
 			}
@@ -319,7 +319,7 @@ namespace RENLAREL.OblaRo.Database
 
                 return true;
             }
-            catch (OleDbException oleEx)
+            catch (DbException oleEx)
             {
                 FireError("Exchange", ErrFormatter.Message(69, TableName, bSetFields), oleEx, GetErrorItems(baseRecord));
             }
@@ -349,7 +349,7 @@ namespace RENLAREL.OblaRo.Database
                     break;
 
                 case eFields.MediaType:
-                    ocField.Value = EOCMediaTypes.None;
+                    ocField.Value = EOCMediaTypes.Unknown;
                     break;
 
                 case eFields.ID:

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
 
 
 using RENLAREL.OblaRo.CSLib;
@@ -220,19 +220,19 @@ namespace RENLAREL.OblaRo.Database
 
 		public override EOCDataTypes GetDataType()
 		{
-			return EOCDataTypes.Repeats;
+			return EOCDataTypes.Media;
 		}
 
 		public override EOCMediaLevels GetMediaLevel()
 		{
-			return EOCMediaLevels.LevelTwo;
+			return EOCMediaLevels.L2;
 		}
 
 		public override CCxCaseRecords GetCxChildren()
 		{
-			if (MediaType == EOCMediaTypes.Designation && GetSource() != null)
+			if (MediaType == EOCMediaTypes.Scene && GetSource() != null)
 			{
-				if (GetSource().MediaType == EOCMediaTypes.Playlist || GetSource().MediaType == EOCMediaTypes.CompositePlaylist)
+				if (GetSource().MediaType == EOCMediaTypes.Designation || GetSource().MediaType == EOCMediaTypes.Clip)
 				{
 					return GetSource().GetCxChildren();
 				}
@@ -242,9 +242,9 @@ namespace RENLAREL.OblaRo.Database
 
 		public override long GetChildCount()
 		{
-			if (MediaType == EOCMediaTypes.Designation && GetSource() != null)
+			if (MediaType == EOCMediaTypes.Scene && GetSource() != null)
 			{
-				if (GetSource().MediaType == EOCMediaTypes.Playlist || GetSource().MediaType == EOCMediaTypes.CompositePlaylist)
+				if (GetSource().MediaType == EOCMediaTypes.Designation || GetSource().MediaType == EOCMediaTypes.Clip)
 				{
 					return GetSource().GetChildCount();
 				}
@@ -263,71 +263,71 @@ namespace RENLAREL.OblaRo.Database
 			base.FillPropertiesBag(propertyBag);
 			switch (m_eMediaType)
 			{
-				case (EOCMediaTypes.File):
-					propertyBag.Add(L2_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(7, "Name", m_strName, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditText);
+				case (EOCMediaTypes.Page):
+					propertyBag.Add(L2_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(7, "Name", m_strName, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
 
-					propertyBag.Add(L2_PROP_BATES_NUMBER, "Bates", m_batesNumber, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditText);
-					propertyBag.Add(L2_PROP_MEDIA_TYPE, "Type", m_eMediaType, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_MEDIA_PATH, "Path", GetFileSpec(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_FILENAME, "Filename", GetFileName(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_DISPLAY_ORDER, "Order", m_lDisplayOrder, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_SCANNED, "Scanned", Scanned, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.PropCatInfo, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_BARCODE_ID, "Barcode Id", m_lBarcodeId, EOCPropertyCategories.PropCatInfo, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_REGISTERED_FROM, "Registered From", CxL1.RegisteredFrom, EOCPropertyCategories.PropCatInfo, EOCPropGridEditors.PropEditNone);
+					propertyBag.Add(L2_PROP_BATES_NUMBER, "Bates", m_batesNumber, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
+					propertyBag.Add(L2_PROP_MEDIA_TYPE, "Type", m_eMediaType, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_MEDIA_PATH, "Path", GetFileSpec(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_FILENAME, "Filename", GetFileName(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_DISPLAY_ORDER, "Order", m_lDisplayOrder, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_SCANNED, "Scanned", Scanned, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_BARCODE_ID, "Barcode Id", m_lBarcodeId, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_REGISTERED_FROM, "Registered From", CxL1.RegisteredFrom, EOCPropertyCategories.Database, EOCPropGridEditors.None);
 					break;
-				case (EOCMediaTypes.VideoFile):
-					if (CxL1.MediaType == EOCMediaTypes.Video)
+				case (EOCMediaTypes.Segment):
+					if (CxL1.MediaType == EOCMediaTypes.AudioVisual)
 					{
-						propertyBag.Add(L2_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-						propertyBag.Add(7, "Name", m_strName, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditText);
-						propertyBag.Add(L2_PROP_BATES_NUMBER, "Bates", m_batesNumber, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditText);
+						propertyBag.Add(L2_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+						propertyBag.Add(7, "Name", m_strName, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
+						propertyBag.Add(L2_PROP_BATES_NUMBER, "Bates", m_batesNumber, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
 
-						propertyBag.Add(L2_PROP_MEDIA_TYPE, "Type", m_eMediaType, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-						propertyBag.Add(L2_PROP_MEDIA_PATH, "Path", GetFileSpec(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-						propertyBag.Add(L2_PROP_FILENAME, "Filename", GetFileName(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-						propertyBag.Add(L2_PROP_DISPLAY_ORDER, "Order", m_lDisplayOrder, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-						propertyBag.Add(L2_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.PropCatInfo, EOCPropGridEditors.PropEditNone);
-						propertyBag.Add(L2_PROP_BARCODE_ID, "Barcode Id", m_lBarcodeId, EOCPropertyCategories.PropCatInfo, EOCPropGridEditors.PropEditNone);
-						propertyBag.Add(L2_PROP_REGISTERED_FROM, "Registered From", CxL1.RegisteredFrom, EOCPropertyCategories.PropCatInfo, EOCPropGridEditors.PropEditNone);
+						propertyBag.Add(L2_PROP_MEDIA_TYPE, "Type", m_eMediaType, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+						propertyBag.Add(L2_PROP_MEDIA_PATH, "Path", GetFileSpec(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+						propertyBag.Add(L2_PROP_FILENAME, "Filename", GetFileName(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+						propertyBag.Add(L2_PROP_DISPLAY_ORDER, "Order", m_lDisplayOrder, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+						propertyBag.Add(L2_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+						propertyBag.Add(L2_PROP_BARCODE_ID, "Barcode Id", m_lBarcodeId, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+						propertyBag.Add(L2_PROP_REGISTERED_FROM, "Registered From", CxL1.RegisteredFrom, EOCPropertyCategories.Database, EOCPropGridEditors.None);
 						if (GetCxLimit() != null)
 						{
 							GetCxLimit().FillPropertiesBag(propertyBag, true, false, true, false);
 						}
-						propertyBag.Add(L2_PROP_DURATION, "Duration", COCHelper.SecondsToString(GetDuration()), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
+						propertyBag.Add(L2_PROP_DURATION, "Duration", COCHelper.SecondsToString(GetDuration()), EOCPropertyCategories.Media, EOCPropGridEditors.None);
 					}
 					else
 					{
-						propertyBag.Add(L2_PROP_MEDIA_TYPE, "Type", m_eMediaType, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-						propertyBag.Add(L2_PROP_MEDIA_PATH, "Path", GetFileSpec(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-						propertyBag.Add(7, "Name", m_strName, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditText);
-						propertyBag.Add(L2_PROP_BATES_NUMBER, "Bates", m_batesNumber, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditText);
+						propertyBag.Add(L2_PROP_MEDIA_TYPE, "Type", m_eMediaType, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+						propertyBag.Add(L2_PROP_MEDIA_PATH, "Path", GetFileSpec(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+						propertyBag.Add(7, "Name", m_strName, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
+						propertyBag.Add(L2_PROP_BATES_NUMBER, "Bates", m_batesNumber, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
 
-						propertyBag.Add(L2_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.PropCatInfo, EOCPropGridEditors.PropEditNone);
-						propertyBag.Add(L2_PROP_REGISTERED_FROM, "Registered From", CxL1.RegisteredFrom, EOCPropertyCategories.PropCatInfo, EOCPropGridEditors.PropEditNone);
+						propertyBag.Add(L2_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+						propertyBag.Add(L2_PROP_REGISTERED_FROM, "Registered From", CxL1.RegisteredFrom, EOCPropertyCategories.Database, EOCPropGridEditors.None);
 						if (GetCxLimit() != null)
 						{
 							GetCxLimit().FillPropertiesBag(propertyBag, true, true, true, true);
 						}
-						propertyBag.Add(L2_PROP_DURATION, "Duration", COCHelper.SecondsToString(GetDuration()), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
+						propertyBag.Add(L2_PROP_DURATION, "Duration", COCHelper.SecondsToString(GetDuration()), EOCPropertyCategories.Media, EOCPropGridEditors.None);
 					}
 					break;
-				case (EOCMediaTypes.Designation):
-					propertyBag.Add(L2_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_MEDIA_TYPE, "Type", m_eMediaType, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_DISPLAY_ORDER, "Order", m_lDisplayOrder, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_HIDDEN, "Hidden", Hidden, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditBool);
+				case (EOCMediaTypes.Scene):
+					propertyBag.Add(L2_PROP_BARCODE, "Barcode", Database.GetBarcode(this), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_MEDIA_TYPE, "Type", m_eMediaType, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_DISPLAY_ORDER, "Order", m_lDisplayOrder, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_HIDDEN, "Hidden", Hidden, EOCPropertyCategories.Media, EOCPropGridEditors.Boolean);
 					if (CxL1 != null && CxL1.Playlist)
 					{
-						propertyBag.Add(L2_PROP_AUTO_ADVANCE, "Auto Advance", (bool)!AutoAdvance, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditBool);
+						propertyBag.Add(L2_PROP_AUTO_ADVANCE, "Auto Advance", (bool)!AutoAdvance, EOCPropertyCategories.Media, EOCPropGridEditors.Boolean);
 					}
 					else
 					{
-						propertyBag.Add(L2_PROP_AUTO_ADVANCE, "Auto Advance", AutoAdvance, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditBool);
+						propertyBag.Add(L2_PROP_AUTO_ADVANCE, "Auto Advance", AutoAdvance, EOCPropertyCategories.Media, EOCPropGridEditors.Boolean);
 					}
-					propertyBag.Add(L2_PROP_WAIT_SECONDS, "Wait Seconds", WaitSeconds, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNumeric);
-					propertyBag.Add(L2_PROP_BARCODE_ID, "Barcode Id", m_lBarcodeId, EOCPropertyCategories.PropCatInfo, EOCPropGridEditors.PropEditNone);
+					propertyBag.Add(L2_PROP_WAIT_SECONDS, "Wait Seconds", WaitSeconds, EOCPropertyCategories.Media, EOCPropGridEditors.Integer);
+					propertyBag.Add(L2_PROP_BARCODE_ID, "Barcode Id", m_lBarcodeId, EOCPropertyCategories.Database, EOCPropGridEditors.None);
 
 					GetSourceProperties(propertyBag);
 					break;
@@ -338,8 +338,8 @@ namespace RENLAREL.OblaRo.Database
 		{
 			CCxCaseRecord cxSource = null;
 
-			propertyBag.Add(L2_PROP_SOURCE_ID, "Source", SourceId, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-			propertyBag.Add(L2_PROP_SOURCE_TYPE, "Source Type", SourceType, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
+			propertyBag.Add(L2_PROP_SOURCE_ID, "Source", SourceId, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+			propertyBag.Add(L2_PROP_SOURCE_TYPE, "Source Type", SourceType, EOCPropertyCategories.Media, EOCPropGridEditors.None);
 
 			if ((cxSource = GetSource()) == null)
 			{
@@ -348,38 +348,38 @@ namespace RENLAREL.OblaRo.Database
 
 			switch (cxSource.MediaType)
 			{
-				case (EOCMediaTypes.File):
-				case (EOCMediaTypes.Image):
+				case (EOCMediaTypes.Page):
+				case (EOCMediaTypes.Treatment):
 
-					propertyBag.Add(L2_PROP_SOURCE_BARCODE, "Source Barcode", cxSource.GetBarcode(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_SOURCE_NAME, "Source Name", cxSource.Name, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_SOURCE_FILENAME, "Source Filename", cxSource.GetFileName(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_SOURCE_PATH, "Source Path", cxSource.GetFileSpec(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
+					propertyBag.Add(L2_PROP_SOURCE_BARCODE, "Source Barcode", cxSource.GetBarcode(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_SOURCE_NAME, "Source Name", cxSource.Name, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_SOURCE_FILENAME, "Source Filename", cxSource.GetFileName(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_SOURCE_PATH, "Source Path", cxSource.GetFileSpec(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
 					break;
 
-				case (EOCMediaTypes.VideoFile):
+				case (EOCMediaTypes.Segment):
 
-					propertyBag.Add(L2_PROP_SOURCE_BARCODE, "Source Barcode", cxSource.GetBarcode(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_SOURCE_NAME, "Source Name", cxSource.Name, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_SOURCE_FILENAME, "Source Filename", cxSource.GetFileName(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_SOURCE_PATH, "Source Path", cxSource.GetFileSpec(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_SOURCE_DURATION, "Source Duration", COCHelper.SecondsToString(cxSource.GetDuration()), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
+					propertyBag.Add(L2_PROP_SOURCE_BARCODE, "Source Barcode", cxSource.GetBarcode(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_SOURCE_NAME, "Source Name", cxSource.Name, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_SOURCE_FILENAME, "Source Filename", cxSource.GetFileName(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_SOURCE_PATH, "Source Path", cxSource.GetFileSpec(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_SOURCE_DURATION, "Source Duration", COCHelper.SecondsToString(cxSource.GetDuration()), EOCPropertyCategories.Media, EOCPropGridEditors.None);
 					if (((CCxL2Record)cxSource).GetCxLimit() != null)
 					{
 						((CCxL2Record)cxSource).GetCxLimit().FillPropertiesBag(propertyBag, true, false, true, false);
 					}
 					break;
 
-				case (EOCMediaTypes.Playlist):
-				case (EOCMediaTypes.CompositePlaylist):
+				case (EOCMediaTypes.Designation):
+				case (EOCMediaTypes.Clip):
 
-					propertyBag.Add(L2_PROP_SOURCE_FILENAME, "Source Filename", cxSource.GetFileName(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_SOURCE_NAME, "Source Name", cxSource.Name, EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_SOURCE_PATH, "Source Path", cxSource.GetFileSpec(), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
-					propertyBag.Add(L2_PROP_SOURCE_DURATION, "Source Duration", COCHelper.SecondsToString(cxSource.GetDuration()), EOCPropertyCategories.PropCatL2, EOCPropGridEditors.PropEditNone);
+					propertyBag.Add(L2_PROP_SOURCE_FILENAME, "Source Filename", cxSource.GetFileName(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_SOURCE_NAME, "Source Name", cxSource.Name, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_SOURCE_PATH, "Source Path", cxSource.GetFileSpec(), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+					propertyBag.Add(L2_PROP_SOURCE_DURATION, "Source Duration", COCHelper.SecondsToString(cxSource.GetDuration()), EOCPropertyCategories.Media, EOCPropGridEditors.None);
 					if (((CCxL3Record)cxSource).GetCxLimit() != null)
 					{
-						if (cxSource.MediaType == EOCMediaTypes.CompositePlaylist)
+						if (cxSource.MediaType == EOCMediaTypes.Clip)
 						{
 							((CCxL3Record)cxSource).GetCxLimit().FillPropertiesBag(propertyBag, true, false, true, false);
 						}
@@ -528,7 +528,7 @@ namespace RENLAREL.OblaRo.Database
 					break;
 				default:
 
-					if (m_eMediaType != EOCMediaTypes.File && GetCxLimit() != null)
+					if (m_eMediaType != EOCMediaTypes.Page && GetCxLimit() != null)
 					{
 						GetCxLimit().RefreshProperty(ocProperty);
 					}
@@ -657,15 +657,15 @@ namespace RENLAREL.OblaRo.Database
 			string strText = "";
 			string strSource = "";
 
-			EOCTextModes eSourceMode = EOCTextModes.TextModeNone;
+			EOCTextModes eSourceMode = 0;
 
-			if (MediaType == EOCMediaTypes.Designation)
+			if (MediaType == EOCMediaTypes.Scene)
 			{
-				if ((eMode & EOCTextModes.TextModeOrder) != 0)
+				if ((eMode & EOCTextModes.DisplayOrder) != 0)
 				{
 					strText = m_lDisplayOrder.ToString();
 				}
-				if ((eMode & EOCTextModes.TextModeBarcode) != 0)
+				if ((eMode & EOCTextModes.Barcode) != 0)
 				{
 					if (strText.Length > 0)
 					{
@@ -673,7 +673,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					strText += Database.GetBarcode(this);
 				}
-				if ((eMode & EOCTextModes.TextModeBates) != 0 && !string.IsNullOrWhiteSpace(BatesNumber))
+				if ((eMode & EOCTextModes.BatesNumber) != 0 && !string.IsNullOrWhiteSpace(BatesNumber))
 				{
 					if (strText.Length > 0)
 					{
@@ -687,17 +687,17 @@ namespace RENLAREL.OblaRo.Database
 					CxSource = Database.GetCaseRecord(SourceId, true);
 				}
 
-				if ((eMode & EOCTextModes.TextModeBarcode) != 0)
+				if ((eMode & EOCTextModes.Barcode) != 0)
 				{
-					eSourceMode |= EOCTextModes.TextModeBarcode;
+					eSourceMode |= EOCTextModes.Barcode;
 				}
-				if ((eMode & EOCTextModes.TextModeName) != 0)
+				if ((eMode & EOCTextModes.Name) != 0)
 				{
-					eSourceMode |= EOCTextModes.TextModeName;
+					eSourceMode |= EOCTextModes.Name;
 				}
-				if ((eMode & EOCTextModes.TextModeFilename) != 0)
+				if ((eMode & EOCTextModes.Filename) != 0)
 				{
-					eSourceMode |= EOCTextModes.TextModeFilename;
+					eSourceMode |= EOCTextModes.Filename;
 				}
 
 				if (CxSource != null)
@@ -721,11 +721,11 @@ namespace RENLAREL.OblaRo.Database
 			}
 			else 
 			{
-				if ((eMode & EOCTextModes.TextModeOrder) != 0)
+				if ((eMode & EOCTextModes.DisplayOrder) != 0)
 				{
 					strText = m_lDisplayOrder.ToString();
 				}
-				if ((eMode & EOCTextModes.TextModeBarcode) != 0)
+				if ((eMode & EOCTextModes.Barcode) != 0)
 				{
 					if (strText.Length > 0)
 					{
@@ -733,7 +733,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					strText += Database.GetBarcode(this);
 				}
-				if ((eMode & EOCTextModes.TextModeName) != 0)
+				if ((eMode & EOCTextModes.Name) != 0)
 				{
 					if (strText.Length > 0 && m_strName.Length > 0)
 					{
@@ -741,7 +741,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					strText += m_strName;
 				}
-				if ((eMode & EOCTextModes.TextModeBates) != 0 && !string.IsNullOrWhiteSpace(BatesNumber))
+				if ((eMode & EOCTextModes.BatesNumber) != 0 && !string.IsNullOrWhiteSpace(BatesNumber))
 				{
 					if (strText.Length > 0)
 					{
@@ -749,7 +749,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					strText += BatesNumber;
 				}
-				if ((eMode & EOCTextModes.TextModeFilename) != 0)
+				if ((eMode & EOCTextModes.Filename) != 0)
 				{
 					if (strText.Length > 0 && m_strFilename.Length > 0)
 					{
@@ -812,7 +812,7 @@ namespace RENLAREL.OblaRo.Database
 
 			switch (MediaType)
 			{
-				case (EOCMediaTypes.Designation):
+				case (EOCMediaTypes.Scene):
 
 					if (GetSource() != null)
 					{
@@ -820,7 +820,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 
-				case (EOCMediaTypes.VideoFile):
+				case (EOCMediaTypes.Segment):
 
 					if (GetCxLimit() != null)
 					{
@@ -842,7 +842,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 
-				case (EOCMediaTypes.File):
+				case (EOCMediaTypes.Page):
 
 					break;
 			}
@@ -851,7 +851,7 @@ namespace RENLAREL.OblaRo.Database
 
 		public bool GetIsVideoDesignation()
 		{
-			if (MediaType != EOCMediaTypes.Designation)
+			if (MediaType != EOCMediaTypes.Scene)
 			{
 				return false;
 			}
@@ -861,7 +861,7 @@ namespace RENLAREL.OblaRo.Database
 				return false;
 			}
 
-			if (GetSource().MediaType != EOCMediaTypes.Playlist)
+			if (GetSource().MediaType != EOCMediaTypes.Designation)
 			{
 				return false;
 			}
@@ -871,7 +871,7 @@ namespace RENLAREL.OblaRo.Database
 
 		public bool GetHasScrollableText()
 		{
-			if (MediaType != EOCMediaTypes.Designation)
+			if (MediaType != EOCMediaTypes.Scene)
 			{
 				return false;
 			}
@@ -881,12 +881,12 @@ namespace RENLAREL.OblaRo.Database
 				return false;
 			}
 
-			if (GetSource().MediaType != EOCMediaTypes.Playlist)
+			if (GetSource().MediaType != EOCMediaTypes.Designation)
 			{
 				return false;
 			}
 
-			if (((CCxL1Record)GetSource()).MediaType != EOCMediaTypes.VideoMRI)
+			if (((CCxL3Record)GetSource()).CxL2.CxL1.MediaType != EOCMediaTypes.Deposition)
 			{
 				return false;
 			}

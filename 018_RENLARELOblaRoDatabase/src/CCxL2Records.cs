@@ -110,7 +110,7 @@ namespace RENLAREL.OblaRo.Database
                 return false;
 
             // delete associated authentication (if any)
-            if (((CCxL2Record)baseRecord).MediaType == EOCMediaTypes.OC_MEDIA_AUTHENTICATION)
+            if (((CCxL2Record)baseRecord).MediaType == EOCMediaTypes.Segment)
             {
                 cxLimit = ((CCxL2Record)baseRecord).GetCxLimit();
 
@@ -134,7 +134,7 @@ namespace RENLAREL.OblaRo.Database
                 return false;
 
             // update associated authentication (if any)
-            if (((CCxL2Record)baseRecord).MediaType == EOCMediaTypes.OC_MEDIA_AUTHENTICATION)
+            if (((CCxL2Record)baseRecord).MediaType == EOCMediaTypes.Segment)
             {
                 cxLimits = ((CCxL2Record)baseRecord).CxLimits;
                 if (cxLimits != null && cxLimits.Count > 0)
@@ -479,7 +479,7 @@ namespace RENLAREL.OblaRo.Database
 
                 return true;
             }
-            catch (System.Data.OleDb.OleDbException dbe)
+            catch (System.Data.Common.DbException dbe)
             {
                 // Both handlers report the same message together with the record's error items;
                 // only the exception type passed on differs.

@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using System.Data.Common;
 
 using RENLAREL.OblaRo.CSLib;
 
@@ -80,8 +80,8 @@ namespace RENLAREL.OblaRo.Database
 			// Delete any limits:
 			switch ((baseRecord as CCxL3Record).MediaType) 
 			{
-				case EOCMediaTypes.eVideoClip:
-				case EOCMediaTypes.eL4VideoOnly:
+				case EOCMediaTypes.Clip:
+				case EOCMediaTypes.Designation:
 					cxLimit = (baseRecord as CCxL3Record).GetCxLimit();
 					
 					if(cxLimit != null && cxLimit.Collection != null) 
@@ -109,8 +109,8 @@ namespace RENLAREL.OblaRo.Database
 			// Update any limits:
 			switch ((baseRecord as CCxL3Record).MediaType) 
 			{
-				case EOCMediaTypes.eVideoClip:
-				case EOCMediaTypes.eL4VideoOnly:
+				case EOCMediaTypes.Clip:
+				case EOCMediaTypes.Designation:
 					cxLimits = (baseRecord as CCxL3Record).CxLimits;
 					
 					if(cxLimits != null && cxLimits.Count > 0) 
@@ -276,7 +276,7 @@ namespace RENLAREL.OblaRo.Database
 			long lDisplayOrder = 1;
 
 			// Clip scene special case:
-			if(cxL3Record.MediaType == EOCMediaTypes.eVideoClip && 
+			if(cxL3Record.MediaType == EOCMediaTypes.Clip && 
 				cxL3Record.NoScene == true) 
 			{
 				foreach (CCxL3Record cxL3 in this) 
@@ -306,7 +306,7 @@ namespace RENLAREL.OblaRo.Database
 			long lBarcodeId = 1;
 
 			// Clip scene special case:
-			if(cxL3Record.MediaType == EOCMediaTypes.eVideoClip && 
+			if(cxL3Record.MediaType == EOCMediaTypes.Clip && 
 				cxL3Record.NoScene == true) 
 			{
 				foreach (CCxL3Record cxL3 in this) 
@@ -409,7 +409,7 @@ namespace RENLAREL.OblaRo.Database
 					cxL3Record.ModifiedBy = (int) m_dbFields[14].Value;
 					cxL3Record.ModifiedOn = (DateTime) m_dbFields[15].Value;
 				    // Promote:
-				    if(cxL3Record.MediaType == EOCMediaTypes.eVideoClip && 
+				    if(cxL3Record.MediaType == EOCMediaTypes.Clip && 
 				        cxL3Record.NoScene == false) 
 				    {
 						// Demoted:
@@ -425,7 +425,7 @@ namespace RENLAREL.OblaRo.Database
 				}
 				return (true);
 			}
-			catch (OleDbException err) 
+			catch (DbException err) 
 			{
 				FireError("Exchange", ErrFormatter.Message(69, TableName, bSetFields), err, GetErrorItems(baseRecord));
 			}
@@ -472,7 +472,7 @@ namespace RENLAREL.OblaRo.Database
 					ocField.Value = 0;
 					break;
 				case CCxL3Records.eFields.MediaType:
-					ocField.Value = EOCMediaTypes.eNone;
+					ocField.Value = EOCMediaTypes.Unknown;
 					break;
 				case CCxL3Records.eFields.DisplayOrder:
 					ocField.Value = 0;
@@ -487,7 +487,7 @@ namespace RENLAREL.OblaRo.Database
 					ocField.Value = "";
 					break;
 				case CCxL3Records.eFields.SourceType:
-					ocField.Value = EOCMediaTypes.eNone;
+					ocField.Value = EOCMediaTypes.Unknown;
 					break;
                 case CCxL3Records.eFields.SplitScreenId:
                     ocField.Value = "";

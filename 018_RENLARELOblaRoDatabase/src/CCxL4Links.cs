@@ -1,6 +1,6 @@
 using System;
 using System.Drawing.Design;
-using System.Data.OleDb;
+using System.Data.Common;
 using System.Xml.Schema;
 
 namespace RENLAREL.OblaRo.Database
@@ -66,7 +66,7 @@ namespace RENLAREL.OblaRo.Database
             strCommand += " WHERE ";	
             strCommand += CCxL4Records.eFields.MediaType.ToString();
             strCommand += " = ";
-            strCommand += ((Int32)CSLib.EOCMediaTypes.AssetSlot).ToString();
+            strCommand += ((Int32)CSLib.EOCMediaTypes.Link).ToString();
             strCommand += " AND (";
             strCommand += CCxL4Records.eFields.SourceId.ToString();
             strCommand += " = '" + SQLEncode(strId) + "'";

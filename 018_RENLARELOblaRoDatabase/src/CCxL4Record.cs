@@ -93,7 +93,7 @@ namespace RENLAREL.OblaRo.Database
 
         public override EOCDataTypes GetDataType()
         {
-            return EOCDataTypes.Case;
+            return EOCDataTypes.Media;
         }
 
         public override EOCMediaLevels GetMediaLevel()
@@ -128,7 +128,7 @@ namespace RENLAREL.OblaRo.Database
             propertyBag.Add(L4_PROP_HIDE_TEXT, "Hide Text", HideText);
             propertyBag.Add(L4_PROP_HIDE_VIDEO, "Hide Video", HideVideo);
 
-            if (m_cxL3Record != null && m_cxL3Record.MediaType == EOCMediaTypes.PageLine)
+            if (m_cxL3Record != null && m_cxL3Record.MediaType == EOCMediaTypes.Designation)
             {
                 propertyBag.Add(L4_PROP_PL, "PG:LN", (object)COCHelper.PGLNToString(PGLN));
             }
@@ -152,8 +152,8 @@ namespace RENLAREL.OblaRo.Database
 
             switch (source.MediaType)
             {
-                case EOCMediaTypes.Photo:
-                case EOCMediaTypes.SplitAudio:
+                case EOCMediaTypes.Page:
+                case EOCMediaTypes.Treatment:
                     propertyBag.Add(L4_PROP_SOURCE_BARCODE, "Source Barcode", source.GetBarcode());
                     propertyBag.Add(L4_PROP_SOURCE_FILENAME, "Source Filename", source.GetFileName());
                     propertyBag.Add(L4_PROP_SOURCE_PATH, "Source Path", source.GetFileSpec());
@@ -286,9 +286,9 @@ namespace RENLAREL.OblaRo.Database
 
         public override string GetDefaultName()
         {
-            if (MediaType == EOCMediaTypes.Text)
+            if (MediaType == EOCMediaTypes.Link)
             {
-                if (m_cxL3Record != null && m_cxL3Record.MediaType == EOCMediaTypes.PageLine)
+                if (m_cxL3Record != null && m_cxL3Record.MediaType == EOCMediaTypes.Designation)
                 {
                     return COCHelper.PGLNToString(PGLN);
                 }
@@ -346,7 +346,7 @@ namespace RENLAREL.OblaRo.Database
             SplitScreen = xmlLink.SplitScreen;
             
             SourceId = xmlLink.SourceDbID;
-            if (CxL3.MediaType == EOCMediaTypes.PageLine)
+            if (CxL3.MediaType == EOCMediaTypes.Designation)
             {
                 Name = COCHelper.PGLNToString(PGLN);
             }
@@ -368,7 +368,7 @@ namespace RENLAREL.OblaRo.Database
                     else
                     {
                         Source = null;
-                        SourceType = EOCMediaTypes.None;
+                        SourceType = EOCMediaTypes.Unknown;
                         return false;
                     }
                 }
@@ -376,7 +376,7 @@ namespace RENLAREL.OblaRo.Database
                 {
                     Source = null;
                     SourceId = "";
-                    SourceType = EOCMediaTypes.None;
+                    SourceType = EOCMediaTypes.Unknown;
                 }
             }
 

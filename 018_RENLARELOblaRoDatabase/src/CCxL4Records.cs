@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using System.Data.Common;
 using RENLAREL.OblaRo.CSLib;
 
 namespace RENLAREL.OblaRo.Database
@@ -196,7 +196,7 @@ namespace RENLAREL.OblaRo.Database
             {
                 if (bSetFields)
                 {
-                    if (cxL4Record.MediaType == EOCMediaTypes.AssetSlot)
+                    if (cxL4Record.MediaType == EOCMediaTypes.Link)
                         cxL4Record.Name = cxL4Record.GetDefaultName();
 
                     m_dbFields[0].Value = cxL4Record.AutoId;
@@ -232,12 +232,12 @@ namespace RENLAREL.OblaRo.Database
                     cxL4Record.ModifiedBy   = (Int32)m_dbFields[13].Value;
                     cxL4Record.ModifiedOn   = (DateTime)m_dbFields[14].Value;
 
-                    if (cxL4Record.MediaType == EOCMediaTypes.AssetSlot)
+                    if (cxL4Record.MediaType == EOCMediaTypes.Link)
                         cxL4Record.Name = cxL4Record.GetDefaultName();
                 }
                 return true;
             }
-            catch (OleDbException dbException)
+            catch (DbException dbException)
             {
                 this.FireError("Exchange", ErrFormatter.Message(69, this.TableName, bSetFields), dbException, GetErrorItems(baseRecord));
             }

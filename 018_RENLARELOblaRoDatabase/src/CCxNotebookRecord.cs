@@ -192,12 +192,12 @@ namespace RENLAREL.OblaRo.Database
         //================ Notebook virtuals
         public override EOCDataTypes GetDataType()
         {
-            return (EOCDataTypes.DATA_NOTEBOOK);
+            return (EOCDataTypes.Notebook);
         }
 
         public override EOCMediaLevels GetMediaLevel()
         {
-            return (EOCMediaLevels.MEDIA_LEVEL_UNKNOWN);
+            return (EOCMediaLevels.None);
         }
 
         public override String GetName()
@@ -288,33 +288,33 @@ namespace RENLAREL.OblaRo.Database
             if (GetCxSource(false) != null)
             {
                 GetCxSource(false).FillPropertiesBag(propertyBag);
-                propertyBag.Add(NOTEBOOK_PROP_AUTOID, "Notebook Id", m_lAutoId, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_PARENT_ID, "Notebook Parent Id", m_lParentId, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_PATH, "Parent Notebook Path", GetParentPathId(), EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_DISPLAY_ORDER, "Notebook Display Order", m_lDisplayOrder, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_NAME, "Notebook Source Id", m_strName, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_CREATED_BY, "Notebook Created By", Database.GetUserName(m_lCreatedBy), EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_CREATED_ON, "Notebook Created On", m_tsCreatedOn, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_MODIFIED_BY, "Notebook Modified By", Database.GetUserName(m_lModifiedBy), EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_MODIFIED_ON, "Notebook Modified On", m_tsModifiedOn, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
+                propertyBag.Add(NOTEBOOK_PROP_AUTOID, "Notebook Id", m_lAutoId, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_PARENT_ID, "Notebook Parent Id", m_lParentId, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_PATH, "Parent Notebook Path", GetParentPathId(), EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_DISPLAY_ORDER, "Notebook Display Order", m_lDisplayOrder, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_NAME, "Notebook Source Id", m_strName, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_CREATED_BY, "Notebook Created By", Database.GetUserName(m_lCreatedBy), EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_CREATED_ON, "Notebook Created On", m_tsCreatedOn, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_MODIFIED_BY, "Notebook Modified By", Database.GetUserName(m_lModifiedBy), EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_MODIFIED_ON, "Notebook Modified On", m_tsModifiedOn, EOCPropertyCategories.Database, EOCPropGridEditors.None);
             }
             else
             {
                 // Folder nodes, or media nodes whose source does not resolve, list their own
                 // layout; the Name entry is the only one given a string editor.
-                propertyBag.Add(NOTEBOOK_PROP_AUTOID, "Database Id", m_lAutoId, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_PARENT_ID, "Parent Id", m_lParentId, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_PATH, "Parent Notebook Path", GetParentPathId(), EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_FLAGS, "Flags", m_lFlags, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_CREATED_BY, "Created By", Database.GetUserName(m_lCreatedBy), EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_CREATED_ON, "Created On", m_tsCreatedOn, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_MODIFIED_BY, "Modified By", Database.GetUserName(m_lModifiedBy), EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_MODIFIED_ON, "Modified On", m_tsModifiedOn, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.PROPERTY_CATEGORY_DATABASE_LAYOUT, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(NOTEBOOK_PROP_MEDIA_TYPE, "Media Type", "Notebook", EOCPropertyCategories.PROPERTY_CATEGORY_MEDIA, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
+                propertyBag.Add(NOTEBOOK_PROP_AUTOID, "Database Id", m_lAutoId, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_PARENT_ID, "Parent Id", m_lParentId, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_PATH, "Parent Notebook Path", GetParentPathId(), EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_FLAGS, "Flags", m_lFlags, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_CREATED_BY, "Created By", Database.GetUserName(m_lCreatedBy), EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_CREATED_ON, "Created On", m_tsCreatedOn, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_MODIFIED_BY, "Modified By", Database.GetUserName(m_lModifiedBy), EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_MODIFIED_ON, "Modified On", m_tsModifiedOn, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_CHILDREN, "Children", m_lChildCount, EOCPropertyCategories.Database, EOCPropGridEditors.None);
+                propertyBag.Add(NOTEBOOK_PROP_MEDIA_TYPE, "Media Type", "Notebook", EOCPropertyCategories.Media, EOCPropGridEditors.None);
                 // Consolidate Display order and source ID 
-                propertyBag.Add(NOTEBOOK_PROP_DISPLAY_ORDER, "Display Order", m_lDisplayOrder, EOCPropertyCategories.PROPERTY_CATEGORY_MEDIA, EOCPropGridEditors.PROPGRID_EDITOR_NONE);
-                propertyBag.Add(7, "Name", m_strName, EOCPropertyCategories.PROPERTY_CATEGORY_MEDIA, EOCPropGridEditors.PROPGRID_EDITOR_GENERIC_STRING);
+                propertyBag.Add(NOTEBOOK_PROP_DISPLAY_ORDER, "Display Order", m_lDisplayOrder, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+                propertyBag.Add(7, "Name", m_strName, EOCPropertyCategories.Media, EOCPropGridEditors.Text);
             }
         }
 

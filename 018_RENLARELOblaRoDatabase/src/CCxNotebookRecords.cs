@@ -9,7 +9,7 @@
  * deposition into each new transcript.
  */
 using System;
-using System.Data.OleDb;
+using System.Data.Common;
 
 using RENLAREL.OblaRo.CSLib;
 
@@ -307,7 +307,7 @@ namespace RENLAREL.OblaRo.Database
 				}
 				return true;
 			}
-			catch(OleDbException theException)
+			catch(DbException theException)
 			{
 				FireError("Exchange", ErrFormatter.Message(69, TableName, bSetFields), theException, GetErrorItems(baseRecord));					
 			}
@@ -470,11 +470,11 @@ namespace RENLAREL.OblaRo.Database
 
 		public override EOCDataTypes GetDataType()
 		{
-			return EOCDataTypes.eTranscript;
+			return EOCDataTypes.Media;
 		}
 		public override EOCMediaLevels GetMediaLevel()
 		{
-			return EOCMediaLevels.TranscriptContents;
+			return EOCMediaLevels.None;
 		}
 		/// <summary>
 		/// Adds entries with no editor for the PGLN range as text from COCHelper.PGLNToString,
@@ -483,13 +483,13 @@ namespace RENLAREL.OblaRo.Database
 		/// </summary>
 		public override void FillPropertiesBag(COCProperties propertyBag)
 		{
-			propertyBag.Add(TRANSCRIPT_PROP_FIRST_PGLN, "First PGLN", COCHelper.PGLNToString(FirstPGLN), EOCPropertyCategories.eXNone, EOCPropGridEditors.eNone);
-			propertyBag.Add(TRANSCRIPT_PROP_LAST_PGLN, "Last PGLN", COCHelper.PGLNToString(LastPGLN), EOCPropertyCategories.eXNone, EOCPropGridEditors.eNone);
-			propertyBag.Add(TRANSCRIPT_PROP_LINES_PER_PAGE, "Lines Per Page", LinesPerPage, EOCPropertyCategories.eXNone, EOCPropGridEditors.eNone);
-			propertyBag.Add(TRANSCRIPT_PROP_FILENAME, "Filename", Filename, EOCPropertyCategories.eXNone, EOCPropGridEditors.eNone);
-			propertyBag.Add(TRANSCRIPT_PROP_DEPOSITION_DATE, "Date", DepositionDate, EOCPropertyCategories.eXNone, EOCPropGridEditors.eNone);
+			propertyBag.Add(TRANSCRIPT_PROP_FIRST_PGLN, "First PGLN", COCHelper.PGLNToString(FirstPGLN), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+			propertyBag.Add(TRANSCRIPT_PROP_LAST_PGLN, "Last PGLN", COCHelper.PGLNToString(LastPGLN), EOCPropertyCategories.Media, EOCPropGridEditors.None);
+			propertyBag.Add(TRANSCRIPT_PROP_LINES_PER_PAGE, "Lines Per Page", LinesPerPage, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+			propertyBag.Add(TRANSCRIPT_PROP_FILENAME, "Filename", Filename, EOCPropertyCategories.Media, EOCPropGridEditors.None);
+			propertyBag.Add(TRANSCRIPT_PROP_DEPOSITION_DATE, "Date", DepositionDate, EOCPropertyCategories.Media, EOCPropGridEditors.None);
 			if (m_cxL1Deposition != null && this.Database != null)
-				propertyBag.Add(TRANSCRIPT_PROP_PATH, "Transcript Path", this.Database.GetFileSpec(this), EOCPropertyCategories.eXNone, EOCPropGridEditors.eNone);
+				propertyBag.Add(TRANSCRIPT_PROP_PATH, "Transcript Path", this.Database.GetFileSpec(this), EOCPropertyCategories.Media, EOCPropGridEditors.None);
 		}
 		/// <summary>
 		/// Updates a property's value by its ID. Unknown IDs are left alone, and the path keeps its
@@ -750,7 +750,7 @@ namespace RENLAREL.OblaRo.Database
 		protected override CCxBaseRecord GetNewRecord()
 		{
 			CCxTranscript cxTranscript = new CCxTranscript();
-			cxTranscript.Collection = (CCxBaseRecords)this;
+			cxTranscript.Collection = (CCxCaseRecords)this;
 			if (m_cxL1Deposition != null)
 			{
 				cxTranscript.CxL1Deposition = m_cxL1Deposition;
@@ -800,7 +800,7 @@ namespace RENLAREL.OblaRo.Database
 				}
 				return true;
 			}
-			catch(OleDbException theException)
+			catch(DbException theException)
 			{
 				FireError("Exchange", ErrFormatter.Message(69, TableName, bSetFields), theException, GetErrorItems(baseRecord));					
 			}

@@ -189,16 +189,16 @@ namespace RENLAREL.OblaRo.Database
         {
             if (m_lL3Id > 0)
             {
-                return EOCMediaLevels.eOCMediaLevelL3;
+                return EOCMediaLevels.L3;
             }
             else
             {
-                return EOCMediaLevels.eOCMediaLevelL2;
+                return EOCMediaLevels.L2;
             }
         }
         public override EOCDataTypes GetDataType()
         {
-            return EOCDataTypes.eOCDataTypeLimit;
+            return EOCDataTypes.Unknown;
         }
         public override void FillPropertiesBag(COCProperties propertyBag)
         {
@@ -214,28 +214,28 @@ namespace RENLAREL.OblaRo.Database
         {
             if (bStart) 
             {
-                propertyBag.Add(LIMIT_PROP_START, "Start Time", Start, EOCPropertyCategories.eOCPropertyCategoryData,
-                                                                            EOCPropGridEditors.eOCPropGridEditorAuto);
-                propertyBag.Add(LIMIT_PROP_START_TUNED, "Start Tuned", StartTuned, EOCPropertyCategories.eOCPropertyCategoryData,
-                                                                            EOCPropGridEditors.eOCPropGridEditorAuto);
+                propertyBag.Add(LIMIT_PROP_START, "Start Time", Start, EOCPropertyCategories.Media,
+                                                                            EOCPropGridEditors.None);
+                propertyBag.Add(LIMIT_PROP_START_TUNED, "Start Tuned", StartTuned, EOCPropertyCategories.Media,
+                                                                            EOCPropGridEditors.None);
                 if (bFirstPGLN)
                 {
-                    propertyBag.Add(LIMIT_PROP_FIRST_PL, "Start PG:LN", COCHelper.PGLNToString(FirstPGLN), EOCPropertyCategories.eOCPropertyCategoryData,
-                                                                            EOCPropGridEditors.eOCPropGridEditorAuto);
+                    propertyBag.Add(LIMIT_PROP_FIRST_PL, "Start PG:LN", COCHelper.PGLNToString(FirstPGLN), EOCPropertyCategories.Media,
+                                                                            EOCPropGridEditors.None);
                 }
             }
             if (bStop)
             {
-                propertyBag.Add(LIMIT_PROP_STOP, "Stop Time", Stop, EOCPropertyCategories.eOCPropertyCategoryData,
-                                                                            EOCPropGridEditors.eOCPropGridEditorAuto);
-                propertyBag.Add(LIMIT_PROP_STOP_TUNED, "Stop Tuned", StopTuned, EOCPropertyCategories.eOCPropertyCategoryData,
-                                                                            EOCPropGridEditors.eOCPropGridEditorAuto);
+                propertyBag.Add(LIMIT_PROP_STOP, "Stop Time", Stop, EOCPropertyCategories.Media,
+                                                                            EOCPropGridEditors.None);
+                propertyBag.Add(LIMIT_PROP_STOP_TUNED, "Stop Tuned", StopTuned, EOCPropertyCategories.Media,
+                                                                            EOCPropGridEditors.None);
                 if (bLastPGLN)
                 {
-                    propertyBag.Add(LIMIT_PROP_LAST_PL, "Last PG:LN", COCHelper.PGLNToString(LastPGLN), EOCPropertyCategories.eOCPropertyCategoryData,
-                                                                            EOCPropGridEditors.eOCPropGridEditorAuto);
-                    propertyBag.Add(LIMIT_PROP_MAX_LINE_TIME, "Max Line Time", MaxLineTime, EOCPropertyCategories.eOCPropertyCategoryData,
-                                                                            EOCPropGridEditors.eOCPropGridEditorAuto);
+                    propertyBag.Add(LIMIT_PROP_LAST_PL, "Last PG:LN", COCHelper.PGLNToString(LastPGLN), EOCPropertyCategories.Media,
+                                                                            EOCPropGridEditors.None);
+                    propertyBag.Add(LIMIT_PROP_MAX_LINE_TIME, "Max Line Time", MaxLineTime, EOCPropertyCategories.Media,
+                                                                            EOCPropGridEditors.None);
                 }
             }
             // Highlighter rows are added whenever a highlighter resolves, whatever the flags are.

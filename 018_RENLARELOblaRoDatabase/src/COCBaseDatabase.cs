@@ -23,12 +23,12 @@ namespace RENLAREL.OblaRo.Database
 		public const int EF_BASEDB_OPEN_NOT_FOUND = 1;
 		public const int EF_BASEDB_CLOSE_EX = 2;
 		public const int EF_BASEDB_EXECUTE_NOT_CONNECTED = 3;
-		public const int EF_BASEDB_EXECUTE_EX = 4;
+		public const int EF_BASEDB_SCHEMA_NOT_FOUND = 4;
 		public const int EF_BASEDB_GET_AUTO_NUMBER_NOT_CONNECTED = 5;
 		public const int EF_BASEDB_GET_AUTO_NUMBER_EX = 6;
 		public const int EF_BASEDB_HAS_TABLE_NOT_CONNECTED = 7;
 		public const int EF_BASEDB_HAS_TABLE_EX = 8;
-		public const int EF_BASEDB_FIND_FILE_EX = 9;
+		public const int EF_BASEDB_CREATE_SCHEMA_EX = 9;
 		public const int EF_RECORDS_OPEN_CLOSED = 10;
 		public const int EF_RECORDS_FILL_CLOSED = 11;
 		public const int EF_RECORDS_FILL_EX = 12;
@@ -36,9 +36,11 @@ namespace RENLAREL.OblaRo.Database
 		public const int EF_RECORDS_UPDATE_EX = 14;
 		public const int EF_RECORDS_DELETE_EX = 15;
 		public const int EF_RECORDS_DELETE_FAILED = 16;
-		public const int EF_RECORDS_FLUSH_FAILED = 17;
+		public const int EF_RECORDS_FLUSH_EX = 17;
 		public const int EF_RECORDS_INSERT_EX = 18;
 		public const int EF_RECORDS_INSERT_INVALID_AUTO_ID = 19;
+
+		public const string SCHEMA_RESOURCE_NAME = "_oc_schema.sql";
 
 		protected DbConnection m_oleDbConnection = null;
 		protected string m_strFileSpec = "";
@@ -112,7 +114,8 @@ namespace RENLAREL.OblaRo.Database
 		}
 
 		/// <summary>
-		/// Runs the statement; each field becomes the parameter @Name with the field's value.
+		/// Runs the statement; each field becomes the parameter @Name with the field's value. A
+		/// statement the engine rejects throws its DbException, as Jet's does.
 		/// </summary>
 		public bool Execute(string strSQL, COCRecordFields dbFields)
 		{
@@ -121,19 +124,11 @@ namespace RENLAREL.OblaRo.Database
 				FireError(this, "Execute", ErrFormatter.Message(EF_BASEDB_EXECUTE_NOT_CONNECTED, strSQL));
 				return false;
 			}
-			try
+			using(DbCommand dbCommand = CreateCommand(strSQL, dbFields))
 			{
-				using(DbCommand dbCommand = CreateCommand(strSQL, dbFields))
-				{
-					dbCommand.ExecuteNonQuery();
-				}
-				return true;
+				dbCommand.ExecuteNonQuery();
 			}
-			catch(Exception e)
-			{
-				FireError(this, "Execute", ErrFormatter.Message(EF_BASEDB_EXECUTE_EX, strSQL), e);
-			}
-			return false;
+			return true;
 		}
 
 		///////////////////////////////////////////////////////////////////////////
@@ -216,15 +211,56 @@ namespace RENLAREL.OblaRo.Database
 		//
 		public bool FindFile(string strFileSpec)
 		{
+			return (strFileSpec != null && strFileSpec.Length > 0 && File.Exists(strFileSpec));
+		}
+
+		///////////////////////////////////////////////////////////////////////////
+		// CreateSchema()
+		//
+		public bool CreateSchema(string strFileSpec)
+		{
+			// Makes the empty schema database from the SQL text that ships with the program (the
+			// embedded resource _oc_schema.sql).
+			COCBaseDatabase schemaDatabase = new COCBaseDatabase();
+			string strSQL = "";
+			bool bCreated = false;
+
 			try
 			{
-				return (strFileSpec != null && strFileSpec.Length > 0 && File.Exists(strFileSpec));
+				using(Stream sqlStream = typeof(COCBaseDatabase).Assembly.GetManifestResourceStream(SCHEMA_RESOURCE_NAME))
+				{
+					if(sqlStream == null)
+					{
+						FireError(this, "CreateSchema", ErrFormatter.Message(EF_BASEDB_SCHEMA_NOT_FOUND, SCHEMA_RESOURCE_NAME));
+						return false;
+					}
+					using(StreamReader sqlReader = new StreamReader(sqlStream))
+					{
+						strSQL = sqlReader.ReadToEnd();
+					}
+				}
+				File.WriteAllBytes(strFileSpec, new byte[0]);
+				schemaDatabase.SysEventTrigger.ErrorEvent += new OCSysErrorHandler(OnSchemaError);
+				if(schemaDatabase.Open(strFileSpec))
+				{
+					bCreated = schemaDatabase.Execute(strSQL);
+					schemaDatabase.Close();
+				}
+				if(bCreated == false)
+				{
+					File.Delete(strFileSpec);
+				}
 			}
 			catch(Exception e)
 			{
-				FireError(this, "FindFile", ErrFormatter.Message(EF_BASEDB_FIND_FILE_EX, strFileSpec), e);
+				FireError(this, "CreateSchema", ErrFormatter.Message(EF_BASEDB_CREATE_SCHEMA_EX, strFileSpec), e);
 			}
-			return false;
+			return bCreated;
+		}
+
+		private void OnSchemaError(object O, COCSysEventArgs Args)
+		{
+			FireError(Args);
 		}
 
 		///////////////////////////////////////////////////////////////////////////
@@ -272,7 +308,7 @@ namespace RENLAREL.OblaRo.Database
 			m_errFormatter.FormatStrings.Add(
 				"Unable to execute the SQL statement. The database is not open: %1");
 			m_errFormatter.FormatStrings.Add(
-				"Exception when executing the SQL statement: %1");
+				"Unable to create the database schema. The program's SQL text %1 could not be found.");
 			m_errFormatter.FormatStrings.Add(
 				"Unable to retrieve the auto-identifier of the last record added. The database is not open.");
 			m_errFormatter.FormatStrings.Add(
@@ -282,7 +318,7 @@ namespace RENLAREL.OblaRo.Database
 			m_errFormatter.FormatStrings.Add(
 				"Exception when searching the database for the %1 table.");
 			m_errFormatter.FormatStrings.Add(
-				"Exception when searching for the file: %1");
+				"Exception when attempting to create the database schema from the program's SQL text: file = %1");
 			m_errFormatter.FormatStrings.Add(
 				"Unable to open the %1 table. The database is not open.");
 			m_errFormatter.FormatStrings.Add(
@@ -298,7 +334,7 @@ namespace RENLAREL.OblaRo.Database
 			m_errFormatter.FormatStrings.Add(
 				"Unable to delete the record from the %1 table: AutoId = %2");
 			m_errFormatter.FormatStrings.Add(
-				"Unable to flush the %1 table using SQL statement: %2");
+				"Exception when flushing the %1 table using SQL statement: %2");
 			m_errFormatter.FormatStrings.Add(
 				"Exception when attempting to add a record to the %1 table using SQL statement: %2");
 			m_errFormatter.FormatStrings.Add(

@@ -17,7 +17,6 @@ namespace RENLAREL.OblaRo.Database
     using System.Runtime.InteropServices;
     using System.Xml;
     using System.Data;
-    using System.Data.OleDb;
 	using System.Windows.Forms;
 	using RENLAREL.OblaRo.Boxes;
 	using RENLAREL.OblaRo.CSLib;
@@ -502,11 +501,11 @@ namespace RENLAREL.OblaRo.Database
 			//
 			// This seems redundant but I might want to do custom stuff per type
 			//
-			if(EOCDataTypes.EODataMedia == addObject.DataType)
+			if(EOCDataTypes.Media == addObject.DataType)
 			{
 				AddMedia(addObject,addedObjects,cmdParameters);
 			}
-			else if(EOCDataTypes.EODataNotebook == addObject.DataType)
+			else if(EOCDataTypes.Notebook == addObject.DataType)
 			{
 				m_notebooksManager.Add(addObject,cmdParameters, addedObjects);
 			}
@@ -573,7 +572,7 @@ namespace RENLAREL.OblaRo.Database
 			string strID, string strName)
 		{
 			// Plain form that does not force a presentation type.
-			return AddL1Record(eType,strID,strName,EOCPresentationTypes.EOPresentationNone);
+			return AddL1Record(eType,strID,strName,EOCPresentationTypes.Unknown);
 		}
 		//
 		// Overload for playlists
@@ -599,7 +598,7 @@ namespace RENLAREL.OblaRo.Database
 			//
 			// Create new record
 			//
-			if(eType == EOCMediaTypes.EOMediaNone)
+			if(eType == EOCMediaTypes.Unknown)
 			{
 				FireError(this,"AddL1Record",ErrFormatter.Message(
 					EF_CASEDB_ADD_L1_RECORD_INVALID_TYPE));
@@ -612,16 +611,16 @@ namespace RENLAREL.OblaRo.Database
 			// Only presentations use the presentation type. A playlist sets the playlist flag and
 			// a presentation clears it, and both fix the type. EOPresentationNone leaves the type
 			// free to change later.
-			if(eType == EOCMediaTypes.EOMediaPresentation)
+			if(eType == EOCMediaTypes.Presentation)
 			{
 				switch(ePresentationType)
 				{
-					case EOCPresentationTypes.EOPresentationPlayList:
+					case EOCPresentationTypes.DepoRun:
 						cxL1Record.SetPlaylistFlag(true);
 						cxL1Record.PresentationTypeFixed = true;
 						break;
 
-					case EOCPresentationTypes.EOPresentationPresentation:
+					case EOCPresentationTypes.MixedMedia:
 						cxL1Record.SetPlaylistFlag(false);
 						cxL1Record.PresentationTypeFixed = true;
 						break;
@@ -753,19 +752,19 @@ namespace RENLAREL.OblaRo.Database
 				// folder is created, with a warning if that fails.
 				switch(cxL2Record.CxL1.MediaType)
 				{
-					case EOCMediaTypes.EOMediaRecording:
+					case EOCMediaTypes.AudioVisual:
 						xmlDesignation.HasText = false;
 						xmlDesignation.ScrollText = false;
 						cxL3Record.NoScene = xmlDesignation.NoScene;
-						cxL3Record.MediaType = EOCMediaTypes.EOMediaDesignation;
-						CreateCaseFolder(EOCMediaTypes.EOMediaDesignation,true);
+						cxL3Record.MediaType = EOCMediaTypes.Clip;
+						CreateCaseFolder(EOCMediaTypes.Clip,true);
 						break;
 
-					case EOCMediaTypes.EOMediaTranscript:
+					case EOCMediaTypes.Deposition:
 						xmlDesignation.HasText = true;
 						cxL3Record.NoScene = false;
-						cxL3Record.MediaType = EOCMediaTypes.EOMediaDeposition;
-						CreateCaseFolder(EOCMediaTypes.EOMediaDeposition,true);
+						cxL3Record.MediaType = EOCMediaTypes.Designation;
+						CreateCaseFolder(EOCMediaTypes.Designation,true);
 						break;
 
 					default:
@@ -813,7 +812,7 @@ namespace RENLAREL.OblaRo.Database
 					// Depositions take their VideoID from the L2's limit XMLId, and designations
 					// take it from the L2's barcode id. The created and modified fields are both
 					// set to the new row's creator and creation time.
-					if(cxL3Record.MediaType == EOCMediaTypes.EOMediaDeposition)
+					if(cxL3Record.MediaType == EOCMediaTypes.Designation)
 					{
 						xmlDesignation.VideoID = cxL2Record.GetCxLimit().XMLId.ToString();
 					}
@@ -972,11 +971,11 @@ namespace RENLAREL.OblaRo.Database
 				if(cxL3Owner.Fill() == false) return null;
 			}
 			cxL4Link = new CCxL4Record(cxL3Owner);
-			cxL4Link.MediaType = EOCMediaTypes.EOMediaLink;
+			cxL4Link.MediaType = EOCMediaTypes.Link;
 			cxL4Link.CxL3 = cxL3Owner;
 			cxL4Link.L3Id = cxL3Owner.AutoId;
 			cxL4Link.Source = cxSource;
-			cxL4Link.SourceType = cxSource != null ? cxSource.MediaType : EOCMediaTypes.EOMediaNone;
+			cxL4Link.SourceType = cxSource != null ? cxSource.MediaType : EOCMediaTypes.Unknown;
 			
 			//
 			// Copy the properties of the XML link
@@ -1181,7 +1180,7 @@ namespace RENLAREL.OblaRo.Database
 			//
 			// Ensure the case folder exists
 			//
-			if(CreateCaseFolder(EOCMediaTypes.EOMediaTreatment,true) == false)
+			if(CreateCaseFolder(EOCMediaTypes.Treatment,true) == false)
 			{
 				return null;
 			}
@@ -1190,7 +1189,7 @@ namespace RENLAREL.OblaRo.Database
 			// Create the L3 record
 			//
 			cxTreatment = new CCxL3Record(cxL2Record);
-			cxTreatment.MediaType = EOCMediaTypes.EOMediaTreatment;
+			cxTreatment.MediaType = EOCMediaTypes.Treatment;
 			cxTreatment.Filename = "";
 			cxTreatment.NoScene = true;
 				
@@ -1265,7 +1264,7 @@ namespace RENLAREL.OblaRo.Database
 					cxMedia = m_mediaTypes.Find(cxSource.MediaType);
 					if(cxMedia == null)
 					{
-						cxMedia = m_mediaTypes.Find(EOCMediaTypes.EOMediaExhibit);
+						cxMedia = m_mediaTypes.Find(EOCMediaTypes.Document);
 					}
 				}
 			}
@@ -1285,7 +1284,7 @@ namespace RENLAREL.OblaRo.Database
 				cxMedia = m_mediaTypes.Find(eMediaType);
 				if(cxMedia == null)
 				{
-					cxMedia = m_mediaTypes.Find(EOCMediaTypes.EOMediaExhibit);
+					cxMedia = m_mediaTypes.Find(EOCMediaTypes.Document);
 				}
 			}
 			return cxMedia;
@@ -1420,7 +1419,9 @@ namespace RENLAREL.OblaRo.Database
             strSchema += "_oc_schema.mdb";
             strFile = GetFileSpec(strFolder);
 
-            // A missing schema fails before the case folder or file is touched.
+            // A missing schema is made from the SQL text that ships with the program; one that
+            // still cannot be found fails before the case folder or file is touched.
+            if (FindFile(strSchema) == false) CreateSchema(strSchema);
             if (FindFile(strSchema) == false)
             {
                 FireError(this, "Create", ErrFormatter.Message(EF_CASEDB_CREATE_NO_SCHEMA, strSchema));
@@ -1477,15 +1478,15 @@ namespace RENLAREL.OblaRo.Database
 
 			switch(baseRecord.GetMediaLevel())
 			{
-				case EOCMediaLevels.EOLevelTier1:
+				case EOCMediaLevels.L1:
 					strFolder = GetFolderSpec((CCxL1Record) baseRecord);
 					break;
 
-				case EOCMediaLevels.EOLevelTier2:
+				case EOCMediaLevels.L2:
 					strFolder = GetFolderSpec((CCxL2Record) baseRecord);
 					break;
 
-				case EOCMediaLevels.EOLevelTier3:
+				case EOCMediaLevels.L3:
 					strFolder = GetFolderSpec((CCxL3Record) baseRecord);
 					break;
 			}
@@ -1634,7 +1635,7 @@ namespace RENLAREL.OblaRo.Database
 			COCCommandParameter cmdParameter = null;
 			COCObjects recordedObjects = null;
 			long lDeleted = 0;
-			EOCDeleteModes eDeleteMode = EOCDeleteModes.EODeleteMedia;
+			EOCDeleteModes eDeleteMode = EOCDeleteModes.DeleteFromDatabase;
 			bool bConfirm = true;
 			int iResponse = CONFIRM_DELETE_RESPONSE_NONE;
 
@@ -1642,7 +1643,7 @@ namespace RENLAREL.OblaRo.Database
 			{
 				// The default mode is EODeleteMedia. EODeleteOCMedia also removes the source files
 				// from disk; it is passed down as bDeleteSourceFiles.
-				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.EODeleteMode)) != null)
+				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.DeleteMode)) != null)
 				{
 					eDeleteMode = (EOCDeleteModes) cmdParameter.AsInteger();
 				}
@@ -1655,11 +1656,11 @@ namespace RENLAREL.OblaRo.Database
 				// The trash list gathers the results of all nested deletes during this call, so it
 				// is emptied at the start.
 				m_trashCan.Clear();
-				if(EOCDataTypes.EODataNotebook == deleteObject.DataType)
+				if(EOCDataTypes.Notebook == deleteObject.DataType)
 				{
 					if(m_notebooksManager != null && m_notebooksManager.CxNotebooks != null)
 					{
-						if(eDeleteMode != EOCDeleteModes.EODeleteEverywhere)
+						if(eDeleteMode != EOCDeleteModes.DeleteFromNotebook)
 						{
 							recordedObjects = new COCObjects();
 						}
@@ -1676,7 +1677,7 @@ namespace RENLAREL.OblaRo.Database
 								{
 									DeleteMedia(
 											cxParent,
-											eDeleteMode == EOCDeleteModes.EODeleteOCMedia,
+											eDeleteMode == EOCDeleteModes.DeleteDiskAndDatabase,
 											bConfirm,
 											ref iResponse
 									);
@@ -1698,7 +1699,7 @@ namespace RENLAREL.OblaRo.Database
 				else
 				{
 					DeleteMedia(deleteObject,
-						eDeleteMode == EOCDeleteModes.EODeleteOCMedia,bConfirm,ref iResponse);
+						eDeleteMode == EOCDeleteModes.DeleteDiskAndDatabase,bConfirm,ref iResponse);
 				}
 
 				// The return value counts trash groups, not records. Every group is copied into
@@ -1727,7 +1728,7 @@ namespace RENLAREL.OblaRo.Database
 				// while its Cancelled flag is false, otherwise the importer's status form if that
 				// form is open and the import is not cancelled. In both cases the error is marked
 				// not visible before the base class handles it.
-				if(m_dbRegistrar.Cancelled == false)
+				if(m_dbRegistrar.Cancelled == false && m_dbRegistrar.StatusWnd != null)
 				{
 					Args.Visible = false;
 					m_dbRegistrar.StatusWnd.OnError(this,Args);
@@ -1736,7 +1737,7 @@ namespace RENLAREL.OblaRo.Database
 					m_dbImporter.StatusForm.IsDisposed == false && m_dbImporter.Cancelled == false)
 				{
 					Args.Visible = false;
-					m_dbImporter.AddMessage(Args.Message,EOCAlertLevels.EOAlertError);
+					m_dbImporter.AddMessage(Args.Message,EOCAlertLevels.CriticalError);
 				}
 				base.FireError(Args);
 			}
@@ -1831,8 +1832,8 @@ namespace RENLAREL.OblaRo.Database
 				{
 					if(c == ',')
 					{
-						if(	eMediaType == EOCMediaTypes.EOMediaTranscript ||
-							eMediaType == EOCMediaTypes.EOMediaNone)
+						if(	eMediaType == EOCMediaTypes.Deposition ||
+							eMediaType == EOCMediaTypes.Unknown)
 							{
 								strID += c;
 								continue;
@@ -1852,8 +1853,8 @@ namespace RENLAREL.OblaRo.Database
 			//
 			// Transcripts and presentations keep their case
 			//
-			if(eMediaType == EOCMediaTypes.EOMediaTranscript ||
-				eMediaType == EOCMediaTypes.EOMediaPresentation)
+			if(eMediaType == EOCMediaTypes.Deposition ||
+				eMediaType == EOCMediaTypes.Presentation)
 				return strID;
 			// Exhibits, recordings and other types are upper-cased, which matches the UCASE
 			// comparisons used in the SQL lookups.
@@ -1878,18 +1879,18 @@ namespace RENLAREL.OblaRo.Database
 			{
 				switch(eMediaType)
 				{
-					case EOCMediaTypes.EOMediaExhibit:
-					case EOCMediaTypes.EOMediaPage:
+					case EOCMediaTypes.Document:
+					case EOCMediaTypes.Page:
 						return m_caseFolders[0];
-					case EOCMediaTypes.EOMediaTreatment:
+					case EOCMediaTypes.Treatment:
 						return m_caseFolders[1];
-					case EOCMediaTypes.EOMediaRecording:
+					case EOCMediaTypes.AudioVisual:
 						return m_caseFolders[2];
-					case EOCMediaTypes.EOMediaTranscript:
+					case EOCMediaTypes.Deposition:
 						return m_caseFolders[4];
-					case EOCMediaTypes.EOMediaDeposition:
+					case EOCMediaTypes.Designation:
 						return m_caseFolders[3];
-					case EOCMediaTypes.EOMediaDesignation:
+					case EOCMediaTypes.Clip:
 						return m_caseFolders[5];
 				}
 			}
@@ -1908,7 +1909,7 @@ namespace RENLAREL.OblaRo.Database
 			// record to be an L2.
 			switch(baseRecord.MediaType)
 			{
-				case EOCMediaTypes.EOMediaVideo:
+				case EOCMediaTypes.Segment:
 					return GetCaseFolder((CCxCaseRecord) ((CCxL2Record) baseRecord).CxL1);
 				default:
 					return GetCaseFolder(baseRecord.MediaType);
@@ -1932,19 +1933,19 @@ namespace RENLAREL.OblaRo.Database
 
 			switch(caseRecord.GetMediaLevel())
 			{
-				case EOCMediaLevels.EOLevelTier1:
+				case EOCMediaLevels.L1:
 					L1 = (CCxL1Record) caseRecord;
 					break;
-				case EOCMediaLevels.EOLevelTier2:
+				case EOCMediaLevels.L2:
 					L2 = (CCxL2Record) caseRecord; 
 					L1 = L2.CxL1;
 					break;
-				case EOCMediaLevels.EOLevelTier3:
+				case EOCMediaLevels.L3:
 					L3 = (CCxL3Record) caseRecord;
 					L2 = L3.CxL2;
 					L1 = L2.CxL1;
 					break;
-				case EOCMediaLevels.EOLevelTier4:
+				case EOCMediaLevels.L4:
 					L4 = (CCxL4Record) caseRecord;
 					L3 = L4.CxL3;
 					L2 = L3.CxL2;
@@ -2044,7 +2045,7 @@ namespace RENLAREL.OblaRo.Database
 		{
 			switch(baseRecord.MediaType)
 			{
-				case EOCMediaTypes.EOMediaVideo:
+				case EOCMediaTypes.Segment:
 					return GetCasePath(((CCxL2Record) baseRecord).CxL1.MediaType);
 				default:
 					return GetCasePath(baseRecord.MediaType);
@@ -2076,7 +2077,7 @@ namespace RENLAREL.OblaRo.Database
 		{
 			// Transcript L1s have no file of their own. Their path is that of their first video
 			// L2, loading the children if needed, and empty when they have none.
-			if(cxL1Record.MediaType == EOCMediaTypes.EOMediaTranscript)			
+			if(cxL1Record.MediaType == EOCMediaTypes.Deposition)			
 			{
 				//
 				// Filename for transcripts is derived from their L2 records
@@ -2114,12 +2115,12 @@ namespace RENLAREL.OblaRo.Database
 			// point at. Any other type gives an empty string.
 			switch(cxL2Record.MediaType)
 			{
-				case EOCMediaTypes.EOMediaPage:
+				case EOCMediaTypes.Page:
 					strFileSpec = GetFolderSpec(cxL2Record.CxL1);
 					strFileSpec += cxL2Record.Filename;
 					break;
-				case EOCMediaTypes.EOMediaVideo:
-					if(cxL2Record.CxL1.MediaType == EOCMediaTypes.EOMediaRecording)
+				case EOCMediaTypes.Segment:
+					if(cxL2Record.CxL1.MediaType == EOCMediaTypes.AudioVisual)
 					{
 						strFileSpec = GetFolderSpec(cxL2Record.CxL1);
 						strFileSpec += cxL2Record.Filename;
@@ -2129,7 +2130,7 @@ namespace RENLAREL.OblaRo.Database
 						// For RelativePath day1 and file a.mpg this gives <transcript
 						// folder>day1\a.mpg. The relative path is appended even if rooted, unlike
 						// GetFolderPaths, which handles rooted paths separately.
-						strFileSpec = GetCasePath(EOCMediaTypes.EOMediaTranscript);
+						strFileSpec = GetCasePath(EOCMediaTypes.Deposition);
 						strFileSpec += cxL2Record.RelativePath;
 						if(!strFileSpec.EndsWith("\\")) strFileSpec += "\\";
 						strFileSpec += cxL2Record.Filename;
@@ -2140,7 +2141,7 @@ namespace RENLAREL.OblaRo.Database
 						strFileSpec += cxL2Record.Filename;
 					}
 					break;
-				case EOCMediaTypes.EOMediaPlaylist:
+				case EOCMediaTypes.Scene:
 					if(cxL2Record.GetSource() != null)
 					{
 						strFileSpec = GetFileSpec(cxL2Record.GetSource());
@@ -2159,7 +2160,7 @@ namespace RENLAREL.OblaRo.Database
 			if(cxL4Record == null) return "";
 			switch(cxL4Record.MediaType)
 			{
-				case EOCMediaTypes.EOMediaLink:
+				case EOCMediaTypes.Link:
 					if(cxL4Record.Unlink == false && cxL4Record.GetSource() != null)
 					{
 						strFileSpec = GetFileSpec(cxL4Record.GetSource());
@@ -2186,19 +2187,19 @@ namespace RENLAREL.OblaRo.Database
 
 			switch(baseRecord.GetMediaLevel())
 			{
-				case EOCMediaLevels.EOLevelTier1:
+				case EOCMediaLevels.L1:
 					strFileSpec = GetFileSpec((CCxL1Record) baseRecord);
 					break;
 				
-				case EOCMediaLevels.EOLevelTier2:
+				case EOCMediaLevels.L2:
 					strFileSpec = GetFileSpec((CCxL2Record) baseRecord);
 					break;
 
-				case EOCMediaLevels.EOLevelTier3:
+				case EOCMediaLevels.L3:
 					strFileSpec = GetFileSpec((CCxL3Record) baseRecord);
 					break;
 
-				case EOCMediaLevels.EOLevelTier4:
+				case EOCMediaLevels.L4:
 					strFileSpec = GetFileSpec((CCxL4Record) baseRecord);
 					break;
 			}
@@ -2227,19 +2228,19 @@ namespace RENLAREL.OblaRo.Database
 				// prefix tells the two .ocd kinds apart.
 				switch(cxL3Record.MediaType)
 				{
-					case EOCMediaTypes.EOMediaTreatment:
+					case EOCMediaTypes.Treatment:
 						strFileSpec += "Z_";
 						strFileSpec += cxL3Record.CxL2.CxL1.AutoId + "_";
 						strFileSpec += cxL3Record.CxL2.AutoId + "_";
 						strFileSpec += cxL3Record.AutoId + ".ocz";
 						break;
-					case EOCMediaTypes.EOMediaDeposition:
+					case EOCMediaTypes.Designation:
 						strFileSpec += "D_";
 						strFileSpec += cxL3Record.CxL2.CxL1.AutoId + "_";
 						strFileSpec += cxL3Record.CxL2.AutoId + "_";
 						strFileSpec += cxL3Record.AutoId + ".ocd";
 						break;
-					case EOCMediaTypes.EOMediaDesignation:
+					case EOCMediaTypes.Clip:
 						strFileSpec += "C_";
 						strFileSpec += cxL3Record.CxL2.CxL1.AutoId + "_";
 						strFileSpec += cxL3Record.CxL2.AutoId + "_";
@@ -2282,16 +2283,16 @@ namespace RENLAREL.OblaRo.Database
 			string strDefault = "";
 			CCxL2Record cxL2Record = null;
 
-			if(caseRecord.GetMediaLevel() == EOCMediaLevels.EOLevelTier1)
+			if(caseRecord.GetMediaLevel() == EOCMediaLevels.L1)
 			{
 				strCurrent = GetFolderSpec((CCxL1Record) caseRecord);
 				strDefault = GetCasePath(caseRecord.MediaType);
 			}
-			else if(caseRecord.GetMediaLevel() == EOCMediaLevels.EOLevelTier2)
+			else if(caseRecord.GetMediaLevel() == EOCMediaLevels.L2)
 			{
 				cxL2Record = (CCxL2Record) caseRecord;
-				if(cxL2Record.CxL1.MediaType != EOCMediaTypes.EOMediaTranscript) return false;
-				strDefault = GetCasePath(EOCMediaTypes.EOMediaTranscript);
+				if(cxL2Record.CxL1.MediaType != EOCMediaTypes.Deposition) return false;
+				strDefault = GetCasePath(EOCMediaTypes.Deposition);
 				if(cxL2Record.RelativePath.Length > 0)
 				{
 					// A rooted RelativePath replaces the folder. A relative one is appended to the
@@ -2303,7 +2304,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					else
 					{
-						strCurrent = GetCasePath(EOCMediaTypes.EOMediaTranscript);
+						strCurrent = GetCasePath(EOCMediaTypes.Deposition);
 						strCurrent += cxL2Record.RelativePath;
 					}
 				}
@@ -2415,15 +2416,15 @@ namespace RENLAREL.OblaRo.Database
 			}
 			switch(cxL3Record.MediaType)
 			{
-				case EOCMediaTypes.EOMediaTreatment:
+				case EOCMediaTypes.Treatment:
 					strFolder += cxL3Record.CxL2.CxL1.AutoId + "\\";
 					strFolder += Path.GetFileNameWithoutExtension(cxL3Record.CxL2.Filename);
 					strFolder +="\\";
 					break;
-				case EOCMediaTypes.EOMediaDeposition:
+				case EOCMediaTypes.Designation:
 					strFolder += cxL3Record.CxL2.CxL1.AutoId + "\\";
 					break;
-				case EOCMediaTypes.EOMediaDesignation:
+				case EOCMediaTypes.Clip:
 					strFolder += cxL3Record.CxL2.CxL1.AutoId + "\\";
 					strFolder += Path.GetFileNameWithoutExtension(cxL3Record.CxL2.Filename);
 					strFolder +="\\";
@@ -2531,19 +2532,19 @@ namespace RENLAREL.OblaRo.Database
 			{
 				switch(caseRecord.MediaType)
 				{
-					case EOCMediaTypes.EOMediaTranscript:
+					case EOCMediaTypes.Deposition:
 						cxL1 = (CCxL1Record) caseRecord;
 						break;
 
-					case EOCMediaTypes.EOMediaVideo:
+					case EOCMediaTypes.Segment:
 						if(caseRecord.GetParent() != null && 
-							caseRecord.GetParent().MediaType == EOCMediaTypes.EOMediaTranscript)
+							caseRecord.GetParent().MediaType == EOCMediaTypes.Deposition)
 						{
 							cxL1 = (CCxL1Record) caseRecord.GetParent();
 						}
 						break;
 
-					case EOCMediaTypes.EOMediaDeposition:
+					case EOCMediaTypes.Designation:
 						if(caseRecord.GetParent() != null &&
 							caseRecord.GetParent().GetParent() != null)
 						{
@@ -2621,8 +2622,8 @@ namespace RENLAREL.OblaRo.Database
 
 			do
 			{
-				if(cxL3Record.MediaType != EOCMediaTypes.EOMediaDeposition &&
-					cxL3Record.MediaType != EOCMediaTypes.EOMediaDesignation) break;
+				if(cxL3Record.MediaType != EOCMediaTypes.Designation &&
+					cxL3Record.MediaType != EOCMediaTypes.Clip) break;
 				strFileSpec = GetFileSpec(cxL3Record);
 				if(strFileSpec == null) break;
 				if(strFileSpec.Length == 0) break;
@@ -2703,7 +2704,7 @@ namespace RENLAREL.OblaRo.Database
 				//
 				// Depositions get the transcript text
 				//
-				if(cxL3Record.MediaType == EOCMediaTypes.EOMediaDeposition)
+				if(cxL3Record.MediaType == EOCMediaTypes.Designation)
 				{
 					if(cxL3Record.CxL2 != null && cxL3Record.CxL2.CxL1 != null)
 					{
@@ -2994,7 +2995,7 @@ namespace RENLAREL.OblaRo.Database
 
             CCxCaseRecord recordFromBarcode = GetRecordFromBarcode(searchText, true);
 
-            if (l1Type != EOCMediaTypes.EOMediaNone)
+            if (l1Type != EOCMediaTypes.Unknown)
             {
                 matchedRecords.AddRange(SearchForL1Records(searchText, exactMatch, l1Type));
                 matchedRecords.AddRange(SearchForL2Records(searchText, exactMatch, l1Type));
@@ -3042,8 +3043,8 @@ namespace RENLAREL.OblaRo.Database
             // into the local list through CxL1Records.Fill.
             List<CCxBaseRecord> l1Records = new List<CCxBaseRecord>();
 
-            if(new List<EOCMediaTypes> {EOCMediaTypes.EOMediaExhibit, EOCMediaTypes.EOMediaRecording, 
-                                        EOCMediaTypes.EOMediaTranscript, EOCMediaTypes.EOMediaPresentation}.Contains(l1Type))
+            if(new List<EOCMediaTypes> {EOCMediaTypes.Document, EOCMediaTypes.AudioVisual, 
+                                        EOCMediaTypes.Deposition, EOCMediaTypes.Presentation}.Contains(l1Type))
             {
                 List<string> whereClauses = new List<string>();
 
@@ -3081,8 +3082,8 @@ namespace RENLAREL.OblaRo.Database
             List<string> whereClauses;
             Dictionary<long, List<long>> l1IdToL2IdsMap;
 
-            if (new List<EOCMediaTypes> {EOCMediaTypes.EOMediaExhibit, EOCMediaTypes.EOMediaRecording, 
-                                        EOCMediaTypes.EOMediaTranscript, EOCMediaTypes.EOMediaPresentation}.Contains(l1Type))
+            if (new List<EOCMediaTypes> {EOCMediaTypes.Document, EOCMediaTypes.AudioVisual, 
+                                        EOCMediaTypes.Deposition, EOCMediaTypes.Presentation}.Contains(l1Type))
             {
                 whereClauses = new List<string>();
                 l1IdToL2IdsMap = new Dictionary<long, List<long>>();
@@ -3360,19 +3361,19 @@ namespace RENLAREL.OblaRo.Database
 
 			switch(caseRecord.GetMediaLevel())
 			{
-				case EOCMediaLevels.EOLevelTier1:
+				case EOCMediaLevels.L1:
 					L1 = (CCxL1Record) caseRecord;
 					break;
-				case EOCMediaLevels.EOLevelTier2:
+				case EOCMediaLevels.L2:
 					L2 = (CCxL2Record) caseRecord;
 					L1 = L2.CxL1;
 					break;
-				case EOCMediaLevels.EOLevelTier3:
+				case EOCMediaLevels.L3:
 					L3 = (CCxL3Record) caseRecord;
 					L2 = L3.CxL2;
 					L1 = L2.CxL1;
 					break;
-				case EOCMediaLevels.EOLevelTier4:
+				case EOCMediaLevels.L4:
 					L4 = (CCxL4Record) caseRecord;
 					L3 = L4.CxL3;
 					L2 = L3.CxL2;
@@ -3441,7 +3442,7 @@ namespace RENLAREL.OblaRo.Database
 			CCxL2Record cxScene = null;
 			// For a link, the scene is the one sourced by the link's parent designation. Only
 			// presentation L1s are searched.
-			if(cxPresentation != null && cxPresentation.MediaType == EOCMediaTypes.EOMediaPresentation
+			if(cxPresentation != null && cxPresentation.MediaType == EOCMediaTypes.Presentation
 				&& cxLink != null && cxLink.CxL3 != null)
 			{
 				cxScene = GetSceneFromSource(cxPresentation,cxLink.CxL3);
@@ -3628,7 +3629,7 @@ namespace RENLAREL.OblaRo.Database
 				// With EOInsertAfter true, the block is inserted at cxInsertHere's index, which
 				// places it before that scene, and the last-position shortcut is skipped.
 				// Otherwise it goes after cxInsertHere.
-				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.EOInsertAfter)) != null)
+				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.Before)) != null)
 				{
 					bForcePut = cmdParameter.AsBoolean();
 				}
@@ -3639,7 +3640,7 @@ namespace RENLAREL.OblaRo.Database
 				if((cxSource = (CCxCaseRecord) 
 					cxSourceObject.GetMediaRecord()) != null)
 				{
-					if(cxSource.GetMediaLevel() == EOCMediaLevels.EOLevelTier1)
+					if(cxSource.GetMediaLevel() == EOCMediaLevels.L1)
 					{
 						cxScratch = (CCxL1Record) cxSource;
 						if(cxScratch.CxL2Records.Count == 0)
@@ -3734,7 +3735,7 @@ namespace RENLAREL.OblaRo.Database
 			
 			if(baseRecord == null || m_cxL1Records == null || m_cxL1Records.Count == 0) 
 				return false;
-			if(EOCDataTypes.EODataMedia == baseRecord.GetDataType())
+			if(EOCDataTypes.Media == baseRecord.GetDataType())
 			{
 				if((cxParent = baseRecord.GetParent()) != null)
 				{
@@ -3748,7 +3749,7 @@ namespace RENLAREL.OblaRo.Database
 					bFound = m_cxL1Records.Contains(baseRecord);
 				}
 			}
-			else if(EOCDataTypes.EODataNotebook == baseRecord.GetDataType())
+			else if(EOCDataTypes.Notebook == baseRecord.GetDataType())
 			{
 				if((cxParent = baseRecord.GetParent()) != null)
 				{
@@ -3797,7 +3798,7 @@ namespace RENLAREL.OblaRo.Database
 			try
 			{
 				if(parentObject != null && parentObject.SourceObjects.Count > 0 && 
-				(EOCDataTypes.EODataNotebook == parentObject.DataType) &&
+				(EOCDataTypes.Notebook == parentObject.DataType) &&
 						m_notebooksManager != null && m_notebooksManager.CxNotebooks != null
 						)
 				{
@@ -3840,15 +3841,15 @@ namespace RENLAREL.OblaRo.Database
 				}
 			}
 
-			if (mergeObject.MediaType == EOCMediaTypes.EOMediaPresentation)
+			if (mergeObject.MediaType == EOCMediaTypes.Presentation)
 			{
 				// Add a new presentation for the merged objects
-				if ((cxMergeFile = AddL1Record(EOCMediaTypes.EOMediaPresentation)) != null)
+				if ((cxMergeFile = AddL1Record(EOCMediaTypes.Presentation)) != null)
 				{
 					// Are all the objects in the merge object a presentation?
 					foreach (COCObject o in mergeObject.SubObjects)
 					{
-						if (o.GetMediaRecord() != null && o.GetMediaRecord().GetMediaType() == EOCMediaTypes.EOMediaPresentation)
+						if (o.GetMediaRecord() != null && o.GetMediaRecord().GetMediaType() == EOCMediaTypes.Presentation)
 						{
 							cxChild = (CCxL1Record)o.GetMediaRecord();
 							// Does this L1 have any children?
@@ -3873,8 +3874,8 @@ namespace RENLAREL.OblaRo.Database
 					if (dbResults != null && dbResults.Added != null)
 					{
 						addedObject = new COCObject();
-						addedObject.DataType = EOCDataTypes.EODataMedia;
-						addedObject.MediaType = EOCMediaTypes.EOMediaPresentation;
+						addedObject.DataType = EOCDataTypes.Media;
+						addedObject.MediaType = EOCMediaTypes.Presentation;
 						addedObject.SubObjects.Add(new COCObject(cxMergeFile));
 						dbResults.Added.Add(addedObject);
 					}
@@ -3958,28 +3959,27 @@ namespace RENLAREL.OblaRo.Database
 				// This is the new field, checking here if it's valid. We use it in the
 				// new search functionality, and want to be sure the database has been 
 				// updated.
-				using (OleDbCommand dbCommand = new OleDbCommand(
-					"SELECT batesnumber from l2media where AutoId = -1", m_oleDbConnection))
+				using (DbCommand dbCommand = m_oleDbConnection.CreateCommand())
 				{
+					dbCommand.CommandText = "SELECT batesnumber from l2media where AutoId = -1";
 					// Selecting the row with AutoId -1 reads no data but still fails when the
 					// column is missing, and that failure is what leads to the catch below.
-					using (OleDbDataReader dr = dbCommand.ExecuteReader())
+					using (DbDataReader dr = dbCommand.ExecuteReader())
 					{
 						dr.Read();
 					}
 				}
 			}
-			catch (OleDbException)
+			catch (DbException)
 			{
 				// The first time we ever run this we have to add a new column for the 
 				// Bates numbers.
 				try
 				{
 					// JET DDL doesn't "do" parameterized statements
-					using (OleDbCommand cmd = new OleDbCommand(
-						"alter table L2Media add column BatesNumber Text(255)",
-						m_oleDbConnection))
+					using (DbCommand cmd = m_oleDbConnection.CreateCommand())
 					{
+						cmd.CommandText = "alter table L2Media add column BatesNumber Text(255)";
 						cmd.ExecuteNonQuery();
 					}
 				}
@@ -3998,9 +3998,10 @@ namespace RENLAREL.OblaRo.Database
 			// without case.
 			string strSql = "SELECT l1id from l2media where lcase(filename) like '%.pdf' group by l1id order by l1id";
 			
-			using (OleDbCommand cmd = new OleDbCommand(strSql , m_oleDbConnection))
+			using (DbCommand cmd = m_oleDbConnection.CreateCommand())
 			{
-				using (OleDbDataReader dr = cmd.ExecuteReader())
+				cmd.CommandText = strSql;
+				using (DbDataReader dr = cmd.ExecuteReader())
 				{
 					while (dr.Read())
 					{
@@ -4127,14 +4128,14 @@ namespace RENLAREL.OblaRo.Database
 			// Supports Tier I and Tier II (Transcript videos)
 			//
 			if( 
-				(baseRecord.GetMediaLevel() != EOCMediaLevels.EOLevelTier1 &&
-				baseRecord.GetMediaLevel() != EOCMediaLevels.EOLevelTier2)
+				(baseRecord.GetMediaLevel() != EOCMediaLevels.L1 &&
+				baseRecord.GetMediaLevel() != EOCMediaLevels.L2)
 				)
 			{
 				return false;
 			}
-			if((baseRecord.GetMediaLevel() == EOCMediaLevels.EOLevelTier2) &&
-				baseRecord.GetParent().MediaType != EOCMediaTypes.EOMediaTranscript)
+			if((baseRecord.GetMediaLevel() == EOCMediaLevels.L2) &&
+				baseRecord.GetParent().MediaType != EOCMediaTypes.Deposition)
 			{
 				return false;
 			}
@@ -4182,7 +4183,7 @@ namespace RENLAREL.OblaRo.Database
 						strRelativePath = "";
 					}
 				}
-				else if(baseRecord.GetMediaLevel() == EOCMediaLevels.EOLevelTier1)
+				else if(baseRecord.GetMediaLevel() == EOCMediaLevels.L1)
 				{
 					//
 					// Default to the media id
@@ -4192,11 +4193,11 @@ namespace RENLAREL.OblaRo.Database
 					// COCHelper.CleanFilename.
 					strRelativePath = COCHelper.CleanFilename(strRelativePath, false);
 				}
-				if(baseRecord.GetMediaLevel() == EOCMediaLevels.EOLevelTier1)
+				if(baseRecord.GetMediaLevel() == EOCMediaLevels.L1)
 				{
 					((CCxL1Record) baseRecord).RelativePath = strRelativePath;
 				}
-				else if(baseRecord.GetMediaLevel() == EOCMediaLevels.EOLevelTier2)
+				else if(baseRecord.GetMediaLevel() == EOCMediaLevels.L2)
 				{
 					((CCxL2Record) baseRecord).RelativePath = strRelativePath;
 				}
@@ -4307,12 +4308,12 @@ namespace RENLAREL.OblaRo.Database
 			if(cxCaseRecord.Collection == null) return false;
 			if(cmdParameters != null)
 			{
-				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.EOReloadTranscript))
+				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.UpdateFromFile))
 					!= null)
 				{
 					bRefresh = cmdParameter.AsBoolean();
 				}
-				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.EOChangeDesignations)) 
+				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.XmlSynchronize)) 
 					!= null)
 				{
 					bChangeDependents = cmdParameter.AsBoolean();
@@ -4320,7 +4321,7 @@ namespace RENLAREL.OblaRo.Database
 			}
 			if(bRefresh)
 			{
-				if(cxCaseRecord.MediaType == EOCMediaTypes.EOMediaTranscript &&
+				if(cxCaseRecord.MediaType == EOCMediaTypes.Deposition &&
 					RefreshDeposition((CCxL1Record) cxCaseRecord) == true)
 				{
 					updateObject.ReturnObject = new COCObject(cxCaseRecord);
@@ -4330,7 +4331,7 @@ namespace RENLAREL.OblaRo.Database
 			// values the row lacks.
 			if((bUpdated = cxCaseRecord.Collection.Update(cxCaseRecord)) == true)
 			{
-				if(bChangeDependents && cxCaseRecord.MediaType == EOCMediaTypes.EOMediaDeposition)
+				if(bChangeDependents && cxCaseRecord.MediaType == EOCMediaTypes.Designation)
 				{
 					SyncXmlDesignation((CCxL3Record)cxCaseRecord);
 				}
@@ -4454,7 +4455,7 @@ namespace RENLAREL.OblaRo.Database
 				m_dbImporter.ImportSettings = m_localSettings == null ? null : m_localSettings.ImportSettings;
 				if(m_dbImporter.Prepare(cmdParameters,dbResults) == false) return false;
 				m_dbImporter.SetTarget(cmdObject);
-				if(m_dbImporter.Format == EOCImportFormats.EOImportNone) return false;
+				if(m_dbImporter.Format == EOCImportFormats.Unknown) return false;
 				if(m_dbImporter.GetSourceFiles() == false) return false;
 				if(m_dbImporter.Import() == true)
 				{
@@ -4464,8 +4465,8 @@ namespace RENLAREL.OblaRo.Database
 					if(cmdObject != null &&	dbResults != null && dbResults.Added != null)
 					{
 						cmdObject.ReturnObject = new COCObject();
-						cmdObject.ReturnObject.DataType = EOCDataTypes.EODataMedia;
-						cmdObject.ReturnObject.MediaType = EOCMediaTypes.EOMediaPresentation;
+						cmdObject.ReturnObject.DataType = EOCDataTypes.Media;
+						cmdObject.ReturnObject.MediaType = EOCMediaTypes.Presentation;
 						foreach(COCObject o in dbResults.Added)
 						{
 							if(o.Owner1 == null)
@@ -4504,7 +4505,7 @@ namespace RENLAREL.OblaRo.Database
 			// The format is passed as an EOImportAs parameter, the same way a command would pass
 			// it.
 			cmdParameters.Add(new COCCommandParameter(
-							EOCCommandParameters.EOImportAs,(int) eFormat));
+							EOCCommandParameters.ImportFormat,(int) eFormat));
 			return Import(cmdParameters, cmdObject, dbResults);
 		}
 
@@ -4537,7 +4538,7 @@ namespace RENLAREL.OblaRo.Database
 				m_dbExporter.AppSettings = AppSettings;
 				// Export runs only when Prepare succeeds and has chosen a format other than none.
 				if(m_dbExporter.Prepare(cmdParameters,cmdSource) && 
-					m_dbExporter.Format != EOCExportFormats.EOExportNone)
+					m_dbExporter.Format != EOCExportFormats.Unknown)
 				{
 					bSuccess = m_dbExporter.Export();
 				}
@@ -4557,7 +4558,7 @@ namespace RENLAREL.OblaRo.Database
 		{
 			COCCommandParameters cmdParameters = new COCCommandParameters();
 			cmdParameters.Add(new COCCommandParameter(
-				EOCCommandParameters.EOExportAs,(int) eFormat));
+				EOCCommandParameters.ExportFormat,(int) eFormat));
 			return Export(cmdParameters,cmdSource);
 		}
 
@@ -4762,7 +4763,7 @@ namespace RENLAREL.OblaRo.Database
 
 				} while(bSuccess == false);
 			}
-			catch(System.Data.OleDb.OleDbException e)
+			catch(System.Data.Common.DbException e)
 			{
 				FireError(this,"OpenTables", ErrFormatter.Message(
 					EF_CASEDB_OPEN_TABLES_EX),e);
@@ -4873,8 +4874,8 @@ namespace RENLAREL.OblaRo.Database
 				{
 					if(bIsFolder == true)
 					{
-						if(cxL1Record.MediaType == EOCMediaTypes.EOMediaExhibit ||
-							cxL1Record.MediaType == EOCMediaTypes.EOMediaRecording)
+						if(cxL1Record.MediaType == EOCMediaTypes.Document ||
+							cxL1Record.MediaType == EOCMediaTypes.AudioVisual)
 						{
 							strFolder = GetFolderSpec(cxL1Record);
 							if(String.Compare(strFolder, strPath, true) == 0)
@@ -4934,21 +4935,21 @@ namespace RENLAREL.OblaRo.Database
 				if(m_cxHighlighters != null)
 				{
 					if(m_cxHighlighters.Count < 1)
-						m_cxHighlighters.Add(Color.Blue,EOCHighlighterGroups.EOGroupPrime,"Our Designations");
+						m_cxHighlighters.Add(Color.Blue,EOCHighlighterGroups.Defendant,"Our Designations");
 					if(m_cxHighlighters.Count < 2)
-						m_cxHighlighters.Add(Color.Red,EOCHighlighterGroups.EOGroupCounter,"Their Designations");
+						m_cxHighlighters.Add(Color.Red,EOCHighlighterGroups.Plaintiff,"Their Designations");
 					if(m_cxHighlighters.Count < 3)
-						m_cxHighlighters.Add(Color.DarkGreen,EOCHighlighterGroups.EOGroupPrime,"Our Counters");
+						m_cxHighlighters.Add(Color.DarkGreen,EOCHighlighterGroups.Defendant,"Our Counters");
 					if(m_cxHighlighters.Count < 4)
-						m_cxHighlighters.Add(Color.DarkMagenta,EOCHighlighterGroups.EOGroupCounter,"Their Counters");
+						m_cxHighlighters.Add(Color.DarkMagenta,EOCHighlighterGroups.Plaintiff,"Their Counters");
 					if(m_cxHighlighters.Count < 5)
-						m_cxHighlighters.Add(Color.LightGreen,EOCHighlighterGroups.EOGroupPrime,"Our Counter Counters");
+						m_cxHighlighters.Add(Color.LightGreen,EOCHighlighterGroups.Defendant,"Our Counter Counters");
 					if(m_cxHighlighters.Count < 6)
-						m_cxHighlighters.Add(Color.Violet,EOCHighlighterGroups.EOGroupCounter,"Their Counter Counters");
+						m_cxHighlighters.Add(Color.Violet,EOCHighlighterGroups.Plaintiff,"Their Counter Counters");
 					if(m_cxHighlighters.Count < 7)
-						m_cxHighlighters.Add(Color.Orange,EOCHighlighterGroups.EOGroupPrime,"Our Conditionals");
+						m_cxHighlighters.Add(Color.Orange,EOCHighlighterGroups.Defendant,"Our Conditionals");
 					if(m_cxHighlighters.Count < 8)
-						m_cxHighlighters.Add(Color.Yellow,EOCHighlighterGroups.EOGroupCounter,"Their Conditionals");
+						m_cxHighlighters.Add(Color.Yellow,EOCHighlighterGroups.Plaintiff,"Their Conditionals");
 					bSuccess = true;
 				}
 			}
@@ -5097,7 +5098,7 @@ namespace RENLAREL.OblaRo.Database
 						{
 							// Skipped designations take no number, so the next child gets the
 							// value they would have had.
-							if(cxChild.MediaType == EOCMediaTypes.EOMediaDesignation && 
+							if(cxChild.MediaType == EOCMediaTypes.Clip && 
 								((CCxL3Record) cxChild).NoScene == false)
 								continue;
 							if(cxChild.DisplayOrder != lBarcode ||
@@ -5167,15 +5168,15 @@ namespace RENLAREL.OblaRo.Database
 					rec = subObject.GetMediaRecord();
 					if (rec != null)
 					{
-						if (subObject.MediaType == EOCMediaTypes.EOMediaPage)
+						if (subObject.MediaType == EOCMediaTypes.Page)
 						{
 							foundPages = true;
 						}
-						else if(subObject.MediaType == EOCMediaTypes.EOMediaVideo)
+						else if(subObject.MediaType == EOCMediaTypes.Segment)
 						{
 							foundVideo = true;
 						}
-						else if(subObject.MediaType == EOCMediaTypes.EOMediaTranscript)
+						else if(subObject.MediaType == EOCMediaTypes.Deposition)
 						{
 							CCxL1Record l1 = rec as CCxL1Record;
 							if (l1 != null)
@@ -5269,7 +5270,7 @@ namespace RENLAREL.OblaRo.Database
 				// After the children are deleted, an L1 reloads its list if it is empty, takes its
 				// first remaining child's Filename or none, and a presentation recomputes its
 				// playlist flag, before the L1 is saved.
-				case EOCMediaLevels.EOLevelTier1:
+				case EOCMediaLevels.L1:
 					if((cxL1 = (CCxL1Record) mediaObject.GetMediaRecord()) != null)
 					{
 						if(cxL1.CxL2Records.Count == 0)
@@ -5285,7 +5286,7 @@ namespace RENLAREL.OblaRo.Database
 						{
 							cxL1.Filename = "";
 						}
-						if(cxL1.MediaType == EOCMediaTypes.EOMediaPresentation)
+						if(cxL1.MediaType == EOCMediaTypes.Presentation)
 						{
 							cxL1.SetPlaylistFlag();
 						}
@@ -5293,7 +5294,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 
-				case EOCMediaLevels.EOLevelTier2:
+				case EOCMediaLevels.L2:
 					if((cxL2 = (CCxL2Record) mediaObject.GetMediaRecord()) != null)
 					{
 						if(cxL2.CxL3Records.Count == 0)
@@ -5308,7 +5309,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 
-				case EOCMediaLevels.EOLevelTier3:
+				case EOCMediaLevels.L3:
 					if((cxL3 = (CCxL3Record) mediaObject.GetMediaRecord()) != null)
 					{
 						if(cxL3.CxL4Records.Count == 0)
@@ -5323,9 +5324,9 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 
-				case EOCMediaLevels.EOLevelTier0:
+				case EOCMediaLevels.None:
 					break;
-				case EOCMediaLevels.EOLevelTier4:		// No children on level 4
+				case EOCMediaLevels.L4:		// No children on level 4
 					break;
 			}
 			if(trashObject.SubObjects.Count > 0)
@@ -5388,7 +5389,7 @@ namespace RENLAREL.OblaRo.Database
 			{
 				// An exception while reading the split-screen partner returns false before
 				// anything is deleted.
-				if( cxDelete.MediaType == EOCMediaTypes.EOMediaTreatment &&
+				if( cxDelete.MediaType == EOCMediaTypes.Treatment &&
 					((CCxL3Record) cxDelete).SplitScreen == true)
 				{
 					cxSplit = ((CCxL3Record) cxDelete).CxSplitScreen;
@@ -5422,7 +5423,7 @@ namespace RENLAREL.OblaRo.Database
 			// walk the record and its parents, which are flushed and deleted below.
 			switch(cxDelete.GetMediaLevel())
 			{
-				case EOCMediaLevels.EOLevelTier1:
+				case EOCMediaLevels.L1:
 					if(((CCxL1Record) cxDelete).CxL2Records.Count == 0)
 					{
 						((CCxL1Record) cxDelete).CxL2Records.Fill();
@@ -5432,7 +5433,7 @@ namespace RENLAREL.OblaRo.Database
 					// the deposition and designation copies made for them.
 					foreach(CCxL2Record cxL2 in ((CCxL1Record) cxDelete).CxL2Records)
 					{
-						if(cxL2.MediaType == EOCMediaTypes.EOMediaPlaylist)
+						if(cxL2.MediaType == EOCMediaTypes.Scene)
 						{
 							try
 							{
@@ -5473,8 +5474,8 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 
-				case EOCMediaLevels.EOLevelTier2:
-					if(cxDelete.MediaType == EOCMediaTypes.EOMediaPlaylist)
+				case EOCMediaLevels.L2:
+					if(cxDelete.MediaType == EOCMediaTypes.Scene)
 					{
 						try
 						{
@@ -5513,7 +5514,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 
-				case EOCMediaLevels.EOLevelTier3:
+				case EOCMediaLevels.L3:
 					// A split-screen treatment takes its partner with it. The partner row is
 					// deleted first and its file added to the list, and both are reported.
 					if(((CCxL3Record) cxDelete).SplitScreen == true)
@@ -5550,7 +5551,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 
-				case EOCMediaLevels.EOLevelTier4:
+				case EOCMediaLevels.L4:
 					// A failed tier 4 delete is not treated as an error; dependent cleanup still
 					// runs and true is returned.
 					if(((CCxL4Record) cxDelete).Collection.Delete(cxDelete))
@@ -5587,12 +5588,12 @@ namespace RENLAREL.OblaRo.Database
 					// Notebook entries for the record are removed everywhere, and their trash
 					// entries also go into the shared list.
 					m_notebooksManager.DeleteCxRecords(cxNotebooks,
-						EOCDeleteModes.EODeleteEverywhere,null,m_trashCan);
+						EOCDeleteModes.DeleteFromNotebook,null,m_trashCan);
 				}
 				if(cxLInks != null && cxLInks.Count > 0)
 				{
 					m_notebooksManager.DeleteCxRecords(cxLInks,
-						EOCDeleteModes.EODeleteEverywhere,null,m_trashCan);
+						EOCDeleteModes.DeleteFromNotebook,null,m_trashCan);
 				}
 				if(markedFiles != null)
 				{
@@ -5694,23 +5695,23 @@ namespace RENLAREL.OblaRo.Database
 
 			switch(baseRecord.MediaType)
 			{
-				case EOCMediaTypes.EOMediaPage:
-				case EOCMediaTypes.EOMediaVideo:
+				case EOCMediaTypes.Page:
+				case EOCMediaTypes.Segment:
 					if(((CCxL2Record) baseRecord).CxL1 != null )
 					{
 						strFilename = GetFileSpec(baseRecord);
 					}
 					break;
-				case EOCMediaTypes.EOMediaTreatment:
-				case EOCMediaTypes.EOMediaDesignation:
-				case EOCMediaTypes.EOMediaDeposition:
+				case EOCMediaTypes.Treatment:
+				case EOCMediaTypes.Clip:
+				case EOCMediaTypes.Designation:
 					strFilename = GetFileSpec(baseRecord);
 					break;
-				case EOCMediaTypes.EOMediaNone:
-				case EOCMediaTypes.EOMediaExhibit:
-				case EOCMediaTypes.EOMediaPresentation:
-				case EOCMediaTypes.EOMediaPlaylist:
-				case EOCMediaTypes.EOMediaLink:
+				case EOCMediaTypes.Unknown:
+				case EOCMediaTypes.Document:
+				case EOCMediaTypes.Presentation:
+				case EOCMediaTypes.Scene:
+				case EOCMediaTypes.Link:
 					return true;
 				default:
 					return false;
@@ -5742,22 +5743,22 @@ namespace RENLAREL.OblaRo.Database
 				//
 				// Remove the supporting folders
 				//
-				case EOCMediaTypes.EOMediaExhibit:
-				case EOCMediaTypes.EOMediaRecording:
+				case EOCMediaTypes.Document:
+				case EOCMediaTypes.AudioVisual:
 
 					//
 					// Remove the link folder
 					//
-					if(cxRecord.MediaType == EOCMediaTypes.EOMediaExhibit)
+					if(cxRecord.MediaType == EOCMediaTypes.Document)
 					{
 						// Exhibits own a folder named by their AutoId under the treatment folder,
 						// and recordings one under the designation folder, so exhibit 12's
 						// treatments live in <treatment folder>12.
-						strPath = GetCasePath(EOCMediaTypes.EOMediaTreatment);
+						strPath = GetCasePath(EOCMediaTypes.Treatment);
 					}
 					else
 					{
-						strPath = GetCasePath(EOCMediaTypes.EOMediaDesignation);
+						strPath = GetCasePath(EOCMediaTypes.Clip);
 					}
 					if(strPath.Length > 0)
 					{
@@ -5782,7 +5783,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 
-				case EOCMediaTypes.EOMediaTranscript:
+				case EOCMediaTypes.Deposition:
 					if(((CCxL1Record) cxRecord).GetCxTranscript() != null)
 					{
 						strPath = GetFolderSpec(((CCxL1Record) cxRecord).GetCxTranscript());
@@ -5794,7 +5795,7 @@ namespace RENLAREL.OblaRo.Database
 					break;
 
 
-				case EOCMediaTypes.EOMediaPage:
+				case EOCMediaTypes.Page:
 					if(bDeleteSourceFiles == true)
 					{
 						strPath = GetFileSpec(cxRecord);
@@ -5819,9 +5820,9 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 
-				case EOCMediaTypes.EOMediaVideo:
+				case EOCMediaTypes.Segment:
 					if(bDeleteSourceFiles == true && 
-						((CCxL2Record) cxRecord).CxL1.MediaType == EOCMediaTypes.EOMediaRecording)
+						((CCxL2Record) cxRecord).CxL1.MediaType == EOCMediaTypes.AudioVisual)
 					{
 						strPath = GetFileSpec(cxRecord);
 						if(strPath.Length > 0)
@@ -5838,7 +5839,7 @@ namespace RENLAREL.OblaRo.Database
 						// Recording videos drop their whole designation folder. Transcript videos
 						// list each deposition file instead, because depositions share the <L1
 						// AutoId> folder of the whole transcript.
-						if(((CCxL2Record) cxRecord).CxL1.MediaType == EOCMediaTypes.EOMediaRecording)
+						if(((CCxL2Record) cxRecord).CxL1.MediaType == EOCMediaTypes.AudioVisual)
 						{
 							strPath = GetFolderSpec(((CCxL2Record) cxRecord).CxL3Records[0]);
 							if(strPath.Length > 0)
@@ -5860,9 +5861,9 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 
-				case EOCMediaTypes.EOMediaTreatment:
-				case EOCMediaTypes.EOMediaDesignation:
-				case EOCMediaTypes.EOMediaDeposition:
+				case EOCMediaTypes.Treatment:
+				case EOCMediaTypes.Clip:
+				case EOCMediaTypes.Designation:
 					strPath = GetFileSpec((CCxL3Record) cxRecord);
 					if(strPath.Length > 0)
 					{
@@ -5870,7 +5871,7 @@ namespace RENLAREL.OblaRo.Database
 					}
 					break;
 						
-				case EOCMediaTypes.EOMediaLink:
+				case EOCMediaTypes.Link:
 					break;
 			}
 			return markedFiles.SubFolders.Count > 0 || markedFiles.Files.Count > 0;
@@ -5933,28 +5934,28 @@ namespace RENLAREL.OblaRo.Database
 			string strRegisteredForm = "";
 			string strCreateFolder = "";
 			bool bInsertAfter = false;
-			EOCPresentationTypes ePresentationUponCreation = EOCPresentationTypes.EOPresentationNone;
+			EOCPresentationTypes ePresentationUponCreation = EOCPresentationTypes.Unknown;
 
 			if(cmdParameters != null)
 			{
 				// EORegisteredFrom is passed as the new L1's ID and EOCreateFolder as its name;
 				// EOInsertAfter and the presentation type control placement and type.
-				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.EOInsertAfter))
+				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.Before))
 					!= null)
 				{
 					bInsertAfter = cmdParameter.AsBoolean();
 				}
-				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.EORegisteredFrom))
+				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.MediaID))
 					!= null)
 				{
 					strRegisteredForm = cmdParameter.AsString();
 				}
-				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.EOCreateFolder))
+				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.MediaName))
 					!= null)
 				{
 					strCreateFolder = cmdParameter.AsString();
 				}
-				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.EPresentationType))
+				if((cmdParameter = cmdParameters.Find(EOCCommandParameters.FixedPresentationType))
 					!= null)
 				{
 					ePresentationUponCreation = (EOCPresentationTypes)cmdParameter.AsInteger();
@@ -5987,8 +5988,8 @@ namespace RENLAREL.OblaRo.Database
 					}
 					switch(addObject.IL1Record.GetMediaType())
 					{
-						case EOCMediaTypes.EOMediaExhibit:
-						case EOCMediaTypes.EOMediaRecording:
+						case EOCMediaTypes.Document:
+						case EOCMediaTypes.AudioVisual:
 							// The user picks files in a dialog, and a cancel adds nothing. The
 							// files go next to the first sub-object's L2 when one is given,
 							// otherwise at the end.
@@ -6021,7 +6022,7 @@ namespace RENLAREL.OblaRo.Database
 							}
 							break;
 
-						case EOCMediaTypes.EOMediaPresentation:
+						case EOCMediaTypes.Presentation:
 							if(addObject.SourceObjects == null || 
 								addObject.SourceObjects.Count <= 0)
 							{
@@ -6048,9 +6049,9 @@ namespace RENLAREL.OblaRo.Database
 					{
 						switch(addObject.IL2Record.GetMediaType())
 						{
-							case EOCMediaTypes.EOMediaPlaylist:
+							case EOCMediaTypes.Scene:
 								break;
-							case EOCMediaTypes.EOMediaPage:
+							case EOCMediaTypes.Page:
 								CCxL3Record cxL3Treatment;
 								// A page takes one treatment, copied from the first file of the
 								// object's source folder.
@@ -6064,7 +6065,7 @@ namespace RENLAREL.OblaRo.Database
 									addedObjects.Add(cxCopy);
 								}
 								break;
-							case EOCMediaTypes.EOMediaVideo:
+							case EOCMediaTypes.Segment:
 								CCxL3Record cxL3Media;
 								foreach(COCObject cxSourceObj in
 									addObject.SourceObjects)
@@ -6228,7 +6229,7 @@ namespace RENLAREL.OblaRo.Database
 			try
 			{
 				if(((cxOwner = GetCaseRecord(strOwnerId,true)) == null) ||
-					cxOwner.GetMediaLevel() != EOCMediaLevels.EOLevelTier2)
+					cxOwner.GetMediaLevel() != EOCMediaLevels.L2)
 				{
 					strMessage = string.Format("{0} is not a valid record identifier.",
 						strOwnerId);
@@ -6299,7 +6300,7 @@ namespace RENLAREL.OblaRo.Database
 			CCxL2Record cxScene = null;
 			CCxScenes cxRefScenes = null;
 
-			if(cxSource.MediaType == EOCMediaTypes.EOMediaPlaylist)	// Playlist
+			if(cxSource.MediaType == EOCMediaTypes.Scene)	// Playlist
 			{
 				cxScene = (CCxL2Record) cxSource;
 				if(cxScene.CxSource == null)
@@ -6309,8 +6310,8 @@ namespace RENLAREL.OblaRo.Database
 				if(cxScene.CxSource == null) return null;
 				return AddScene(cxPresentation,cxScene.CxSource,xmlScene);
 			}
-			else if(cxSource.MediaType == EOCMediaTypes.EOMediaDeposition ||
-				cxSource.MediaType == EOCMediaTypes.EOMediaDesignation)	//  Deposition/Designation
+			else if(cxSource.MediaType == EOCMediaTypes.Designation ||
+				cxSource.MediaType == EOCMediaTypes.Clip)	//  Deposition/Designation
 			{
 				cxRefScenes = GetScenes(cxSource, false);
 				if(cxRefScenes != null && cxRefScenes.Count > 0)
@@ -6335,7 +6336,7 @@ namespace RENLAREL.OblaRo.Database
 			cxScene.L1ID = cxPresentation.AutoId;
 			cxScene.DisplayOrder = cxPresentation.CxL2Records.GetNextDisplayOrder();
 			cxScene.BarcodeId = cxPresentation.CxL2Records.GetNextBarcodeId();
-			cxScene.MediaType = EOCMediaTypes.EOMediaPlaylist;
+			cxScene.MediaType = EOCMediaTypes.Scene;
 			if(xmlScene != null)
 			{
 				cxScene.SetProperties(xmlScene);
@@ -6362,8 +6363,8 @@ namespace RENLAREL.OblaRo.Database
 			try
 			{
 				do {
-					if(cxL3Source.MediaType != EOCMediaTypes.EOMediaDeposition && 
-						cxL3Source.MediaType != EOCMediaTypes.EOMediaDesignation) break;
+					if(cxL3Source.MediaType != EOCMediaTypes.Designation && 
+						cxL3Source.MediaType != EOCMediaTypes.Clip) break;
 					strSourceFile = GetFileSpec(cxL3Source);
 					if(File.Exists(strSourceFile) == false)
 					{
@@ -6442,8 +6443,8 @@ namespace RENLAREL.OblaRo.Database
 				cxScenes = new CCxScenes(this);
 				foreach(CCxCaseRecord cxSource in cxSources)
 				{
-					if(cxSource.MediaType == EOCMediaTypes.EOMediaDeposition ||
-						cxSource.MediaType == EOCMediaTypes.EOMediaDesignation)
+					if(cxSource.MediaType == EOCMediaTypes.Designation ||
+						cxSource.MediaType == EOCMediaTypes.Clip)
 					{
 						if(cxScenes.Count == 0)
 						{
@@ -6489,16 +6490,16 @@ namespace RENLAREL.OblaRo.Database
 			strRegisteredFrom = cxL1Record.RegisteredFrom;
 			switch(cxL1Record.MediaType)
 			{
-				case EOCMediaTypes.EOMediaExhibit:
-					cxSourceType = m_sourceTypes.Find(EOCSourceTypes.EOSourcePage);
+				case EOCMediaTypes.Document:
+					cxSourceType = m_sourceTypes.Find(EOCSourceTypes.Document);
 					break;
 
-				case EOCMediaTypes.EOMediaRecording:
-					cxSourceType = m_sourceTypes.Find(EOCSourceTypes.EOSourceVideo);
+				case EOCMediaTypes.AudioVisual:
+					cxSourceType = m_sourceTypes.Find(EOCSourceTypes.AudioVisual);
 					break;
 
-				case EOCMediaTypes.EOMediaTranscript:
-					cxSourceType = m_sourceTypes.Find(EOCSourceTypes.EOSourceTranscript);
+				case EOCMediaTypes.Deposition:
+					cxSourceType = m_sourceTypes.Find(EOCSourceTypes.Deposition);
 					break;
 			}
 			cxOpenFile.CheckFileExists = true;
@@ -6549,18 +6550,18 @@ namespace RENLAREL.OblaRo.Database
 
 			switch(cxSource.MediaType)
 			{
-				case EOCMediaTypes.EOMediaPresentation:
-				case EOCMediaTypes.EOMediaPlaylist:
-				case EOCMediaTypes.EOMediaLink:
+				case EOCMediaTypes.Presentation:
+				case EOCMediaTypes.Scene:
+				case EOCMediaTypes.Link:
 					return null;
-				case EOCMediaTypes.EOMediaVideo:
-					if(((CCxL2Record) cxSource).CxL1.MediaType == EOCMediaTypes.EOMediaTranscript)
+				case EOCMediaTypes.Segment:
+					if(((CCxL2Record) cxSource).CxL1.MediaType == EOCMediaTypes.Deposition)
 					{
 						return null;
 					}
 					break;
-				case EOCMediaTypes.EOMediaDesignation:
-				case EOCMediaTypes.EOMediaDeposition:
+				case EOCMediaTypes.Clip:
+				case EOCMediaTypes.Designation:
 					if(bIgnoreDesignations == true)
 					{
 						return null;
@@ -6593,9 +6594,9 @@ namespace RENLAREL.OblaRo.Database
 
 			switch(cxSource.MediaType)
 			{
-				case EOCMediaTypes.EOMediaExhibit:
-				case EOCMediaTypes.EOMediaPage:
-				case EOCMediaTypes.EOMediaTreatment:
+				case EOCMediaTypes.Document:
+				case EOCMediaTypes.Page:
+				case EOCMediaTypes.Treatment:
 					break;
 
 				default:
@@ -6773,7 +6774,7 @@ namespace RENLAREL.OblaRo.Database
 			if(reorderObject.SubObjects.Count <= 0) return false;
 			if((cxParent = GetCaseRecord(reorderObject)) == null)
 			{
-				if(reorderObject.SubObjects[0].DataType == EOCDataTypes.EODataNotebook 
+				if(reorderObject.SubObjects[0].DataType == EOCDataTypes.Notebook 
 					&& m_notebooksManager != null)
 				{
 					cxParent = m_notebooksManager.CxRootNotebook;
@@ -6793,7 +6794,7 @@ namespace RENLAREL.OblaRo.Database
 			// sub-objects with neither are skipped.
 			foreach(COCObject cxChildObject in reorderObject.SubObjects)
 			{
-				if(cxParent.GetDataType() == EOCDataTypes.EODataMedia)
+				if(cxParent.GetDataType() == EOCDataTypes.Media)
 				{
 					cxChild = (CCxCaseRecord) cxChildObject.GetMediaRecord();
 				}
@@ -6808,7 +6809,7 @@ namespace RENLAREL.OblaRo.Database
 			}
 			if(cxParent.Reorder(cxChildren))
 			{
-				reorderObject.State = EOCObjectStates.EORecordUpdated; 
+				reorderObject.State = EOCObjectStates.Processed; 
 				return true;
 			}
 			return false;

@@ -65,7 +65,7 @@ namespace RENLAREL.OblaRo.Database
         
         private CCxL4Records m_cxLinks = new CCxL4Records();
 
-        private EOCEditDesignationModes m_eMode = EOCEditDesignationModes.evEditNone;
+        private EOCEditDesignationModes m_eMode = EOCEditDesignationModes.None;
         private long m_lFirstPGLN = -1;
         private long m_lLastPGLN = -1;
         private long m_lHighlighterID = -1;
@@ -92,7 +92,7 @@ namespace RENLAREL.OblaRo.Database
                 m_dbResults = dbResults;
 
                 // Get operation mode from the command parm list
-                cmdParameter = cmdParameters.Find(EOCCommandParameters.evInteger);
+                cmdParameter = cmdParameters.Find(EOCCommandParameters.Mode);
                 if (cmdParameter != null)
                 {
                     try
@@ -107,21 +107,21 @@ namespace RENLAREL.OblaRo.Database
                 // We use auxiliary long parameters for input values to simplify the utility
 
                 // Get the Starting PGLN from the command parm list
-                cmdParameter = cmdParameters.Find(EOCCommandParameters.evDesignationCount);
+                cmdParameter = cmdParameters.Find(EOCCommandParameters.FirstPGLN);
                 if (cmdParameter != null)
                 {
                     m_lFirstPGLN = cmdParameter.AsLong();
                 }
 
                 // Get the Ending PGLN from the command parm list
-                cmdParameter = cmdParameters.Find(EOCCommandParameters.evSceneCount);
+                cmdParameter = cmdParameters.Find(EOCCommandParameters.LastPGLN);
                 if (cmdParameter != null)
                 {
                     m_lLastPGLN = cmdParameter.AsLong();
                 }
 
                 // Get HighlighterID from the command parm list
-                cmdParameter = cmdParameters.Find(EOCCommandParameters.evDurationSec);
+                cmdParameter = cmdParameters.Find(EOCCommandParameters.Highlighter);
                 if (cmdParameter != null)
                 {
                     m_lHighlighterID = cmdParameter.AsLong();
@@ -153,14 +153,14 @@ namespace RENLAREL.OblaRo.Database
                         {
                             switch (m_eMode)
                             {
-                                case EOCEditDesignationModes.evEditExtents:
+                                case EOCEditDesignationModes.Extents:
                                     EditExtents();
                                     break;
-                                case EOCEditDesignationModes.evEditSplitBefore:
-                                case EOCEditDesignationModes.evEditSplitAfter:
-                                    Split(m_eMode == EOCEditDesignationModes.evEditSplitBefore);
+                                case EOCEditDesignationModes.SplitBefore:
+                                case EOCEditDesignationModes.SplitAfter:
+                                    Split(m_eMode == EOCEditDesignationModes.SplitBefore);
                                     break;
-                                case EOCEditDesignationModes.evEditExclude:
+                                case EOCEditDesignationModes.Exclude:
                                     Exclude();
                                     break;
                             }
@@ -194,7 +194,7 @@ namespace RENLAREL.OblaRo.Database
                     return false;
 
                 // Verify it's a scene
-                if (sceneObject.GetMediaRecord().GetMediaType() != EOCMediaTypes.evMediaScene)
+                if (sceneObject.GetMediaRecord().GetMediaType() != EOCMediaTypes.Scene)
                     return false;
 
                 // Save a cast local
@@ -205,7 +205,7 @@ namespace RENLAREL.OblaRo.Database
                     return false;
 
                 // Must be a deposition extract
-                if (m_cxScene.GetSource().MediaType != EOCMediaTypes.evMediaDepositionExtract)
+                if (m_cxScene.GetSource().MediaType != EOCMediaTypes.Designation)
                     return false;
 
                 // Save a local cast
@@ -413,7 +413,7 @@ namespace RENLAREL.OblaRo.Database
                 m_lFirstPGLN = -1;
                 m_lLastPGLN = -1;
                 m_lHighlighterID = -1;
-                m_eMode = EOCEditDesignationModes.evEditNone;
+                m_eMode = EOCEditDesignationModes.None;
                 m_dbResults = null;
             }
 
@@ -961,7 +961,7 @@ namespace RENLAREL.OblaRo.Database
 
                     // The before flag tells the addscenes which direction to save the scene auto IDs
                     cmdParameters = new COCCommandParameters();
-                    cmdParameters.Add(EOCCommandParameters.evNoHLRecord, bBefore);
+                    cmdParameters.Add(EOCCommandParameters.Before, bBefore);
 
                     // Add the scene
                     results = new CGarteLixResults();

@@ -76,7 +76,7 @@ namespace RENLAREL.OblaRo.Database
         CCxBaseRecord m_cxInitial = null;                       // First record in the source
 
         string m_strFileSpec = "";                      // Specification of the latest file saved
-        RENLAREL.OblaRo.CSLib.EOCExportFormats m_eFormat = RENLAREL.OblaRo.CSLib.EOCExportFormats.None;
+        RENLAREL.OblaRo.CSLib.EOCExportFormats m_eFormat = RENLAREL.OblaRo.CSLib.EOCExportFormats.Unknown;
         RENLAREL.OblaRo.Boxes.CFExportStatus m_wndStatus = null;
 
         string m_strFileFilter = "";
@@ -129,16 +129,16 @@ namespace RENLAREL.OblaRo.Database
                         catch {} 
                     }
                 } else {
-                    this.Format = RENLAREL.OblaRo.CSLib.EOCExportFormats.None;
+                    this.Format = RENLAREL.OblaRo.CSLib.EOCExportFormats.Unknown;
                     return false;
                 }
             
                 switch (this.Format) {
-                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.XmlNotebook:
+                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.XMLNotebook:
                         this.m_strExtension = RENLAREL.OblaRo.CSLib.Xml.COCXmlNotebook.GetExtension();
                         this.m_strFileFilter = RENLAREL.OblaRo.CSLib.Xml.COCXmlNotebook.GetFilter(true);
                         break;
-                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.XmlPresentation:
+                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.XMLPresentation:
                         this.m_strExtension = "xml";
                         this.m_strFileFilter = "XML Files (*.xml)|*.xml|All Files (*.*)|*.*";
                         break;
@@ -177,13 +177,13 @@ namespace RENLAREL.OblaRo.Database
         public bool Export()
         {
             switch (this.Format) {
-                case RENLAREL.OblaRo.CSLib.EOCExportFormats.Ascii:
-                case RENLAREL.OblaRo.CSLib.EOCExportFormats.Notebook:
+                case RENLAREL.OblaRo.CSLib.EOCExportFormats.AsciiPresentation:
+                case RENLAREL.OblaRo.CSLib.EOCExportFormats.AsciiNotebook:
                     if (!this.GetAsciiSettings()) 
                         return false;
                     break;
-                case RENLAREL.OblaRo.CSLib.EOCExportFormats.XmlPresentation:
-                case RENLAREL.OblaRo.CSLib.EOCExportFormats.XmlNotebook:
+                case RENLAREL.OblaRo.CSLib.EOCExportFormats.XMLPresentation:
+                case RENLAREL.OblaRo.CSLib.EOCExportFormats.XMLNotebook:
                     if (!this.GetXmlSettings()) 
                         return false;
                     break;
@@ -232,17 +232,17 @@ namespace RENLAREL.OblaRo.Database
         {
             try {
                 switch (this.m_eFormat) {
-                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.Ascii:
-                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.Notebook:
+                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.AsciiPresentation:
+                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.AsciiNotebook:
                         this.ExportAscii();
                         break;
                     case RENLAREL.OblaRo.CSLib.EOCExportFormats.TextMap:
                         this.ExportTextMap();
                         break;
-                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.XmlPresentation:
+                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.XMLPresentation:
                         this.ExportXmlPresentations();
                         break;
-                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.XmlNotebook:
+                    case RENLAREL.OblaRo.CSLib.EOCExportFormats.XMLNotebook:
                         this.ExportXmlNotebooks();
                         break;
                     case RENLAREL.OblaRo.CSLib.EOCExportFormats.EDL:
@@ -256,7 +256,7 @@ namespace RENLAREL.OblaRo.Database
             }
             catch (Exception ex) {
                 this.m_sysEventTrigger.FireError(this, "Execute", this.m_errFormatter.Message(EF_EXECUTE_EX), ex);
-                this.AddMessage(this.m_errFormatter.Message(EF_EXECUTE_EX), RENLAREL.OblaRo.CSLib.EOCAlertLevels.Error);
+                this.AddMessage(this.m_errFormatter.Message(EF_EXECUTE_EX), RENLAREL.OblaRo.CSLib.EOCAlertLevels.CriticalError);
             }
 
             // Let our client know we're done
@@ -455,9 +455,9 @@ namespace RENLAREL.OblaRo.Database
                 if (m_exportSettings.IncludeDocumentsInExhibitList)
                     documentExhibits.AddRange(m_caseDatabase.CxL1Records.OfType<CCxL1Record>().Where(r => r.MediaType == EOCMediaTypes.Document));
                 if (m_exportSettings.IncludeVideosInExhibitList)
-                    videoExhibits.AddRange(m_caseDatabase.CxL1Records.OfType<CCxL1Record>().Where(r => r.MediaType == EOCMediaTypes.Video));
+                    videoExhibits.AddRange(m_caseDatabase.CxL1Records.OfType<CCxL1Record>().Where(r => r.MediaType == EOCMediaTypes.AudioVisual));
                 if (m_exportSettings.IncludeTranscriptsInExhibitList)
-                    transcriptExhibits.AddRange(m_caseDatabase.CxL1Records.OfType<CCxL1Record>().Where(r => r.MediaType == EOCMediaTypes.Transcript));
+                    transcriptExhibits.AddRange(m_caseDatabase.CxL1Records.OfType<CCxL1Record>().Where(r => r.MediaType == EOCMediaTypes.Deposition));
 
                 m_lFiles = 1;
 
@@ -681,7 +681,7 @@ namespace RENLAREL.OblaRo.Database
             try {
                 if (cxScene != null && cxScene.CxSource != null) {
                     if (cxScene.CxSource.MediaType == EOCMediaTypes.Designation || 
-                        cxScene.CxSource.MediaType == EOCMediaTypes.GlobalDesignation) 
+                        cxScene.CxSource.MediaType == EOCMediaTypes.Clip) 
                         cxDesignation = (CCxL3Record) cxScene.CxSource;
                     if (cxDesignation != null)
                         xmlDesignation = this.m_caseDatabase.GetXmlDesignation(cxDesignation, true, true);
@@ -809,7 +809,7 @@ namespace RENLAREL.OblaRo.Database
                     switch (cxScene.CxSource.MediaType) {
                         
                         case EOCMediaTypes.Designation:
-                        case EOCMediaTypes.GlobalDesignation:
+                        case EOCMediaTypes.Clip:
                             // Source is a designation of a deposition
                             // an Xml Designation contains an XmlScene
                             if ((xmlDesignation = this.GetXmlDesignation(xmlPresentation, cxScene)) != null) {
@@ -831,7 +831,7 @@ namespace RENLAREL.OblaRo.Database
                                                 }
                                             }
                                         } else 
-                                            xmlLink.SourceType = RENLAREL.OblaRo.CSLib.EOCMediaTypes.None;
+                                            xmlLink.SourceType = RENLAREL.OblaRo.CSLib.EOCMediaTypes.Unknown;
                                     } // end for each
                                 }
                             } 
@@ -996,7 +996,7 @@ namespace RENLAREL.OblaRo.Database
                                 }
                                 ++m_lExported;
                             }
-                        } else if (scene.GetSource().MediaType == EOCMediaTypes.GlobalDesignation) 
+                        } else if (scene.GetSource().MediaType == EOCMediaTypes.Clip) 
                         {
                             cxDesignation = (CCxL3Record)scene.GetSource();
                             if (cxDesignation.CxL2 != null && cxDesignation.GetCxLimit() != null)
@@ -1036,7 +1036,7 @@ namespace RENLAREL.OblaRo.Database
         bool bOk = true;
         bool bUnload = false;
 
-            if (this.m_eFormat != RENLAREL.OblaRo.CSLib.EOCExportFormats.Notebook) return false;
+            if (this.m_eFormat != RENLAREL.OblaRo.CSLib.EOCExportFormats.AsciiNotebook) return false;
             this.SetStatus("Exporting " + cxNotebook.Name);
 
             try {
@@ -1076,8 +1076,8 @@ namespace RENLAREL.OblaRo.Database
             if (sourceObjects != null)
             {
                 if (sourceObjects.Count > 0) {
-                    if ((this.m_cxInitial = sourceObjects[0].GetMediaRecord()) == null) 
-                        this.m_cxInitial = sourceObjects[0].INotebook;
+                    if ((this.m_cxInitial = (CCxBaseRecord)sourceObjects[0].GetMediaRecord()) == null) 
+                        this.m_cxInitial = (CCxBaseRecord)sourceObjects[0].INotebook;
                     foreach (COCObject O in sourceObjects) {
                         if (O.IL1Record == null && O.INotebook != null) {
                             this.m_bSourceNotebooks = true;
@@ -1268,8 +1268,8 @@ namespace RENLAREL.OblaRo.Database
         {
         CCxCaseRecord cxRecord = null;
         
-            if ((cxRecord = O.GetMediaRecord()) == null)
-                cxRecord = O.INotebook;
+            if ((cxRecord = (CCxCaseRecord)O.GetMediaRecord()) == null)
+                cxRecord = (CCxCaseRecord)O.INotebook;
             return cxRecord;
         }
 
@@ -1305,7 +1305,7 @@ namespace RENLAREL.OblaRo.Database
             this.m_cxInitial = null;
             this.m_lExported = 0;
             this.m_lFiles = 0;
-            this.m_eFormat = RENLAREL.OblaRo.CSLib.EOCExportFormats.None;
+            this.m_eFormat = RENLAREL.OblaRo.CSLib.EOCExportFormats.Unknown;
             this.m_bTerminate = false;
             this.m_bConfirmOverwrite = true;
             this.m_bSingleOutputFile = false;
@@ -1590,7 +1590,7 @@ namespace RENLAREL.OblaRo.Database
                     foreach (COCObject O in this.m_sourceObjects) {
                         if ((cxRecord = this.GetRecord(O)) != null) {
                             if (cxRecord.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation) {
-                                if (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.Ascii)
+                                if (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.AsciiPresentation)
                                     cxAsciiSource.AddList(cxRecord);
                             } else if (cxRecord.GetDataType() == EOCDataTypes.Notebook) {
                                 this.GetAsciiSource(cxAsciiSource, (CCxNotebookRecord) cxRecord);
@@ -1604,7 +1604,7 @@ namespace RENLAREL.OblaRo.Database
 
             if (cxAsciiSource.Count == 0) {
                 strMessage = string.Format("No {0} found for export operation",
-                                (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.Notebook ? 
+                                (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.AsciiNotebook ? 
                                         "notebooks" : "presentations"));
                 MessageBox.Show( strMessage, "Export", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 bRetVal = false;
@@ -1625,9 +1625,9 @@ namespace RENLAREL.OblaRo.Database
         bool bRetVal = true;
 
             try {
-                if (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.Notebook) {
+                if (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.AsciiNotebook) {
                     cxAsciiSource.AddList( cxSourceNotebook);
-                } else if (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.Ascii) {
+                } else if (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.AsciiPresentation) {
                         // Export all child presentations of the source notebook
                         if (m_exportSettings.SubNotebooks) {
                             if (cxSourceNotebook.CxChildren == null || 
@@ -1777,7 +1777,7 @@ namespace RENLAREL.OblaRo.Database
             if (cxTextMapSource.Count == 0)
             {
                 strMessage = string.Format("No {0} found for export operation",
-                                (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.Notebook ?
+                                (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.AsciiNotebook ?
                                         "notebooks" : "presentations"));
                 MessageBox.Show(strMessage, "Export", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 bRetVal = false;
@@ -1799,7 +1799,7 @@ namespace RENLAREL.OblaRo.Database
 
             try
             {
-                if (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.Notebook)
+                if (this.m_eFormat == RENLAREL.OblaRo.CSLib.EOCExportFormats.AsciiNotebook)
                 {
                     cxTextMapSource.AddList(cxSourceNotebook);
                 }
@@ -2127,7 +2127,7 @@ namespace RENLAREL.OblaRo.Database
         /// </summary>
         private bool OnError(string strMessage, bool bFatal)
         {
-            this.AddMessage(strMessage, (bFatal ? RENLAREL.OblaRo.CSLib.EOCAlertLevels.Error : RENLAREL.OblaRo.CSLib.EOCAlertLevels.Warning));
+            this.AddMessage(strMessage, (bFatal ? RENLAREL.OblaRo.CSLib.EOCAlertLevels.CriticalError : RENLAREL.OblaRo.CSLib.EOCAlertLevels.Warning));
             if (bFatal)
             {
                 strMessage += "\n\nThe operation will terminate";
@@ -2176,7 +2176,7 @@ namespace RENLAREL.OblaRo.Database
             } catch (Exception ex) {
                 this.m_sysEventTrigger.FireError(this,  "GetXmlSourcePresentations", 
                             this.m_errFormatter.Message(EF_GET_XML_SOURCE_PRESENTATIONS_EX), ex);
-                this.AddMessage(this.m_errFormatter.Message(EF_GET_XML_SOURCE_PRESENTATIONS_EX), RENLAREL.OblaRo.CSLib.EOCAlertLevels.Error);
+                this.AddMessage(this.m_errFormatter.Message(EF_GET_XML_SOURCE_PRESENTATIONS_EX), RENLAREL.OblaRo.CSLib.EOCAlertLevels.CriticalError);
             }
             return cxPresentations.Count > 0;
         }
@@ -2338,7 +2338,7 @@ namespace RENLAREL.OblaRo.Database
                 this.m_sysEventTrigger.FireError(this, "GetXmlSourcePresentations", 
                         this.m_errFormatter.Message(EF_GET_XML_SOURCE_PRESENTATIONS_NOTEBOOK_EX, cxNotebook.Name), 
                         ex);
-                this.AddMessage(this.m_errFormatter.Message(EF_GET_XML_SOURCE_PRESENTATIONS_EX, cxNotebook.Name), RENLAREL.OblaRo.CSLib.EOCAlertLevels.Error);
+                this.AddMessage(this.m_errFormatter.Message(EF_GET_XML_SOURCE_PRESENTATIONS_EX, cxNotebook.Name), RENLAREL.OblaRo.CSLib.EOCAlertLevels.CriticalError);
             }
 
             return bOk;
@@ -2370,7 +2370,7 @@ namespace RENLAREL.OblaRo.Database
                 }
             } 
             catch (Exception ex) {
-                this.AddMessage(this.m_errFormatter.Message(EF_GET_XML_SOURCE_NOTEBOOKS_EX), RENLAREL.OblaRo.CSLib.EOCAlertLevels.Error);
+                this.AddMessage(this.m_errFormatter.Message(EF_GET_XML_SOURCE_NOTEBOOKS_EX), RENLAREL.OblaRo.CSLib.EOCAlertLevels.CriticalError);
                 this.m_sysEventTrigger.FireError(this, "GetXmlSourceNotebooks", 
                         this.m_errFormatter.Message(EF_GET_XML_SOURCE_NOTEBOOKS_EX), ex);
             }
@@ -2409,7 +2409,7 @@ namespace RENLAREL.OblaRo.Database
                 }
             } catch (Exception ex) {
                 xmlNotebook = null;
-                this.AddMessage(this.m_errFormatter.Message(EF_GET_XML_SOURCE_NOTEBOOK_EX, cxNotebook.Name), RENLAREL.OblaRo.CSLib.EOCAlertLevels.Error);
+                this.AddMessage(this.m_errFormatter.Message(EF_GET_XML_SOURCE_NOTEBOOK_EX, cxNotebook.Name), RENLAREL.OblaRo.CSLib.EOCAlertLevels.CriticalError);
                 m_sysEventTrigger.FireError(this, "GetXmlSourceNotebook", 
                         this.m_errFormatter.Message(EF_GET_XML_SOURCE_NOTEBOOK_EX, cxNotebook.Name), ex);
             }
@@ -2431,7 +2431,7 @@ namespace RENLAREL.OblaRo.Database
                 cxScenes = new CCxL2Records();
                 foreach (CCxL2Record scene in cxPresentation.CxL2Records) {
                     if (scene.GetSource() != null) {
-                        if (scene.GetSource().MediaType == EOCMediaTypes.GlobalDesignation || 
+                        if (scene.GetSource().MediaType == EOCMediaTypes.Clip || 
                             scene.GetSource().MediaType == EOCMediaTypes.Designation)
                             cxScenes.AddList(scene);
                     }

@@ -9,7 +9,7 @@ using System.Text;
 
 using RENLAREL.OblaRo.CSLib;
 using RENLAREL.OblaRo.CSLib.Xml;
-using RENLAREL.OblaRo.Win32;
+using RENLAREL.Win32;
 using RENLAREL.OblaRo.Boxes;
 
 
@@ -82,7 +82,7 @@ namespace RENLAREL.OblaRo.Database
 
 		private COCCaseDatabase m_caseDatabase						= null;
 		private COCNotebookManager m_notebooksManager				= null;
-		private EOCImportFormats m_eFormat							= EOCImportFormats.EF_NONE;
+		private EOCImportFormats m_eFormat							= EOCImportFormats.Unknown;
 		private CFImportStatus m_wndStatusForm						= null;
 		
 		private StreamReader m_streamReader							= null;
@@ -143,21 +143,21 @@ namespace RENLAREL.OblaRo.Database
 				wndFile.CheckFileExists = true;
 				wndFile.CheckPathExists = true;
 				wndFile.Multiselect = m_bAllowMultiple;
-				if (m_eFormat == EOCImportFormats.EF_XML_PRESENTATION)
+				if (m_eFormat == EOCImportFormats.XMLPresentation)
 				{
 					wndFile.Filter = "XML Presentations (*.xml)|*.xml" +
 						"|All Files (*.*)|*.*";
 				}
-				else if (m_eFormat == EOCImportFormats.EF_XML_DESIGNATIONS)
+				else if (m_eFormat == EOCImportFormats.XMLDepoRun)
 				{
 					wndFile.Filter = "XML Designations (*.xml)|*.xml" +
 						"|All Files (*.*)|*.*";
 				}
-				else if (m_eFormat == EOCImportFormats.EF_NOTEBOOK_XML)
+				else if (m_eFormat == EOCImportFormats.XMLNotebook)
 				{
 					wndFile.Filter = COCXmlNotebook.GetFilter(true);
 				}
-				else if (m_eFormat == EOCImportFormats.EF_TEXTMAP)
+				else if (m_eFormat == EOCImportFormats.TextMapDepoRun)
 				{
 					wndFile.Filter = "TextMap Annotation Files (*.csv)|*.csv" +
 						"|All Files (*.*)|*.*";
@@ -214,7 +214,7 @@ namespace RENLAREL.OblaRo.Database
 
 				if (cmdParameters != null)
 				{
-					if ((param = cmdParameters.Find(EOCCommandParameters.ECP_IMPORT_FORMAT)) != null)
+					if ((param = cmdParameters.Find(EOCCommandParameters.ImportFormat)) != null)
 					{
 						try
 						{
@@ -224,18 +224,18 @@ namespace RENLAREL.OblaRo.Database
 						{
 						}
 					}
-					if ((param = cmdParameters.Find(EOCCommandParameters.ECP_INSERT_BEFORE)) != null)
+					if ((param = cmdParameters.Find(EOCCommandParameters.Before)) != null)
 					{
 						InsertBefore = param.AsBoolean();
 					}
-					if ((param = cmdParameters.Find(EOCCommandParameters.ECP_MERGE_SOURCE)) != null)
+					if ((param = cmdParameters.Find(EOCCommandParameters.Merge)) != null)
 					{
 						MergeSource = param.AsBoolean();
 					}
 				}
 				else
 				{
-					Format = EOCImportFormats.EF_NONE;
+					Format = EOCImportFormats.Unknown;
 				}
 
 				bReturn = true;
@@ -247,58 +247,58 @@ namespace RENLAREL.OblaRo.Database
 
 			switch (Format)
 			{
-				case EOCImportFormats.EF_NOTEBOOK_TEXT:
+				case EOCImportFormats.AsciiNotebook:
 					m_strCommentCharacters = "#";
 					m_strDelimiters = "\t";
 					m_strDisplayType = "Notebook";
 					m_bAllowMultiple = true;
 					break;
-				case EOCImportFormats.EF_ASCII_TEXT:
-				case EOCImportFormats.EF_TRANSCRIPT_DATA:
+				case EOCImportFormats.AsciiPresentation:
+				case EOCImportFormats.AsciiDepoRun:
 				{
 					m_strCommentCharacters = "#";
 					m_strDelimiters = "\t";
 					m_strDisplayType = "Presentation";
 					m_bAllowMultiple = true;
 				}break;
-				case EOCImportFormats.EF_TEXTMAP:
+				case EOCImportFormats.TextMapDepoRun:
 				{
 					m_strCommentCharacters = "#";
 					m_strDelimiters = "\t";
 					m_strDisplayType = "TextMap Annotations";
 					m_bAllowMultiple = true;
 				}break;
-				case EOCImportFormats.EF_XML_PRESENTATION:
+				case EOCImportFormats.XMLPresentation:
 					m_strCommentCharacters = "!";
 					m_strDelimiters = "\t";
 					m_strDisplayType = "XML Presentation";
 					m_bAllowMultiple = true;
 					break;
-				case EOCImportFormats.EF_XML_DESIGNATIONS:
+				case EOCImportFormats.XMLDepoRun:
 					m_strCommentCharacters = "!";
 					m_strDelimiters = "\t";
 					m_strDisplayType = "XML Designations";
 					m_bAllowMultiple = true;
 					break;
-				case EOCImportFormats.EF_NOTEBOOK_XML:
+				case EOCImportFormats.XMLNotebook:
 					m_strCommentCharacters = "!";
 					m_strDelimiters = "\t";
 					m_strDisplayType = "XML Notebook";
 					m_bAllowMultiple = true;
 					break;
-				case EOCImportFormats.EF_NAMES:
+				case EOCImportFormats.AsciiNames:
 					m_strCommentCharacters = "#";
 					m_strDelimiters = "\t";
 					m_strDisplayType = "Names";
 					m_bAllowMultiple = true;
 					break;
-				case EOCImportFormats.EF_BATES:
+				case EOCImportFormats.AsciiBates:
 					m_strCommentCharacters = "#";
 					m_strDelimiters = "\t";
 					m_strDisplayType = "Bates Numbers";
 					m_bAllowMultiple = true;
 					break;
-				case EOCImportFormats.EF_NONE:
+				case EOCImportFormats.Unknown:
 				default:
 					m_strCommentCharacters = "";
 					m_strDelimiters = "\t";
@@ -321,8 +321,8 @@ namespace RENLAREL.OblaRo.Database
 			}
 			switch (Format)
 			{
-				case EOCImportFormats.EF_NOTEBOOK_XML:
-				case EOCImportFormats.EF_NOTEBOOK_TEXT:
+				case EOCImportFormats.XMLNotebook:
+				case EOCImportFormats.AsciiNotebook:
 				{
 					Owner = (CCxBaseRecord)oTarget.INotebook;
 				}break;
@@ -336,8 +336,8 @@ namespace RENLAREL.OblaRo.Database
 			{
 				switch (Format)
 				{
-					case EOCImportFormats.EF_NOTEBOOK_XML:
-					case EOCImportFormats.EF_NOTEBOOK_TEXT:
+					case EOCImportFormats.XMLNotebook:
+					case EOCImportFormats.AsciiNotebook:
 					{
 						InsertAt = (CCxBaseRecord)oTarget.SubObjects[0].INotebook;
 					}break;
@@ -361,37 +361,37 @@ namespace RENLAREL.OblaRo.Database
 			//Get the format parsing parameters.
 			switch (Format)
 			{
-				case EOCImportFormats.EF_TRANSCRIPT_DATA:
-				case EOCImportFormats.EF_ASCII_TEXT:
+				case EOCImportFormats.AsciiDepoRun:
+				case EOCImportFormats.AsciiPresentation:
 				{
 					if (GetAsciiSettings() == false)
 					{
 						return false;
 					}
 				}break;
-				case EOCImportFormats.EF_NAMES:
+				case EOCImportFormats.AsciiNames:
 				{
 					if (GetNameSettings() == false)
 					{
 						return false;
 					}
 				}break;
-				case EOCImportFormats.EF_BATES:
+				case EOCImportFormats.AsciiBates:
 				{
 					if (GetBatesSettings() == false)
 					{
 						return false;
 					}
 				}break;
-				case EOCImportFormats.EF_TEXTMAP:
+				case EOCImportFormats.TextMapDepoRun:
 				{
 					if (GetTextMapSettings() == false)
 					{
 						return false;
 					}
 				}break;
-				case EOCImportFormats.EF_XML_PRESENTATION:
-				case EOCImportFormats.EF_XML_DESIGNATIONS:
+				case EOCImportFormats.XMLPresentation:
+				case EOCImportFormats.XMLDepoRun:
 				{
 					if (GetXmlSettings() == false)
 					{
@@ -621,7 +621,7 @@ namespace RENLAREL.OblaRo.Database
 
 				m_wndStatusForm.ImportFormat = Format;
 
-				if (Format == EOCImportFormats.EF_XML_PRESENTATION || Format == EOCImportFormats.EF_XML_DESIGNATIONS)
+				if (Format == EOCImportFormats.XMLPresentation || Format == EOCImportFormats.XMLDepoRun)
 				{
 					m_wndStatusForm.ShowResults = false;
 				}
@@ -699,7 +699,7 @@ namespace RENLAREL.OblaRo.Database
 		
 			if (File.Exists(strFileSpec) == false)
 			{
-				AddMessage(EF_FILE_NOT_FOUND, strFileSpec, EOCAlertLevels.EAL_ERROR);
+				AddMessage(EF_FILE_NOT_FOUND, strFileSpec, EOCAlertLevels.CriticalError);
 				return false;
 			}
 		
@@ -707,14 +707,14 @@ namespace RENLAREL.OblaRo.Database
 			{
 				switch (Format)
 				{
-					case EOCImportFormats.EF_XML_PRESENTATION:
-					case EOCImportFormats.EF_XML_DESIGNATIONS:
+					case EOCImportFormats.XMLPresentation:
+					case EOCImportFormats.XMLDepoRun:
 					{
 						m_xmlPresentation = new COCXmlPresentation();
 						m_sysEventTrigger.Attach(m_xmlPresentation.SysEventTrigger);
 						bOpen = m_xmlPresentation.XPLoad(strFileSpec, true);
 					}break;
-					case EOCImportFormats.EF_NOTEBOOK_XML:
+					case EOCImportFormats.XMLNotebook:
 					{
 						m_xmlNotebook = new COCXmlNotebook();
 						bOpen = m_xmlNotebook.Load(strFileSpec, false);
@@ -740,7 +740,7 @@ namespace RENLAREL.OblaRo.Database
 
 			if (bOpen == false)
 			{
-				AddMessage(EF_OPEN_FILE_FAILED, strFileSpec, EOCAlertLevels.EAL_ERROR);
+				AddMessage(EF_OPEN_FILE_FAILED, strFileSpec, EOCAlertLevels.CriticalError);
 			}
 			else
 			{
@@ -775,7 +775,7 @@ namespace RENLAREL.OblaRo.Database
 				m_bInsertBefore = false;
 				m_bCancelled = false;
 				m_bMergeSource = false;
-				m_eFormat = EOCImportFormats.EF_NONE;
+				m_eFormat = EOCImportFormats.Unknown;
 				m_iSourceIndex = -1;
 
 				m_pendingObjects.Clear();
@@ -860,24 +860,24 @@ namespace RENLAREL.OblaRo.Database
 
 				switch (Format)
 				{
-					case EOCImportFormats.EF_ASCII_TEXT:
-					case EOCImportFormats.EF_TRANSCRIPT_DATA:
-					case EOCImportFormats.EF_NOTEBOOK_TEXT:
-					case EOCImportFormats.EF_NAMES:
-					case EOCImportFormats.EF_BATES:
+					case EOCImportFormats.AsciiPresentation:
+					case EOCImportFormats.AsciiDepoRun:
+					case EOCImportFormats.AsciiNotebook:
+					case EOCImportFormats.AsciiNames:
+					case EOCImportFormats.AsciiBates:
 					{
 						return ImportAscii();						
 					}
-					case EOCImportFormats.EF_TEXTMAP:
+					case EOCImportFormats.TextMapDepoRun:
 					{
 						return ImportTextMap();
 					}
-					case EOCImportFormats.EF_XML_PRESENTATION:
-					case EOCImportFormats.EF_XML_DESIGNATIONS:
+					case EOCImportFormats.XMLPresentation:
+					case EOCImportFormats.XMLDepoRun:
 					{
 						return ImportXmlPresentation();
 					}
-					case EOCImportFormats.EF_NOTEBOOK_XML:
+					case EOCImportFormats.XMLNotebook:
 					{
 						return ImportXmlNotebook();
 					}
@@ -885,7 +885,7 @@ namespace RENLAREL.OblaRo.Database
 			}
 			catch
 			{
-				AddMessage(EF_IMPORT_FILE_FAILED, FileSpec, EOCAlertLevels.EAL_ALERT);
+				AddMessage(EF_IMPORT_FILE_FAILED, FileSpec, EOCAlertLevels.CriticalError);
 			}
 
 			return false;
@@ -1020,8 +1020,8 @@ namespace RENLAREL.OblaRo.Database
 					break;
 			
 				if (asciiLine.MediaID.Length > 0 && 
-					Format != EOCImportFormats.EF_NAMES && 
-					Format != EOCImportFormats.EF_BATES)
+					Format != EOCImportFormats.AsciiNames && 
+					Format != EOCImportFormats.AsciiBates)
 				{
 					if (m_lastDesignation != null)
 					{
@@ -1112,7 +1112,7 @@ namespace RENLAREL.OblaRo.Database
 
 			lInitialCount = importedObjects.Count;
 
-			if (Format == EOCImportFormats.EF_NOTEBOOK_TEXT)
+			if (Format == EOCImportFormats.AsciiNotebook)
 			{
 				if (asciiLine.DataFields[0].Length > 0)
 				{
@@ -1134,7 +1134,7 @@ namespace RENLAREL.OblaRo.Database
 					AddMessage(EF_NO_MEDIA_ID);
 				}
 			}
-			else if (Format == EOCImportFormats.EF_NAMES)
+			else if (Format == EOCImportFormats.AsciiNames)
 			{
 				if (asciiLine.DataFields[0].Length > 0)
 				{
@@ -1165,7 +1165,7 @@ namespace RENLAREL.OblaRo.Database
 					AddMessage(EF_NO_MEDIA_ID);
 				}
 			}
-			else if (Format == EOCImportFormats.EF_BATES)
+			else if (Format == EOCImportFormats.AsciiBates)
 			{
 				if (asciiLine.DataFields[0].Length > 0)
 				{
@@ -1230,7 +1230,7 @@ namespace RENLAREL.OblaRo.Database
 					AddMessage(EF_NO_MEDIA_ID);
 				}
 			}
-			else if (Format == EOCImportFormats.EF_ASCII_TEXT || Format == EOCImportFormats.EF_TRANSCRIPT_DATA || Format == EOCImportFormats.EF_TEXTMAP)
+			else if (Format == EOCImportFormats.AsciiPresentation || Format == EOCImportFormats.AsciiDepoRun || Format == EOCImportFormats.TextMapDepoRun)
 			{
 				ImportAsciiScene(asciiLine, importedObjects);
 			}
@@ -1255,7 +1255,7 @@ namespace RENLAREL.OblaRo.Database
 						AddMessage(EF_CREATE_XML_SCENES_FAILED);
 						return false;
 					}
-					if (m_importSettings.MergeDesignationMode != EOCDesignationMergeModes.EDM_NONE) 
+					if (m_importSettings.MergeDesignationMode != EOCDesignationMergeModes.None) 
 					{
 						m_xmlPresentation.MergeDesignations(m_importSettings);
 					}
@@ -1266,7 +1266,7 @@ namespace RENLAREL.OblaRo.Database
 					return false;
 				}
 			}
-			else if (m_importSettings.MergeDesignationMode != EOCDesignationMergeModes.EDM_NONE) 
+			else if (m_importSettings.MergeDesignationMode != EOCDesignationMergeModes.None) 
 			{
 				m_xmlPresentation.MergeDesignations(m_importSettings);
 			}
@@ -1328,7 +1328,7 @@ namespace RENLAREL.OblaRo.Database
 			}
 
 			parentObject = new COCObject();
-			parentObject.DataType = EOCDataTypes.EDT_MEDIA;
+			parentObject.DataType = EOCDataTypes.Media;
 
 			parentObject.INotebook = (CCxCaseRecord)Owner;
 		
@@ -1347,7 +1347,7 @@ namespace RENLAREL.OblaRo.Database
 				parentObject.SubObjects.Add(targetObject);
 
 				cmdParameters = new COCCommandParameters();
-				cmdParameters.Add(EOCCommandParameters.ECP_INSERT_BEFORE, InsertBefore);
+				cmdParameters.Add(EOCCommandParameters.Before, InsertBefore);
 			}
 
 			return m_caseDatabase.Add(parentObject, cmdParameters, m_dbResults);
@@ -1375,8 +1375,8 @@ namespace RENLAREL.OblaRo.Database
 				//Get the source.
 				switch (xmlScene.SourceType)
 				{
-					case EOCMediaTypes.EMT_UNKNOWN:
-					case EOCMediaTypes.EMT_DESIGNATION:
+					case EOCMediaTypes.Unknown:
+					case EOCMediaTypes.Designation:
 					{
 						if ((xmlDesignation = m_xmlPresentation.GetSourceDesignation( xmlScene )) != null)
 						{
@@ -1387,7 +1387,7 @@ namespace RENLAREL.OblaRo.Database
 							AddMessage(EF_XML_DESIGNATION_NOT_FOUND, iLineNumber, xmlScene.SourceBarcode);
 						}
 					}break;
-					case EOCMediaTypes.EMT_TREATMENT:
+					case EOCMediaTypes.Treatment:
 					{
 						//Adjust the reference to a document in this presentation for imports.
 						if (m_xmlPresentation.XmlTreatments != null && m_xmlPresentation.XmlTreatments.Count > 0 && xmlScene.SourceXmlIndex >= 0)
@@ -1415,7 +1415,7 @@ namespace RENLAREL.OblaRo.Database
 			}
 			catch
 			{
-				AddMessage(EF_IMPORT_XML_SCENE_EX, (m_xmlPresentation.XmlScenes.IndexOf(xmlScene) + 1), EOCAlertLevels.EAL_ERROR);
+				AddMessage(EF_IMPORT_XML_SCENE_EX, (m_xmlPresentation.XmlScenes.IndexOf(xmlScene) + 1), EOCAlertLevels.CriticalError);
 			}
 			
 			if (cxSource != null)
@@ -1456,7 +1456,7 @@ namespace RENLAREL.OblaRo.Database
 
                 cxPage = m_caseDatabase.GetRecordFromBarcode(xmlTreatment.Barcode, true);
 
-                if (cxPage != null && cxPage.MediaType == EOCMediaTypes.EMT_TREATMENT)
+                if (cxPage != null && cxPage.MediaType == EOCMediaTypes.Treatment)
                 {
                     strExistingFile = m_caseDatabase.GetFileSpec(cxPage);
 
@@ -1471,7 +1471,7 @@ namespace RENLAREL.OblaRo.Database
 					//Locate the page to which the treatment applies.
 					cxPage = m_caseDatabase.GetRecordFromBarcode(xmlTreatment.Barcode, true, 2);
 
-                    if (cxPage != null && cxPage.MediaType == EOCMediaTypes.EMT_PAGE)
+                    if (cxPage != null && cxPage.MediaType == EOCMediaTypes.Page)
                     {
                         //Import this treatment.
                         if ((cxTreatment = ImportXmlTreatment((CCxL2Record)cxPage, xmlTreatment)) != null)
@@ -1511,7 +1511,7 @@ namespace RENLAREL.OblaRo.Database
             }
 			catch
 			{
-				AddMessage(EF_IMPORT_XML_TREATMENT_EX, iLineNumber, m_xmlPresentation.Filename, EOCAlertLevels.EAL_ERROR);
+				AddMessage(EF_IMPORT_XML_TREATMENT_EX, iLineNumber, m_xmlPresentation.Filename, EOCAlertLevels.CriticalError);
 				cxTreatment = null;
 			}
 
@@ -1562,7 +1562,7 @@ namespace RENLAREL.OblaRo.Database
 					{
 						cxTreatment = null;
 					}
-					if (cxTreatment != null && cxTreatment.MediaType == EOCMediaTypes.EMT_TREATMENT)
+					if (cxTreatment != null && cxTreatment.MediaType == EOCMediaTypes.Treatment)
 					{
 						break;
 					}
@@ -1659,7 +1659,7 @@ namespace RENLAREL.OblaRo.Database
 						AddMessage(EF_XML_L2_VIDEO_NOT_FOUND, iLineNumber, cxParent.MediaId, xmlDesignation.VideoID);
 						break;
 					}
-					if (cxParent.MediaType == EOCMediaTypes.EMT_TRANSCRIPT)
+					if (cxParent.MediaType == EOCMediaTypes.Deposition)
 					{
 						xmlDesignation.SetNameFromExtents( cxParent.Name );
 					}
@@ -1703,7 +1703,7 @@ namespace RENLAREL.OblaRo.Database
 			}
 			catch
 			{
-				AddMessage(EF_IMPORT_XML_DESIGNATION_EX, iLineNumber, m_xmlPresentation.XmlDesignations.IndexOf(xmlDesignation), EOCAlertLevels.EAL_ERROR);
+				AddMessage(EF_IMPORT_XML_DESIGNATION_EX, iLineNumber, m_xmlPresentation.XmlDesignations.IndexOf(xmlDesignation), EOCAlertLevels.CriticalError);
 			}
 			finally
 			{
@@ -1731,7 +1731,7 @@ namespace RENLAREL.OblaRo.Database
 
 			try
 			{
-				if (xmlScene.SourceType == EOCMediaTypes.EMT_DESIGNATION)
+				if (xmlScene.SourceType == EOCMediaTypes.Designation)
 				{
 					if (xmlDesignation.MediaID.Length > 0)
 					{
@@ -1745,7 +1745,7 @@ namespace RENLAREL.OblaRo.Database
 						}
 					}
 				}
-				else if (xmlScene.SourceType == EOCMediaTypes.EMT_UNKNOWN && xmlDesignation.MediaID.Length > 0)
+				else if (xmlScene.SourceType == EOCMediaTypes.Unknown && xmlDesignation.MediaID.Length > 0)
 				{
 					cxParent = m_caseDatabase.CxL1Records.Find(xmlDesignation.MediaID);
 				}
@@ -1777,7 +1777,7 @@ namespace RENLAREL.OblaRo.Database
 
                 switch (cxL1.MediaType)
 				{
-					case EOCMediaTypes.EMT_VIDEO:
+					case EOCMediaTypes.AudioVisual:
                     {
                         try
                         {
@@ -1795,7 +1795,7 @@ namespace RENLAREL.OblaRo.Database
                     }
                     break;
 
-                    case EOCMediaTypes.EMT_TRANSCRIPT:
+                    case EOCMediaTypes.Deposition:
                     {	
 						cxSegment = cxL1.CxL2Records.Find(xmlDesignation.VideoID);
 					}break;
@@ -1835,8 +1835,8 @@ namespace RENLAREL.OblaRo.Database
 				{
 					sourceObject = new COCSourceFolder(Path.GetTempPath());
 
-					sourceObject.MediaType = EOCMediaTypes.EMT_TRANSCRIPT;
-					sourceObject.SourceType = EOCSourceTypes.EST_XML;
+					sourceObject.MediaType = EOCMediaTypes.Deposition;
+					sourceObject.SourceType = EOCSourceTypes.Deposition;
 
 					strTempFile = sourceObject.FullPath;
 					if (strTempFile.EndsWith("\\") == false)
@@ -1860,8 +1860,8 @@ namespace RENLAREL.OblaRo.Database
 								{
 									importedObject = new COCObject();
 
-									importedObject.MediaType = EOCMediaTypes.EMT_TRANSCRIPT;
-									importedObject.DataType = EOCDataTypes.EDT_SOURCE;
+									importedObject.MediaType = EOCMediaTypes.Deposition;
+									importedObject.DataType = EOCDataTypes.Media;
 									importedObject.SubObjects.Add(new COCObject(cxDeposition));
 									importedObject.SubObjects[0].ParentObject = importedObject;
 
@@ -1869,7 +1869,7 @@ namespace RENLAREL.OblaRo.Database
 								}
 
 								//Show the user a result.
-								AddStatusResult(cxDeposition, EOCImportResults.EIR_ADDED);
+								AddStatusResult(cxDeposition, EOCImportResults.Added);
 							}
 						}
 						try{File.Delete(strTempFile);}catch{}
@@ -1896,7 +1896,7 @@ namespace RENLAREL.OblaRo.Database
 			{
 				if (strValue != null && strValue.Length > 0 && m_importSettings != null)
 				{
-					if (m_importSettings.CRLFChars != EOCImportCRLF.EIC_NONE)
+					if (m_importSettings.CRLFChars != EOCImportCRLF.None)
 					{
 						strCRLF = m_importSettings.GetCRLFChars();
 					}
@@ -1923,10 +1923,10 @@ namespace RENLAREL.OblaRo.Database
 			
 			asciiLine = new COCAsciiLine();
 
-			if (Format == EOCImportFormats.EF_NOTEBOOK_TEXT || 
-				Format == EOCImportFormats.EF_NAMES || 
-				Format == EOCImportFormats.EF_BATES || 
-				Format == EOCImportFormats.EF_ASCII_TEXT)
+			if (Format == EOCImportFormats.AsciiNotebook || 
+				Format == EOCImportFormats.AsciiNames || 
+				Format == EOCImportFormats.AsciiBates || 
+				Format == EOCImportFormats.AsciiPresentation)
 			{
 				bOnlyDesignations = false;
 			}
@@ -1965,9 +1965,9 @@ namespace RENLAREL.OblaRo.Database
 
 			if (m_pendingObjects != null && m_pendingObjects.Count > 0)
 			{
-				if (m_eFormat == EOCImportFormats.EF_NAMES || m_eFormat == EOCImportFormats.EF_BATES)
+				if (m_eFormat == EOCImportFormats.AsciiNames || m_eFormat == EOCImportFormats.AsciiBates)
 				{
-					if (m_eFormat == EOCImportFormats.EF_BATES)
+					if (m_eFormat == EOCImportFormats.AsciiBates)
 					{
 						string batesInProgress = null;
 						
@@ -2329,7 +2329,7 @@ namespace RENLAREL.OblaRo.Database
 
 		private void AddMessage( string strMessage )
 		{
-			AddMessage(strMessage, EOCAlertLevels.EAL_WARNING);
+			AddMessage(strMessage, EOCAlertLevels.Warning);
 		}//AddMessage(string)
 
 		private void AddMessage ( int iErrorId, object param1, object param2, object param3, EOCAlertLevels eLevel)
@@ -2354,22 +2354,22 @@ namespace RENLAREL.OblaRo.Database
 
 		private void AddMessage ( int iErrorId, object param1, object param2, object param3)
 		{
-			AddMessage(iErrorId, param1, param2, param3, EOCAlertLevels.EAL_WARNING);
+			AddMessage(iErrorId, param1, param2, param3, EOCAlertLevels.Warning);
 		}//AddMessage(int, object, object, object)
 
 		private void AddMessage ( int iErrorId, object param1, object param2 )
 		{
-			AddMessage( iErrorId, param1, param2, EOCAlertLevels.EAL_WARNING );
+			AddMessage( iErrorId, param1, param2, EOCAlertLevels.Warning );
 		}//AddMessage(int, object, object)
 
 		private void AddMessage ( int iErrorId, object param1 )
 		{
-			AddMessage(iErrorId, param1, EOCAlertLevels.EAL_WARNING);
+			AddMessage(iErrorId, param1, EOCAlertLevels.Warning);
 		}//AddMessage(int, object)
 
 		private void AddMessage ( int iErrorId )
 		{
-			AddMessage(iErrorId, EOCAlertLevels.EAL_WARNING);
+			AddMessage(iErrorId, EOCAlertLevels.Warning);
 		}//AddMessage(int)
 
 		private bool AddStatusResult( CCxCaseRecord caseRecord, EOCImportResults eResult )
@@ -2378,7 +2378,7 @@ namespace RENLAREL.OblaRo.Database
 			string strFilename				= "";
 			bool bReturn					= false;
 
-			if (Format != EOCImportFormats.EF_XML_PRESENTATION && Format != EOCImportFormats.EF_XML_DESIGNATIONS)
+			if (Format != EOCImportFormats.XMLPresentation && Format != EOCImportFormats.XMLDepoRun)
 			{
 				return false;
 			}
@@ -2415,7 +2415,7 @@ namespace RENLAREL.OblaRo.Database
 
 			bool bSceneOnly					= m_importSettings.OnlyDesignations;
 
-			if (Format == EOCImportFormats.EF_ASCII_TEXT)
+			if (Format == EOCImportFormats.AsciiPresentation)
 			{
 				bSceneOnly = false;
 			}
@@ -2423,7 +2423,7 @@ namespace RENLAREL.OblaRo.Database
 			if (m_caseDatabase == null)
 				return false;
 			
-			if (Format != EOCImportFormats.EF_ASCII_TEXT && Format != EOCImportFormats.EF_TRANSCRIPT_DATA && Format != EOCImportFormats.EF_TEXTMAP)
+			if (Format != EOCImportFormats.AsciiPresentation && Format != EOCImportFormats.AsciiDepoRun && Format != EOCImportFormats.TextMapDepoRun)
 				return false;
 			
 			if (asciiLine == null)
@@ -2691,7 +2691,7 @@ namespace RENLAREL.OblaRo.Database
 			if (cxSegment == null)
 				return false;
 				
-			if (cxSegment.MediaType != EOCMediaTypes.EMT_CLIP)
+			if (cxSegment.MediaType != EOCMediaTypes.Segment)
 				return false;
 
 			if (asciiLine == null)
@@ -2823,7 +2823,7 @@ namespace RENLAREL.OblaRo.Database
 				importedObject.SubObjects.Add(new COCObject(cxInsert));
 
 				cmdParameters = new COCCommandParameters();
-				cmdParameters.Add(EOCCommandParameters.ECP_INSERT_BEFORE, InsertBefore);
+				cmdParameters.Add(EOCCommandParameters.Before, InsertBefore);
 			}
 
 			//Add the designations to the database.
@@ -2844,16 +2844,16 @@ namespace RENLAREL.OblaRo.Database
 
 				if (bImportOnly == true)
 				{
-					if (Format == EOCImportFormats.EF_XML_PRESENTATION || Format == EOCImportFormats.EF_XML_DESIGNATIONS)
+					if (Format == EOCImportFormats.XMLPresentation || Format == EOCImportFormats.XMLDepoRun)
 					{
 						if (m_importSettings.UpdatePresentations == true && m_cxXmlOriginal != null)
 						{
 							Replace(m_cxXmlOriginal, (CCxL1Record)cxParent);
-							AddStatusResult(cxParent, EOCImportResults.EIR_REPLACED);
+							AddStatusResult(cxParent, EOCImportResults.Updated);
 						}
 						else
 						{
-							AddStatusResult(cxParent, EOCImportResults.EIR_ADDED);
+							AddStatusResult(cxParent, EOCImportResults.Added);
 						}
 					}
 				}
@@ -2872,22 +2872,22 @@ namespace RENLAREL.OblaRo.Database
 			string strParentMediaID						= "";
 			string strStudyNumber						= "";
 
-			if (Format == EOCImportFormats.EF_NOTEBOOK_TEXT)
+			if (Format == EOCImportFormats.AsciiNotebook)
 			{
 				if (m_caseDatabase != null && m_notebooksManager != null)
 				{
 					parentObject = new COCObject();
-					parentObject.DataType = EOCDataTypes.EDT_MEDIA;
+					parentObject.DataType = EOCDataTypes.Media;
 					parentObject.SourceFile = new COCSourceFile(strParentID);
 
 					cxRecord = m_notebooksManager.Add((CCxNotebookRecord)Owner, parentObject, (CCxNotebookRecord)InsertAt, InsertBefore, null);
 				}
 			}
-			else if (Format == EOCImportFormats.EF_ASCII_TEXT || 
-				Format == EOCImportFormats.EF_XML_PRESENTATION ||
-				Format == EOCImportFormats.EF_TRANSCRIPT_DATA ||
-				Format == EOCImportFormats.EF_XML_DESIGNATIONS ||
-				Format == EOCImportFormats.EF_TEXTMAP)
+			else if (Format == EOCImportFormats.AsciiPresentation || 
+				Format == EOCImportFormats.XMLPresentation ||
+				Format == EOCImportFormats.AsciiDepoRun ||
+				Format == EOCImportFormats.XMLDepoRun ||
+				Format == EOCImportFormats.TextMapDepoRun)
 			{
 				if (SplitImportID(strParentID, ref strParentMediaID, ref strStudyNumber) == false)
 				{
@@ -2896,7 +2896,7 @@ namespace RENLAREL.OblaRo.Database
 				if (m_importSettings != null && m_importSettings.UpdatePresentations == true)
 				{
 					try{cxExisting = (CCxL1Record)m_caseDatabase.GetRecordFromBarcode(strParentMediaID, true);}catch{}
-					if (cxExisting != null && cxExisting.MediaType != EOCMediaTypes.EMT_DEPOSITION)
+					if (cxExisting != null && cxExisting.MediaType != EOCMediaTypes.Presentation)
 					{
 						cxExisting = null;
 					}
@@ -2904,29 +2904,29 @@ namespace RENLAREL.OblaRo.Database
 					
 				if (cxExisting == null)
 				{
-					if (Format == EOCImportFormats.EF_TRANSCRIPT_DATA || 
-						Format == EOCImportFormats.EF_XML_DESIGNATIONS ||
-						Format == EOCImportFormats.EF_TEXTMAP)
+					if (Format == EOCImportFormats.AsciiDepoRun || 
+						Format == EOCImportFormats.XMLDepoRun ||
+						Format == EOCImportFormats.TextMapDepoRun)
 					{
-						cxRecord = m_caseDatabase.AddL1Record(EOCMediaTypes.EMT_DEPOSITION, strParentMediaID, strStudyNumber, EOCPresentationTypes.EPT_PDTTTTDC);
+						cxRecord = m_caseDatabase.AddL1Record(EOCMediaTypes.Presentation, strParentMediaID, strStudyNumber, EOCPresentationTypes.DepoRun);
 					}
 					else
 					{
-						cxRecord = m_caseDatabase.AddL1Record(EOCMediaTypes.EMT_DEPOSITION, strParentMediaID, strStudyNumber, EOCPresentationTypes.EPT_OCDEPO);
+						cxRecord = m_caseDatabase.AddL1Record(EOCMediaTypes.Presentation, strParentMediaID, strStudyNumber, EOCPresentationTypes.MixedMedia);
 					}
 					m_cxXmlOriginal = null;
 				}
 				else
 				{
-					if (Format == EOCImportFormats.EF_XML_PRESENTATION || Format == EOCImportFormats.EF_XML_DESIGNATIONS)
+					if (Format == EOCImportFormats.XMLPresentation || Format == EOCImportFormats.XMLDepoRun)
 					{
-						if (Format == EOCImportFormats.EF_XML_DESIGNATIONS)
+						if (Format == EOCImportFormats.XMLDepoRun)
 						{
-							cxRecord = m_caseDatabase.AddL1Record(EOCMediaTypes.EMT_DEPOSITION, System.Guid.NewGuid().ToString(), strStudyNumber, EOCPresentationTypes.EPT_PDTTTTDC);
+							cxRecord = m_caseDatabase.AddL1Record(EOCMediaTypes.Presentation, System.Guid.NewGuid().ToString(), strStudyNumber, EOCPresentationTypes.DepoRun);
 						}
 						else
 						{
-							cxRecord = m_caseDatabase.AddL1Record(EOCMediaTypes.EMT_DEPOSITION, System.Guid.NewGuid().ToString(), strStudyNumber, EOCPresentationTypes.EPT_OCDEPO);
+							cxRecord = m_caseDatabase.AddL1Record(EOCMediaTypes.Presentation, System.Guid.NewGuid().ToString(), strStudyNumber, EOCPresentationTypes.MixedMedia);
 						}
 						if (cxRecord != null)
 						{
@@ -3087,7 +3087,7 @@ namespace RENLAREL.OblaRo.Database
 			if (m_importSettings == null)
 				return false;
 
-			if (m_importSettings.MergeDesignationMode == EOCDesignationMergeModes.EDM_NONE)
+			if (m_importSettings.MergeDesignationMode == EOCDesignationMergeModes.None)
 				return false;
 			if (m_lastDesignation == null)
 				return false;
@@ -3113,7 +3113,7 @@ namespace RENLAREL.OblaRo.Database
 			if (asciiDesignation.FirstTime >= 0)
 				return false;
 			
-			if (m_importSettings.MergeDesignationMode == EOCDesignationMergeModes.EDM_EACH_PAGE)
+			if (m_importSettings.MergeDesignationMode == EOCDesignationMergeModes.AdjoiningPages)
 			{
 				if (asciiDesignation.FirstLine != 1)
 				{
@@ -3168,10 +3168,10 @@ namespace RENLAREL.OblaRo.Database
 			if (m_importSettings == null)
 				return false;
 
-			if (m_importSettings.MergeDesignationMode == EOCDesignationMergeModes.EDM_NONE)
+			if (m_importSettings.MergeDesignationMode == EOCDesignationMergeModes.None)
 				return false;
 
-			if (m_importSettings.MergeDesignationMode == EOCDesignationMergeModes.EDM_EACH_PAGE &&
+			if (m_importSettings.MergeDesignationMode == EOCDesignationMergeModes.AdjoiningPages &&
 				asciiDesignation.LastLine != asciiDesignation.GetLinesPerPage())
 			{
 				return false;
@@ -3223,7 +3223,7 @@ namespace RENLAREL.OblaRo.Database
 					rMediaId = strId;
 				}
 				
-				rMediaId = m_caseDatabase.FormatL1ID(rMediaId, EOCMediaTypes.EMT_DEPOSITION);
+				rMediaId = m_caseDatabase.FormatL1ID(rMediaId, EOCMediaTypes.Presentation);
 
 				bReturn = true;
 			}
@@ -3273,7 +3273,7 @@ namespace RENLAREL.OblaRo.Database
 				notebookReferences = GetNotebookReferences(cxExisting);
 
 				//Create a new deposition with attached designations.
-				cxImportedL1 = m_caseDatabase.AddL1Record(EOCMediaTypes.EMT_DEPOSITION, System.Guid.NewGuid().ToString(), strName);
+				cxImportedL1 = m_caseDatabase.AddL1Record(EOCMediaTypes.Presentation, System.Guid.NewGuid().ToString(), strName);
 				
 				//Attach the notebook references to the new deposition.
 				if (notebookReferences != null && notebookReferences.Count > 0)
@@ -3554,7 +3554,7 @@ namespace RENLAREL.OblaRo.Database
 				}
 				
 				cmdParameters = new COCCommandParameters();
-				cmdParameters.Add(EOCCommandParameters.ECP_INSERT_BEFORE, true);
+				cmdParameters.Add(EOCCommandParameters.Before, true);
 
 				dbResults = new CGarteLixResults();
 
@@ -3602,14 +3602,14 @@ namespace RENLAREL.OblaRo.Database
 					{
 						switch (cxRecord.MediaType)
 						{
-							case EOCMediaTypes.EMT_DESIGNATION:
+							case EOCMediaTypes.Designation:
 							{
 								cxDesignations.AddList((CCxL3Record)cxRecord);
 							}break;
-							case EOCMediaTypes.EMT_SCENE:
+							case EOCMediaTypes.Scene:
 							{
 								cxL2 = (CCxL2Record)cxRecord;
-								if (cxL2.GetSource() != null && cxL2.GetSource().MediaType == EOCMediaTypes.EMT_DESIGNATION)
+								if (cxL2.GetSource() != null && cxL2.GetSource().MediaType == EOCMediaTypes.Designation)
 								{
 									cxDesignations.AddList((CCxL3Record)cxL2.GetSource());
 								}
@@ -3641,14 +3641,14 @@ namespace RENLAREL.OblaRo.Database
 				{
 					switch (cxRecord.MediaType)
 					{
-						case EOCMediaTypes.EMT_DESIGNATION:
+						case EOCMediaTypes.Designation:
 						{
 							cxDesignations.AddList((CCxL3Record)cxRecord);
 						}break;
-						case EOCMediaTypes.EMT_SCENE:
+						case EOCMediaTypes.Scene:
 						{
 							cxL2 = (CCxL2Record)cxRecord;
-							if (cxL2.GetSource() != null && cxL2.GetSource().MediaType == EOCMediaTypes.EMT_DESIGNATION)
+							if (cxL2.GetSource() != null && cxL2.GetSource().MediaType == EOCMediaTypes.Designation)
 							{
 								cxDesignations.AddList((CCxL3Record)cxL2.GetSource());
 							}
@@ -3756,7 +3756,7 @@ namespace RENLAREL.OblaRo.Database
 			strID = COCHelper.StripQuotes( strBarcode, true);
 			
 			strID = COCHelper.StripLeadZeros( strID, 
-				m_caseDatabase.RegisterSettings.StripZeros == EOCStripZeros.EZ_ID_DEFAULT );
+				m_caseDatabase.RegisterSettings.StripZeros == EOCStripZeros.Lead );
 
 			if ((iPathIndex = strID.IndexOf(".")) >= 0)
 			{
@@ -3768,7 +3768,7 @@ namespace RENLAREL.OblaRo.Database
 				strRootID = strID;
 			}
 
-			strID = m_caseDatabase.FormatL1ID(strRootID, EOCMediaTypes.EMT_NONE);
+			strID = m_caseDatabase.FormatL1ID(strRootID, EOCMediaTypes.Unknown);
 			
 			if (strExtension.Length > 0)
 			{
@@ -3784,7 +3784,7 @@ namespace RENLAREL.OblaRo.Database
 			CCxCaseRecord cxCase			= null;
 			bool bSceneOnly					= m_importSettings.OnlyDesignations;
 
-			if (Format == EOCImportFormats.EF_ASCII_TEXT)
+			if (Format == EOCImportFormats.AsciiPresentation)
 			{
 				bSceneOnly = false;
 			}
@@ -3804,12 +3804,12 @@ namespace RENLAREL.OblaRo.Database
 				
 			if ((cxCase = m_caseDatabase.GetRecordFromBarcode(strBarcode, true)) != null)
 			{
-				if (cxCase.MediaType == EOCMediaTypes.EMT_CLIP)
+				if (cxCase.MediaType == EOCMediaTypes.Segment)
 				{
-					if (cxCase.GetParent() != null && cxCase.GetParent().MediaType == EOCMediaTypes.EMT_VIDEO)
+					if (cxCase.GetParent() != null && cxCase.GetParent().MediaType == EOCMediaTypes.AudioVisual)
 						return (CCxL2Record)cxCase;
 				}
-				else if (cxCase.MediaType == EOCMediaTypes.EMT_VIDEO)
+				else if (cxCase.MediaType == EOCMediaTypes.AudioVisual)
 				{
 					if (((CCxL1Record)cxCase).CxL2Records.Count == 0)
 						((CCxL1Record)cxCase).Fill();

@@ -225,7 +225,7 @@ namespace RENLAREL.OblaRo.Database {
                 if ((this.CxNotebooks != null) && (parentObject != null) && (parentObject.SubObjects != null) && (parentObject.SubObjects.Count > 0)) {
                     delObject = new COCObject();
                     delObject.INotebook = parentObject.INotebook;
-                    delObject.DataType = EOCDataTypes.eODT_Notebook;
+                    delObject.DataType = EOCDataTypes.Notebook;
                     foreach (COCObject cxSubItem in parentObject.SubObjects) {
                         if (cxSubItem.INotebook != null) {
                             DeleteCxRecord((CCxNotebookRecord)cxSubItem.INotebook, deleteMode, mediaRecords, delObject.SubObjects);
@@ -280,14 +280,14 @@ namespace RENLAREL.OblaRo.Database {
                                 if ((parentNotebook == null) || (!object.ReferenceEquals(parentNotebook.INotebook, cxParent))) {
                                     if ((parentNotebook = parentNotebooks.FindNotebook(cxParent)) == null) {
                                         parentNotebook = new COCObject();
-                                        parentNotebook.DataType = EOCDataTypes.eODT_Notebook;
+                                        parentNotebook.DataType = EOCDataTypes.Notebook;
                                         parentNotebook.INotebook = cxParent;
                                         parentNotebooks.Add(parentNotebook);
                                     }
                                 }
                                 if (parentNotebook != null) {
                                     delObject = new COCObject();
-                                    delObject.DataType = EOCDataTypes.eODT_Notebook;
+                                    delObject.DataType = EOCDataTypes.Notebook;
                                     delObject.INotebook = cxDelRecord;
                                     parentNotebook.SubObjects.Add(delObject);
                                 }
@@ -321,7 +321,7 @@ namespace RENLAREL.OblaRo.Database {
                     return false;
                 } else if (parentObject == null) {
                     return false;
-                } else if (parentObject.MediaType != EOCMediaTypes.UNKNOWN) {
+                } else if (parentObject.MediaType != EOCMediaTypes.Unknown) {
                     return false;
                 } else if (parentObject.SourceObjects == null) {
                     return false;
@@ -329,18 +329,18 @@ namespace RENLAREL.OblaRo.Database {
                     return false;
                 }
                 m_strAddL1MediaID = "";
-                m_eAddL1PresentationType = EOCPresentationTypes.UNKNOWN;
+                m_eAddL1PresentationType = EOCPresentationTypes.Unknown;
                 if (cmdParameters != null) {
-                    if ((parameter = cmdParameters.Find(EOCCommandParameters.eOCP_BeforePlaced)) != null) {
+                    if ((parameter = cmdParameters.Find(EOCCommandParameters.Before)) != null) {
                         bInsertBefore = parameter.AsBoolean();
                     }
-                    if ((parameter = cmdParameters.Find(EOCCommandParameters.eOCP_PerformDupCheck)) != null) {
+                    if ((parameter = cmdParameters.Find(EOCCommandParameters.AllowDuplicates)) != null) {
                         bDupCheck = parameter.AsBoolean();
                     }
-                    if ((parameter = cmdParameters.Find(EOCCommandParameters.eOCP_AddL1MediaID)) != null) {
+                    if ((parameter = cmdParameters.Find(EOCCommandParameters.MediaID)) != null) {
                         m_strAddL1MediaID = parameter.AsString();
                     }
-                    if ((parameter = cmdParameters.Find(EOCCommandParameters.eOCP_AddL1PresentationType)) != null) {
+                    if ((parameter = cmdParameters.Find(EOCCommandParameters.FixedPresentationType)) != null) {
                         m_eAddL1PresentationType = (EOCPresentationTypes)parameter.AsInteger();
                     }
                 }
@@ -447,7 +447,7 @@ namespace RENLAREL.OblaRo.Database {
                     if ((cxInsertAt = (CCxNotebookRecord)parentObject.SubObjects[0].INotebook) != null) {
                         if ((nIndex = updateRecords.IndexOf(cxInsertAt)) >= 0) {
                             if (cmdParameters != null) {
-                                if ((parameter = cmdParameters.Find(EOCCommandParameters.eOCP_BeforePlaced)) != null) {
+                                if ((parameter = cmdParameters.Find(EOCCommandParameters.Before)) != null) {
                                     bInsertBefore = parameter.AsBoolean();
                                 }
                             }
@@ -531,7 +531,7 @@ namespace RENLAREL.OblaRo.Database {
                 return null;
             }
             try {
-                if (sourceObject.MediaType != EOCMediaTypes.UNKNOWN) {
+                if (sourceObject.MediaType != EOCMediaTypes.Unknown) {
                     //---- Create or find the source media record ----//
                     if ((cxSource = (CCxCaseRecord)sourceObject.GetMediaRecord()) == null) {
                         CCxL1Record cxSourceL1 = CaseDatabase.AddL1Record(sourceObject.MediaType, m_strAddL1MediaID, "", m_eAddL1PresentationType);
@@ -539,7 +539,7 @@ namespace RENLAREL.OblaRo.Database {
                         if (cxSourceL1 != null && addedObjects != null) {
                             addedObjects.Add(new COCObject(cxSource));
                         }
-                    } else if (cxSource.MediaType == EOCMediaTypes.L4CLIP) {
+                    } else if (cxSource.MediaType == EOCMediaTypes.Link) {
                         cxSource = ((CCxL4Record)cxSource).GetSource();
                     }
                     if (cxSource != null) {
@@ -708,7 +708,7 @@ namespace RENLAREL.OblaRo.Database {
                 if ((this.CxNotebooks != null) && (cxDeleteRecord != null)) {
                     delObject = new COCObject();
                     delObject.INotebook = cxDeleteRecord;
-                    delObject.DataType = EOCDataTypes.eODT_Notebook;
+                    delObject.DataType = EOCDataTypes.Notebook;
                     if ((!cxDeleteRecord.IsMedia()) && (cxDeleteRecord.CxChildren.Count == 0)) {
                         cxDeleteRecord.Fill();
                     }

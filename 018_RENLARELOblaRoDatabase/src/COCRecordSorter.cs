@@ -57,7 +57,7 @@ namespace RENLAREL.OblaRo.Database
 				{
 					iResult = 0;
 				}
-				else if (baseRecord1.GetDataType() == EOCDataTypes.OC_DT_MEDIA && baseRecord2.GetDataType() == EOCDataTypes.OC_DT_MEDIA)
+				else if (baseRecord1.GetDataType() == EOCDataTypes.Media && baseRecord2.GetDataType() == EOCDataTypes.Media)
 				{
 					iLevel1 = (int)baseRecord1.GetMediaLevel();
 					iLevel2 = (int)baseRecord2.GetMediaLevel();
@@ -66,16 +66,16 @@ namespace RENLAREL.OblaRo.Database
 					{
 						switch (baseRecord1.GetMediaLevel())
 						{
-							case EOCMediaLevels.OC_ML_1:
+							case EOCMediaLevels.L1:
 								iResult = Compare((CCxL1Record)baseRecord1, (CCxL1Record)baseRecord2);
 								break;
-							case EOCMediaLevels.OC_ML_2:
+							case EOCMediaLevels.L2:
 								iResult = Compare((CCxL2Record)baseRecord1, (CCxL2Record)baseRecord2);
 								break;
-							case EOCMediaLevels.OC_ML_3:
+							case EOCMediaLevels.L3:
 								iResult = Compare((CCxL3Record)baseRecord1, (CCxL3Record)baseRecord2);
 								break;
-							case EOCMediaLevels.OC_ML_4:
+							case EOCMediaLevels.L4:
 								iResult = Compare((CCxL4Record)baseRecord1, (CCxL4Record)baseRecord2);
 								break;
 							default:
@@ -204,8 +204,8 @@ namespace RENLAREL.OblaRo.Database
 			
 			try
 			{
-				if ((cxL3Record1.MediaType == EOCMediaTypes.OC_MT_VIDEO_CLIP) &&
-					(cxL3Record2.MediaType == EOCMediaTypes.OC_MT_VIDEO_CLIP))
+				if ((cxL3Record1.MediaType == EOCMediaTypes.Designation) &&
+					(cxL3Record2.MediaType == EOCMediaTypes.Designation))
 				{
 					if (cxL3Record1.FirstPGLN == cxL3Record2.FirstPGLN)
 					{
@@ -231,8 +231,8 @@ namespace RENLAREL.OblaRo.Database
 						iReturn = -1;
 					}
 				}
-				else if ((cxL3Record1.MediaType == EOCMediaTypes.OC_MT_AUDIO_CLIP) &&
-						(cxL3Record2.MediaType == EOCMediaTypes.OC_MT_AUDIO_CLIP))
+				else if ((cxL3Record1.MediaType == EOCMediaTypes.Clip) &&
+						(cxL3Record2.MediaType == EOCMediaTypes.Clip))
 				{
 					if (cxL3Record1.StartTime == cxL3Record2.StartTime)
 					{
@@ -273,8 +273,8 @@ namespace RENLAREL.OblaRo.Database
 
 			try
 			{
-				if (cxL4Record1.MediaType == EOCMediaTypes.OC_MT_VIDEO_ANNOTATION &&
-					cxL4Record2.MediaType == EOCMediaTypes.OC_MT_VIDEO_ANNOTATION)
+				if (cxL4Record1.MediaType == EOCMediaTypes.Link &&
+					cxL4Record2.MediaType == EOCMediaTypes.Link)
 				{
 					if (cxL4Record1.PGLN == cxL4Record2.PGLN)
 					{

@@ -63,7 +63,7 @@ public class COCRegistrar
 
 	/// <summary>Source types found while preparing source 
 	/// and registering files.</summary>
-	private EOCSourceTypes m_eSourceType = EOCSourceTypes.Undetermined;
+	private EOCSourceTypes m_eSourceType = EOCSourceTypes.Unknown;
 
 	/// <summary>Set to true if the user cancels the registration, monitored by various functions.</summary>
 	private bool m_bCancelRegistration = false;
@@ -103,7 +103,7 @@ public class COCRegistrar
 			{
 				sourceFolder.IL1Record = cxL1;
 				sourceFolder.IsRegistered = true;
-				if (cxL1.MediaType == EOCMediaTypes.XmlDepo && sourceFolder.Owner1 != null)
+				if (cxL1.MediaType == EOCMediaTypes.Deposition && sourceFolder.Owner1 != null)
 					AddTranscript(cxL1, (COCXmlDeposition)sourceFolder.Owner1);
 				AddSource(sourceFolder, cxL1, 1L);
 			}
@@ -138,8 +138,8 @@ public class COCRegistrar
 		CCxL2Record		cxL2Record = null;
 		DateTime		dtLastStatus = DateTime.MinValue;
 
-		if (!Database.CreateFolder(cxL1Record, (cxL1Record.MediaType != EOCMediaTypes.XmlDepo)) &&
-             cxL1Record.MediaType != EOCMediaTypes.XmlDepo)
+		if (!Database.CreateFolder(cxL1Record, (cxL1Record.MediaType != EOCMediaTypes.Deposition)) &&
+             cxL1Record.MediaType != EOCMediaTypes.Deposition)
 			return false;
 
 		if (lBarcodeId <= 0)
@@ -160,7 +160,7 @@ public class COCRegistrar
 						sourceFile.IL1Record = cxL1Record;
 						sourceFile.IL2Record = cxL2Record;
 						sourceFile.IsRegistered = true;
-                        if (cxL2Record.MediaType == EOCMediaTypes.VideoSegment)
+                        if (cxL2Record.MediaType == EOCMediaTypes.Segment)
 							AddLimit(sourceFile, cxL2Record);
 						if ((DateTime.Now.Subtract(dtLastStatus) > new TimeSpan(0, 0, 0,0,100)))
 						{
@@ -183,7 +183,7 @@ public class COCRegistrar
 
 		try
 		{
-			if (cxL2Record.CxL1.MediaType == EOCMediaTypes.Video)
+			if (cxL2Record.CxL1.MediaType == EOCMediaTypes.AudioVisual)
 			{
 				cxLimit = new CCxLimit(cxL2Record);
 				cxLimit.CxL2Id = cxL2Record.AutoId;
@@ -192,7 +192,7 @@ public class COCRegistrar
 				if (cxLimit.Stop < 0)
 					cxLimit = null;
 			}
-			else if (cxL2Record.CxL1.MediaType == EOCMediaTypes.XmlDepo)
+			else if (cxL2Record.CxL1.MediaType == EOCMediaTypes.Deposition)
 			{
 				if (sourceFile.Owner1 != null)
 				{
@@ -282,7 +282,7 @@ public class COCRegistrar
 		string strName = "";
 		string strCaseId = "";
 
-		if ((sourceFolder.SourceType == EOCSourceTypes.Multipage) &&
+		if ((sourceFolder.SourceType == EOCSourceTypes.MultiPage) &&
 			(sourceFolder.Files.Count == 1))
 		{
 			strName = Path.GetFileNameWithoutExtension(sourceFolder.Files[0].FullPath);
@@ -317,7 +317,7 @@ public class COCRegistrar
 		if (commandParameter != null)
 			m_eSourceType = (EOCSourceTypes)commandParameter.AsInteger();
 		else
-			m_eSourceType = EOCSourceTypes.Folder;
+			m_eSourceType = EOCSourceTypes.Mixed;
 		ShowRegisterStatus("OblaRo File Registration", 0);
 		try
 		{
@@ -416,7 +416,7 @@ public class COCRegistrar
 	/// <remarks> Used in DataPrep when reviewing and editing the source folder.</remarks>
 	private bool SetLocation(COCSourceFolder sourceFolder, CCxL1Record cxL1Record)
 	{
-		if (cxL1Record.MediaType != EOCMediaTypes.XmlDepo)
+		if (cxL1Record.MediaType != EOCMediaTypes.Deposition)
 		{
 			if (!SetRelativePath(sourceFolder, cxL1Record))
 				return false;
@@ -443,15 +443,15 @@ public class COCRegistrar
 
 		switch(sourceFolder.SourceType)
 		{
-            case EOCSourceTypes.Image:
-			case EOCSourceTypes.Video:
+            case EOCSourceTypes.Document:
+			case EOCSourceTypes.AudioVisual:
 				strBasePath = Database.GetCasePath(cxL1Record.MediaType);
 				if (strBasePath.EndsWith("\\"))
 					strBasePath = strBasePath.Substring(0, strBasePath.Length - 1);
 				if (!sourceFolder.FullPath.ToLower().StartsWith(strBasePath))
-					goto case EOCSourceTypes.Multipage;
+					goto case EOCSourceTypes.MultiPage;
 				break;
-			case EOCSourceTypes.Multipage:
+			case EOCSourceTypes.MultiPage:
 				strTestTarget = Database.GetFolderSpec(cxL1Record);
 				caseFolder.Initialize(strTestTarget);
 				while (Directory.Exists(caseFolder.FullPath))
@@ -511,7 +511,7 @@ public class COCRegistrar
 		COCSourceFiles   filesToRemove = null;
 		COCSourceFiles	 separatedFiles = null;
 		COCSourceType	 sourceType = null;
-		EOCMediaTypes	 eMediaType = EOCMediaTypes.Undetermined;
+		EOCMediaTypes	 eMediaType = EOCMediaTypes.Unknown;
 		int				 iSourceOrder = 0;
 		bool			 bAppendTo = false;
 
@@ -523,11 +523,11 @@ public class COCRegistrar
 			return false;
 		if (sourceFolder.Files.Count == 0)
 			return true;
-		if ((eMediaType = Database.SourceTypes.GetMediaType(eSourceType)) == EOCMediaTypes.Undetermined)
+		if ((eMediaType = Database.SourceTypes.GetMediaType(eSourceType)) == EOCMediaTypes.Unknown)
 			return false;	
 		try
 		{
-			if ((sourceFolder.Files.Count == 1) && (eSourceType != EOCSourceTypes.Multipage))
+			if ((sourceFolder.Files.Count == 1) && (eSourceType != EOCSourceTypes.MultiPage))
 			{
 				if (Database.SourceTypes.CheckFile(sourceFolder.Files[0].Name, eSourceType) != null)
 				{
@@ -537,8 +537,8 @@ public class COCRegistrar
 				else
 				{
 					sourceFolder.Files.Clear();
-					sourceFolder.SourceType = EOCSourceTypes.Undetermined;
-					sourceFolder.MediaType = EOCMediaTypes.Undetermined;
+					sourceFolder.SourceType = EOCSourceTypes.Unknown;
+					sourceFolder.MediaType = EOCMediaTypes.Unknown;
 				}
 				return true;
 			}
@@ -567,7 +567,7 @@ public class COCRegistrar
 						fileFolders.Add(newFolder);
 					separatedFiles.Add(sourceFile);
 					iSourceOrder++;
-					if (newFolder.SourceType == EOCSourceTypes.XmlDepo)
+					if (newFolder.SourceType == EOCSourceTypes.Deposition)
 					{
 						if (GetDepoVideos(newFolder) == false)
 							continue;
@@ -669,7 +669,7 @@ public class COCRegistrar
 
 		try
 		{
-			if ((sourceFolder.SourceType == EOCSourceTypes.Multipage) &&
+			if ((sourceFolder.SourceType == EOCSourceTypes.MultiPage) &&
 				(sourceFolder.Files.Count == 1))
 			{
 				strMediaSpec = sourceFolder.Files[0].FullPath;
@@ -822,7 +822,7 @@ public class COCRegistrar
 					return true;
 			}
 			SetRegistrationStatus("Preparing " + sourceFolder.FullPath.ToLower());
-			if ((eSourceType == EOCSourceTypes.Folder) || (eSourceType == EOCSourceTypes.Undetermined))
+			if ((eSourceType == EOCSourceTypes.Mixed) || (eSourceType == EOCSourceTypes.Unknown))
 			{
 				if (sourceFolder.Files.Count > 1)
 					GroupSource(sourceFolder);
@@ -830,7 +830,7 @@ public class COCRegistrar
 				{
 					if ((sourceType = Database.SourceTypes.FindFromFilename(sourceFolder.Files[0].Name, m_registerSettings)) != null)
 					{
-						if (sourceType.SourceType == EOCSourceTypes.Multipage)
+						if (sourceType.SourceType == EOCSourceTypes.MultiPage)
 							SeparateSource(sourceFolder, null, sourceType.SourceType, true);
 						else
 						{
@@ -840,13 +840,13 @@ public class COCRegistrar
 					}
 					else
 					{
-						sourceFolder.SourceType = EOCSourceTypes.Undetermined;
-						sourceFolder.MediaType = EOCMediaTypes.Undetermined;
+						sourceFolder.SourceType = EOCSourceTypes.Unknown;
+						sourceFolder.MediaType = EOCMediaTypes.Unknown;
 						sourceFolder.Files.Clear();
 					}
 				}
 			}
-			else if ((eSourceType == EOCSourceTypes.XmlDepo) || (eSourceType == EOCSourceTypes.Multipage))
+			else if ((eSourceType == EOCSourceTypes.Deposition) || (eSourceType == EOCSourceTypes.MultiPage))
 			{
 				SeparateSource(sourceFolder, null, eSourceType, true);
 			}
@@ -882,7 +882,7 @@ public class COCRegistrar
 				return true;
 			SetRegistrationStatus("Grouping source files ...");
 			separatedFolders = new COCSourceFolders();
-			SeparateSource(sourceFolder, separatedFolders, EOCSourceTypes.XmlDepo, false);
+			SeparateSource(sourceFolder, separatedFolders, EOCSourceTypes.Deposition, false);
 			foreach(COCSourceFile sourceFile in sourceFolder.Files)
 			{
 				sourceType = Database.SourceTypes.FindFromFilename(sourceFile.Name, m_registerSettings);
@@ -890,9 +890,9 @@ public class COCRegistrar
 				{
 					switch(sourceType.SourceType)
 					{
-						case EOCSourceTypes.XmlDepo:
+						case EOCSourceTypes.Deposition:
 							continue;
-						case EOCSourceTypes.Multipage:
+						case EOCSourceTypes.MultiPage:
 							separatedFolder = null;
 							break;
 						default:
@@ -937,8 +937,8 @@ public class COCRegistrar
 					if (separatedFolders[i].AppendName.Length == 0)
 						separatedFolders[i].AppendName = "_" + separatedFolders[i].MediaType.ToString();
 				}
-				sourceFolder.SourceType = EOCSourceTypes.Undetermined;
-				sourceFolder.MediaType = EOCMediaTypes.Undetermined;
+				sourceFolder.SourceType = EOCSourceTypes.Unknown;
+				sourceFolder.MediaType = EOCMediaTypes.Unknown;
 			}
 			sourceFolder.Files.KeepSorted = true;
 			sourceFolder.Files.Sort();
@@ -965,7 +965,7 @@ public class COCRegistrar
 		try
 		{
 			EOCSourceTypes eSrcType = sourceFolder.SourceType;
-			if (eSrcType == EOCSourceTypes.XmlDepo &&
+			if (eSrcType == EOCSourceTypes.Deposition &&
 				sourceFolder.Owner1 == null && !GetDepoVideos(sourceFolder))
 			    return null;
 
@@ -973,7 +973,7 @@ public class COCRegistrar
 				return null;
 			cxL1.MediaId = Guid.NewGuid().ToString();
 			cxL1.RegisteredFrom = sourceFolder.FullPath;
-			if (sourceFolder.SourceType == EOCSourceTypes.XmlDepo &&
+			if (sourceFolder.SourceType == EOCSourceTypes.Deposition &&
 				sourceFolder.Owner1 != null)
 			{
 				xmlDeposition = (COCXmlDeposition)sourceFolder.Owner1;
@@ -986,7 +986,7 @@ public class COCRegistrar
 			{
 				if (!SetLocation(sourceFolder, cxL1))
 					break;
-				else if (sourceFolder.SourceType == EOCSourceTypes.Multipage)
+				else if (sourceFolder.SourceType == EOCSourceTypes.MultiPage)
 				{
 					if (!SplitMultiPageSource(sourceFolder, cxL1))
 						break;
@@ -1037,18 +1037,18 @@ public class COCRegistrar
 			cxL2Record.DisplayOrder = cxL1Record.CxL2Records.GetNextDisplayOrder();
 	        cxL2Record.BarcodeId = cxL2Record.DisplayOrder;
             cxL2Record.MediaType = Database.GetMediaType(cxL1Record.MediaType).L2Type;
-            if (cxL1Record.MediaType == EOCMediaTypes.Image)
+            if (cxL1Record.MediaType == EOCMediaTypes.Document)
 			{
 				strExtension = Path.GetExtension(cxL2Record.Filename);
 				strExtension = strExtension.ToLower();
 				if (strExtension.EndsWith(".pdf") || strExtension.EndsWith(".tif") || strExtension.EndsWith(".tiff"))
-					cxL2Record.Flags |= (long)EL2Flags.Attachment;
+					cxL2Record.Flags |= (long)EOCL2Flags.Scanned;
                 if (m_registerSettings.FilenamesAreBates && !strExtension.EndsWith(".pdf"))
                     cxL2Record.BatesNumber = sourceFile.NameWithoutExtension;
-				if (m_registerSettings.PdfSplitterColors == EPdfSplitterColors.Fixed)
-					cxL2Record.Flags |= (long)EL2Flags.PdfSplitterFixed;
-				else if (m_registerSettings.PdfSplitterColors == EPdfSplitterColors.Inverted)
-					cxL2Record.Flags |= (long)EL2Flags.PdfSplitterInverted;
+				if (m_registerSettings.PdfSplitterColors == EPdfSplitterColors.RGB)
+					cxL2Record.Flags |= (long)EOCL2Flags.ForceColor;
+				else if (m_registerSettings.PdfSplitterColors == EPdfSplitterColors.Monochrome)
+					cxL2Record.Flags |= (long)EOCL2Flags.ForceBW;
 			}
 			return cxL2Record;
 		}
@@ -1075,7 +1075,7 @@ public class COCRegistrar
 
 		try
 		{
-			if (cxL1Record.MediaType == EOCMediaTypes.XmlDepo)
+			if (cxL1Record.MediaType == EOCMediaTypes.Deposition)
 				return true;
 			if (strTargetName != null && strTargetName.Length > 0)
 				strTargetSpec = Database.GetFileSpec(cxL1Record, strTargetName);
@@ -1104,7 +1104,7 @@ public class COCRegistrar
 			}
 			if (!File.Exists(sourceFile.FullPath))
 			{
-				if (cxL1Record.MediaType == EOCMediaTypes.XmlDepo)
+				if (cxL1Record.MediaType == EOCMediaTypes.Deposition)
 					return true;
 				Database.SysEventTrigger.FireError(this, 
 					"CopySourceFiles", m_errFormatter.Message(EF_COPY_SOURCE_FILES_NOT_FOUND, sourceFile.FullPath));
@@ -1230,7 +1230,7 @@ public class COCRegistrar
 		bool				bGood = false;
 		bool				bUpdated = false;
 
-		if (sourceFolder.SourceType == EOCSourceTypes.XmlDepo)
+		if (sourceFolder.SourceType == EOCSourceTypes.Deposition)
 		{
 			if ((xmlDeposition = (COCXmlDeposition)sourceFolder.Owner1) != null)
 			{
@@ -1259,7 +1259,7 @@ public class COCRegistrar
 				cxL1Record.MediaId =  sourceFolder.ExtractedId;
 			else
 				cxL1Record.MediaId = sourceFolder.Name;
-			if (sourceFolder.SourceType != EOCSourceTypes.Multipage)
+			if (sourceFolder.SourceType != EOCSourceTypes.MultiPage)
 			{
 				if (sourceFolder.AppendName.Length > 0)
 					cxL1Record.MediaId += sourceFolder.AppendName;
@@ -1278,7 +1278,7 @@ public class COCRegistrar
 			else
 			{
 				strSuffix = string.Format("_{0}_{1}", iNumber, strL1Id);
-				cxL1Record.MediaId = Database.FormatL1ID(strSuffix, EOCMediaTypes.Undetermined);
+				cxL1Record.MediaId = Database.FormatL1ID(strSuffix, EOCMediaTypes.Unknown);
 				bUpdated = true;
 				if (++iNumber > 1000)
 					break;
@@ -1330,7 +1330,7 @@ public class COCRegistrar
 						strRelativePath = m_topSourceFolder.Name + "\\" + strRelativePath;
 				}
 				cxL1Record.RelativePath = strRelativePath;
-				if (sourceFolder.SourceType == EOCSourceTypes.Multipage)
+				if (sourceFolder.SourceType == EOCSourceTypes.MultiPage)
 					bRetval = AppendMultiPageFolder(sourceFolder, cxL1Record, caseFolder.FullPath);
 				else
 					bRetval = true;
@@ -1360,7 +1360,7 @@ public class COCRegistrar
 			return false;
 		if (cxL1Record == null)
 			return false;
-		if (sourceFolder.SourceType != EOCSourceTypes.Multipage)
+		if (sourceFolder.SourceType != EOCSourceTypes.MultiPage)
 			return false;
 		if (sourceFolder.Files.Count != 1)
 			return false;
@@ -1475,7 +1475,7 @@ public class COCRegistrar
 		{
 			while(!bCancel)
 			{
-				if (depoFolder == null || depoFolder.MediaType != EOCMediaTypes.XmlDepo)
+				if (depoFolder == null || depoFolder.MediaType != EOCMediaTypes.Deposition)
 					break;
 				if (depoFolder.Files == null || depoFolder.Files.Count == 0)
 					break;

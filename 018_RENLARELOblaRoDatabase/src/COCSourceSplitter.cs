@@ -147,25 +147,25 @@ namespace RENLAREL.OblaRo.Database
 
 			switch(eSplitterFormat)
 			{
-				case EPdfSplitterFormats.Tiff:
+				case EPdfSplitterFormats.TIF:
 				{
 					strRetValue = ".tif";
 					break;
 				}
 
-				case EPdfSplitterFormats.Png:
+				case EPdfSplitterFormats.PNG:
 				{
 					strRetValue = ".png";
 					break;
 				}
 				
-				case EPdfSplitterFormats.Bitmap:
+				case EPdfSplitterFormats.BMP:
 				{
 					strRetValue = ".bmp";
 					break;
 				}
 
-				case EPdfSplitterFormats.Jpeg:
+				case EPdfSplitterFormats.JPG:
 				{
 					strRetValue = ".jpg";
 					break;
@@ -173,7 +173,7 @@ namespace RENLAREL.OblaRo.Database
 				
 				default:
 				{
-					strRetValue = GetPageExtension(EPdfSplitterFormats.Tiff);
+					strRetValue = GetPageExtension(EPdfSplitterFormats.TIF);
 					break;
 				}
 			}
@@ -266,7 +266,7 @@ namespace RENLAREL.OblaRo.Database
                 FileInfo fileInfo = new FileInfo(m_strSourceFileSpec);
                 string baseName = fileInfo.Name.Substring(0, fileInfo.Name.LastIndexOf("."));
                 strFilename = System.IO.Path.GetFileName(m_strSourceFileSpec);
-                PdfSmartReader reader = new PdfSmartReader(new RandomAccessFileOrArray(m_strSourceFileSpec), null);
+                PdfReader reader = new PdfReader(new RandomAccessFileOrArray(m_strSourceFileSpec), null);
                 reader.Tampered = true;
                 try
                 {
@@ -502,24 +502,24 @@ namespace RENLAREL.OblaRo.Database
 				strFilename = System.IO.Path.GetFileName(m_strSourceFileSpec);
 				oImageSize = GetPdfImageSize();
 
-				if(m_registerSettings.PdfSplitterColors == EPdfSplitterColors.Automatic)
+				if(m_registerSettings.PdfSplitterColors == EPdfSplitterColors.Detect)
 				{
 					//Get both the Rgb and Monochrome formats...
 					oImageFormatRgb = GetPDFImageFormat(false);
-					oImageFormatMon = GetPDFImageFormat(EPdfSplitterFormats.Tiff, true);
+					oImageFormatMon = GetPDFImageFormat(EPdfSplitterFormats.TIF, true);
 
 					//Start with color as a default...
 					oImageFormat = oImageFormatRgb;
 
 					//Set the file extensions...
 					strExtensionRgb = GetPageExtension(m_registerSettings.PdfSplitterFormat);
-					strExtensionMon = GetPageExtension(EPdfSplitterFormats.Tiff);
+					strExtensionMon = GetPageExtension(EPdfSplitterFormats.TIF);
 					strExtension = strExtensionRgb;
 				}
 				else if(m_registerSettings.PdfSplitterColors == EPdfSplitterColors.Monochrome)
 				{
-					oImageFormat = GetPDFImageFormat(EPdfSplitterFormats.Tiff, true);
-					strExtension = GetPageExtension(EPdfSplitterFormats.Tiff);
+					oImageFormat = GetPDFImageFormat(EPdfSplitterFormats.TIF, true);
+					strExtension = GetPageExtension(EPdfSplitterFormats.TIF);
 				}
 				else
 				{
@@ -560,7 +560,7 @@ namespace RENLAREL.OblaRo.Database
 					{
 						FireStatusChange(string.Format("Rasterizing {0} : page {1} of {2}", strFilename, page, iPageCount));
 
-						if(m_registerSettings.PdfSplitterColors == EPdfSplitterColors.Automatic)
+						if(m_registerSettings.PdfSplitterColors == EPdfSplitterColors.Detect)
 						{
 							if(oImageFormatMon != null && !CheckPDFColors(oInputPdf.Pages[page - 1], oPdfRasterizer.Pages[page - 1]))
 							{
@@ -633,7 +633,7 @@ namespace RENLAREL.OblaRo.Database
 				//The forum example for extracting a specific resolution (150dpi) from a
 				//PDF page works, as does extracting any other resolution. It extracts the
 				//embedded image or a rasterized image produced from text or vectors...
-				if(eFormat == EPdfSplitterFormats.Bitmap)
+				if(eFormat == EPdfSplitterFormats.BMP)
 				{
 					if(bMonochrome)
 					{
@@ -644,7 +644,7 @@ namespace RENLAREL.OblaRo.Database
 						oRetValue = new BmpImageFormat(BmpColorFormat.Rgb);
 					}
 				}
-				else if(eFormat == EPdfSplitterFormats.Png)
+				else if(eFormat == EPdfSplitterFormats.PNG)
 				{
 					if(bMonochrome)
 					{
@@ -655,7 +655,7 @@ namespace RENLAREL.OblaRo.Database
 						oRetValue = new PngImageFormat(PngColorFormat.Rgb);
 					}
 				}
-				else if(eFormat == EPdfSplitterFormats.Jpeg)
+				else if(eFormat == EPdfSplitterFormats.JPG)
 				{
 					if(m_registerSettings.PdfSplitterResolution == EPdfSplitterResolutions.Low)
 					{
@@ -678,10 +678,10 @@ namespace RENLAREL.OblaRo.Database
 				{
 					if(bMonochrome)
 					{
-						TiffMonochromeColorFormat oMonochromeFormat = new TiffMonochromeColorFormat(TiffMonochromeCompressionType.CcittGroup4Fax);
+						TiffMonochromeColorFormat oMonochromeFormat = new TiffMonochromeColorFormat(TiffMonochromeCompressionType.CcitGroup4);
 						oRetValue = new TiffImageFormat(oMonochromeFormat);
 					}
-					else if(m_registerSettings.PdfSplitterColors == EPdfSplitterColors.Automatic)
+					else if(m_registerSettings.PdfSplitterColors == EPdfSplitterColors.Detect)
 					{
 						oRetValue = new TiffImageFormat(TiffColorFormat.Indexed);
 					}

@@ -11,7 +11,7 @@ using System;
 using System.Data;
 using System.IO;
 
-using System.Data.OleDb;
+using System.Data.Common;
 
 using RENLAREL.OblaRo.CSLib;
 using RENLAREL.OblaRo.CSLib.Xml;
@@ -139,7 +139,7 @@ namespace RENLAREL.OblaRo.Database
 		/// failed import it holds whatever was loaded before the failure.
 		/// </summary>
 		private RENLAREL.OblaRo.CSLib.Xml.COCXmlDeposition m_xmlDeposition = null;
-        private System.Data.OleDb.OleDbConnection m_oleDbConnection = null;
+        private System.Data.Common.DbConnection m_oleDbConnection = null;
         /// <summary>
         /// The video that the last synchronized line fell into; AddLine checks it first so
         /// consecutive lines skip the scan. Close clears it so a new import does not start from a
@@ -232,12 +232,12 @@ namespace RENLAREL.OblaRo.Database
 			{
                 strConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;";
                 strConnectionString = strConnectionString + "Data Source=" + FileSpec;
-                m_oleDbConnection = new System.Data.OleDb.OleDbConnection(strConnectionString);
+                m_oleDbConnection = new COCJetConnection(strConnectionString);
                 if (m_oleDbConnection.State != ConnectionState.Open)
 					m_oleDbConnection.Open();
                 bSuccessful = true;
 			}
-			catch (System.Data.OleDb.OleDbException except)
+			catch (System.Data.Common.DbException except)
 			{
                 m_sysEventTrigger.FireError(this, "Open", m_errFormatter.Message(EF_OPEN_EX, strConnectionString), except);
 			}
@@ -290,8 +290,8 @@ namespace RENLAREL.OblaRo.Database
 		/// </summary>
 		private bool LoadInfoTable()
 		{
-			System.Data.OleDb.OleDbDataReader oleDbDataReader = null;
-			RENLAREL.OblaRo.CSLib.COCSafeDbReader   safeDataReader  = null;
+			System.Data.Common.DbDataReader oleDbDataReader = null;
+			COCSafeDbReader   safeDataReader  = null;
 			System.DateTime                   dateTimeInfo    = System.DateTime.Now;
 			string                            strSQL          = "";
 			bool                              bSuccessful     = false;
@@ -308,7 +308,7 @@ namespace RENLAREL.OblaRo.Database
 				{
 					return false;
 				}
-				safeDataReader = new RENLAREL.OblaRo.CSLib.COCSafeDbReader(oleDbDataReader);
+				safeDataReader = new COCSafeDbReader(oleDbDataReader);
                 m_xmlDeposition.DeponentFirstName = safeDataReader.GetString(INFO_TABLE_FIRST_NAME);
                 m_xmlDeposition.DeponentLastName  = safeDataReader.GetString(INFO_TABLE_LAST_NAME);
                 // The legacy layout stores lines per page as an integer column and the current
@@ -342,7 +342,7 @@ namespace RENLAREL.OblaRo.Database
 				}
 				bSuccessful = true;
 			}
-			catch (System.Data.OleDb.OleDbException except)
+			catch (System.Data.Common.DbException except)
 			{
 				m_sysEventTrigger.FireError(this, "LoadInfoTable", m_errFormatter.Message(EF_LOAD_INFO_TABLE_EX, strSQL), except);
 			}
@@ -366,8 +366,8 @@ namespace RENLAREL.OblaRo.Database
         private bool LoadMPEGSTable()
 		{
 			RENLAREL.OblaRo.CSLib.Xml.COCXmlDepoVideo depoVideo      = null;
-			System.Data.OleDb.OleDbDataReader   oleDbDataReader = null;
-			RENLAREL.OblaRo.CSLib.COCSafeDbReader     safeDataReader  = null;
+			System.Data.Common.DbDataReader   oleDbDataReader = null;
+			COCSafeDbReader     safeDataReader  = null;
 			string                              strSQL          = "";
 			string                              strVideoPath    = "";
 			string                              strVideoError   = "";
@@ -386,7 +386,7 @@ namespace RENLAREL.OblaRo.Database
                 oleDbDataReader = ExecuteQuery(strSQL, SANCTION_MPEGS_TABLE_NAME);
 				if (oleDbDataReader == null)
 					return false;
-				safeDataReader = new RENLAREL.OblaRo.CSLib.COCSafeDbReader(oleDbDataReader);
+				safeDataReader = new COCSafeDbReader(oleDbDataReader);
 				while (oleDbDataReader != null && oleDbDataReader.Read())
 				{
                     strVideoPath = safeDataReader.GetString(MPEGS_TABLE_FULL_PATH);
@@ -430,7 +430,7 @@ namespace RENLAREL.OblaRo.Database
 				}
 				bSuccessful = true;
 			}
-			catch (System.Data.OleDb.OleDbException except)
+			catch (System.Data.Common.DbException except)
 			{
 				m_sysEventTrigger.FireError(this, "LoadMPEGSTable", m_errFormatter.Message(EF_LOAD_MPEGS_TABLE_EX, strSQL), except);
 			}
@@ -455,8 +455,8 @@ namespace RENLAREL.OblaRo.Database
 		{
 			RENLAREL.OblaRo.CSLib.Xml.COCXmlDepoLine oldDepoLine      = null;
 			RENLAREL.OblaRo.CSLib.Xml.COCXmlDepoLine depoLine      = null;
-			System.Data.OleDb.OleDbDataReader  oleDbDataReader = null;
-			RENLAREL.OblaRo.CSLib.COCSafeDbReader    safeDataReader  = null;
+			System.Data.Common.DbDataReader  oleDbDataReader = null;
+			COCSafeDbReader    safeDataReader  = null;
 			string                             strSQL          = "";
 			string                             strTempOfLine     = "";
 			string                             strLineError        = "";
@@ -475,7 +475,7 @@ namespace RENLAREL.OblaRo.Database
                 oleDbDataReader = ExecuteQuery(strSQL, SANCTION_MAIN_TABLE_NAME);
 				if (oleDbDataReader == null)
 					return false;
-				safeDataReader = new RENLAREL.OblaRo.CSLib.COCSafeDbReader(oleDbDataReader);
+				safeDataReader = new COCSafeDbReader(oleDbDataReader);
 				while (oleDbDataReader != null && oleDbDataReader.Read())
 				{
 					depoLine = new RENLAREL.OblaRo.CSLib.Xml.COCXmlDepoLine();
@@ -586,7 +586,7 @@ namespace RENLAREL.OblaRo.Database
 				}
 				bSuccessful = true;
 			}
-			catch (System.Data.OleDb.OleDbException except)
+			catch (System.Data.Common.DbException except)
 			{
 				m_sysEventTrigger.FireError(this, "LoadMainTable", m_errFormatter.Message(EF_LOAD_MAIN_TABLE_EX, strSQL), except);
 			}
@@ -832,15 +832,16 @@ namespace RENLAREL.OblaRo.Database
 		/// Returns an open reader, or null after reporting the failure; callers test for null and
 		/// must close the reader themselves.
 		/// </summary>
-		private OleDbDataReader ExecuteQuery(string strSQL, string strTable)  
+		private DbDataReader ExecuteQuery(string strSQL, string strTable)  
 		{
-			System.Data.OleDb.OleDbDataReader oleDbDataReader = null;
+			System.Data.Common.DbDataReader oleDbDataReader = null;
 			try  
 			{  
-				OleDbCommand oleDbCommand = new OleDbCommand(strSQL, m_oleDbConnection);
+				DbCommand oleDbCommand = m_oleDbConnection.CreateCommand();
+				oleDbCommand.CommandText = strSQL;
 				oleDbDataReader = oleDbCommand.ExecuteReader();
 			}
-			catch (OleDbException except)  
+			catch (DbException except)  
 			{  
 				m_sysEventTrigger.FireError(this, "ExecuteQuery", m_errFormatter.Message(EF_EXECUTE_QUERY_EX, 
                     strTable, strSQL), except);
@@ -864,14 +865,14 @@ namespace RENLAREL.OblaRo.Database
 		{
 			DataSet myDataSet = null;
 			string select = "";
-			OleDbDataAdapter myAdapter = null;
+			DbDataAdapter myAdapter = null;
 			try
 			{
 				m_bIsLegacy = false;
 				myDataSet = new DataSet("_oblaRo_Sanction_Conversion_");
 
 				select = string.Format("SELECT * FROM {0}", SANCTION_MAIN_TABLE_NAME);
-				myAdapter = new OleDbDataAdapter(select, m_oleDbConnection);
+				myAdapter = new COCJetDataAdapter(select, m_oleDbConnection);
 				myAdapter.Fill(myDataSet, SANCTION_MAIN_TABLE_NAME);
 
 				if (myDataSet.Tables != null && myDataSet.Tables.Count == 1 && myDataSet.Tables[0].Columns != null && myDataSet.Tables[0].Columns.Count > 0)

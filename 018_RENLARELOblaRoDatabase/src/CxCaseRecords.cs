@@ -7,7 +7,7 @@
  * recordset fields and record properties. All of these depend on the eFields declaration order.
  */
 using System;
-using System.Data.OleDb;
+using System.Data.Common;
 
 namespace RENLAREL.OblaRo.Database
 {
@@ -106,7 +106,7 @@ namespace RENLAREL.OblaRo.Database
                         FireError ("Add", ErrFormatter.Message(71, TableName, strSQL), GetErrorItems(baseRecord));
                 } // if executed
             } //try
-            catch (OleDbException e)
+            catch (DbException e)
             {
                 // OLE DB and other exceptions are reported the same way, with the SQL text that
                 // was attempted.
@@ -477,7 +477,7 @@ namespace RENLAREL.OblaRo.Database
                 } //else setting local variables
                 return (true);
             } //try
-            catch (OleDbException e)
+            catch (DbException e)
             {
                 FireError ("Exchange", ErrFormatter.Message(69, TableName, bSetFields), e, GetErrorItems(baseRecord));
             } //catch 

@@ -165,6 +165,7 @@ namespace RENLAREL.OblaRo.Reports
 			
 				oReport.XMLFilename = strXMLFileSpec;
 				oReport.PDFFilename = Path.ChangeExtension(strXMLFileSpec, "pdf");
+				oReport.PdfType = eType;
 				oReport.CreateReport();
 
 				if (GetOptions() != null && GetOptions().OpenViewer)
@@ -215,7 +216,7 @@ namespace RENLAREL.OblaRo.Reports
 			string strFolder = "";
 			string strSuffix = "";
 
-			if (cxOwner.MediaType == OCCSLib.EOCMediaTypes.UDO)
+			if (cxOwner.MediaType == OCCSLib.EOCMediaTypes.Unknown)
 				strFile = cxOwner.Name.Length > 0 ? cxOwner.Name : cxOwner.MediaId;
 
 			else

@@ -71,7 +71,7 @@ namespace RENLAREL.OblaRo.Reports
 					{
 						if(ocObject.IL1Record != null)
 						{
-							if(ocObject.MediaType == EOCMediaTypes.ocPresentation)
+							if(ocObject.MediaType == EOCMediaTypes.Presentation)
 								AddPresentation(ocObject.IL1Record as CCxL1Record);
 						}
 						else if(ocObject.INotebook != null)
@@ -160,7 +160,7 @@ namespace RENLAREL.OblaRo.Reports
 		{
 			string sFileSuffix = "";
 
-			if(Options != null && Options.Style == EOCPresentationRunReportStyles.ocSummary)
+			if(Options != null && Options.Style == EOCPresentationRunReportStyles.Summary)
 				sFileSuffix = "summary";
 
 			return sFileSuffix;
@@ -438,7 +438,7 @@ namespace RENLAREL.OblaRo.Reports
 				{
 					if(cxChild.IsMedia() && cxChild.GetCxSource(true) != null)
 					{
-						if(cxChild.MediaType == EOCMediaTypes.ocPresentation)
+						if(cxChild.MediaType == EOCMediaTypes.Presentation)
 							AddPresentation(cxChild.GetCxSource(true) as CCxL1Record);
 					}
 					else
@@ -515,7 +515,7 @@ namespace RENLAREL.OblaRo.Reports
 					}
 
 					if((iStyle = m_ctrlStyles.FindStringExact(ToString(m_reportOptions.Style))) < 0)
-						iStyle = m_ctrlStyles.FindStringExact(ToString(EOCPresentationRunReportStyles.ocStandard));
+						iStyle = m_ctrlStyles.FindStringExact(ToString(EOCPresentationRunReportStyles.Standard));
 
 					if(iStyle >= 0)
 						m_ctrlStyles.SelectedIndex = iStyle;
@@ -536,7 +536,7 @@ namespace RENLAREL.OblaRo.Reports
 
 			try
 			{
-				m_reportOptions.Style = EOCPresentationRunReportStyles.ocStandard;
+				m_reportOptions.Style = EOCPresentationRunReportStyles.Standard;
 				bSuccessful = true;
 			}
 			catch(Exception e)
@@ -551,9 +551,9 @@ namespace RENLAREL.OblaRo.Reports
 		{
 			string sStyle = "";
 
-			if(eStyle == EOCPresentationRunReportStyles.ocSummary)
+			if(eStyle == EOCPresentationRunReportStyles.Summary)
 				sStyle = "Summary";
-			else if(eStyle == EOCPresentationRunReportStyles.ocStandard)
+			else if(eStyle == EOCPresentationRunReportStyles.Standard)
 				sStyle = "Standard";
 			else
 				sStyle = eStyle.ToString();
@@ -616,7 +616,7 @@ namespace RENLAREL.OblaRo.Reports
 		{
 			OCPDFReport.PDFType ePDFType = OCPDFReport.PDFType.PRESENTATION_RUN_STANDARD;
 
-			if(eStyle == EOCPresentationRunReportStyles.ocSummary)
+			if(eStyle == EOCPresentationRunReportStyles.Summary)
 			{
 				ePDFType = OCPDFReport.PDFType.PRESENTATION_RUN_SUMMARY;
 			}
@@ -696,7 +696,7 @@ namespace RENLAREL.OblaRo.Reports
 
 				ocObject1 = new COCObject(cxScene.CxSource);
 
-				if(ocObject1.MediaType == EOCMediaTypes.ocDesignation)
+				if(ocObject1.MediaType == EOCMediaTypes.Designation)
 				{
 					cxDesignation = ocObject1.IL3Record as CCxL3Record;
 					xmDesignation = m_caseDatabase.GetXmlDesignation(cxDesignation, true, true);
@@ -721,7 +721,7 @@ namespace RENLAREL.OblaRo.Reports
 					if(!rePresentation.CxDeponents.Contains(cxDesignation.CxL2.CxL1))
 						rePresentation.CxDeponents.AddList(cxDesignation.CxL2.CxL1);
 
-					if(m_reportOptions.Style == EOCPresentationRunReportStyles.ocStandard)
+					if(m_reportOptions.Style == EOCPresentationRunReportStyles.Standard)
 					{
 						if(xmDesignation != null)
 						{

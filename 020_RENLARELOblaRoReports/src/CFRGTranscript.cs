@@ -99,9 +99,9 @@ namespace RENLAREL.OblaRo.Reports
 						{
 							if(cxObject.IL1Record != null)
 							{
-								if(cxObject.MediaType == EOCMediaTypes.PRESENTATION)
+								if(cxObject.MediaType == EOCMediaTypes.Presentation)
 									AddPresentation((CCxL1Record)(cxObject.IL1Record));
-								else if(cxObject.MediaType == EOCMediaTypes.DEPOSITION)
+								else if(cxObject.MediaType == EOCMediaTypes.Deposition)
 									AddDeposition((CCxL1Record)(cxObject.IL1Record));
 							}
 							else if(cxObject.INotebook != null)
@@ -229,11 +229,11 @@ namespace RENLAREL.OblaRo.Reports
 
 				if(Options != null)
 				{
-					if(Options.Style == EOCTranscriptReportStyles.CONDENSED)
+					if(Options.Style == EOCTranscriptReportStyles.Condensed)
 						strSuffix = "condensed";
-					if(Options.Style == EOCTranscriptReportStyles.CONDENSED_RIGHT)
+					if(Options.Style == EOCTranscriptReportStyles.CondensedVertical)
 						strSuffix = "condensed";
-					else if(Options.Style == EOCTranscriptReportStyles.STANDARD)
+					else if(Options.Style == EOCTranscriptReportStyles.Standard)
 						strSuffix = "transcript";
 				}
 				return strSuffix;
@@ -744,9 +744,9 @@ namespace RENLAREL.OblaRo.Reports
 						{
 							if(cxChild.IsMedia() && cxChild.GetCxSource(true) != null)
 							{
-								if(cxChild.MediaType == EOCMediaTypes.PRESENTATION)
+								if(cxChild.MediaType == EOCMediaTypes.Presentation)
 									AddPresentation((CCxL1Record)(cxChild.GetCxSource(true)));
-								else if(cxChild.MediaType== EOCMediaTypes.DEPOSITION)
+								else if(cxChild.MediaType== EOCMediaTypes.Deposition)
 									AddDeposition((CCxL1Record)(cxChild.GetCxSource(true)));
 							}
 							else AddNotebook(cxChild);
@@ -947,7 +947,7 @@ namespace RENLAREL.OblaRo.Reports
 							m_ctrlStyles.Items.Add(ToString(eStyle));
 
 						if((iIndex = m_ctrlStyles.FindStringExact(ToString(m_reportOptions.Style))) < 0 )
-							iIndex = m_ctrlStyles.FindStringExact(ToString(EOCTranscriptReportStyles.STANDARD));
+							iIndex = m_ctrlStyles.FindStringExact(ToString(EOCTranscriptReportStyles.Standard));
 						if(iIndex >= 0)
 							m_ctrlStyles.SelectedIndex = iIndex;
 						else m_ctrlStyles.SelectedIndex = 0;
@@ -991,11 +991,11 @@ namespace RENLAREL.OblaRo.Reports
 			{
 				string strResult	= "";
 
-				if(eStyle == EOCTranscriptReportStyles.CONDENSED)
+				if(eStyle == EOCTranscriptReportStyles.Condensed)
 					strResult = "Condensed - Horizontal";
-				else if(eStyle == EOCTranscriptReportStyles.CONDENSED_RIGHT)
+				else if(eStyle == EOCTranscriptReportStyles.CondensedVertical)
 					strResult = "Condensed - Vertical";
-				else if(eStyle == EOCTranscriptReportStyles.STANDARD)
+				else if(eStyle == EOCTranscriptReportStyles.Standard)
 					strResult = "Standard";
 				else strResult = eStyle.ToString();
 				return strResult;
@@ -1019,7 +1019,7 @@ namespace RENLAREL.OblaRo.Reports
 						transcriptReport = new CRGTranscript();
 						transcriptReport.Style			= m_reportOptions.Style;
 						transcriptReport.ReportSettings = m_reportOptions;
-						if(reportGroup.IL1Record.GetMediaType() == EOCMediaTypes.PRESENTATION)
+						if(reportGroup.IL1Record.GetMediaType() == EOCMediaTypes.Presentation)
 						{
 							if(reportGroup.IL1Record.GetName().Length > 0)
 								transcriptReport.CoverTitle			= reportGroup.IL1Record.GetName();
@@ -1091,12 +1091,12 @@ namespace RENLAREL.OblaRo.Reports
 							transcript.SetDeponentName(((CCxL1Record)sourcePair.Owner1).Name);
 						result = new CRETranscript(transcript);
 					}
-					if(result != null && sourcePair.MediaType == EOCMediaTypes.PRESENTATION)
+					if(result != null && sourcePair.MediaType == EOCMediaTypes.Presentation)
 					{
 						foreach(COCObject objScene in sourcePair.SourceObjects)
 						{
 							cxScene	= (CCxL2Record)(objScene.GetMediaRecord());
-							if(cxScene != null && cxScene.CxSource != null && cxScene.CxSource.MediaType == EOCMediaTypes.SCENE)
+							if(cxScene != null && cxScene.CxSource != null && cxScene.CxSource.MediaType == EOCMediaTypes.Designation)
 							{
 								cxSceneSource = (CCxL3Record)(cxScene.CxSource);
 								dDuration = Math.Round(cxScene.GetDuration());
@@ -1123,9 +1123,9 @@ namespace RENLAREL.OblaRo.Reports
 			{
 				OCPDFReport.PDFType ePDFType = OCPDFReport.PDFType.TRANSCRIPT_CONDENSED_PROPER_LAYOUT;
 
-				if(eStyle == EOCTranscriptReportStyles.STANDARD)
+				if(eStyle == EOCTranscriptReportStyles.Standard)
 					ePDFType = OCPDFReport.PDFType.TRANSCRIPT_STANDARD;
-				else if(eStyle == EOCTranscriptReportStyles.CONDENSED_RIGHT)
+				else if(eStyle == EOCTranscriptReportStyles.CondensedVertical)
 					ePDFType = OCPDFReport.PDFType.TRANSCRIPT_CONDENSED;
 				else ePDFType = OCPDFReport.PDFType.TRANSCRIPT_CONDENSED_PROPER_LAYOUT;
 				return ePDFType;

@@ -417,7 +417,7 @@ namespace RENLAREL.OblaRo.Reports
 			// Note all scenes are required to have a source but not require a limit for pages or seconds.
 			if (CxSource != null)
 			{
-				if (CxSource.MediaType == EOCMediaTypes.VideoTranscript)
+				if (CxSource.MediaType == EOCMediaTypes.Designation)
 				{
 					if (((CCxL3Record)CxSource).CxLimit != null)
 					{
@@ -426,7 +426,7 @@ namespace RENLAREL.OblaRo.Reports
 						strValue +=	COCHelper.PGLNToString (((CCxL3Record)CxSource).CxLimit.LastPGLN);
 					}
 				} // END if()
-				else if (CxSource.MediaType == EOCMediaTypes.Video)
+				else if (CxSource.MediaType == EOCMediaTypes.Clip)
 				{
 					if (((CCxL3Record)CxSource).CxLimit != null)
 					{
@@ -450,14 +450,14 @@ namespace RENLAREL.OblaRo.Reports
 			{
 				strValue = CxSource.GetBarcode();
 
-				if (CxSource.MediaType == EOCMediaTypes.VideoTranscript || 
-					CxSource.MediaType == EOCMediaTypes.Video)
+				if (CxSource.MediaType == EOCMediaTypes.Designation || 
+					CxSource.MediaType == EOCMediaTypes.Clip)
 				{
 					if ((cxL2R = ((CCxL3Record)CxSource).CxL2) != null)
 					{
 						if ((cxL1R = cxL2R.CxL1) != null)
 						{
-							if (CxSource.MediaType == EOCMediaTypes.Video)
+							if (CxSource.MediaType == EOCMediaTypes.Clip)
 								strValue = cxL1R.MediaId;
 							else
 							{

@@ -263,11 +263,19 @@ namespace RENLAREL.OblaRo.Reports
 			return strResult;
 		}
 
+		//
+		// AddAttribute(): the report's switches are written as yes/no, as OCPDFReport reads them.
+		//
+		public bool AddAttribute(XmlElement xmlElement, string strName, bool bValue)
+		{
+			return base.AddAttribute(xmlElement, strName, bValue ? "yes" : "no");
+		}
+
 		protected virtual string ToAttribute(EOCReportTypes eReportType)
 		{
 			string strResult = "";
 
-			if(eReportType == EOCReportTypes.Presentations)
+			if(eReportType == EOCReportTypes.PresentationRun)
 				strResult = "presentation_run";
 			else if(eReportType == EOCReportTypes.Transcript)
 				strResult = "transcript";
@@ -377,7 +385,7 @@ namespace RENLAREL.OblaRo.Reports
 		#region CONSTRUCTORS/DESTRUCTOR
 		public CRGPresentationRun() : base()
 		{
-			m_eReportType = EOCReportTypes.Presentations;
+			m_eReportType = EOCReportTypes.PresentationRun;
 
 			// Wire up MuleEvents
 			m_sysEventTrigger.Attach(m_rePresentations.SysEventTrigger);
@@ -594,11 +602,11 @@ namespace RENLAREL.OblaRo.Reports
 			if(ReportSettings != null)
 				transcriptReportSettings = (COCTranscriptReportSettings)ReportSettings;
 
-			if(this.Style == EOCTranscriptReportStyles.Landscape)
+			if(this.Style == EOCTranscriptReportStyles.Condensed)
 				strAttribute = "condensed";
-			else if(this.Style == EOCTranscriptReportStyles.LandscapeProperLayout)
+			else if(this.Style == EOCTranscriptReportStyles.CondensedVertical)
 				strAttribute = "condensedProperLayout";
-			else if(this.Style == EOCTranscriptReportStyles.Portrait)
+			else if(this.Style == EOCTranscriptReportStyles.Standard)
 				strAttribute = "standard";
 
 
@@ -629,8 +637,8 @@ namespace RENLAREL.OblaRo.Reports
 				}
 
 				
-				if((this.Style == EOCTranscriptReportStyles.Landscape) 
-					|| (this.Style == EOCTranscriptReportStyles.LandscapeProperLayout))
+				if((this.Style == EOCTranscriptReportStyles.Condensed) 
+					|| (this.Style == EOCTranscriptReportStyles.CondensedVertical))
 				{
 					if(transcriptReportSettings != null)
 					{

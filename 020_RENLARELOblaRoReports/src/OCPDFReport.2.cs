@@ -69,8 +69,8 @@ namespace RENLAREL.OblaRo.Reports
             if (this.PdfType.ToString() == "0")
             {
                 this.PdfType = PDFType.TRANSCRIPT_STANDARD;
-                getReportType(XMLFilename);
             }
+                getReportType(XMLFilename);
             if (this.PdfBorderStyle.ToString() == string.Empty || this.PdfBorderStyle.ToString() == "0")
             {
                 this.PdfBorderStyle = PDFBorderStyle.CURVED_EDGES;

@@ -77,7 +77,7 @@ namespace RENLAREL.OblaRo.Reports
         private string linePrefix = "";
         private string lineLinks = "";
 
-        private string base64String;
+        private string base64String = Convert.ToBase64String(File.ReadAllBytes(System.IO.Path.Combine(COCHelper.GetApplicationFolder(), "oblaro_reports_logo.png")));
 
         private string m_reportType = "";
         private string m_reportFormat = "";

@@ -787,7 +787,7 @@ namespace RENLAREL.OblaRo.Views
 				return true;
 
             //  Bail if this is a notebook
-            if (caseRecord.MediaType == EOCMediaTypes.cxNotebook)
+            if (caseRecord.MediaType == EOCMediaTypes.Unknown)
                 return true;
             
             //	Based on the media type, put it on the queue appropriately
@@ -802,9 +802,9 @@ namespace RENLAREL.OblaRo.Views
 					// Bitmap, HTML and image records are level-one containers. Their level-two
 					// children are loaded with Fill only when none are cached yet, and then each
 					// child is queued recursively.
-					case EOCMediaTypes.cxBitmap:
-					case EOCMediaTypes.cxHTML:
-					case EOCMediaTypes.cxImage:
+					case EOCMediaTypes.AudioVisual:
+					case EOCMediaTypes.Document:
+					case EOCMediaTypes.Presentation:
 						//	This is a "L1 Collection" type of record, so queue up it's children recursively.
 						l1Record = (CCxL1Record) caseRecord;
 						if (l1Record.CxL2Records == null || l1Record.CxL2Records.Count == 0)
@@ -815,7 +815,7 @@ namespace RENLAREL.OblaRo.Views
 						{
 							//	If we are not printing all pages for documents, then only print the first
 							//	page.
-							if (l1Record.MediaType == EOCMediaTypes.cxHTML && m_printerSettings.OnlyFirstPage)
+							if (l1Record.MediaType == EOCMediaTypes.Document && m_printerSettings.OnlyFirstPage)
 								AddToQueue(l1Record.CxL2Records[0]);
 							else
 							{
@@ -830,14 +830,14 @@ namespace RENLAREL.OblaRo.Views
 						break;
 
 					// A transparency is queued as it stands.
-					case EOCMediaTypes.cxTransparency:
+					case EOCMediaTypes.Treatment:
 						//	This is a "L2" type of media, so we can just add it to the queue.
 						m_caseRecords.AddList(caseRecord);
 						break;
 
 					// A treatment queues itself. GetAxString later swaps in its source media when
 					// it builds the control string.
-					case EOCMediaTypes.cxTreatment:
+					case EOCMediaTypes.Scene:
 						//	Add ourselves to the queue.
 						m_caseRecords.AddList(caseRecord);
 						l2Record = (CCxL2Record) caseRecord;
@@ -845,13 +845,13 @@ namespace RENLAREL.OblaRo.Views
 						{
 							switch (l2Record.GetSource().MediaType)
 							{
-								case EOCMediaTypes.cxDerived:
+								case EOCMediaTypes.Clip:
 									break;
 
-								case EOCMediaTypes.cxPresentation:
+								case EOCMediaTypes.Presentation:
 									break;
 
-								case EOCMediaTypes.cxDocument:
+								case EOCMediaTypes.Designation:
 									break;
 							}
 						}
@@ -861,17 +861,17 @@ namespace RENLAREL.OblaRo.Views
 					// An association is queued unless the level-one record it belongs to is a
 					// presentation. If the cast or the CxL1 lookup throws, the catch reports the
 					// barcode and returns false.
-					case EOCMediaTypes.cxAssociation:
+					case EOCMediaTypes.Segment:
 
                         // Add the case Record only when its source is not a presentation
-                        if (((CCxL2Record)caseRecord).CxL1.MediaType != EOCMediaTypes.cxPresentation)
+                        if (((CCxL2Record)caseRecord).CxL1.MediaType != EOCMediaTypes.Presentation)
                             m_caseRecords.AddList(caseRecord);
 
 						break;
 
 					// A text substitution is replaced by its source record, which is appended
 					// directly with no further expansion. With no source, nothing is added.
-					case EOCMediaTypes.cxTextSubstitution:
+					case EOCMediaTypes.Link:
 						//	Add the source of the case Record, which will then be treated appropriately
 						//	when it is printed.
 						if (((CCxL4Record) caseRecord).GetSource() != null)
@@ -884,7 +884,7 @@ namespace RENLAREL.OblaRo.Views
 					// when either annotation option is on. With include-annotations on and
 					// only-annotations off, the page comes first and then its annotations; with
 					// both on, only the annotations are queued.
-					case EOCMediaTypes.cxDissection:
+					case EOCMediaTypes.Page:
 						//	Add ourselves unless only treatments are to be printed, and
 						//	our treatments only if we've been told to.
 						if (!m_printerSettings.OnlyTreatments)
@@ -1015,7 +1015,7 @@ namespace RENLAREL.OblaRo.Views
 
 			//	We don't actually want the text substitution media, but the actual media
 			//	to which it refers to be printed.
-			if (caseRecord.MediaType == EOCMediaTypes.cxTextSubstitution)
+			if (caseRecord.MediaType == EOCMediaTypes.Link)
 			{
 				// A text substitution is replaced by its source before anything is read, so the
 				// group, barcode and display order all come from the source.
@@ -1026,7 +1026,7 @@ namespace RENLAREL.OblaRo.Views
 
 			//	Assume that header information will be contained in our parent records, which we will
 			//	take advantage of...
-			if (caseRecord.GetMediaLevel() == EOCMediaLevels.cxL3 && m_printerSettings.IgnoreL3Id &&
+			if (caseRecord.GetMediaLevel() == EOCMediaLevels.L3 && m_printerSettings.IgnoreL3Id &&
 				caseRecord.GetParent() != null)
 				strGroup = caseRecord.GetParent().GetBarcode();
 			else
@@ -1047,7 +1047,7 @@ namespace RENLAREL.OblaRo.Views
 
 			//	For treatments, provide the data to the actual source media, not the
 			//	treatment wrapper itself...
-			if (caseRecord.MediaType == EOCMediaTypes.cxTreatment)
+			if (caseRecord.MediaType == EOCMediaTypes.Scene)
 			{
 				// From here on a treatment is described by its source media. SB carries the
 				// source's barcode for page-like source types, or the group value for derived and
@@ -1057,16 +1057,16 @@ namespace RENLAREL.OblaRo.Views
 				{
 					switch (caseRecord.MediaType)
 					{
-						case EOCMediaTypes.cxHTML:
-						case EOCMediaTypes.cxBitmap:
-						case EOCMediaTypes.cxDissection:
-						case EOCMediaTypes.cxAssociation:
-						case EOCMediaTypes.cxTransparency:
+						case EOCMediaTypes.Document:
+						case EOCMediaTypes.AudioVisual:
+						case EOCMediaTypes.Page:
+						case EOCMediaTypes.Segment:
+						case EOCMediaTypes.Treatment:
 							strParentID = caseRecord.GetBarcode();
 							break;
 
-						case EOCMediaTypes.cxDerived:
-						case EOCMediaTypes.cxDocument:
+						case EOCMediaTypes.Clip:
+						case EOCMediaTypes.Designation:
 							strParentID = strGroup;
 							break;
 
@@ -1084,12 +1084,12 @@ namespace RENLAREL.OblaRo.Views
 				// Only level-two and level-three records can be printed. The ancestors come from
 				// the record's own links, so the cases below can read names and file specs from
 				// every level. Any other level returns an empty string.
-				case EOCMediaLevels.cxL2:
+				case EOCMediaLevels.L2:
 					l2Record = (CCxL2Record) caseRecord;
 					l1Record = l2Record.CxL1;
 					break;
 
-				case EOCMediaLevels.cxL3:
+				case EOCMediaLevels.L3:
 					l3Record = (CCxL3Record) caseRecord;
 					l2Record = l3Record.CxL2;
 					l1Record = l2Record.CxL1;
@@ -1104,7 +1104,7 @@ namespace RENLAREL.OblaRo.Views
 			{
 				// A dissection uses its level-two record. The file name and folder are split from
 				// its own file spec, and the type code depends on Scanned.
-				case EOCMediaTypes.cxDissection:
+				case EOCMediaTypes.Page:
 					if (l2Record.Scanned)
 						strMediaType = "S";
 					else
@@ -1121,7 +1121,7 @@ namespace RENLAREL.OblaRo.Views
 
 				// A transparency takes its file name and folder from the database file spec of its
 				// level-three record. TI carries the file spec of its level-two parent.
-				case EOCMediaTypes.cxTransparency:
+				case EOCMediaTypes.Treatment:
 					if (l2Record.Scanned)
 						strMediaType = "S";
 					else
@@ -1160,7 +1160,7 @@ namespace RENLAREL.OblaRo.Views
 
 				// An association uses the level-two file spec, and its page name falls back from
 				// its own name to the source media's name.
-				case EOCMediaTypes.cxAssociation:
+				case EOCMediaTypes.Segment:
 					strMediaType = "V";
 					strName = Path.GetFileName(m_caseDatabase.GetFileSpec(l2Record));
 					strFilePath = Path.GetDirectoryName(m_caseDatabase.GetFileSpec(l2Record));
@@ -1175,7 +1175,7 @@ namespace RENLAREL.OblaRo.Views
 				// Derived pages point at the level-two file. The level-three name is used both as
 				// DP text and as the preferred page name, which falls back through level two to
 				// level one when empty.
-				case EOCMediaTypes.cxDerived:
+				case EOCMediaTypes.Clip:
 					strMediaType = "V";
 					strName = Path.GetFileName(m_caseDatabase.GetFileSpec(l2Record));
 					strFilePath = Path.GetDirectoryName(m_caseDatabase.GetFileSpec(l2Record));
@@ -1189,7 +1189,7 @@ namespace RENLAREL.OblaRo.Views
 					break;
 
 				// A document differs from a derived page only in its type code.
-				case EOCMediaTypes.cxDocument:
+				case EOCMediaTypes.Designation:
 					strMediaType = "D";
 					strName = Path.GetFileName(m_caseDatabase.GetFileSpec(l2Record));
 					strFilePath = Path.GetDirectoryName(m_caseDatabase.GetFileSpec(l2Record));

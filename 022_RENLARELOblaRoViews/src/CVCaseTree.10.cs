@@ -356,11 +356,11 @@ namespace RENLAREL.OblaRo.Views
                 {
                     if ((cmdObject = this.GetCmdStartDragObject(caseNodesDragging)) != null)
                     {
-                        this.FireCommand(EOCCommands.CMD_START_DRAG_DROP, cmdObject);
+                        this.FireCommand(EOCCommands.StartDrag, cmdObject);
                         // This is where the start drag starts!
                         this.m_caseTree.DoDragDrop(caseNodesDragging,
                             (DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link));
-                        this.FireCommand(EOCCommands.CMD_END_DRAG_DROP);
+                        this.FireCommand(EOCCommands.FinishDrag);
                     }
                 }
             }
@@ -398,11 +398,11 @@ namespace RENLAREL.OblaRo.Views
                 switch (eCommand)
                 {
                     case ECaseTreeCommands.ShowL1ID:
-                        if ((this.L1TextMode & EOCTextModes.ID) != 0)
+                        if ((this.L1TextMode & EOCTextModes.MediaId) != 0)
                         {
                             ((StateButtonTool)cmdTool).Checked = true;
                         }
-                        else if ((this.L1TextMode & EOCTextModes.NAME) == 0)
+                        else if ((this.L1TextMode & EOCTextModes.Name) == 0)
                         {
                             ((StateButtonTool)cmdTool).Checked = true;
                         }
@@ -412,13 +412,13 @@ namespace RENLAREL.OblaRo.Views
                         }
                         break;
                     case ECaseTreeCommands.ShowL1Name:
-                        ((StateButtonTool)cmdTool).Checked = ((this.L1TextMode & EOCTextModes.NAME) != 0);
+                        ((StateButtonTool)cmdTool).Checked = ((this.L1TextMode & EOCTextModes.Name) != 0);
                         break;
                     case ECaseTreeCommands.ShowL2BatesNumber:
-                        ((StateButtonTool)cmdTool).Checked = ((this.L2TextMode & EOCTextModes.TAG) != 0);
+                        ((StateButtonTool)cmdTool).Checked = ((this.L2TextMode & EOCTextModes.BatesNumber) != 0);
                         break;
                     case ECaseTreeCommands.SortL1ID:
-                        if (this.L1Sorter != null && this.L1Sorter.SortOn == EOCTreeSortFields.ID)
+                        if (this.L1Sorter != null && this.L1Sorter.SortOn == EOCTreeSortFields.MediaID)
                         {
                             ((StateButtonTool)cmdTool).Checked = true;
                         }
@@ -428,7 +428,7 @@ namespace RENLAREL.OblaRo.Views
                         }
                         break;
                     case ECaseTreeCommands.SortL1Name:
-                        if (this.L1Sorter != null && this.L1Sorter.SortOn == EOCTreeSortFields.NAME)
+                        if (this.L1Sorter != null && this.L1Sorter.SortOn == EOCTreeSortFields.Name)
                         {
                             ((StateButtonTool)cmdTool).Checked = true;
                         }
@@ -438,7 +438,7 @@ namespace RENLAREL.OblaRo.Views
                         }
                         break;
                     case ECaseTreeCommands.SortL1Date:
-                        if (this.L1Sorter != null && this.L1Sorter.SortOn == EOCTreeSortFields.DATE)
+                        if (this.L1Sorter != null && this.L1Sorter.SortOn == EOCTreeSortFields.Created)
                         {
                             ((StateButtonTool)cmdTool).Checked = true;
                         }
@@ -496,31 +496,31 @@ namespace RENLAREL.OblaRo.Views
         //************************************************************************
         private EOCTextModes GetTextMode(ICxCaseRecord caseRecord)
         {
-            EOCTextModes eTextMode = EOCTextModes.NONE;
+            EOCTextModes eTextMode = EOCTextModes.Name;
 
             switch (caseRecord.GetMediaLevel())
             {
-                case EOCMediaLevels.CASE:
+                case EOCMediaLevels.L1:
                     {
-                        if (caseRecord.GetMediaType() == EOCMediaTypes.GROUPHEADER)
+                        if (caseRecord.GetMediaType() == EOCMediaTypes.Deposition)
                         {
-                            return (EOCTextModes.NAME);
+                            return (EOCTextModes.Name);
                         }
 
                         eTextMode = this.m_eL1TextMode;
                         break;
                     }
-                case EOCMediaLevels.NOTEBOOK:
+                case EOCMediaLevels.L2:
                     {
                         eTextMode = this.m_eL2TextMode;
                         break;
                     }
-                case EOCMediaLevels.NOTEGROUP:
+                case EOCMediaLevels.L3:
                     {
                         eTextMode = this.m_eL3TextMode;
                         break;
                     }
-                case EOCMediaLevels.NOTE:
+                case EOCMediaLevels.L4:
                     {
                         eTextMode = this.m_eL4TextMode;
                         break;
@@ -545,53 +545,53 @@ namespace RENLAREL.OblaRo.Views
             {
                 case ECaseTreeCommands.ExportAsciiPresentations:
                     {
-                        return (EOCExportFormats.ASCII_PRESENTATIONS);
+                        return (EOCExportFormats.AsciiPresentation);
                     }
                 case ECaseTreeCommands.ExportXMLPresentations:
                     {
-                        return (EOCExportFormats.XML_PRESENTATIONS);
+                        return (EOCExportFormats.XMLPresentation);
                     }
                 case ECaseTreeCommands.ExportXMLNotebooks:
                     {
-                        return (EOCExportFormats.XML_NOTEBOOKS);
+                        return (EOCExportFormats.XMLNotebook);
                     }
                 case ECaseTreeCommands.ExportAsciiNotebooks:
                     {
-                        return (EOCExportFormats.ASCII_NOTEBOOKS);
+                        return (EOCExportFormats.AsciiNotebook);
                     }
                 case ECaseTreeCommands.ExportEDLPresentations:
                     {
-                        return (EOCExportFormats.EDL_PRESENTATIONS);
+                        return (EOCExportFormats.EDL);
                     }
                 case ECaseTreeCommands.ExportVideoPresentations:
                     {
-                        return (EOCExportFormats.VIDEO_PRESENTATIONS);
+                        return (EOCExportFormats.Video);
                     }
                 case ECaseTreeCommands.ExportTextMapDepoRuns:
                     {
-                        return (EOCExportFormats.TEXT_MAP_DEPO_RUNS);
+                        return (EOCExportFormats.TextMap);
                     }
                 default:
                     {
-                        return (EOCExportFormats.UNDEFINED);
+                        return (EOCExportFormats.Unknown);
                     }
             }
         }
         //************************************************************************
         private EOCReportTypes GetReportType(ECaseTreeCommands eCommand)
         {
-            EOCReportTypes eReportType = EOCReportTypes.UNDEFINED;
+            EOCReportTypes eReportType = EOCReportTypes.Unknown;
 
             switch (eCommand)
             {
                 case ECaseTreeCommands.ReportPresentationRun:
                     {
-                        eReportType = EOCReportTypes.PRESENTATION;
+                        eReportType = EOCReportTypes.PresentationRun;
                         break;
                     }
                 case ECaseTreeCommands.ReportTranscript:
                     {
-                        eReportType = EOCReportTypes.TRANSCRIPT;
+                        eReportType = EOCReportTypes.Transcript;
                         break;
                     }
                 default:
@@ -635,7 +635,7 @@ namespace RENLAREL.OblaRo.Views
                 if (caseNode.GetMediaRecord() != null)
                 {
                     // Toggle auto advance when its image is double-clicked on a notebook node
-                    if (caseNode.MediaType == EOCMediaTypes.NOTEBOOK)
+                    if (caseNode.MediaType == EOCMediaTypes.Scene)
                     {
                         if (caseNode.UIElement != null)
                         {
@@ -656,7 +656,7 @@ namespace RENLAREL.OblaRo.Views
                                     cxL2 = (CCxL2Record)caseNode.GetMediaRecord();
                                     cxL2.AutoAdvance = !cxL2.AutoAdvance;
 
-                                    FireCommand(EOCCommands.CMD_UPDATE_OBJECT, new COCObject(cxL2));
+                                    FireCommand(EOCCommands.Update, new COCObject(cxL2));
                                 }
 
                             }
@@ -683,11 +683,11 @@ namespace RENLAREL.OblaRo.Views
 
             try
             {
-                if (cxRecord.MediaType == EOCMediaTypes.NOTEBOOK)
+                if (cxRecord.MediaType == EOCMediaTypes.Scene)
                 {
                     cxMedia = ((CCxL2Record)cxRecord).CxSource;
                 }
-                else if (cxRecord.MediaType == EOCMediaTypes.NOTE)
+                else if (cxRecord.MediaType == EOCMediaTypes.Link)
                 {
                     cxMedia = ((CCxL4Record)cxRecord).GetSource();
                 }
@@ -701,18 +701,18 @@ namespace RENLAREL.OblaRo.Views
                     cmdParameters = new COCCommandParameters();
                     switch (cxMedia.MediaType)
                     {
-                        case EOCMediaTypes.CASE:
-                        case EOCMediaTypes.DEPO:
-                        case EOCMediaTypes.VIDEO:
-                        case EOCMediaTypes.VIDEODEPO:
+                        case EOCMediaTypes.Document:
+                        case EOCMediaTypes.Deposition:
+                        case EOCMediaTypes.AudioVisual:
+                        case EOCMediaTypes.Designation:
                             {
-                                cmdParameters.Add(EOCCommandParameters.CASEMEDIALEVEL, true);
+                                cmdParameters.Add("CASEMEDIALEVEL", true);
                                 break;
                             }
-                        case EOCMediaTypes.PRESENTATION:
+                        case EOCMediaTypes.Presentation:
                             {
-                                cmdParameters.Add(EOCCommandParameters.PRESENTATIONSTART, true);
-                                cmdParameters.Add(EOCCommandParameters.PRESENTATIONREFRESH, true);	// so we know
+                                cmdParameters.Add("PRESENTATIONSTART", true);
+                                cmdParameters.Add("PRESENTATIONREFRESH", true);	// so we know
                                 // we are in a case presentation launched
                                 break;
                             }
@@ -725,7 +725,7 @@ namespace RENLAREL.OblaRo.Views
                     if (cmdParameters.Count > 0)
                     {
                         cmdObject = new COCObject(cxRecord);
-                        this.FireCommand(EOCCommands.CMD_LAUNCH_MEDIA, cmdObject, cmdParameters);
+                        this.FireCommand(EOCCommands.Open, cmdObject, cmdParameters);
                     }
                 }
             }
@@ -804,7 +804,7 @@ namespace RENLAREL.OblaRo.Views
             get { return (m_eL3TextMode); }
             set
             {
-                if (value == EOCTextModes.TEXT && m_eL3TextMode != EOCTextModes.TEXT)
+                if (value == EOCTextModes.Name && m_eL3TextMode != EOCTextModes.Name)
                 {
                     m_eL3TextMode = value;
                     this.OnL3TextModeChanged();

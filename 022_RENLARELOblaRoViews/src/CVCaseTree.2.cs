@@ -159,7 +159,7 @@ namespace RENLAREL.OblaRo.Views
 		/// </summary>
 		protected virtual void OnL1TextModeChanged()      
 		{ 
-			this.SetText(EOCMediaLevels.Level1);
+			this.SetText(EOCMediaLevels.L1);
 		}     
 
 		/// <summary>
@@ -167,7 +167,7 @@ namespace RENLAREL.OblaRo.Views
 		/// </summary>
 		protected virtual void OnL2TextModeChanged()
 		{
-			this.SetText(EOCMediaLevels.Level2);
+			this.SetText(EOCMediaLevels.L2);
 		}
 
 		/// <summary>
@@ -175,7 +175,7 @@ namespace RENLAREL.OblaRo.Views
 		/// </summary>
 		protected virtual void OnL3TextModeChanged()
 		{
-			this.SetText(EOCMediaLevels.Level3);
+			this.SetText(EOCMediaLevels.L3);
 		}
 
 		/// <summary>
@@ -183,7 +183,7 @@ namespace RENLAREL.OblaRo.Views
 		/// </summary>
 		protected virtual void OnL4TextModeChanged()
 		{
-			this.SetText(EOCMediaLevels.Level4);
+			this.SetText(EOCMediaLevels.L4);
 		}
 
 		/// <summary>
@@ -217,28 +217,28 @@ namespace RENLAREL.OblaRo.Views
 			{
 				switch(eLevel)
 				{
-					case(EOCMediaLevels.Level1):
+					case(EOCMediaLevels.L1):
 						if( topNode.ICxL1 != null )
 						{
 							topNode.Text = topNode.ICxL1.GetText(m_eL1TextMode);
 						}
 						break;
 
-					case(EOCMediaLevels.Level2):
+					case(EOCMediaLevels.L2):
 						if( topNode.ICxL2 != null )
 						{
 							topNode.Text = topNode.ICxL2.GetText(m_eL2TextMode);
 						}
 						break;
 
-					case(EOCMediaLevels.Level3):
+					case(EOCMediaLevels.L3):
 						if( topNode.ICxL3 != null )
 						{
 							topNode.Text = topNode.ICxL3.GetText(m_eL3TextMode);
 						}
 						break;
 
-					case(EOCMediaLevels.Level4):
+					case(EOCMediaLevels.L4):
 						if( topNode.ICxL4 != null )
 						{
 							topNode.Text = topNode.ICxL4.GetText(m_eL4TextMode);
@@ -263,7 +263,7 @@ namespace RENLAREL.OblaRo.Views
 
 			switch(caseNode.MediaLevel)
 			{
-				case(EOCMediaLevels.Level1):
+				case(EOCMediaLevels.L1):
 					if( caseNode.ICxL1 != null )
 					{
 						if( caseNode.ICxL1.GetMediaType() == EOCMediaTypes.Deposition )
@@ -277,21 +277,21 @@ namespace RENLAREL.OblaRo.Views
 					}
 					break;
 
-				case(EOCMediaLevels.Level2):
+				case(EOCMediaLevels.L2):
 					if( caseNode.ICxL2 != null )
 					{
 						strToText = caseNode.ICxL2.GetText(m_eL2TextMode);
 					}
 					break;
 
-				case( EOCMediaLevels.Level3 ):
+				case( EOCMediaLevels.L3 ):
 					if( caseNode.ICxL3 != null )
 					{
 						strToText = caseNode.ICxL3.GetText(m_eL3TextMode);
 					}
 					break;
 
-				case( EOCMediaLevels.Level4 ):
+				case( EOCMediaLevels.L4 ):
 					if( caseNode.ICxL4 != null )
 					{
 						strToText = caseNode.ICxL4.GetText(m_eL4TextMode);
@@ -329,7 +329,7 @@ namespace RENLAREL.OblaRo.Views
 
 			if( (bTextChanged) && (caseNode.GetMediaRecord() != null) &&
 				(caseNode.ICxNotebook == null) &&
-				(caseNode.GetMediaRecord().GetMediaLevel() == EOCMediaLevels.Level1) )
+				(caseNode.GetMediaRecord().GetMediaLevel() == EOCMediaLevels.L1) )
 			{
 				bSelected = caseNode.Selected;
 				nodeActive = (COCCaseTreeNode) m_caseTree.ActiveNode;
@@ -345,16 +345,16 @@ namespace RENLAREL.OblaRo.Views
 
 			switch( caseNode.MediaType )
 			{
-				case(EOCMediaTypes.Panel):
+				case(EOCMediaTypes.Scene):
 				case(EOCMediaTypes.Page):
 				case(EOCMediaTypes.Designation):
-				case(EOCMediaTypes.Measurement):
+				case(EOCMediaTypes.Clip):
 					nIndex = this.GetImage1Index(caseNode);  
 
 					if( nIndex != (int) (caseNode.Override.NodeAppearance.Image) )
 						caseNode.Override.NodeAppearance.Image = nIndex; 
 
-					if( caseNode.MediaType == EOCMediaTypes.Panel )
+					if( caseNode.MediaType == EOCMediaTypes.Scene )
 						this.SetImage2Index(caseNode);
 
 					break;
@@ -372,14 +372,14 @@ namespace RENLAREL.OblaRo.Views
 				{
 					this.SetText(childNode, true);
 
-					if( childNode.MediaType == EOCMediaTypes.Measurement )
+					if( childNode.MediaType == EOCMediaTypes.Clip )
 					{
 						nIndex = GetImage1Index(childNode);
 
 						if( nIndex != (int) (childNode.Override.NodeAppearance.Image) )
 							childNode.Override.NodeAppearance.Image = nIndex; 
 					}
-					else if( childNode.MediaType == EOCMediaTypes.Panel )
+					else if( childNode.MediaType == EOCMediaTypes.Scene )
 					{
 						this.SetImage2Index(childNode);
 					}
@@ -397,7 +397,7 @@ namespace RENLAREL.OblaRo.Views
 
 			try
 			{
-				if( caseNode.MediaType == EOCMediaTypes.Panel )
+				if( caseNode.MediaType == EOCMediaTypes.Scene )
 				{
 					nIndex = this.GetImage2Index(caseNode);
 
@@ -629,7 +629,7 @@ namespace RENLAREL.OblaRo.Views
 				foreach(CCxL2Record cxL2 in recordsCaseOrder)
 					objectEvent.SubObjects.Add(new COCObject(cxL2));
 
-				FireCommand(EOCCommands.UpdateDisplayOrder, objectEvent);
+				FireCommand(EOCCommands.Reorder, objectEvent);
 			}
 
 			return bResult;
@@ -672,7 +672,7 @@ namespace RENLAREL.OblaRo.Views
 
 			sorterScene.UseSource = false;
 
-			sorterScene.L2SortOrder = (int)COCCaseRecordSorter.ESortOrder.SceneNumber;
+			sorterScene.L2SortOrder = COCRecordSorter.L2_SORT_ON_BARCODE_ID;
 
 			//add scenes to new collection
 			recordsScenes = new CCxCaseRecords();
@@ -706,7 +706,7 @@ namespace RENLAREL.OblaRo.Views
 				foreach(CCxL2Record cxScene in recordsScenes)
 					objectEvent.SubObjects.Add(new COCObject(cxScene));
 
-				FireCommand(EOCCommands.UpdateDisplayOrder, objectEvent);
+				FireCommand(EOCCommands.Reorder, objectEvent);
 			}
 
 			return bResult;
@@ -790,7 +790,7 @@ namespace RENLAREL.OblaRo.Views
 				foreach(CCxCaseRecord cxSubNotebook in recordsSubNotebooks)
 					objectEvent.SubObjects.Add(new COCObject(cxSubNotebook));
 
-				FireCommand(EOCCommands.UpdateDisplayOrder, objectEvent);
+				FireCommand(EOCCommands.Reorder, objectEvent);
 			}
 
 			return bResult;

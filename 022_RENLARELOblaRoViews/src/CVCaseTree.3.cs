@@ -35,7 +35,7 @@ namespace RENLAREL.OblaRo.Views
             { return; }
             if (reorderObjects.Count == 0)
             { return; }
-            if (reorderObjects[0].MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.eDocument)
+            if (reorderObjects[0].MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.L1)
             { return; }
             if (reorderObjects[0].IL1Record == null)
             { return; }
@@ -127,7 +127,7 @@ namespace RENLAREL.OblaRo.Views
 
             updatedObjects.Clear();
 
-            FireCommand(RENLAREL.OblaRo.CSLib.EOCCommands.eSave, commandObject);
+            FireCommand(RENLAREL.OblaRo.CSLib.EOCCommands.Reorder, commandObject);
         }
 
         protected virtual System.Collections.ArrayList GroupByDeposition(RENLAREL.OblaRo.Database.CCxL1Record dxPresentation)
@@ -143,7 +143,7 @@ namespace RENLAREL.OblaRo.Views
 
             foreach (RENLAREL.OblaRo.Database.CCxL2Record childRecord in dxPresentation.CxL2Records)
             {
-                if (childRecord.GetSource() != null && childRecord.GetSource().MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.eDesignation)
+                if (childRecord.GetSource() != null && childRecord.GetSource().MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Designation)
                 {
                     dx = null;
                     mediaRecord = (RENLAREL.OblaRo.Database.CCxL3Record)childRecord.GetSource();
@@ -233,10 +233,10 @@ namespace RENLAREL.OblaRo.Views
             { return false; }
             if (caseNode.ICxL1 == null)
             { return false; }
-            if ((caseNode.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.eTranscript) &&
+            if ((caseNode.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Deposition) &&
                 (caseNode.ICxL2 != null))
             { return false; }
-            if (caseNode.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.eCitation)
+            if (caseNode.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Link)
             { return false; }
 
             return true;
@@ -287,39 +287,39 @@ namespace RENLAREL.OblaRo.Views
 
             foreach (RENLAREL.OblaRo.CSLib.COCObject sourceObject in m_dragSource.SourceObjects)
             {
-                if (sourceObject.IL1Record != null && sourceObject.IL1Record.GetMediaType() == EOCMediaTypes.eTranscript)
+                if (sourceObject.IL1Record != null && sourceObject.IL1Record.GetMediaType() == EOCMediaTypes.Deposition)
                 {
                     RENLAREL.OblaRo.CSLib.EOCMediaTypes type = sourceObject.GetMediaRecord().GetMediaType();
-                    if (type == RENLAREL.OblaRo.CSLib.EOCMediaTypes.eTranscriptEntry || type == RENLAREL.OblaRo.CSLib.EOCMediaTypes.eTranscript)
+                    if (type == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Segment || type == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Deposition)
                     { return ECaseTreeDropCommands.None; }
                 }
             }
 
-            if ((m_dragSource.DataType == RENLAREL.OblaRo.CSLib.EOCDataTypes.eCxNotebook) ||
+            if ((m_dragSource.DataType == RENLAREL.OblaRo.CSLib.EOCDataTypes.Notebook) ||
                     (m_dragSource.INotebook != null && m_dragSource.GetMediaRecord() == null))
             { bZoneToEntry = true; }
-            else if (m_dragSource.SourceObjects[0].MediaLevel == EOCMediaLevels.eSection)
+            else if (m_dragSource.SourceObjects[0].MediaLevel == EOCMediaLevels.L1)
             { bZoneToTabZone = true; }
 
             if (bZoneToEntry || bZoneToTabZone)
             {
-                if (m_dropDestination.node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.ePresentation)
+                if (m_dropDestination.node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation)
                 {
-                    if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpHigh)
+                    if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.OnNode)
                     { eCommand = ECaseTreeDropCommands.Add; }
                 }
-                else if (m_dropDestination.node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.eTab)
+                else if (m_dropDestination.node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Scene)
                 {
-                    if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpLow)
+                    if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.AboveNode)
                     { eCommand = ECaseTreeDropCommands.InsertBefore; }
-                    else if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpRight)
+                    else if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.BelowNode)
                     { eCommand = ECaseTreeDropCommands.InsertAfter; }
                 }
             }
-            else if (m_dropDestination.node.MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.eSection)
+            else if (m_dropDestination.node.MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.L1)
             {
-                if (m_dropDestination.node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.ePresentation &&
-                    m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpHigh)
+                if (m_dropDestination.node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation &&
+                    m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.OnNode)
                 { eCommand = ECaseTreeDropCommands.Add; }
             }
 
@@ -331,20 +331,20 @@ namespace RENLAREL.OblaRo.Views
                 if (object.ReferenceEquals(parentNode.GetMediaRecord(), m_dragSource.GetMediaRecord()))
                 {
                     if (RENLAREL.OblaRo.CSLib.COCMediaTypes.IsCompositeMedia(parentNode.MediaType) == false &&
-                        parentNode.MediaType != EOCMediaTypes.eTab)
+                        parentNode.MediaType != EOCMediaTypes.Scene)
                     { eCommand = ECaseTreeDropCommands.Reorder; }
                 }
 
-                else if (m_dropDestination.node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.ePresentation)
+                else if (m_dropDestination.node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation)
                 {
-                    if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpHigh)
+                    if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.OnNode)
                     { eCommand = ECaseTreeDropCommands.Add; }
                 }
-                else if (m_dropDestination.node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.eTab)
+                else if (m_dropDestination.node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Scene)
                 {
-                    if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpLow)
+                    if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.AboveNode)
                     { eCommand = ECaseTreeDropCommands.InsertBefore; }
-                    else if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpRight)
+                    else if (m_dropDestination.ePosition == RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.BelowNode)
                     { eCommand = ECaseTreeDropCommands.InsertAfter; }
                 }
             }
@@ -357,19 +357,19 @@ namespace RENLAREL.OblaRo.Views
             switch (m_dropDestination.eCommand)
             {
                 case ECaseTreeDropCommands.Add:
-                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpHigh;
+                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.OnNode;
                 case ECaseTreeDropCommands.InsertAfter:
-                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpHigh | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpRight;
+                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.OnNode | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.BelowNode;
                 case ECaseTreeDropCommands.InsertBefore:
-                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpHigh | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpLow;
+                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.OnNode | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.AboveNode;
                 case ECaseTreeDropCommands.Reorder:
-                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpLow | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpRight;
+                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.AboveNode | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.BelowNode;
                 case ECaseTreeDropCommands.None:
                 case ECaseTreeDropCommands.MoveAfter:
                 default:
                     break;
             }
-            return EOCTreeDropPositions.dpNone;
+            return EOCTreeDropPositions.None;
         }
 
         protected virtual RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions GetDropRecordsPositionsAllowed()
@@ -378,20 +378,20 @@ namespace RENLAREL.OblaRo.Views
             {
                 case ECaseTreeDropCommands.Add:
                 case ECaseTreeDropCommands.MoveInto:
-                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpHigh;
+                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.OnNode;
                 case ECaseTreeDropCommands.InsertAfter:
                 case ECaseTreeDropCommands.MoveAfter:
-                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpHigh | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpRight;
+                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.OnNode | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.BelowNode;
                 case ECaseTreeDropCommands.InsertBefore:
                 case ECaseTreeDropCommands.MoveBefore:
-                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpHigh | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpLow;
+                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.OnNode | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.AboveNode;
                 case ECaseTreeDropCommands.Reorder:
-                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpLow | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.dpRight;
+                    return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.AboveNode | RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.BelowNode;
                 case ECaseTreeDropCommands.None:
                 default:
                     break;
             }
-            return EOCTreeDropPositions.dpNone;
+            return EOCTreeDropPositions.None;
         }
 
         protected virtual string GetAddToolText(RENLAREL.OblaRo.Controls.COCCaseTreeNodes selectedNodes)
@@ -402,29 +402,29 @@ namespace RENLAREL.OblaRo.Views
             {
                 switch (selectedNodes[0].MediaType)
                 {
-                    case RENLAREL.OblaRo.CSLib.EOCMediaTypes.eDocumentImage:
-                        if (selectedNodes[0].GetMediaLevel() == RENLAREL.OblaRo.CSLib.EOCMediaLevels.eSection)
+                    case RENLAREL.OblaRo.CSLib.EOCMediaTypes.Document:
+                        if (selectedNodes[0].GetMediaLevel() == RENLAREL.OblaRo.CSLib.EOCMediaLevels.L1)
                         { text = "Add Page(s) ..."; }
                         else
                         { text = "New Document ..."; }
                         break;
 
-                    case RENLAREL.OblaRo.CSLib.EOCMediaTypes.eAudioVisual:
-                        if (selectedNodes[0].GetMediaLevel() == RENLAREL.OblaRo.CSLib.EOCMediaLevels.eSection)
+                    case RENLAREL.OblaRo.CSLib.EOCMediaTypes.AudioVisual:
+                        if (selectedNodes[0].GetMediaLevel() == RENLAREL.OblaRo.CSLib.EOCMediaLevels.L1)
                         { text = "Add Segment(s) ..."; }
                         else
                         { text = "New Audio Visual ..."; }
                         break;
 
-                    case RENLAREL.OblaRo.CSLib.EOCMediaTypes.ePresentation:
-                        if (PresentationType == RENLAREL.OblaRo.CSLib.EOCPresentationTypes.pDL)
+                    case RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation:
+                        if (PresentationType == RENLAREL.OblaRo.CSLib.EOCPresentationTypes.DepoRun)
                         { text = "Designation List"; }
                         else
                         { text = "Presentation"; }
                         break;
 
-                    case RENLAREL.OblaRo.CSLib.EOCMediaTypes.eTranscriptEntry:
-                        if (((RENLAREL.OblaRo.Controls.COCCaseTreeNode)(selectedNodes[0]).Parent).MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.eAudioVisual)
+                    case RENLAREL.OblaRo.CSLib.EOCMediaTypes.Segment:
+                        if (((RENLAREL.OblaRo.Controls.COCCaseTreeNode)(selectedNodes[0]).Parent).MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.AudioVisual)
                         { text = "Add Clip(s) ..."; }
                         break;
                 }
@@ -433,8 +433,8 @@ namespace RENLAREL.OblaRo.Views
             {
                 switch (this.L1Type)
                 {
-                case RENLAREL.OblaRo.CSLib.EOCMediaTypes.ePresentation:
-                        if (PresentationType == RENLAREL.OblaRo.CSLib.EOCPresentationTypes.pDL)
+                case RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation:
+                        if (PresentationType == RENLAREL.OblaRo.CSLib.EOCPresentationTypes.DepoRun)
                         { text = "New Designation List"; }
                         else
                         { text = "New Presentation"; }
@@ -449,9 +449,9 @@ namespace RENLAREL.OblaRo.Views
         {
             string text = "";
 
-            if (this.L1Type == RENLAREL.OblaRo.CSLib.EOCMediaTypes.ePresentation)
+            if (this.L1Type == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation)
             {
-                if (PresentationType == RENLAREL.OblaRo.CSLib.EOCPresentationTypes.pDL)
+                if (PresentationType == RENLAREL.OblaRo.CSLib.EOCPresentationTypes.DepoRun)
                 {
                     if (eCommand == ECaseTreeCommands.GroupHeaderAddNew)
                     { text = "New Designation List"; }
@@ -514,7 +514,7 @@ namespace RENLAREL.OblaRo.Views
                     {
                         if (selectNode.GetMediaRecord() != null)
                         {
-                            if (selectNode.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.ePresentation)
+                            if (selectNode.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation)
                                 dbDuration += selectNode.GetMediaRecord().GetDuration();
                         }
                         else if (selectNode.ICxNotebook != null)

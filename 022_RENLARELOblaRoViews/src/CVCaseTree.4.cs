@@ -84,7 +84,7 @@ namespace RENLAREL.OblaRo.Views
 				m_caseTree.Nodes.Count == 0)
 			{
 				// can't create new L1 if derived selected it's derived from the object TYPE of incoming avs source
-				if (eCommand == CVCaseTree.ECaseTreeCommands.New && this.L1Type != RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_NONE && this.L1Type != RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_AUDIO && this.L1Type != RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_SCREEN)
+				if (eCommand == CVCaseTree.ECaseTreeCommands.New && this.L1Type != RENLAREL.OblaRo.CSLib.EOCMediaTypes.Unknown && this.L1Type != RENLAREL.OblaRo.CSLib.EOCMediaTypes.Document && this.L1Type != RENLAREL.OblaRo.CSLib.EOCMediaTypes.AudioVisual)
 				{
 					return true;
 				}
@@ -103,7 +103,7 @@ namespace RENLAREL.OblaRo.Views
 					{
 						return false;
 					}
-					else if (selectedNodes[0].ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_ARTHUR_NOTEBOOK)
+					else if (selectedNodes[0].ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Deposition)
 					{
 						return false;
 					}
@@ -121,7 +121,7 @@ namespace RENLAREL.OblaRo.Views
 					{
 						return false;
 					}
-					else if (selectedNodes[0].ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_VIDEO)
+					else if (selectedNodes[0].ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation)
 					{
 						return false;
 					}
@@ -134,42 +134,42 @@ namespace RENLAREL.OblaRo.Views
 					if (selectedNodes == null || selectedNodes.Count == 0)
 					{
 						// can't create new L1 if derived selected it's derived from the object TYPE of incoming avs source
-						return (this.L1Type == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_NONE) ? false : true;
+						return (this.L1Type == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Unknown) ? false : true;
 					}
 					else if (selectedNodes.Count != 1)
 					{
 						return false;
 					}
-					else if (selectedNodes[0].MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.CDP_MEDIA_LEVEL_0)
+					else if (selectedNodes[0].MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.None)
 					{
-						if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_AUDIO)
+						if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Document)
 						{
 							return true;	// always allow adding Audio
 						}
-						else if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_SCREEN)
+						else if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.AudioVisual)
 						{
 							return true;	// always allow adding Screen
 						}
-						else if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_VIDEO)
+						else if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation)
 						{
 							return true;	// always allow adding Video
 						}
 					}
-					else if (selectedNodes[0].MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.CDP_MEDIA_LEVEL_1)
+					else if (selectedNodes[0].MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.L1)
 					{
-						if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_AUDIO)
+						if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Document)
 						{
 							return true;	// always allow adding Audio
 						}
-						else if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_SCREEN)
+						else if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.AudioVisual)
 						{
 							return true;	// always allow adding Screen
 						}
 					}
-					else if (selectedNodes[0].MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.CDP_MEDIA_LEVEL_2)
+					else if (selectedNodes[0].MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.L2)
 					{
-						if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_ANNOTATION && 
-							((RENLAREL.OblaRo.Controls.COCCaseTreeNode)selectedNodes[0].Parent).MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_SCREEN)
+						if (selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Segment && 
+							((RENLAREL.OblaRo.Controls.COCCaseTreeNode)selectedNodes[0].Parent).MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.AudioVisual)
 						{
 							return true;	// always allow adding Annotation
 						}
@@ -185,7 +185,7 @@ namespace RENLAREL.OblaRo.Views
 						{
 							return false;
 						}
-						else if (node.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_ARTHUR_NOTEBOOK)
+						else if (node.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Deposition)
 						{
 							return false;
 						}
@@ -215,10 +215,10 @@ namespace RENLAREL.OblaRo.Views
 					}
 					else if (eCommand == CVCaseTree.ECaseTreeCommands.Paste)
 					{
-						return selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_VIDEO;
+						return selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation;
 					}
 
-					return selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_DESIGNATION;
+					return selectedNodes[0].MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Scene;
 				}
 
 				case CVCaseTree.ECaseTreeCommands.Delete:
@@ -228,11 +228,11 @@ namespace RENLAREL.OblaRo.Views
 				{
 					foreach (RENLAREL.OblaRo.Controls.COCCaseTreeNode node in selectedNodes)
 					{
-						if (node.MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.CDP_MEDIA_LEVEL_0)
+						if (node.MediaLevel == RENLAREL.OblaRo.CSLib.EOCMediaLevels.None)
 						{
 							return false;	// clicked on derived (i.e. notebook, tables, etc)
 						}
-						else if (node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_ANNOTATION && node.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_ARTHUR_NOTEBOOK)
+						else if (node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Segment && node.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Deposition)
 						{
 							return false;
 						}
@@ -267,22 +267,22 @@ namespace RENLAREL.OblaRo.Views
 					{
 						if (node.ICxL1 != null)
 						{
-							if (node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_AUDIO ||
-								node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_SCREEN ||
-								node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_VIDEO)
+							if (node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Document ||
+								node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.AudioVisual ||
+								node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation)
 							{
 								return true;
 							}
-							else if (node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_PAGE)
+							else if (node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Page)
 							{
 								if (((CCxL2Record)node.ICxL2).GetChildCount() > 0)
 								{
 									return true;
 								}
 							}
-							else if (node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_ANNOTATION)
+							else if (node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Segment)
 							{
-								if (node.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_SCREEN &&
+								if (node.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.AudioVisual &&
 									((CCxL2Record)node.ICxL2).GetChildCount() > 0)
 								{
 									return true;
@@ -342,12 +342,12 @@ namespace RENLAREL.OblaRo.Views
 					{
 						return false;	// either on page or L2 was selected
 					}
-					else if (firstNode.ICxL1 == null || firstNode.ICxL1.GetMediaType() != RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_VIDEO)
+					else if (firstNode.ICxL1 == null || firstNode.ICxL1.GetMediaType() != RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation)
 					{
 						return false;	// min requirement - not an L1... or not video...
 					}
-					else if (this.PresentationType != RENLAREL.OblaRo.CSLib.EOCPresentationTypes.CDP_PRESENTATION_TYPE_VIDEO_DEPO &&
-						 this.PresentationType != RENLAREL.OblaRo.CSLib.EOCPresentationTypes.CDP_PRESENTATION_TYPE_LIVENOTE)
+					else if (this.PresentationType != RENLAREL.OblaRo.CSLib.EOCPresentationTypes.DepoRun &&
+						 this.PresentationType != RENLAREL.OblaRo.CSLib.EOCPresentationTypes.MixedMedia)
 					{
 						return false;	// doesn't make sense unless its a video depo or live note
 					}
@@ -407,11 +407,11 @@ namespace RENLAREL.OblaRo.Views
 						{
 							return false;
 						}
-						else if (node.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_ARTHUR_NOTEBOOK)
+						else if (node.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Deposition)
 						{
 							return false;
 						}
-						else if (node.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_VIDEO && eCommand == CVCaseTree.ECaseTreeCommands.AddToActivePresentation)
+						else if (node.ICxL1.GetMediaType() == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation && eCommand == CVCaseTree.ECaseTreeCommands.AddToActivePresentation)
 						{
 							return false;
 						}
@@ -424,8 +424,8 @@ namespace RENLAREL.OblaRo.Views
 				{
 					foreach (RENLAREL.OblaRo.Controls.COCCaseTreeNode node in selectedNodes)
 					{
-						if ((node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_PAGE && node.ICxL2 != null) ||
-							(node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_AUDIO && node.ICxL1 != null))
+						if ((node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Page && node.ICxL2 != null) ||
+							(node.MediaType == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Document && node.ICxL1 != null))
 						{
 							// do nothing
 						}
@@ -484,8 +484,8 @@ namespace RENLAREL.OblaRo.Views
 		{
 			if (eCommand == CVCaseTree.ECaseTreeCommands.GroupHeaderImportTextMap)
 			{
-				return this.L1Type == RENLAREL.OblaRo.CSLib.EOCMediaTypes.CDP_MEDIA_TYPE_VIDEO &&
-					this.PresentationType == RENLAREL.OblaRo.CSLib.EOCPresentationTypes.CDP_PRESENTATION_TYPE_VIDEO_DEPO;
+				return this.L1Type == RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation &&
+					this.PresentationType == RENLAREL.OblaRo.CSLib.EOCPresentationTypes.DepoRun;
 			}
 			else if (eCommand == CVCaseTree.ECaseTreeCommands.AddToActivePresentation ||
 					eCommand == CVCaseTree.ECaseTreeCommands.AddToLiveNotebook)
@@ -546,7 +546,7 @@ namespace RENLAREL.OblaRo.Views
 			else
 			{
 				dragObject = new RENLAREL.OblaRo.CSLib.COCObject();
-				dragObject.DataType = RENLAREL.OblaRo.CSLib.EOCDataTypes.CDP_DATA_TYPE_REVIEW;
+				dragObject.DataType = RENLAREL.OblaRo.CSLib.EOCDataTypes.Media;
 				dragObject.MediaType = dragNodes[0].MediaType;
 			}
 
@@ -569,26 +569,26 @@ namespace RENLAREL.OblaRo.Views
 		{
 			switch (m_eDragSourceType)
 			{
-				case EDragSourceTypes.CDP_DRAG_SOURCE_APP_TREE:
+				case EDragSourceTypes.Source:
 				{
 					return GetDropSourcePositionsAllowed();
 				}
 
-				case EDragSourceTypes.CDP_DRAG_SOURCE_RECORDS:
+				case EDragSourceTypes.Records:
 				{
 					return GetDropRecordsPositionsAllowed();
 				}
 			}
-			return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.CDP_TREE_DROP_POSITION_NONE;
+			return RENLAREL.OblaRo.Base.Controls.EOCTreeDropPositions.None;
 		}
 
 		protected virtual System.Windows.Forms.DragDropEffects GetDragDropEffect()
 		{
 			DragDropEffects effect = DragDropEffects.None;
 
-			if (m_eDragSourceType == EDragSourceTypes.CDP_DRAG_SOURCE_APP_TREE)
+			if (m_eDragSourceType == EDragSourceTypes.Source)
 			{
-				if (m_dropDestination.eCommand == CVCaseTree.ECaseTreeDropCommands.NONE)
+				if (m_dropDestination.eCommand == CVCaseTree.ECaseTreeDropCommands.None)
 				{
 					return effect; // do nothing
 				}
@@ -597,7 +597,7 @@ namespace RENLAREL.OblaRo.Views
 					return DragDropEffects.Copy;
 				}
 			}
-			else if (m_eDragSourceType == EDragSourceTypes.CDP_DRAG_SOURCE_RECORDS)
+			else if (m_eDragSourceType == EDragSourceTypes.Records)
 			{
 				switch (m_dropDestination.eCommand)
 				{

@@ -33,15 +33,15 @@ namespace RENLAREL.OblaRo.Views
         protected override void OnDragDrop(object sender, DragEventArgs e)
         {
             this.m_caseTreeDrawFilter.ClearDropHighlight();
-            this.FireCommand(EOCCommands.kDragEnd);
-            if (this.m_eDragSourceType == EDragSourceTypes.kRecords)
+            this.FireCommand(EOCCommands.FinishDrag);
+            if (this.m_eDragSourceType == EDragSourceTypes.Records)
             {
-                if (this.m_dropDestination.eCommand != ECaseTreeDropCommands.kNoDrop)
+                if (this.m_dropDestination.eCommand != ECaseTreeDropCommands.None)
                 {
                     this.OnDroppedRecords(this.m_dropDestination.eCommand);
                 }
             }
-            else if (this.m_eDragSourceType == EDragSourceTypes.kRegisterFiles)
+            else if (this.m_eDragSourceType == EDragSourceTypes.Source)
             {
                 string[] sRegisterFiles = e.Data.GetData(DataFormats.FileDrop) as string[];
                 if ((sRegisterFiles != null) && sRegisterFiles.Any())
@@ -84,7 +84,7 @@ namespace RENLAREL.OblaRo.Views
 
                     if (bOpenedOK == true)
                     {
-                        this.FireCommand(EOCCommands.kRegisterRecord, caseRecsToRegister);
+                        this.FireCommand(EOCCommands.RegisterFiles, caseRecsToRegister);
                     }
                 }
             }
@@ -127,7 +127,7 @@ namespace RENLAREL.OblaRo.Views
         {
             this.m_caseTreeDrawFilter.ClearDropHighlight();
             this.m_dropDestination.node = null;
-            this.m_dropDestination.ePosition = EOCTreeDropPositions.kNoDrop;
+            this.m_dropDestination.ePosition = EOCTreeDropPositions.None;
             base.OnDragLeave(sender, e);
         }
         
@@ -205,13 +205,13 @@ namespace RENLAREL.OblaRo.Views
             if (caseRecord == null)
                 return null;
             
-            if (caseRecord.GetMediaType() == EOCMediaTypes.kScene)
+            if (caseRecord.GetMediaType() == EOCMediaTypes.Clip)
             {
-                if ((parentNode.GetMediaType() == EOCMediaTypes.kExhibit) && (((CCxL3Record)caseRecord).IsUnboundedClip == false))
+                if ((parentNode.GetMediaType() == EOCMediaTypes.Segment) && (((CCxL3Record)caseRecord).IsUnboundedClip == false))
                 {
                     return null;
                 }
-                else if ((parentNode.GetMediaType() == EOCMediaTypes.kStory) && (((CCxL3Record)caseRecord).IsUnboundedClip == true))
+                else if ((parentNode.GetMediaType() == EOCMediaTypes.Scene) && (((CCxL3Record)caseRecord).IsUnboundedClip == true))
                 {
                     return null;
                 }
@@ -231,7 +231,7 @@ namespace RENLAREL.OblaRo.Views
                 EOCMediaLevels eMediaLevel = caseRecord.GetMediaLevel();
                 switch (eMediaLevel)
                 {
-                    case EOCMediaLevels.kCaseLevel:
+                    case EOCMediaLevels.L1:
                         if (((CCxL1Record)caseRecord).CxL2Records != null)
                         {
                             foreach (CCxL2Record cxL2 in ((CCxL1Record)caseRecord).CxL2Records)
@@ -240,12 +240,12 @@ namespace RENLAREL.OblaRo.Views
                             }
                         }
                         break;
-                    case EOCMediaLevels.kStoryLevel:
+                    case EOCMediaLevels.L2:
                         if (((CCxL2Record)caseRecord).CxL3Records != null)
                         {
                             foreach (CCxL3Record cxL3 in ((CCxL2Record)caseRecord).CxL3Records)
                             {
-                                if (caseRecord.GetMediaType() == EOCMediaTypes.kExhibit)
+                                if (caseRecord.GetMediaType() == EOCMediaTypes.Segment)
                                 {
                                     if (cxL3.IsUnboundedClip == true)
                                     {
@@ -260,7 +260,7 @@ namespace RENLAREL.OblaRo.Views
                         }
                         break;
 
-                    case EOCMediaLevels.kSceneLevel:
+                    case EOCMediaLevels.L3:
                         if (((CCxL3Record)caseRecord).CxL4Records != null)
                         {
                             foreach (CCxL4Record cxL4 in ((CCxL3Record)caseRecord).CxL4Records)
@@ -287,10 +287,10 @@ namespace RENLAREL.OblaRo.Views
             CCxL2Record cxL2 = null;
             CCxL4Record cxClip = null;
 
-            EOCRelationships eRelationship = EOCRelationships.kNone;
+            EOCRelationships eRelationship = EOCRelationships.None;
             if ((cxMediaRecord = (CCxCaseRecord)caseNode.GetMediaRecord()) != null)
             {
-                if (cxMediaRecord.MediaType == EOCMediaTypes.kTransMedia)
+                if (cxMediaRecord.MediaType == EOCMediaTypes.Page)
                 { 
                     // may need to update image
                     CCxL2Record cxSelectedL2 = caseNode.GetCaseRecord(true) as CCxL2Record;
@@ -306,42 +306,42 @@ namespace RENLAREL.OblaRo.Views
                 {
                     this.Refresh(caseNode);
                 }
-                else if ((eRelationship = caseRecord.GetRelationship(cxMediaRecord)) != EOCRelationships.kNone)
+                else if ((eRelationship = caseRecord.GetRelationship(cxMediaRecord)) != EOCRelationships.None)
                 {
-                    if ((eRelationship == EOCRelationships.kSourceClip) ||
-                        (eRelationship == EOCRelationships.kDestinationClip))
+                    if ((eRelationship == EOCRelationships.Parent) ||
+                        (eRelationship == EOCRelationships.Child))
                     {
                         if ((caseNode.Parent == null) || (((COCCaseTreeNode)caseNode.Parent).GetMediaRecord() == null))
                         {
                             this.Refresh(caseNode);
                         }
                     }
-                    else if ((eRelationship == EOCRelationships.kSourceTransMedia) &&
-                          (cxMediaRecord.MediaType == EOCMediaTypes.kTranscript))
+                    else if ((eRelationship == EOCRelationships.Grandparent) &&
+                          (cxMediaRecord.MediaType == EOCMediaTypes.Deposition))
                     {
                         this.Refresh(caseNode);
                     }
                     
                 }
-                else if (cxMediaRecord.MediaType == EOCMediaTypes.kStory) 
+                else if (cxMediaRecord.MediaType == EOCMediaTypes.Scene) 
                 {
                     // check L2 media source change
                     cxL2 = (CCxL2Record)cxMediaRecord;
                     if (cxL2.GetSource() != null)
                     {
-                        if(caseRecord.GetRelationship(cxL2.GetSource()) != EOCRelationships.kNone)
+                        if(caseRecord.GetRelationship(cxL2.GetSource()) != EOCRelationships.None)
                         {
                             this.Refresh(caseNode);
                         }
                     }
                 }
-                else if (cxMediaRecord.MediaType == EOCMediaTypes.kClip)
+                else if (cxMediaRecord.MediaType == EOCMediaTypes.Link)
                 {
                     // check L4 source change
                     cxClip = (CCxL4Record)cxMediaRecord;
                     if (cxClip.GetSource() != null)
                     {
-                        if(caseRecord.GetRelationship(cxClip.GetSource()) != EOCRelationships.kNone)
+                        if(caseRecord.GetRelationship(cxClip.GetSource()) != EOCRelationships.None)
                         {
                             this.Refresh(caseNode);
                         }
@@ -375,7 +375,7 @@ namespace RENLAREL.OblaRo.Views
                     if ((sRegisterFiles != null) && (sRegisterFiles.Any() == true))
                     {
                         e.Effect = DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link;
-                        OnStartRegisterDrag(EOCSourceTypes.kFolder);
+                        OnStartRegisterDrag(EOCSourceTypes.Mixed);
                     }
                 }
                 catch (Exception exc)
@@ -400,7 +400,7 @@ namespace RENLAREL.OblaRo.Views
             try
             {
                 newNode = new COCCaseTreeNode(srcFolder.FullPath);
-                newNode.MediaType = EOCMediaTypes.kNone;
+                newNode.MediaType = EOCMediaTypes.Unknown;
                 return newNode;
             }
             catch (Exception exc)
@@ -422,7 +422,7 @@ namespace RENLAREL.OblaRo.Views
                 newNode.MediaLevel = caseRecord.GetMediaLevel();
                 switch (newNode.MediaLevel)
                 {
-                    case EOCMediaLevels.kCaseLevel:
+                    case EOCMediaLevels.L1:
                         newNode.ICxL1 = caseRecord;
                         newNode.ICxL2 = null;
                         newNode.ICxL3 = null;
@@ -432,18 +432,18 @@ namespace RENLAREL.OblaRo.Views
                             newNode.Override.UseEditor = DefaultableBoolean.True;
                         }
                         break;
-                    case EOCMediaLevels.kStoryLevel:
+                    case EOCMediaLevels.L2:
                         newNode.ICxL2 = caseRecord;
                         newNode.ICxL1 = ((CCxL2Record)caseRecord).CxL1;
                         newNode.ICxL3 = null;
                         break;
-                    case EOCMediaLevels.kSceneLevel:
+                    case EOCMediaLevels.L3:
                         newNode.ICxL3 = caseRecord;
                         newNode.ICxL2 = ((CCxL3Record)caseRecord).CxL2;
                         if (newNode.ICxL2 != null)
                             newNode.ICxL1 = ((CCxL2Record)newNode.ICxL2).CxL1;
                         break;
-                    case EOCMediaLevels.kClipLevel:
+                    case EOCMediaLevels.L4:
                         newNode.ICxL4 = caseRecord;
                         newNode.ICxL3 = ((CCxL4Record)caseRecord).CxL3;
                         if (newNode.ICxL3 != null)
@@ -514,8 +514,8 @@ namespace RENLAREL.OblaRo.Views
                         cxL2 = (CCxL2Record)parentNode.ICxL2;
                         switch (cxL2.MediaType)
                         {
-                            case EOCMediaTypes.kTransMedia:
-                            case EOCMediaTypes.kExhibit:
+                            case EOCMediaTypes.Page:
+                            case EOCMediaTypes.Segment:
                                 if ((cxL2.CxL3Records == null) || (cxL2.CxL3Records.Count == 0))
                                     cxL2.Fill();
                                 if (cxL2.CxL3Records == null)
@@ -523,14 +523,14 @@ namespace RENLAREL.OblaRo.Views
                                 
                                 foreach (CCxL3Record cxL3Child in cxL2.CxL3Records)
                                 {
-                                    if (cxL2.MediaType == EOCMediaTypes.kTransMedia)
+                                    if (cxL2.MediaType == EOCMediaTypes.Page)
                                         this.AddNode(parentNode, cxL3Child);
                                     else if (cxL3Child.NoScene == true)
                                         this.AddNode(parentNode, cxL3Child);
                                 }
                                 break;
-                            case EOCMediaTypes.kStory:
-                                if ((cxL2.GetSource() != null) && ((cxL2.GetSource().MediaType == EOCMediaTypes.kBin) || (cxL2.GetSource().MediaType == EOCMediaTypes.kScene)))
+                            case EOCMediaTypes.Scene:
+                                if ((cxL2.GetSource() != null) && ((cxL2.GetSource().MediaType == EOCMediaTypes.Designation) || (cxL2.GetSource().MediaType == EOCMediaTypes.Clip)))
                                 {
                                     cxL3 = (CCxL3Record)cxL2.GetSource();
                                     if ((cxL3.CxL4Records == null) || (cxL3.CxL4Records.Count == 0))
@@ -622,9 +622,9 @@ namespace RENLAREL.OblaRo.Views
             if (caseNode.Nodes == null)
                 return true;
 
-            if (caseNode.MediaType == EOCMediaTypes.kBin)
+            if (caseNode.MediaType == EOCMediaTypes.Designation)
                 return true;
-            else if (caseNode.MediaType == EOCMediaTypes.kScene)
+            else if (caseNode.MediaType == EOCMediaTypes.Clip)
             {
                 if (((CCxL3Record)caseNode.GetMediaRecord()).NoScene == false)
                 {
@@ -665,10 +665,10 @@ namespace RENLAREL.OblaRo.Views
           {
             if (caseNode.ICxL1 != null)
             {
-                if (caseNode.MediaLevel == EOCMediaLevels.kCaseLevel)
+                if (caseNode.MediaLevel == EOCMediaLevels.L1)
                 {
                     result = false;
-                    if (((this.L1TextMode & EOCTextModes.kSpecial) != 0) && ((this.L1TextMode & EOCTextModes.kShortOrSpecial) != 0))
+                    if (((this.L1TextMode & EOCTextModes.MediaId) != 0) && ((this.L1TextMode & EOCTextModes.MediaId) != 0))
                     {
                         bMaskInPlaceEdit = (this.m_appSettings != null ? this.m_appSettings.InPlaceEditMasked : true);
 

@@ -32,14 +32,14 @@ namespace RENLAREL.OblaRo.Views
 			CCxL1Record cxL1 = null;
 			int iHyphenIndex = -1;
 
-			if (caseNode != null && caseNode.MediaLevel == EOCMediaLevels.Presentation)
+			if (caseNode != null && caseNode.MediaLevel == EOCMediaLevels.L1)
 				cxL1 = (CCxL1Record)caseNode.ICxL1;
 
 			if (cxL1 != null)
 			{
-				if (cxL1.MediaType != EOCMediaTypes.Transcript && (m_eL1TextMode & EOCTextModes.Labels) != 0)
+				if (cxL1.MediaType != EOCMediaTypes.Deposition && (m_eL1TextMode & EOCTextModes.MediaId) != 0)
 				{
-					if ((m_eL1TextMode & EOCTextModes.Ids) != 0)
+					if ((m_eL1TextMode & EOCTextModes.Name) != 0)
 					{
 						if ((iHyphenIndex = strLabel.IndexOf('-')) > 0)
 						{
@@ -62,7 +62,7 @@ namespace RENLAREL.OblaRo.Views
 					if (!bSetMediaId)
 						bSetMediaLabel = false;
 				}
-				else if (cxL1.MediaType != EOCMediaTypes.Transcript || (m_eL1TextMode & EOCTextModes.Ids) != 0)
+				else if (cxL1.MediaType != EOCMediaTypes.Deposition || (m_eL1TextMode & EOCTextModes.Name) != 0)
 				{
 					strMediaLabel = strLabel;
 					strMediaLabel = strMediaLabel.Trim();
@@ -76,7 +76,7 @@ namespace RENLAREL.OblaRo.Views
 				{
 					string strErrMsg;
 
-					if (cxL1.SetProperty(EOCProperties.A7_ID, strMediaId, out strErrMsg))
+					if (cxL1.SetProperty(CCxL1Record.L1_PROP_ID, strMediaId, out strErrMsg))
 						bValidEdit = false;
 					else
 					{
@@ -87,12 +87,12 @@ namespace RENLAREL.OblaRo.Views
 					}
 				}
 
-				if (bSetMediaLabel && cxL1.SetProperty(EOCProperties.A0_NAME, strMediaLabel))
+				if (bSetMediaLabel && cxL1.SetProperty(CCxCaseRecord.OCCASE_RECORD_PROP_NAME, strMediaLabel))
 					bValidEdit = false;
 
 				if (!bValidEdit)
 					// Reset the caption to its previous value.
-					FireCommand(EOCCommands.Properties, caseNode, false);
+					FireCommand(EOCCommands.Update, caseNode, false);
 			}
 
 			return bValidEdit;
@@ -114,7 +114,7 @@ namespace RENLAREL.OblaRo.Views
 			{
 				if (!m_bIgnoreSelection)
 				{
-					FireAsyncCommand(EOCCommands.Select, caseNode);
+					FireAsyncCommand(EOCCommands.Activate, caseNode);
 
 					if (m_mediaBar != null)
 						m_mediaBar.OnTreeSelectionChanged(this);
@@ -192,9 +192,9 @@ namespace RENLAREL.OblaRo.Views
 						if (cxMediaHighlighters.Contains(cxAppHighlighter))
 						{
 							if (cxMediaHighlighters.Count > 1)
-								stateTool.SharedProps.AppearancesSmall.AppearanceOnMenu.Image = COCImageListUtils.AppToolBarIcons__Bad12;
+								stateTool.SharedProps.AppearancesSmall.AppearanceOnMenu.Image = MENU_IMAGE_DOUBLE_CHECKMARK;
 							else
-								stateTool.SharedProps.AppearancesSmall.AppearanceOnMenu.Image = COCImageListUtils.AppToolBarIcons__OK;
+								stateTool.SharedProps.AppearancesSmall.AppearanceOnMenu.Image = MENU_IMAGE_SINGLE_CHECKMARK;
 
 							stateTool.Checked = true;
 						}
@@ -295,9 +295,9 @@ namespace RENLAREL.OblaRo.Views
 					if (bEnabled)
 					{
 						if (bIgnoreFlag)
-							stateTool.SharedProps.AppearancesSmall.AppearanceOnMenu.Image = COCImageListUtils.AppToolBarIcons__Bad12;
+							stateTool.SharedProps.AppearancesSmall.AppearanceOnMenu.Image = MENU_IMAGE_DOUBLE_CHECKMARK;
 						else
-							stateTool.SharedProps.AppearancesSmall.AppearanceOnMenu.Image = bEnabledFlag ? COCImageListUtils.AppToolBarIcons__OK : -1;
+							stateTool.SharedProps.AppearancesSmall.AppearanceOnMenu.Image = bEnabledFlag ? MENU_IMAGE_SINGLE_CHECKMARK : -1;
 
 						stateTool.Checked = bIgnoreFlag ? false : bEnabledFlag;
 					}
@@ -388,9 +388,9 @@ namespace RENLAREL.OblaRo.Views
 			COCCommandParameters cmdParms = null;
 
 			cmdParms = new COCCommandParameters();
-			cmdParms.Add(EOCCommandParameters.Live, true);
+			cmdParms.Add(EOCCommandParameters.OblaRoLive, true);
 
-			FireCommand(EOCCommands.Send, caseNode, false, cmdParms);
+			FireCommand(EOCCommands.Open, caseNode, false, cmdParms);
 		}
 
 		protected virtual void OnCmdWinFileExplorer(COCCaseTreeNode caseNode)
@@ -398,7 +398,7 @@ namespace RENLAREL.OblaRo.Views
 			COCCommandParameters cmdParms = null;
 
 			cmdParms = new COCCommandParameters();
-			cmdParms.Add(EOCCommandParameters.Explorer, true);
+			cmdParms.Add(EOCCommandParameters.WinFileExplorer, true);
 
 			FireCommand((EOCCommands)EF_CT_GET_COMMAND_OBJECT_EX, caseNode, false, cmdParms);
 		}
@@ -436,7 +436,7 @@ namespace RENLAREL.OblaRo.Views
 						iCommandId |= 128;
 
 					cmdParms = new COCCommandParameters();
-					cmdParms.Add(EOCCommandParameters.ID, iCommandId);
+					cmdParms.Add(EOCCommandParameters.Actions, iCommandId);
 
 					FireCommand((EOCCommands)EF_CT_ON_COMMAND_EX, objects, cmdParms);
 				}
@@ -453,16 +453,16 @@ namespace RENLAREL.OblaRo.Views
 
 			if (caseNode == null)
 			{
-				if (L1Type != EOCMediaTypes.Undefined)
+				if (L1Type != EOCMediaTypes.Unknown)
 					OnCmdNew(L1Type, caseNode, bInsert, bBefore, ePresentationType);
 
 				return;
 			}
 			
 			cmdParms = new COCCommandParameters();
-			cmdParms.Add(EOCCommandParameters.New, true);
+			cmdParms.Add("New", true);
 
-			if (ePresentationType != EOCPresentationTypes.Undefined)
+			if (ePresentationType != EOCPresentationTypes.Unknown)
 			{
 				cmdParms.Add((EOCCommandParameters)EF_CT_ON_COMMAND_EX, GetNewMediaID(ePresentationType));
 				cmdParms.Add((EOCCommandParameters)EF_CT_FIRE_ASYNC_COMMAND_EX, (int)ePresentationType);
@@ -471,22 +471,22 @@ namespace RENLAREL.OblaRo.Views
 			
 			if (bInsert)
 			{
-				if (caseNode.Parent == null || caseNode.MediaLevel != EOCMediaLevels.Scene)
+				if (caseNode.Parent == null || caseNode.MediaLevel != EOCMediaLevels.L2)
 					return;
 
 				cmdParms = new COCCommandParameters();
-				cmdParms.Add(EOCCommandParameters.Insert, bBefore);
+				cmdParms.Add(EOCCommandParameters.Before, bBefore);
 
 				command = GetCommandObject((COCCaseTreeNode)caseNode.Parent, false);
 				command.SubObjects.Add(GetCommandObject(caseNode, false));
-				FireCommand(EOCCommands.Paste, command, cmdParms);
+				FireCommand(EOCCommands.Add, command, cmdParms);
 			}
-			else if (caseNode.MediaType == EOCMediaTypes.Clips)
+			else if (caseNode.MediaType == EOCMediaTypes.Segment)
 			{
 				OnCmdNewClips(caseNode, false, false, true);
 			}
 			else
-				FireCommand(EOCCommands.Paste, caseNode, false, cmdParms);
+				FireCommand(EOCCommands.Add, caseNode, false, cmdParms);
 
 			m_bSelectOnAdd = false;
 		}
@@ -498,7 +498,7 @@ namespace RENLAREL.OblaRo.Views
 
 			cmdParms = new COCCommandParameters();
 
-			if (ePresentationType != EOCPresentationTypes.Undefined)
+			if (ePresentationType != EOCPresentationTypes.Unknown)
 			{
 				cmdParms.Add((EOCCommandParameters)EF_CT_ON_COMMAND_EX, GetNewMediaID(ePresentationType));
 				cmdParms.Add((EOCCommandParameters)EF_CT_FIRE_ASYNC_COMMAND_EX, (int)ePresentationType);
@@ -509,26 +509,26 @@ namespace RENLAREL.OblaRo.Views
 			{
 				if (bInsert)
 				{
-					if (caseNode.Parent == null || caseNode.MediaLevel != EOCMediaLevels.Scene)
+					if (caseNode.Parent == null || caseNode.MediaLevel != EOCMediaLevels.L2)
 						return;
 
-					cmdParms.Add(EOCCommandParameters.Insert, bBefore);
+					cmdParms.Add(EOCCommandParameters.Before, bBefore);
 
 					srcCommand = GetCommandObject((COCCaseTreeNode)caseNode.Parent, false);
 					srcCommand.SubObjects.Add(GetCommandObject(caseNode, false));
 
-					FireCommand(EOCCommands.Paste, srcCommand, cmdParms);
+					FireCommand(EOCCommands.Add, srcCommand, cmdParms);
 				}
 				else
-					FireCommand(EOCCommands.Paste, caseNode, false, cmdParms);
+					FireCommand(EOCCommands.Add, caseNode, false, cmdParms);
 			}
-			else if (L1Type != EOCMediaTypes.Undefined)
+			else if (L1Type != EOCMediaTypes.Unknown)
 			{
 				srcCommand = new COCObject();
 				srcCommand.DataType = EOCDataTypes.Media;
 				srcCommand.MediaType = L1Type;
 
-				FireCommand(EOCCommands.Paste, srcCommand, cmdParms);
+				FireCommand(EOCCommands.Add, srcCommand, cmdParms);
 			}
 
 			m_bSelectOnAdd = false;
@@ -536,10 +536,10 @@ namespace RENLAREL.OblaRo.Views
 
 		protected virtual void OnCmdNew(EOCMediaTypes eMediaType, COCCaseTreeNode caseNode, bool bInsert, bool bBefore)
 		{
-			if (eMediaType == EOCMediaTypes.Jackals)
+			if (eMediaType == EOCMediaTypes.Presentation)
 				OnCmdNew(eMediaType, caseNode, bInsert, bBefore, PresentationType);
 			else
-				OnCmdNew(eMediaType, caseNode, bInsert, bBefore, EOCPresentationTypes.Undefined);
+				OnCmdNew(eMediaType, caseNode, bInsert, bBefore, EOCPresentationTypes.Unknown);
 		}
 
 		protected virtual void OnCmdDelete(COCCaseTreeNodes caseNodes, ECaseTreeCommands eCommand)
@@ -558,10 +558,10 @@ namespace RENLAREL.OblaRo.Views
 				srcCommand = GetCommandObject((COCCaseTreeNode)caseNodes[0].Parent, false);
 			else
 			{
-				if (caseNodes[0].MediaLevel == EOCMediaLevels.Scene && COCMediaTypes.IsCompositeMedia(caseNodes[0].ICxL1.GetMediaType()))
+				if (caseNodes[0].MediaLevel == EOCMediaLevels.L2 && COCMediaTypes.IsCompositeMedia(caseNodes[0].ICxL1.GetMediaType()))
 					return;
 
-				if (caseNodes[0].MediaLevel == EOCMediaLevels.Presentation)
+				if (caseNodes[0].MediaLevel == EOCMediaLevels.L1)
 				{
 					srcCommand = new COCObject();
 					srcCommand.MediaType = caseNodes[0].MediaType;
@@ -583,13 +583,13 @@ namespace RENLAREL.OblaRo.Views
 					cmdParms = new COCCommandParameters();
 
 					if (caseNodes[0].ICxNotebook != null)
-						cmdParms.Add(EOCCommandParameters.Trash, (int)ERecordDeleteMode.WorkPage);
+						cmdParms.Add(EOCCommandParameters.DeleteMode, (int)EOCDeleteModes.DeleteFromNotebook);
 					else if (eCommand == ECaseTreeCommands.DeleteRecordsAndFiles)
-						cmdParms.Add(EOCCommandParameters.Trash, (int)ERecordDeleteMode.MediaFile);
+						cmdParms.Add(EOCCommandParameters.DeleteMode, (int)EOCDeleteModes.DeleteDiskAndDatabase);
 					else
-						cmdParms.Add(EOCCommandParameters.Trash, (int)ERecordDeleteMode.L0);
+						cmdParms.Add(EOCCommandParameters.DeleteMode, (int)EOCDeleteModes.DeleteFromDatabase);
 
-					FireCommand(EOCCommands.Remove, srcCommand, cmdParms);
+					FireCommand(EOCCommands.Delete, srcCommand, cmdParms);
 				}
 			}
 		}
@@ -691,7 +691,7 @@ namespace RENLAREL.OblaRo.Views
 				{
 					if (parentNode.GetMediaRecord() != null)
 					{
-						if (parentNode.GetMediaRecord().GetMediaType() == EOCMediaTypes.Jackals)
+						if (parentNode.GetMediaRecord().GetMediaType() == EOCMediaTypes.Presentation)
 							cxRecord = (CCxCaseRecord)parentNode.GetMediaRecord();
 					}
 					else
@@ -703,7 +703,7 @@ namespace RENLAREL.OblaRo.Views
 					cfTarget.CxOwner = cxRecord;
 					cfTarget.InsertBefore = bBefore;
 
-					if (cxRecord.GetDataType() == EOCDataTypes.Main)
+					if (cxRecord.GetDataType() == EOCDataTypes.Notebook)
 						cfTarget.CxInsert = (CCxCaseRecord)caseNode.ICxNotebook;
 					else
 						cfTarget.CxInsert = (CCxCaseRecord)caseNode.GetMediaRecord();
@@ -713,7 +713,7 @@ namespace RENLAREL.OblaRo.Views
 			{
 				if (caseNode.GetMediaRecord() != null)
 				{
-					if (caseNode.MediaType == EOCMediaTypes.Jackals)
+					if (caseNode.MediaType == EOCMediaTypes.Presentation)
 						cfTarget.CxOwner = (CCxCaseRecord)caseNode.GetMediaRecord();
 				}
 				else if (caseNode.ICxNotebook != null)

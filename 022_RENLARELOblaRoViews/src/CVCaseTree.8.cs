@@ -44,13 +44,13 @@ namespace RENLAREL.OblaRo.Views
                 if ((cocObjs != null) && (cocObjs.Count > 0))
                 {
                     cmdParameters = new COCCommandParameters();
-                    cmdParameters.Add(EOCCommandParameters.DataChangedOnly, true);
+                    cmdParameters.Add("DataChangedOnly", true);
 
                     foreach (COCObject cocObj in cocObjs)
                     {
                         cxL2Rec = cocObj.GetMediaRecord() as CCxL2Record;
 
-                        if ((cxL2Rec != null) && (cxL2Rec.GetSource() != null) && (cxL2Rec.GetSource().MediaType == EOCMediaTypes.OCMediaVideo))
+                        if ((cxL2Rec != null) && (cxL2Rec.GetSource() != null) && (cxL2Rec.GetSource().MediaType == EOCMediaTypes.Designation))
                         {
                             cxL3Rec = cxL2Rec.GetSource() as CCxL3Record;
                             if ((cxL3Rec.GetCxLimit() != null) && (cxL3Rec.GetCxLimit().HighlighterId != aHighlighter.AutoId))
@@ -58,9 +58,9 @@ namespace RENLAREL.OblaRo.Views
                                 cxL3Rec.GetCxLimit().CxHighlighter = aHighlighter;
                                 cxL3Rec.GetCxLimit().HighlighterId = aHighlighter.AutoId;
 
-                                base.FireCommand(EOCCommands.UpdateMS2Record,
+                                base.FireCommand(EOCCommands.Update,
                                     new COCObject(cxL3Rec), cmdParameters);
-                                this.FireCommand(EOCCommands.UpdateMS2Record, new COCObject(cxL2Rec));
+                                this.FireCommand(EOCCommands.Update, new COCObject(cxL2Rec));
                             }
                         }
                     }
@@ -89,14 +89,14 @@ namespace RENLAREL.OblaRo.Views
                     {
                         switch (caseNode.MediaType)
                         {
-                            case EOCMediaTypes.OCMediaTranscript:
-                            case EOCMediaTypes.OCMediaDeposition:
-                            case EOCMediaTypes.OCMediaPleading:
+                            case EOCMediaTypes.Document:
+                            case EOCMediaTypes.AudioVisual:
+                            case EOCMediaTypes.Presentation:
                                 cocObjs.Add(new COCObject(caseNode.GetMediaRecord()));
                                 break;
 
-                            case EOCMediaTypes.OCMediaExhibit:
-                            case EOCMediaTypes.OCMediaPowerPoint:
+                            case EOCMediaTypes.Page:
+                            case EOCMediaTypes.Segment:
                                 if (((CCxL2Record)caseNode.ICxL2).GetChildCount() > 0)
                                 {
                                     cocObjs.Add(new COCObject(caseNode.GetMediaRecord()));
@@ -108,7 +108,7 @@ namespace RENLAREL.OblaRo.Views
 
                 if (cocObjs.Count > 0)
                 {
-                    this.FireCommand(EOCCommands.SetBarcodeNumbers, cocObjs);
+                    this.FireCommand(EOCCommands.RenumberBarcodes, cocObjs);
                 }
             }
             catch
@@ -188,7 +188,7 @@ namespace RENLAREL.OblaRo.Views
 
                             if (bRecChanged)
                             {
-                                this.FireCommand(EOCCommands.UpdateMS2Record, new COCObject(cxL2Rec));
+                                this.FireCommand(EOCCommands.Update, new COCObject(cxL2Rec));
                             }
                         }
                     }
@@ -216,7 +216,7 @@ namespace RENLAREL.OblaRo.Views
                         cocObjs.Add(new COCObject(cxL1RecElem));
                     }
                     COCCommandParameters cmdParameters = new COCCommandParameters();
-                    cmdParameters.Add(EOCCommandParameters.SelectNewItems, true);
+                    cmdParameters.Add("SelectNewItems", true);
                     base.FireCommand(EOCCommands.AddMediaBarItems, cocObjs, cmdParameters);
                 }
             }
@@ -234,19 +234,19 @@ namespace RENLAREL.OblaRo.Views
             if ((cocObjs != null) && (cocObjs.Count > 0))
             {
                 cmdParameters = new COCCommandParameters();
-                cmdParameters.Add(EOCCommandParameters.DataChangedOnly, true);
+                cmdParameters.Add("DataChangedOnly", true);
 
                 foreach (COCObject cocObj in cocObjs)
                 {
                     cxL2Rec = cocObj.GetMediaRecord() as CCxL2Record;
-                    if ((cxL2Rec != null) && (cxL2Rec.GetSource() != null) && (cxL2Rec.GetSource().MediaType == EOCMediaTypes.OCMediaVideo))
+                    if ((cxL2Rec != null) && (cxL2Rec.GetSource() != null) && (cxL2Rec.GetSource().MediaType == EOCMediaTypes.Designation))
                     {
                         cxL3Rec = cxL2Rec.GetSource() as CCxL3Record;
                         if (cxL3Rec.ScrollText != bScrollingText)
                         {
                             cxL3Rec.ScrollText = bScrollingText;
-                            base.FireCommand(EOCCommands.UpdateMS2Record, new COCObject(cxL3Rec), cmdParameters);
-                            this.FireCommand(EOCCommands.UpdateMS2Record, new COCObject(cxL2Rec));
+                            base.FireCommand(EOCCommands.Update, new COCObject(cxL3Rec), cmdParameters);
+                            this.FireCommand(EOCCommands.Update, new COCObject(cxL2Rec));
                         }
                     }
                 }
@@ -259,7 +259,7 @@ namespace RENLAREL.OblaRo.Views
 
         protected virtual void OnCmdCopy(COCCaseTreeNodes caseNodes)
         {
-            FireCommand(EOCCommands.CopyToClipboard, caseNodes, false);
+            FireCommand(EOCCommands.Copy, caseNodes, false);
         }
 
         protected virtual void OnCmdPaste(COCCaseTreeNode caseNode, bool bInsert, bool bBefore)
@@ -276,7 +276,7 @@ namespace RENLAREL.OblaRo.Views
 
             if ((cocObjs = this.GetCmdPrintObjects(caseNodes)) != null)
             {
-                this.FireCommand(EOCCommands.PrintMedia, cocObjs);
+                this.FireCommand(EOCCommands.Print, cocObjs);
             }
         }
 
@@ -286,25 +286,25 @@ namespace RENLAREL.OblaRo.Views
 
         protected virtual void OnCmdAddToLiveNotebook(COCCaseTreeNodes caseNodes)
         {
-            this.FireCommand(EOCCommands.ExportToNotebook, caseNodes, false);
+            this.FireCommand(EOCCommands.AddToLiveNotebook, caseNodes, false);
         }
 
         protected virtual void OnCmdAddToActivePresentation(COCCaseTreeNodes caseNodes)
         {
-            this.FireCommand(EOCCommands.ImportMedia, caseNodes, false);
+            this.FireCommand(EOCCommands.AddToActivePresentation, caseNodes, false);
         }
 
         protected virtual void OnCmdShowL1ID()
         {
             if (!m_bIgnoreChecked)
             {
-                if ((L1TextMode & EOCTextModes.L1ShowID) != 0)
+                if ((L1TextMode & EOCTextModes.MediaId) != 0)
                 {
-                    L1TextMode &= (~EOCTextModes.L1ShowID);
+                    L1TextMode &= (~EOCTextModes.MediaId);
                 }
                 else
                 {
-                    L1TextMode |= EOCTextModes.L1ShowID;
+                    L1TextMode |= EOCTextModes.MediaId;
                 }
             }
         }
@@ -313,13 +313,13 @@ namespace RENLAREL.OblaRo.Views
         {
             if (!m_bIgnoreChecked)
             {
-                if ((L1TextMode & EOCTextModes.L1ShowName) != 0)
+                if ((L1TextMode & EOCTextModes.Name) != 0)
                 {
-                    L1TextMode &= (~EOCTextModes.L1ShowName);
+                    L1TextMode &= (~EOCTextModes.Name);
                 }
                 else
                 {
-                    L1TextMode |= EOCTextModes.L1ShowName;
+                    L1TextMode |= EOCTextModes.Name;
                 }
             }
         }
@@ -328,40 +328,40 @@ namespace RENLAREL.OblaRo.Views
         {
             if (!m_bIgnoreChecked)
             {
-                if ((L2TextMode & EOCTextModes.L2ShowBates) != 0)
+                if ((L2TextMode & EOCTextModes.BatesNumber) != 0)
                 {
-                    L2TextMode &= (~EOCTextModes.L2ShowBates);
+                    L2TextMode &= (~EOCTextModes.BatesNumber);
                 }
                 else
                 {
-                    L2TextMode |= EOCTextModes.L2ShowBates;
+                    L2TextMode |= EOCTextModes.BatesNumber;
                 }
             }
         }
 
         protected virtual void OnCmdSortL1ID()
         {
-            if ((this.L1Sorter != null) && (this.L1Sorter.SortOn != EOCTreeSortFields.ocSortDisk) && (!m_bIgnoreChecked))
+            if ((this.L1Sorter != null) && (this.L1Sorter.SortOn != EOCTreeSortFields.MediaID) && (!m_bIgnoreChecked))
             {
-                this.L1Sorter.SortOn = EOCTreeSortFields.ocSortDisk;
+                this.L1Sorter.SortOn = EOCTreeSortFields.MediaID;
                 Sort();
             }
         }
 
         protected virtual void OnCmdSortL1Name()
         {
-            if ((this.L1Sorter != null) && (this.L1Sorter.SortOn != EOCTreeSortFields.ocSortName) && (!m_bIgnoreChecked))
+            if ((this.L1Sorter != null) && (this.L1Sorter.SortOn != EOCTreeSortFields.Name) && (!m_bIgnoreChecked))
             {
-                this.L1Sorter.SortOn = EOCTreeSortFields.ocSortName;
+                this.L1Sorter.SortOn = EOCTreeSortFields.Name;
                 Sort();
             }
         }
 
         protected virtual void OnCmdSortL1Date()
         {
-            if ((this.L1Sorter != null) && (this.L1Sorter.SortOn != EOCTreeSortFields.ocSortDate) && (!m_bIgnoreChecked))
+            if ((this.L1Sorter != null) && (this.L1Sorter.SortOn != EOCTreeSortFields.Created) && (!m_bIgnoreChecked))
             {
-                this.L1Sorter.SortOn = EOCTreeSortFields.ocSortDate;
+                this.L1Sorter.SortOn = EOCTreeSortFields.Created;
                 Sort();
             }
         }
@@ -392,7 +392,7 @@ namespace RENLAREL.OblaRo.Views
                 {
                     COCCommandParameters cmdParameters = new COCCommandParameters();
                     cmdParameters.Add(new COCCommandParameter(EOCCommandParameters.ReportType, (int)eReportType));
-                    this.FireCommand(EOCCommands.PerformAutoReport, cocObjs, cmdParameters);
+                    this.FireCommand(EOCCommands.GenerateReport, cocObjs, cmdParameters);
                 }
             }
             catch (System.Exception e)
@@ -411,7 +411,7 @@ namespace RENLAREL.OblaRo.Views
                 {
                     COCCommandParameters cmdParameters = new COCCommandParameters();
                     cmdParameters.Add(new COCCommandParameter(EOCCommandParameters.ExportFormat, (int)eFormat));
-                    this.FireCommand(EOCCommands.PerformExport, cocObjs, cmdParameters);
+                    this.FireCommand(EOCCommands.Export, cocObjs, cmdParameters);
                 }
             }
             catch (System.Exception e)
@@ -454,59 +454,59 @@ namespace RENLAREL.OblaRo.Views
 
                 cocObj = new COCObject(cxNotebook);
                 cmdParameters = new COCCommandParameters();
-                cmdParameters.Add(new COCCommandParameter(EOCCommandParameters.PromptUser, true));
-                cmdParameters.Add(new COCCommandParameter(EOCCommandParameters.RequiresProcessing, false));
+                cmdParameters.Add(new COCCommandParameter("PromptUser", true));
+                cmdParameters.Add(new COCCommandParameter("RequiresProcessing", false));
 
                 if (bNotebooks)
                 {
-                    cocObj.DataType = EOCDataTypes.OCDataTypeMediaFile;
-                    cocObj.MediaType = EOCMediaTypes.OCMediaUnknown;
+                    cocObj.DataType = EOCDataTypes.Notebook;
+                    cocObj.MediaType = EOCMediaTypes.Unknown;
 
                     if (eCommand == CVCaseTree.ECaseTreeCommands.ImportXMLNotebooks)
                     {
-                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.OCImportNotebookFromXML);
+                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.XMLNotebook);
                     }
                     else
                     {
-                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.OCImportNotebookFromCOIN);
+                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.AsciiNotebook);
                     }
                 }
                 else
                 {
-                    cocObj.DataType = EOCDataTypes.OCDataTypeMediaRecord;
-                    cocObj.MediaType = EOCMediaTypes.OCMediaPleading;
+                    cocObj.DataType = EOCDataTypes.Media;
+                    cocObj.MediaType = EOCMediaTypes.Presentation;
 
                     if (eCommand == CVCaseTree.ECaseTreeCommands.ImportAsciiNames)
                     {
-                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.OCImportNamesFromCOIN);
+                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.AsciiNames);
                     }
                     else if (eCommand == CVCaseTree.ECaseTreeCommands.ImportAsciiBates)
                     {
-                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.OCImportBatesFromCOIN);
+                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.AsciiBates);
                     }
                     else if (eCommand == CVCaseTree.ECaseTreeCommands.ImportXMLDepoRuns)
                     {
-                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.OCImportDepoFromXML);
+                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.XMLDepoRun);
                     }
                     else if (eCommand == CVCaseTree.ECaseTreeCommands.ImportTextMapDepoRuns)
                     {
-                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.OCImportDepoFromTextMap);
+                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.TextMapDepoRun);
                     }
                     else if (eCommand == CVCaseTree.ECaseTreeCommands.ImportAsciiDepoRuns)
                     {
-                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.OCImportDepoFromCOIN);
+                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.AsciiDepoRun);
                     }
                     else if (eCommand == CVCaseTree.ECaseTreeCommands.ImportXMLPresentations)
                     {
-                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.OCImportPresFromXML);
+                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.XMLPresentation);
                     }
                     else
                     {
-                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.OCImportPresFromImagineeringXML);
+                        cmdParameters.Add(EOCCommandParameters.ImportFormat, (int)EOCImportFormats.AsciiPresentation);
                     }
                 }
 
-                this.FireCommand(EOCCommands.PerformImport, cocObj, cmdParameters);
+                this.FireCommand(EOCCommands.Import, cocObj, cmdParameters);
             }
             catch (System.Exception e)
             {
@@ -527,7 +527,7 @@ namespace RENLAREL.OblaRo.Views
                 {
                     foreach (COCObject cocObj in cocObjs)
                     {
-                        if ((cocObj.MediaType == EOCMediaTypes.OCMediaPleading) && (cocObj.IL1Record != null))
+                        if ((cocObj.MediaType == EOCMediaTypes.Presentation) && (cocObj.IL1Record != null))
                         {
                             this.SortDesignations((CCxL1Record)cocObj.IL1Record, eCommand);
                         }
@@ -551,7 +551,7 @@ namespace RENLAREL.OblaRo.Views
                 {
                     foreach (COCObject cocObj in cocObjs)
                     {
-                        if ((cocObj.MediaType == EOCMediaTypes.OCMediaPleading) && (cocObj.IL1Record != null))
+                        if ((cocObj.MediaType == EOCMediaTypes.Presentation) && (cocObj.IL1Record != null))
                         {
                             this.SortScenes((CCxL1Record)cocObj.IL1Record, eCommand);
                         }
@@ -627,7 +627,7 @@ namespace RENLAREL.OblaRo.Views
             {
                 if ((m_caseDatabase != null) && (m_caseDatabase.CxL1Records != null))
                 {
-                    if (ePresentationType == EOCPresentationTypes.OCDesignationList)
+                    if (ePresentationType == EOCPresentationTypes.DepoRun)
                     {
                         szMediaID = "New Designation List";
                     }
@@ -643,7 +643,7 @@ namespace RENLAREL.OblaRo.Views
                             break;
                         }
 
-                        if (ePresentationType == EOCPresentationTypes.OCDesignationList)
+                        if (ePresentationType == EOCPresentationTypes.DepoRun)
                         {
                             szMediaID = string.Format("New Designation List {0}", i);
                         }
@@ -796,13 +796,13 @@ namespace RENLAREL.OblaRo.Views
                     }
                 }
 
-                if (cocObj.MediaType != EOCMediaTypes.OCMediaUnknown)
+                if (cocObj.MediaType != EOCMediaTypes.Unknown)
                 {
-                    cocObj.DataType = EOCDataTypes.OCDataTypeMediaRecord;
+                    cocObj.DataType = EOCDataTypes.Media;
                 }
                 else
                 {
-                    cocObj.DataType = EOCDataTypes.OCDataTypeMediaFile;
+                    cocObj.DataType = EOCDataTypes.Notebook;
                 }
 
                 if (bChildren)

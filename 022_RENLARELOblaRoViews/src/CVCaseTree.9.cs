@@ -87,7 +87,7 @@ namespace RENLAREL.OblaRo.Views
 				{
 					bEnabled = false;
 				}
-				else if (m_eL1Type != EOCMediaTypes.NOTEBOOK)
+				else if (m_eL1Type != EOCMediaTypes.Unknown)
 				{
 					bEnabled = false;
 				}
@@ -134,11 +134,11 @@ namespace RENLAREL.OblaRo.Views
 			{
 				if (cxRecord != null)
 				{
-					if (cxRecord.MediaType == EOCMediaTypes.SCENE)
+					if (cxRecord.MediaType == EOCMediaTypes.Scene)
 					{
 						cxDocument = ((CCxL2Record) cxRecord).CxSource;
 					
-						if (cxDocument != null && cxDocument.MediaType == EOCMediaTypes.DESIGNATION)
+						if (cxDocument != null && cxDocument.MediaType == EOCMediaTypes.Designation)
 						{
 							if (((CCxL3Record) cxDocument).CxLimit != null)
 							{
@@ -157,7 +157,7 @@ namespace RENLAREL.OblaRo.Views
 							}
 						}
 					}
-					else if (cxRecord.MediaType == EOCMediaTypes.PRESENTATION)
+					else if (cxRecord.MediaType == EOCMediaTypes.Presentation)
 					{
 						if (((CCxL1Record) cxRecord).CxL2Records.Count == 0)
 						{
@@ -222,8 +222,8 @@ namespace RENLAREL.OblaRo.Views
 			if (cxChild != null)
 			{
 				cmdParameters = new COCCommandParameters();
-				cmdParameters.Add(EOCCommandParameters.SILENT, true);
-				bResult = FireCommand(EOCCommands.ACTIVATE, new COCObject(cxChild), cmdParameters);
+				cmdParameters.Add("SILENT", true);
+				bResult = FireCommand(EOCCommands.Activate, new COCObject(cxChild), cmdParameters);
 			}
 			else
 			{
@@ -285,24 +285,24 @@ namespace RENLAREL.OblaRo.Views
 						break;
 
 					case ECaseTreeCommands.NewNotebook:
-						OnCmdNew(EOCMediaTypes.NOTEBOOK, GetSelection(), false, false);
+						OnCmdNew(EOCMediaTypes.Unknown, GetSelection(), false, false);
 						break;
 
 					case ECaseTreeCommands.NewDocument:
-						OnCmdNew(EOCMediaTypes.IMAGE, GetSelection(), false, false);
+						OnCmdNew(EOCMediaTypes.Document, GetSelection(), false, false);
 						break;
 
 					case ECaseTreeCommands.NewAudioVisual:
-						OnCmdNew(EOCMediaTypes.AUDIOIMAGE, GetSelection(), false, false);
+						OnCmdNew(EOCMediaTypes.AudioVisual, GetSelection(), false, false);
 						break;
 
 					case ECaseTreeCommands.NewPresentation:
-						OnCmdNew(EOCMediaTypes.PRESENTATION, GetSelection(), false, false,
-								EOCPresentationTypes.PRESENTATION);
+						OnCmdNew(EOCMediaTypes.Presentation, GetSelection(), false, false,
+								EOCPresentationTypes.MixedMedia);
 						break;
 					case ECaseTreeCommands.NewDepoRun:
-						OnCmdNew(EOCMediaTypes.PRESENTATION, GetSelection(), false, false,
-								EOCPresentationTypes.DEPOSITION);
+						OnCmdNew(EOCMediaTypes.Presentation, GetSelection(), false, false,
+								EOCPresentationTypes.DepoRun);
 						break;
 
 					case ECaseTreeCommands.NewBarcodes:
@@ -370,25 +370,25 @@ namespace RENLAREL.OblaRo.Views
 						break;
 
 					case ECaseTreeCommands.InsertNotebookBefore:
-						OnCmdNew(EOCMediaTypes.NOTEBOOK, GetSelection(), true, true);
+						OnCmdNew(EOCMediaTypes.Unknown, GetSelection(), true, true);
 						break;
 
 					case ECaseTreeCommands.InsertDocumentBefore:
-						OnCmdNew(EOCMediaTypes.IMAGE, GetSelection(), true, true);
+						OnCmdNew(EOCMediaTypes.Document, GetSelection(), true, true);
 						break;
 
 					case ECaseTreeCommands.InsertAudioVisualBefore:
-						OnCmdNew(EOCMediaTypes.AUDIOIMAGE, GetSelection(), true, true);
+						OnCmdNew(EOCMediaTypes.AudioVisual, GetSelection(), true, true);
 						break;
 
 					case ECaseTreeCommands.InsertPresentationBefore:
-						OnCmdNew(EOCMediaTypes.PRESENTATION, GetSelection(), true, true,
-								EOCPresentationTypes.PRESENTATION);
+						OnCmdNew(EOCMediaTypes.Presentation, GetSelection(), true, true,
+								EOCPresentationTypes.MixedMedia);
 						break;
 
 					case ECaseTreeCommands.InsertDepoRunBefore:
-						OnCmdNew(EOCMediaTypes.PRESENTATION, GetSelection(), true, true,
-								EOCPresentationTypes.DEPOSITION);
+						OnCmdNew(EOCMediaTypes.Presentation, GetSelection(), true, true,
+								EOCPresentationTypes.DepoRun);
 						break;
 
 					case ECaseTreeCommands.InsertBarcodesBefore:
@@ -396,25 +396,25 @@ namespace RENLAREL.OblaRo.Views
 						break;
 
 					case ECaseTreeCommands.InsertNotebookAfter:
-						OnCmdNew(EOCMediaTypes.NOTEBOOK, GetSelection(), true, false);
+						OnCmdNew(EOCMediaTypes.Unknown, GetSelection(), true, false);
 						break;
 
 					case ECaseTreeCommands.InsertDocumentAfter:
-						OnCmdNew(EOCMediaTypes.IMAGE, GetSelection(), true, false);
+						OnCmdNew(EOCMediaTypes.Document, GetSelection(), true, false);
 						break;
 
 					case ECaseTreeCommands.InsertAudioVisualAfter:
-						OnCmdNew(EOCMediaTypes.AUDIOIMAGE, GetSelection(), true, false);
+						OnCmdNew(EOCMediaTypes.AudioVisual, GetSelection(), true, false);
 						break;
 
 					case ECaseTreeCommands.InsertPresentationAfter:
-						OnCmdNew(EOCMediaTypes.PRESENTATION, GetSelection(), true, false,
-								EOCPresentationTypes.PRESENTATION);
+						OnCmdNew(EOCMediaTypes.Presentation, GetSelection(), true, false,
+								EOCPresentationTypes.MixedMedia);
 						break;
 
 					case ECaseTreeCommands.InsertDepoRunAfter:
-						OnCmdNew(EOCMediaTypes.PRESENTATION, GetSelection(), true, false,
-								EOCPresentationTypes.DEPOSITION);
+						OnCmdNew(EOCMediaTypes.Presentation, GetSelection(), true, false,
+								EOCPresentationTypes.DepoRun);
 						break;
 
 					case ECaseTreeCommands.InsertBarcodesAfter:
@@ -531,54 +531,54 @@ namespace RENLAREL.OblaRo.Views
 						break;
 
 					case ECaseTreeCommands.GroupHeaderAddNew:
-						if (L1Type == EOCMediaTypes.PRESENTATION)
+						if (L1Type == EOCMediaTypes.Presentation)
 						{
-							if (PresentationType == EOCPresentationTypes.DEPOSITION)
+							if (PresentationType == EOCPresentationTypes.DepoRun)
 							{
-								OnCmdNew(null, false, false, EOCPresentationTypes.DEPOSITION);
+								OnCmdNew(null, false, false, EOCPresentationTypes.DepoRun);
 							}
-							else if (PresentationType == EOCPresentationTypes.PRESENTATION)
+							else if (PresentationType == EOCPresentationTypes.MixedMedia)
 							{
-								OnCmdNew(null, false, false, EOCPresentationTypes.PRESENTATION);
+								OnCmdNew(null, false, false, EOCPresentationTypes.MixedMedia);
 							}
 						}
-						else if (L1Type == EOCMediaTypes.NOTEBOOK)
+						else if (L1Type == EOCMediaTypes.Unknown)
 						{
-							OnCmdNew(EOCMediaTypes.NOTEBOOK, null, false, false);
+							OnCmdNew(EOCMediaTypes.Unknown, null, false, false);
 						}
 						break;
 
 					case ECaseTreeCommands.GroupHeaderImportAscii:
-						if (L1Type == EOCMediaTypes.PRESENTATION)
+						if (L1Type == EOCMediaTypes.Presentation)
 						{
-							if (PresentationType == EOCPresentationTypes.DEPOSITION)
+							if (PresentationType == EOCPresentationTypes.DepoRun)
 							{
 								OnCmdImport(null, ECaseTreeCommands.ImportAsciiDepoRuns);
 							}
-							else if (PresentationType == EOCPresentationTypes.PRESENTATION)
+							else if (PresentationType == EOCPresentationTypes.MixedMedia)
 							{
 								OnCmdImport(null, ECaseTreeCommands.ImportAsciiPresentations);
 							}
 						}
-						else if (L1Type == EOCMediaTypes.NOTEBOOK)
+						else if (L1Type == EOCMediaTypes.Unknown)
 						{
 							OnCmdImport(null, ECaseTreeCommands.ImportAsciiNotebooks);
 						}
 						break;
 
 					case ECaseTreeCommands.GroupHeaderImportXml:
-						if (L1Type == EOCMediaTypes.PRESENTATION)
+						if (L1Type == EOCMediaTypes.Presentation)
 						{
-							if (PresentationType == EOCPresentationTypes.DEPOSITION)
+							if (PresentationType == EOCPresentationTypes.DepoRun)
 							{
 								OnCmdImport(null, ECaseTreeCommands.ImportXMLDepoRuns);
 							}
-							else if (PresentationType == EOCPresentationTypes.PRESENTATION)
+							else if (PresentationType == EOCPresentationTypes.MixedMedia)
 							{
 								OnCmdImport(null, ECaseTreeCommands.ImportXMLPresentations);
 							}
 						}
-						else if (L1Type == EOCMediaTypes.NOTEBOOK)
+						else if (L1Type == EOCMediaTypes.Unknown)
 						{
 							OnCmdImport(null, ECaseTreeCommands.ImportXMLNotebooks);
 						}

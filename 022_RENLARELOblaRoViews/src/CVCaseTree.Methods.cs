@@ -45,13 +45,13 @@ namespace RENLAREL.OblaRo.Views
 
             cmdParameters =
                 new COCCommandParameters();
-            cmdParameters.Add(EOCCommandParameters.AddDeSelectSource, true);
+            cmdParameters.Add("AddDeSelectSource", true);
 
             if (bInsert == true)
             {
-                if (selectedNode.Parent != null && selectedNode.MediaType == EOCMediaTypes.L2)
+                if (selectedNode.Parent != null && selectedNode.MediaType == EOCMediaTypes.Scene)
                 {
-                    cmdParameters.Add(EOCCommandParameters.InsertBefore, bBefore);
+                    cmdParameters.Add(EOCCommandParameters.Before, bBefore);
                     cmdObject = GetCommandObject((COCCaseTreeNode)selectedNode.Parent, false);
                     cmdObject.SubObjects.Add(
                         GetCommandObject((COCCaseTreeNode)selectedNode, false)
@@ -60,7 +60,7 @@ namespace RENLAREL.OblaRo.Views
             } // End if insert.
             else
             {
-                if (selectedNode.MediaType == EOCMediaTypes.L1)
+                if (selectedNode.MediaType == EOCMediaTypes.Presentation)
                     cmdObject =
                         GetCommandObject(
                             (COCCaseTreeNode)selectedNode, false);
@@ -73,7 +73,7 @@ namespace RENLAREL.OblaRo.Views
                 Pack(sourceObjects, true, cmdObject.SourceObjects);
 
                 // Exec the cmd.
-                bResult = FireCommand(EOCCommands.Attach, cmdObject, cmdParameters);
+                bResult = FireCommand(EOCCommands.Add, cmdObject, cmdParameters);
             } // End if cmdObject.
 
             return bResult;
@@ -155,12 +155,12 @@ namespace RENLAREL.OblaRo.Views
                     // PDF
                     switch(eFormat)
                     {
-                        case EOCExportFormats.PDF:
-                        case EOCExportFormats.TXT:
-                        case EOCExportFormats.DOCX:
-                        case EOCExportFormats.DOC:
-                        case EOCExportFormats.TCE:
-                            if (caseNode.MediaType == EOCMediaTypes.L1)
+                        case EOCExportFormats.AsciiPresentation:
+                        case EOCExportFormats.XMLPresentation:
+                        case EOCExportFormats.EDL:
+                        case EOCExportFormats.Video:
+                        case EOCExportFormats.TextMap:
+                            if (caseNode.MediaType == EOCMediaTypes.Presentation)
                             {
                                 cmdObject =
                                     GetCommandObject(caseNode, false);
@@ -173,18 +173,18 @@ namespace RENLAREL.OblaRo.Views
                 {
                     switch (eFormat)
                     {
-                        case EOCExportFormats.HTML:
-                        case EOCExportFormats.HTML_FORMS:
+                        case EOCExportFormats.AsciiNotebook:
+                        case EOCExportFormats.XMLNotebook:
                             // Get the node.
                             cmdObject =
                                 GetCommandObject(caseNode, false);
                             cmdObjects.Add(cmdObject);
                         break;
-                        case EOCExportFormats.PDF:
-                        case EOCExportFormats.TXT:
-                        case EOCExportFormats.DOCX:
-                        case EOCExportFormats.DOC:
-                        case EOCExportFormats.TCE:
+                        case EOCExportFormats.AsciiPresentation:
+                        case EOCExportFormats.XMLPresentation:
+                        case EOCExportFormats.EDL:
+                        case EOCExportFormats.Video:
+                        case EOCExportFormats.TextMap:
                             // Get the node.
                             cmdObject =
                                 GetCommandObject(caseNode, false);
@@ -260,7 +260,7 @@ namespace RENLAREL.OblaRo.Views
             CCxL3Record cx3 = null;
             COCObject cmdObject = null;
 
-            if (caseRecord.MediaType == EOCMediaTypes.L1)
+            if (caseRecord.MediaType == EOCMediaTypes.Presentation)
             {
                 if (bBreakOnFirst == true)
                 {
@@ -277,12 +277,12 @@ namespace RENLAREL.OblaRo.Views
                             cxL2, cmdObjects, bBreakOnFirst);
                 } // End if break no first.
             } // End if L1.
-            else if (caseRecord.MediaType == EOCMediaTypes.L2)
+            else if (caseRecord.MediaType == EOCMediaTypes.Scene)
             {
                 // Check scene.
                 cxScene = ((CCxL2Record)caseRecord).GetSource();
                 if (cxScene != null &&
-                    cxScene.MediaType == EOCMediaTypes.Comment)
+                    cxScene.MediaType == EOCMediaTypes.Designation)
                 {
                     cx3 = (CCxL3Record)cxScene;
                     if (cx3.IsVideoDesignation == true)
@@ -396,7 +396,7 @@ namespace RENLAREL.OblaRo.Views
             CCxL2Record cx2 = null;
             COCObject cmdObject = null;
 
-            if (caseRecord.MediaType == EOCMediaTypes.L1)
+            if (caseRecord.MediaType == EOCMediaTypes.Presentation)
             {
                 cx1 = (CCxL1Record)caseRecord;
                 if (bSkipPlaylists == false ||
@@ -416,7 +416,7 @@ namespace RENLAREL.OblaRo.Views
                     } // End if continue.
                 } // End if not playlist.
             } // End if CCxL1Record.
-            else if (caseRecord.MediaType == EOCMediaTypes.L2)
+            else if (caseRecord.MediaType == EOCMediaTypes.Scene)
             {
                 cx2 = (CCxL2Record)caseRecord;
                 cx1 = cx2.CxL1;
@@ -546,11 +546,11 @@ namespace RENLAREL.OblaRo.Views
         {
             int iCommandCount = 0;
 
-            if (caseRecord.MediaType == EOCMediaTypes.L1)
+            if (caseRecord.MediaType == EOCMediaTypes.Presentation)
             {
                 cmdObjects.Add(new COCObject(caseRecord));
             } // End if L1.
-            else if (caseRecord.MediaType == EOCMediaTypes.L2)
+            else if (caseRecord.MediaType == EOCMediaTypes.Scene)
             {
                 if (bAllowScenes == true)
                 {
@@ -683,21 +683,21 @@ namespace RENLAREL.OblaRo.Views
             // Check media type.
             switch(caseRecord.MediaType)
             {
-                case EOCMediaTypes.L1:
+                case EOCMediaTypes.Presentation:
                     cmdObject = new COCObject(caseRecord);
                 break;
 
-                case EOCMediaTypes.L2:
+                case EOCMediaTypes.Scene:
                     cmdObject = new COCObject(caseRecord.GetParent());
                 break;
 
                 case EOCMediaTypes.Clip:
-                    if (eReportType == EOCReportTypes.Media)
+                    if (eReportType == EOCReportTypes.Transcript)
                         cmdObject = new COCObject(caseRecord);
                 break;
 
-                case EOCMediaTypes.L5:
-                    if (eReportType == EOCReportTypes.Media &&
+                case EOCMediaTypes.Link:
+                    if (eReportType == EOCReportTypes.Transcript &&
                         caseRecord.GetParent().MediaType == EOCMediaTypes.Clip)
                         cmdObject = 
                             new COCObject(caseRecord.GetParent());
@@ -825,7 +825,7 @@ namespace RENLAREL.OblaRo.Views
                     } // End if no expand.
                 break;
 
-                case EOCMediaTypes.LC:
+                case EOCMediaTypes.Treatment:
                     // Goto to stack.
                     cmdObject = new COCObject(caseRecord);
                 break;
@@ -835,7 +835,7 @@ namespace RENLAREL.OblaRo.Views
                     cmdObject = new COCObject(caseRecord.GetParent());
                 break;
 
-                case EOCMediaTypes.L2:
+                case EOCMediaTypes.Scene:
                     // Goto the source.
                     if (((CCxL2Record)caseRecord).CxSource != null) 
                     {
@@ -847,7 +847,7 @@ namespace RENLAREL.OblaRo.Views
                     }
                 break;
 
-                case EOCMediaTypes.L1:
+                case EOCMediaTypes.Presentation:
                     // Check if loaded.
                     if (((CCxL1Record)caseRecord).CxL2Records.Count == 0)
                         ((CCxL1Record)caseRecord).Fill();
@@ -860,7 +860,7 @@ namespace RENLAREL.OblaRo.Views
                     } // End foreach.
                 break;
 
-                case EOCMediaTypes.L4:
+                case EOCMediaTypes.Link:
                     // Goto the source.
                     if (((CCxL4Record)caseRecord).GetSource() != null)
                     {

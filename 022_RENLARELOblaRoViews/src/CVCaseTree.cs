@@ -120,10 +120,10 @@ namespace RENLAREL.OblaRo.Views
 
         protected CVMediaBar m_mediaBar;
         protected CVMediaBarDesktop m_mediaBarDesktop;
-        protected EOCTextModes m_eL1TextMode = EOCTextModes.OCTEXT_ID;
-        protected EOCTextModes m_eL2TextMode = EOCTextModes.OCTEXT_AUTO;
-        protected EOCTextModes m_eL3TextMode = EOCTextModes.OCTEXT_AUTO;
-        protected EOCTextModes m_eL4TextMode = EOCTextModes.OCTEXT_AUTO;
+        protected EOCTextModes m_eL1TextMode = EOCTextModes.MediaId;
+        protected EOCTextModes m_eL2TextMode = EOCTextModes.Name;
+        protected EOCTextModes m_eL3TextMode = EOCTextModes.Name;
+        protected EOCTextModes m_eL4TextMode = EOCTextModes.Name;
         protected COCBaseTreeSorter m_L1Sorter;
         protected bool m_bDragDropEnabled = true;
         protected bool m_bContextMenuEnabled = true;
@@ -184,7 +184,7 @@ namespace RENLAREL.OblaRo.Views
                 m_displayOrderSorter.Sorter = new RENLAREL.OblaRo.Base.Controls.COCBaseTreeSorter();
                 m_displayOrderSorter.Sorter.SysEventTrigger.Name = "Display Sorter";
                 m_displayOrderSorter.Sorter.Ascending = true;
-                m_displayOrderSorter.Sorter.SortOn = EOCTreeSortFields.OCTSORTFIELD_DISPLAY_RANK;
+                m_displayOrderSorter.Sorter.SortOn = EOCTreeSortFields.DisplayOrder;
 
                 this.m_sysEventTrigger.Attach(m_displayOrderSorter.Sorter.SysEventTrigger);
             }
@@ -192,7 +192,7 @@ namespace RENLAREL.OblaRo.Views
             m_dropDestination.bDraggingMedia = true;
             m_dropDestination.bAllNotebooks = false;
             m_dropDestination.eCommand = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeDropCommands.None;
-            m_dropDestination.ePosition = EOCTreeDropPositions.OCTREEDROP_POSITION_NONE;
+            m_dropDestination.ePosition = EOCTreeDropPositions.None;
             m_dropDestination.node = null;
 
             CreateL1Editor();
@@ -223,10 +223,10 @@ namespace RENLAREL.OblaRo.Views
         {
             RENLAREL.OblaRo.Database.CCxCaseRecord cxCase = (RENLAREL.OblaRo.Database.CCxCaseRecord)caseNode.GetCaseRecord(true);
             RENLAREL.OblaRo.Database.CCxL3Record cxL3 = null;
-            EOCMediaTypes eMediaType = EOCMediaTypes.Invalid;
+            EOCMediaTypes eMediaType = EOCMediaTypes.Unknown;
             bool bTimeIndicatorDue = false;
 
-            if ((cxCase != null) && (cxCase.MediaType == EOCMediaTypes.L2Link))
+            if ((cxCase != null) && (cxCase.MediaType == EOCMediaTypes.Scene))
             {
                 if (((CCxL2Record)cxCase).GetSource() != null)
                 {
@@ -255,10 +255,10 @@ namespace RENLAREL.OblaRo.Views
                 case EOCMediaTypes.Document:
                     return TREE_IMAGE_DOCUMENT_FOLDER;
 
-                case EOCMediaTypes.AV:
+                case EOCMediaTypes.AudioVisual:
                     return TREE_IMAGE_AV_FOLDER;
 
-                case EOCMediaTypes.L1:
+                case EOCMediaTypes.Presentation:
                     if (((CCxL1Record)cxCase).Playlist == true)
                     {
                         return TREE_IMAGE_DEPORUN_FOLDER;
@@ -269,7 +269,7 @@ namespace RENLAREL.OblaRo.Views
                     }
 
 
-                case EOCMediaTypes.L2:
+                case EOCMediaTypes.Page:
                     if (((CCxL2Record)cxCase).IsPDF)
                         return TREE_IMAGE_PDF_PAGE;
                     if (((CCxL2Record)cxCase).Scanned)
@@ -277,7 +277,7 @@ namespace RENLAREL.OblaRo.Views
 
                     return TREE_IMAGE_GRAPHIC_PAGE;
 
-                case EOCMediaTypes.L3Scene:
+                case EOCMediaTypes.Treatment:
                     if (((CCxL3Record)cxCase).CxSplitScreen != null)
                     {
                         return TREE_IMAGE_SPLIT_SCREEN_TREATMENT;
@@ -287,7 +287,7 @@ namespace RENLAREL.OblaRo.Views
                         return TREE_IMAGE_TREATMENT;
                     }
 
-                case EOCMediaTypes.L2Segment:
+                case EOCMediaTypes.Segment:
                     if (((CCxL2Record)cxCase).GetParentMediaType() == EOCMediaTypes.Deposition)
                     {
                         return TREE_IMAGE_DEPOSITION_SEGMENT;
@@ -297,15 +297,15 @@ namespace RENLAREL.OblaRo.Views
                         return TREE_IMAGE_AV_SEGMENT;
                     }
 
-                case EOCMediaTypes.L3Line:
-                case EOCMediaTypes.L3Page:
+                case EOCMediaTypes.Designation:
+                case EOCMediaTypes.Clip:
                     cxL3 = (CCxL3Record)cxCase;
 
                     // The following code is for the Time Indicator Icons
                     if (m_caseSettings != null)
                     {
                         if ((m_caseSettings.PauseIndicatorSeconds > 0) &&
-                            (eMediaType == EOCMediaTypes.L3Line) && (cxL3.MaxLineTime >= m_caseSettings.PauseIndicatorSeconds))
+                            (eMediaType == EOCMediaTypes.Designation) && (cxL3.MaxLineTime >= m_caseSettings.PauseIndicatorSeconds))
                         {
                             bTimeIndicatorDue = true;
                         }
@@ -366,7 +366,7 @@ namespace RENLAREL.OblaRo.Views
                         }
                     }
 
-                case EOCMediaTypes.L4Source:
+                case EOCMediaTypes.Link:
 
                     if (((CCxL4Record)cxCase).Tuned == true)
                     {
@@ -405,7 +405,7 @@ namespace RENLAREL.OblaRo.Views
 
             if (caseNode.ICxNotebook == null)
             {
-                if ((cxCase != null) && (cxCase.MediaType == EOCMediaTypes.L2Link))
+                if ((cxCase != null) && (cxCase.MediaType == EOCMediaTypes.Scene))
                 {
                     bAutoAdvance = ((CCxL2Record)cxCase).AutoAdvance;
                     bPlaylist = ((CCxL2Record)cxCase).CxL1.Playlist;  
@@ -511,22 +511,22 @@ namespace RENLAREL.OblaRo.Views
 
             switch (OCX.COcxViewer.GetCommand(eKey, eModifiers))
             {
-                case OCX.EOcxViewerCommands.PageCCW:
+                case OCX.EOcxViewerCommands.RotateCCW:
                     eCmd = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeCommands.RotateCCW;
                     break;
-                case OCX.EOcxViewerCommands.PageCW:
+                case OCX.EOcxViewerCommands.RotateCW:
                     eCmd = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeCommands.RotateCW;
                     break;
-                case OCX.EOcxViewerCommands.JumpCCW:
+                case OCX.EOcxViewerCommands.RotateSmallCCW:
                     eCmd = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeCommands.RotateSmallCCW;
                     break;
-                case OCX.EOcxViewerCommands.JumpCW:
+                case OCX.EOcxViewerCommands.RotateSmallCW:
                     eCmd = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeCommands.RotateSmallCW;
                     break;
-                case OCX.EOcxViewerCommands.ScrollCCW:
+                case OCX.EOcxViewerCommands.RotateLargeCCW:
                     eCmd = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeCommands.RotateLargeCCW;
                     break;
-                case OCX.EOcxViewerCommands.ScrollCW:
+                case OCX.EOcxViewerCommands.RotateLargeCW:
                     eCmd = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeCommands.RotateLargeCW;
                     break;
             }
@@ -584,7 +584,7 @@ namespace RENLAREL.OblaRo.Views
                         eCmd = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeCommands.DeleteRecords;
                     }
                     break;
-                case OblaRo.CSLib.EOCAccelerators.GoToActive:
+                case OblaRo.CSLib.EOCAccelerators.GoTo:
                     eCmd = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeCommands.SetGoToActive;
                     break;
                 case OblaRo.CSLib.EOCAccelerators.Paste:
@@ -597,10 +597,10 @@ namespace RENLAREL.OblaRo.Views
                         eCmd = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeCommands.PasteBefore;
                     }
                     break;
-                case OblaRo.CSLib.EOCAccelerators.AddToNotebook:
+                case OblaRo.CSLib.EOCAccelerators.AddToLiveNotebook:
                     eCmd = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeCommands.AddToLiveNotebook;
                     break;
-                case OblaRo.CSLib.EOCAccelerators.AddToPresentation:
+                case OblaRo.CSLib.EOCAccelerators.AddToActivePresentation:
                     eCmd = RENLAREL.OblaRo.Views.CVCaseTree.ECaseTreeCommands.AddToActivePresentation;
                     break;
             }
@@ -749,7 +749,7 @@ namespace RENLAREL.OblaRo.Views
                         }
                     }
                 }
-                else if (selections[0].GetMediaLevel() != EOCMediaLevels.Invalid)
+                else if (selections[0].GetMediaLevel() != EOCMediaLevels.None)
                 {
                     parentNode = selections[0];
                     while (parentNode != null)
@@ -974,7 +974,7 @@ namespace RENLAREL.OblaRo.Views
                     {
                         if (theNode.GetMediaRecord() != null)
                         {
-                            if (theNode.MediaType == EOCMediaTypes.L1)
+                            if (theNode.MediaType == EOCMediaTypes.Presentation)
                             {
                                 this.SetHighlighterDurations((CCxCaseRecord)theNode.GetMediaRecord());
                             }

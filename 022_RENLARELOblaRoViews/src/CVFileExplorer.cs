@@ -140,7 +140,7 @@ namespace RENLAREL.OblaRo.Views
 				if (sourceType != null)
 				{
 					openFileDlg.Filter = sourceType.GetSelectFilesString() + "|" + sourceType.GetWndFilterString() + "|All Files (*.*)|*.*";
-					if (sourceType.SourceType == EOCSourceTypes.eOCSourceTypeTranscript)
+					if (sourceType.SourceType == EOCSourceTypes.Deposition)
 					{
 						// override this so we get deposition files
 						openFileDlg.Filter = openFileDlg.Filter.Replace("Deposition", "Transcript");
@@ -436,10 +436,10 @@ namespace RENLAREL.OblaRo.Views
 				// Set them based on the command
 				switch (eCommand)
 				{
-					case EOCCommands.eCommandRegister:
+					case EOCCommands.RegisterFiles:
 						// Set the selection destination
-						newParams.Add(EOCCommandParameters.SourceFolderRegParam, 5);
-						newParams.Add(EOCCommandParameters.FilterSelectionParam, m_sourceFolder.GetTotalFiles(true));
+						newParams.Add(EOCCommandParameters.RegisterSource, 5);
+						newParams.Add(EOCCommandParameters.Total, m_sourceFolder.GetTotalFiles(true));
 						break;
 				}
 			}
@@ -471,7 +471,7 @@ namespace RENLAREL.OblaRo.Views
 
 				switch (eCommand)
 				{
-					case EOCCommands.eCommandRegister:
+					case EOCCommands.RegisterFiles:
 						// Set the selected folders and files state
 						m_sourceFolder.SelectedForRegistration = m_bTreeSelection;
 
@@ -537,7 +537,7 @@ namespace RENLAREL.OblaRo.Views
 				m_sourceFolder = userSelections;
 
 				// Get the registration object to report
-				bNewValue = FireCommand(EOCCommands.eCommandRegister, userSelections);
+				bNewValue = FireCommand(EOCCommands.RegisterFiles, userSelections);
 			}
 			else
 			{

@@ -676,12 +676,12 @@ namespace RENLAREL.OblaRo.Views
             if (O.MediaType == EOCMediaTypes.Deposition)
             {
               parameters = new COCCommandParameters();
-              parameters.Add(new COCCommandParameter(EOCCommandParameters.ShowTree, true));
-              parameters.Add(new COCCommandParameter(EOCCommandParameters.ShowDepositions, true));
-              parameters.Add(new COCCommandParameter(EOCCommandParameters.TreeMode, 3));
+              parameters.Add(new COCCommandParameter("ShowTree", true));
+              parameters.Add(new COCCommandParameter("ShowDepositions", true));
+              parameters.Add(new COCCommandParameter("TreeMode", 3));
             }
 
-            FireCommand(EOCCommands.Insert, O, parameters);
+            FireCommand(EOCCommands.Add, O, parameters);
           }
         }
         else {
@@ -945,7 +945,7 @@ namespace RENLAREL.OblaRo.Views
       m_treeDocuments.Name = "m_treeDocuments";
       m_treeDocuments.PaneName = "";
       m_treeDocuments.PaneVisible = false;
-      m_treeDocuments.PresentationType = EOCPresentationTypes.None;
+      m_treeDocuments.PresentationType = EOCPresentationTypes.Unknown;
       m_treeDocuments.RegisterSettings = null;
       m_treeDocuments.Size = new System.Drawing.Size(154, 278);
       m_treeDocuments.SourceTypes = null;
@@ -990,7 +990,7 @@ namespace RENLAREL.OblaRo.Views
       m_treeAudioVisuals.Name = "m_treeAudioVisuals";
       m_treeAudioVisuals.PaneName = "";
       m_treeAudioVisuals.PaneVisible = false;
-      m_treeAudioVisuals.PresentationType = EOCPresentationTypes.None;
+      m_treeAudioVisuals.PresentationType = EOCPresentationTypes.Unknown;
       m_treeAudioVisuals.RegisterSettings = null;
       m_treeAudioVisuals.Size = new System.Drawing.Size(154, 278);
       m_treeAudioVisuals.SourceTypes = null;
@@ -1035,7 +1035,7 @@ namespace RENLAREL.OblaRo.Views
       m_treeDepositons.Name = "m_treeDepositons";
       m_treeDepositons.PaneName = "";
       m_treeDepositons.PaneVisible = false;
-      m_treeDepositons.PresentationType = EOCPresentationTypes.None;
+      m_treeDepositons.PresentationType = EOCPresentationTypes.Unknown;
       m_treeDepositons.RegisterSettings = null;
       m_treeDepositons.Size = new System.Drawing.Size(154, 278);
       m_treeDepositons.SourceTypes = null;
@@ -1068,7 +1068,7 @@ namespace RENLAREL.OblaRo.Views
       m_treeDepoRuns.Dock = System.Windows.Forms.DockStyle.Fill;
       m_treeDepoRuns.DragDropEnabled = true;
       m_treeDepoRuns.L1TextMode = EOCTextModes.Barcode;
-      m_treeDepoRuns.L1Type = EOCMediaTypes.DepoRun;
+      m_treeDepoRuns.L1Type = EOCMediaTypes.Presentation;
       m_treeDepoRuns.L2TextMode = EOCTextModes.Name;
       m_treeDepoRuns.L3TextMode = EOCTextModes.Name;
       m_treeDepoRuns.L4TextMode = EOCTextModes.Name;
@@ -1080,7 +1080,7 @@ namespace RENLAREL.OblaRo.Views
       m_treeDepoRuns.Name = "m_treeDepoRuns";
       m_treeDepoRuns.PaneName = "";
       m_treeDepoRuns.PaneVisible = false;
-      m_treeDepoRuns.PresentationType = EOCPresentationTypes.PlayList;
+      m_treeDepoRuns.PresentationType = EOCPresentationTypes.DepoRun;
       m_treeDepoRuns.RegisterSettings = null;
       m_treeDepoRuns.Size = new System.Drawing.Size(154, 278);
       m_treeDepoRuns.SourceTypes = null;
@@ -1113,7 +1113,7 @@ namespace RENLAREL.OblaRo.Views
       m_treePresentations.Dock = System.Windows.Forms.DockStyle.Fill;
       m_treePresentations.DragDropEnabled = true;
       m_treePresentations.L1TextMode = EOCTextModes.Barcode;
-      m_treePresentations.L1Type = EOCMediaTypes.DepoRun;
+      m_treePresentations.L1Type = EOCMediaTypes.Presentation;
       m_treePresentations.L2TextMode = EOCTextModes.Name;
       m_treePresentations.L3TextMode = EOCTextModes.Name;
       m_treePresentations.L4TextMode = EOCTextModes.Name;
@@ -1125,7 +1125,7 @@ namespace RENLAREL.OblaRo.Views
       m_treePresentations.Name = "m_treePresentations";
       m_treePresentations.PaneName = "";
       m_treePresentations.PaneVisible = false;
-      m_treePresentations.PresentationType = EOCPresentationTypes.Presentation;
+      m_treePresentations.PresentationType = EOCPresentationTypes.MixedMedia;
       m_treePresentations.RegisterSettings = null;
       m_treePresentations.Size = new System.Drawing.Size(154, 278);
       m_treePresentations.SourceTypes = null;
@@ -1158,7 +1158,7 @@ namespace RENLAREL.OblaRo.Views
       m_treeNotebooks.Dock = System.Windows.Forms.DockStyle.Fill;
       m_treeNotebooks.DragDropEnabled = true;
       m_treeNotebooks.L1TextMode = EOCTextModes.Barcode;
-      m_treeNotebooks.L1Type = EOCMediaTypes.None;
+      m_treeNotebooks.L1Type = EOCMediaTypes.Unknown;
       m_treeNotebooks.L2TextMode = EOCTextModes.Name;
       m_treeNotebooks.L3TextMode = EOCTextModes.Name;
       m_treeNotebooks.L4TextMode = EOCTextModes.Name;
@@ -1170,7 +1170,7 @@ namespace RENLAREL.OblaRo.Views
       m_treeNotebooks.Name = "m_treeNotebooks";
       m_treeNotebooks.PaneName = "";
       m_treeNotebooks.PaneVisible = false;
-      m_treeNotebooks.PresentationType = EOCPresentationTypes.None;
+      m_treeNotebooks.PresentationType = EOCPresentationTypes.Unknown;
       m_treeNotebooks.RegisterSettings = null;
       m_treeNotebooks.Size = new System.Drawing.Size(154, 278);
       m_treeNotebooks.SourceTypes = null;
@@ -1791,7 +1791,7 @@ namespace RENLAREL.OblaRo.Views
           {
             if (O.GetMediaRecord() != null)
             {
-              if (O.MediaType == EOCMediaTypes.DepoRun)
+              if (O.MediaType == EOCMediaTypes.Presentation)
               {
                 dtTotal += O.GetMediaRecord().GetDuration();
               }
@@ -1948,7 +1948,7 @@ namespace RENLAREL.OblaRo.Views
 
         bool lastL1IsSelected = false;
 
-        EOCTreeSortFields sort = EOCTreeSortFields.Logical;
+        EOCTreeSortFields sort = EOCTreeSortFields.DisplayOrder;
 
         bool descending = false;
 
@@ -1966,7 +1966,7 @@ namespace RENLAREL.OblaRo.Views
         for (int i = 0; i  <= arrCaseTrees.Count() && cxRecordFound == null; ++i)
         {
           groupTree = arrCaseTrees.ElementAt(iIndex);
-          sort = groupTree.L1Sorter != null? groupTree.L1Sorter.SortOn : EOCTreeSortFields.Logical;
+          sort = groupTree.L1Sorter != null? groupTree.L1Sorter.SortOn : EOCTreeSortFields.DisplayOrder;
           descending = groupTree.L1Sorter != null? !groupTree.L1Sorter.Ascending : false;
 
          // In Play List, Depo Run, and Presentatiolns we search the L1s, so we don't need to call
@@ -2071,8 +2071,8 @@ namespace RENLAREL.OblaRo.Views
       if (cxRecord != null)
       {
         commandParameters = new COCCommandParameters();
-        commandParameters.Add(EOCCommandParameters.ShowError, true);
-        commandParameters.Add(EOCCommandParameters.ActivateCaseWindow, true);
+        commandParameters.Add("ShowError", true);
+        commandParameters.Add(EOCCommandParameters.Activate, true);
         bResult = FireCommand(EOCCommands.Activate, new COCObject(cxRecord), commandParameters);
       }
 
@@ -2082,11 +2082,11 @@ namespace RENLAREL.OblaRo.Views
     protected IComparer<CCxCaseRecord> GetComparer(EOCTreeSortFields sort)
     {
       switch(sort){
-        case EOCTreeSortFields.Logical:
+        case EOCTreeSortFields.DisplayOrder:
           return new CCxCaseRecord.ComparerMulti<CCxCaseRecord.ComparerDisplayOrderAscending, CCxCaseRecord.ComparerDisplayOrderAscending, CCxCaseRecord.ComparerDisplayOrderAscending>();
-        case EOCTreeSortFields.DateModified:
+        case EOCTreeSortFields.Modified:
           return new CCxCaseRecord.ComparerMulti<CCxCaseRecord.ComparerDateModifiedAscending, CCxCaseRecord.ComparerDisplayOrderAscending, CCxCaseRecord.ComparerDisplayOrderAscending>();
-        case EOCTreeSortFields.DateCreated:
+        case EOCTreeSortFields.Created:
           return new CCxCaseRecord.ComparerMulti<CCxCaseRecord.ComparerDateCreatedAscending, CCxCaseRecord.ComparerDisplayOrderAscending, CCxCaseRecord.ComparerDisplayOrderAscending>();
         case EOCTreeSortFields.Name:
           return new CCxCaseRecord.ComparerMulti<CCxCaseRecord.ComparerNameAscending, CCxCaseRecord.ComparerDisplayOrderAscending, CCxCaseRecord.ComparerDisplayOrderAscending>();
@@ -2187,9 +2187,9 @@ namespace RENLAREL.OblaRo.Views
           {
             if (aCaseTree.L1Type == cxL1Record.MediaType)
             {
-              if (aCaseTree.L1Type == EOCMediaTypes.DepoRun)
+              if (aCaseTree.L1Type == EOCMediaTypes.Presentation)
               {
-                if (aCaseTree.PresentationType == EOCPresentationTypes.PlayList)
+                if (aCaseTree.PresentationType == EOCPresentationTypes.DepoRun)
                 {
                   if (!cxL1Record.Playlist)
                     continue;
@@ -2289,16 +2289,16 @@ namespace RENLAREL.OblaRo.Views
         if (bNotify)
         {
           parameters = new COCCommandParameters();
-          parameters.Add(EOCCommandParameters.IsDesktopVisible, bVisible);
+          parameters.Add(EOCCommandParameters.MediaDesktopVisible, bVisible);
           if (bVisible)
           {
-            parameters.Add(EOCCommandParameters.DesktopPanelWidth, (m_explorerBar.Width + m_splitterVertical.Width + m_panelRight.Width));
+            parameters.Add(EOCCommandParameters.MediaDesktopWidth, (m_explorerBar.Width + m_splitterVertical.Width + m_panelRight.Width));
           }
           else 
           {
-            parameters.Add(EOCCommandParameters.DesktopPanelWidth, m_explorerBar.Width);
+            parameters.Add(EOCCommandParameters.MediaDesktopWidth, m_explorerBar.Width);
           }
-          FireCommand(EOCCommands.MediaBarDesktopVisibility, null, parameters);
+          FireCommand(EOCCommands.SetMediaDesktopVisible, (COCObjects)null, parameters);
         }
       }
       catch(Exception e)

@@ -434,10 +434,10 @@ namespace RENLAREL.OblaRo.Views
 			this.m_treeNotebooks.Database = null;
 			this.m_treeNotebooks.DragDropEnabled = true;
 			this.m_treeNotebooks.L1TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.Name;
-			this.m_treeNotebooks.L1Type = RENLAREL.OblaRo.CSLib.EOCMediaTypes.Invalid;
-			this.m_treeNotebooks.L2TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.OutputName;
-			this.m_treeNotebooks.L3TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.OutputName;
-			this.m_treeNotebooks.L4TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.OutputName;
+			this.m_treeNotebooks.L1Type = RENLAREL.OblaRo.CSLib.EOCMediaTypes.Unknown;
+			this.m_treeNotebooks.L2TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.Name;
+			this.m_treeNotebooks.L3TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.Name;
+			this.m_treeNotebooks.L4TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.Name;
 			this.m_treeNotebooks.LocalSettings = null;
 			this.m_treeNotebooks.Location = new System.Drawing.Point(8, 151);
 			this.m_treeNotebooks.MediaBar = null;
@@ -446,7 +446,7 @@ namespace RENLAREL.OblaRo.Views
 			this.m_treeNotebooks.Name = "m_treeNotebooks";
 			this.m_treeNotebooks.PaneName = "";
 			this.m_treeNotebooks.PaneVisible = false;
-			this.m_treeNotebooks.PresentationType = RENLAREL.OblaRo.CSLib.EOCPresentationTypes.Normal;
+			this.m_treeNotebooks.PresentationType = RENLAREL.OblaRo.CSLib.EOCPresentationTypes.Unknown;
 			this.m_treeNotebooks.RegisterSettings = null;
 			this.m_treeNotebooks.Size = new System.Drawing.Size(189, 158);
 			this.m_treeNotebooks.SourceTypes = null;
@@ -472,10 +472,10 @@ namespace RENLAREL.OblaRo.Views
 			this.m_treeMedia.Database = null;
 			this.m_treeMedia.DragDropEnabled = true;
 			this.m_treeMedia.L1TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.Name;
-			this.m_treeMedia.L1Type = RENLAREL.OblaRo.CSLib.EOCMediaTypes.Video;
-			this.m_treeMedia.L2TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.OutputName;
-			this.m_treeMedia.L3TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.OutputName;
-			this.m_treeMedia.L4TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.OutputName;
+			this.m_treeMedia.L1Type = RENLAREL.OblaRo.CSLib.EOCMediaTypes.Presentation;
+			this.m_treeMedia.L2TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.Name;
+			this.m_treeMedia.L3TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.Name;
+			this.m_treeMedia.L4TextMode = RENLAREL.OblaRo.CSLib.EOCTextModes.Name;
 			this.m_treeMedia.LocalSettings = null;
 			this.m_treeMedia.Location = new System.Drawing.Point(8, 8);
 			this.m_treeMedia.MediaBar = null;
@@ -484,7 +484,7 @@ namespace RENLAREL.OblaRo.Views
 			this.m_treeMedia.Name = "m_treeMedia";
 			this.m_treeMedia.PaneName = "";
 			this.m_treeMedia.PaneVisible = false;
-			this.m_treeMedia.PresentationType = RENLAREL.OblaRo.CSLib.EOCPresentationTypes.Hierarchy;
+			this.m_treeMedia.PresentationType = RENLAREL.OblaRo.CSLib.EOCPresentationTypes.Unknown;
 			this.m_treeMedia.RegisterSettings = null;
 			this.m_treeMedia.Size = new System.Drawing.Size(192, 114);
 			this.m_treeMedia.SourceTypes = null;

@@ -55,7 +55,7 @@ namespace RENLAREL.OblaRo.Views
             if (m_caseTree != null) m_caseTree.SysEventTrigger.Name = "Media Tree View";
             m_L1Sorter = new COCBaseTreeSorter();
             m_L1Sorter.SysEventTrigger.Name = "MediaTree L1Sorter";
-            m_L1Sorter.SortOn = EOCTreeSortFields.MediaId;
+            m_L1Sorter.SortOn = EOCTreeSortFields.MediaID;
 			m_sysEventTrigger.Attach(m_L1Sorter.SysEventTrigger);
             m_sysEventTrigger.Attach(m_mediaGroups.SysEventTrigger);
         }
@@ -78,7 +78,7 @@ namespace RENLAREL.OblaRo.Views
                 AddRegistered(srcFolder);
 
                 SysEventTrigger.FireDiagnostic(this, "OnRegistered", "Sorting: " + Name + " tree");
-                this.SortL1Records(EOCMediaTypes.eNone);
+                this.SortL1Records(EOCMediaTypes.Unknown);
 
                 Cursor.Current = Cursors.Default;
 				m_caseTree.EndUpdate();            
@@ -175,7 +175,7 @@ namespace RENLAREL.OblaRo.Views
                     m_caseTree.SetSelection(node);
 
                     if (bEnsureVisible) m_caseTree.EnsureVisible(node);
-                    if (bActivate) FireAsyncCommand(EOCCommands.ActivateRecord, node);
+                    if (bActivate) FireAsyncCommand(EOCCommands.Activate, node);
 
                     bSelected = true;
                 }
@@ -206,7 +206,7 @@ namespace RENLAREL.OblaRo.Views
             COCCaseTreeNodes sceneNodes = null;
             COCCaseTreeNode  treeNode   = null;
 
-            if (ocObject.MediaType == EOCMediaTypes.eDesignation || ocObject.MediaType == EOCMediaTypes.eClip)
+            if (ocObject.MediaType == EOCMediaTypes.Designation || ocObject.MediaType == EOCMediaTypes.Clip)
             {
                 sceneNodes = new COCCaseTreeNodes();
 
@@ -221,11 +221,11 @@ namespace RENLAREL.OblaRo.Views
                 return;
             }
 
-            if ((treeNode = GetNode(ocObject, false)) != null && treeNode.MediaLevel != EOCMediaLevels.eNone)
+            if ((treeNode = GetNode(ocObject, false)) != null && treeNode.MediaLevel != EOCMediaLevels.None)
             {
                 Refresh(treeNode);
 
-                if (treeNode.MediaType != EOCMediaTypes.ePresentation)
+                if (treeNode.MediaType != EOCMediaTypes.Presentation)
                 {
                     RefreshSceneNodes();
                 }
@@ -253,19 +253,19 @@ namespace RENLAREL.OblaRo.Views
             {
                 if (addObjects != null && addObjects.Count > 0)
                 {
-                    if (parentObject.MediaLevel == EOCMediaLevels.eNone)
+                    if (parentObject.MediaLevel == EOCMediaLevels.None)
                     {
                         foreach (COCObject addObject in addObjects)
                         {
                             if ((mediaGroup = m_mediaGroups.Find(addObject.MediaType)) != null && addObject.IL1Record != null)
                             {
-                                if (addObject.IL1Record.GetMediaType() == EOCMediaTypes.ePresentation)
+                                if (addObject.IL1Record.GetMediaType() == EOCMediaTypes.Presentation)
                                 {
-                                    if (this.PresentationType == EOCPresentationTypes.PlayList)
+                                    if (this.PresentationType == EOCPresentationTypes.DepoRun)
                                     {
                                         bAdd = ((CCxL1Record)addObject.IL1Record).Playlist;
                                     }
-                                    else if (this.PresentationType == EOCPresentationTypes.Documents)
+                                    else if (this.PresentationType == EOCPresentationTypes.MixedMedia)
                                     {
                                         bAdd = !((CCxL1Record)addObject.IL1Record).Playlist;
                                     }
@@ -274,7 +274,7 @@ namespace RENLAREL.OblaRo.Views
                                 if (bAdd)
                                 {
                                     addedNode = this.Add(mediaGroup, (CCxL1Record)addObject.IL1Record, true);
-                                    this.SortL1Records(EOCMediaTypes.eNone);
+                                    this.SortL1Records(EOCMediaTypes.Unknown);
 
                                     if (m_bSelectOnAdd && selectNode == null && addedNode != null)
                                     {
@@ -290,8 +290,8 @@ namespace RENLAREL.OblaRo.Views
                             selectNode.BringIntoView(false);
                         }
                     }
-                    else if (parentObject.MediaType == EOCMediaTypes.eDesignation ||
-                             (parentObject.MediaType == EOCMediaTypes.eClip && !((CCxL3Record)parentObject.GetMediaRecord()).NoScene))
+                    else if (parentObject.MediaType == EOCMediaTypes.Designation ||
+                             (parentObject.MediaType == EOCMediaTypes.Clip && !((CCxL3Record)parentObject.GetMediaRecord()).NoScene))
                     {
                         if (parentObject.IL3Record != null)
                         {
@@ -306,14 +306,14 @@ namespace RENLAREL.OblaRo.Views
                             {
                                 if ((cxRecord = (CCxCaseRecord)addObject.GetMediaRecord()) != null)
                                 {
-                                    if (cxRecord.MediaType == EOCMediaTypes.eClip)
+                                    if (cxRecord.MediaType == EOCMediaTypes.Clip)
                                     {
                                         if (((CCxL3Record)cxRecord).NoScene && Find(parentNode, addObject.GetMediaRecord()) == null)
                                         {
                                             AddNode(parentNode, addObject.GetMediaRecord());
                                         }
                                     }
-                                    else if (cxRecord.MediaType != EOCMediaTypes.eDesignation && Find(parentNode, addObject.GetMediaRecord()) == null)
+                                    else if (cxRecord.MediaType != EOCMediaTypes.Designation && Find(parentNode, addObject.GetMediaRecord()) == null)
                                     {
                                         AddNode(parentNode, addObject.GetMediaRecord());
                                     }
@@ -327,7 +327,7 @@ namespace RENLAREL.OblaRo.Views
 
                         Refresh(parentNode);
 
-                        if (parentNode.MediaType != EOCMediaTypes.ePresentation)
+                        if (parentNode.MediaType != EOCMediaTypes.Presentation)
                         {
                             RefreshSceneNodes();
                         }
@@ -365,7 +365,7 @@ namespace RENLAREL.OblaRo.Views
             COCCaseTreeNode  deletedNode = null;
             COCCaseTreeNodes sceneNodes  = null;
 
-            if (deletedObject.MediaType == EOCMediaTypes.eLink)
+            if (deletedObject.MediaType == EOCMediaTypes.Link)
             {
                 if (deletedObject.IL4Record != null && deletedObject.IL3Record != null)
                 {
@@ -396,7 +396,7 @@ namespace RENLAREL.OblaRo.Views
                     }
                 }
             }
-            else if (deletedObject.MediaType != EOCMediaTypes.eNone)
+            else if (deletedObject.MediaType != EOCMediaTypes.Unknown)
             {
                 if ((deletedNode = GetNode(deletedObject, false)) != null)
                 {
@@ -413,7 +413,7 @@ namespace RENLAREL.OblaRo.Views
         /// <returns>True if successful.</returns>
         protected override bool SetText(COCCaseTreeNode caseNode, bool bChildren)
         {
-            if (caseNode.MediaLevel == EOCMediaLevels.eNone)
+            if (caseNode.MediaLevel == EOCMediaLevels.None)
             {
                 if (m_mediaGroups != null)
                 {
@@ -432,11 +432,11 @@ namespace RENLAREL.OblaRo.Views
         {
             if (m_dropDestination.eCommand != ECaseTreeDropCommands.None)
             {
-                return EOCTreeDropPositions.Before;
+                return EOCTreeDropPositions.OnNode;
             }
             else
             {
-                return EOCTreeDropPositions.Unknown;
+                return EOCTreeDropPositions.None;
             }
         }
 
@@ -460,7 +460,7 @@ namespace RENLAREL.OblaRo.Views
         /// </summary>
         protected override void AdjustDropNode(ref Point CursorPosition)
         {
-            if (m_eDragSourceType == COCBaseView.EDragSourceTypes.eTree)
+            if (m_eDragSourceType == COCBaseView.EDragSourceTypes.Source)
             {
                 if (m_dropDestination.node != null)
                 {
@@ -504,7 +504,7 @@ namespace RENLAREL.OblaRo.Views
             {
                 m_mediaGroups.SetL1TextMode(m_eL1TextMode);
 
-                if (L1Sorter != null && L1Sorter.SortOn == EOCTreeSortFields.RecordLabel)
+                if (L1Sorter != null && L1Sorter.SortOn == EOCTreeSortFields.Text)
                 {
                     this.Sort();
                 }
@@ -512,7 +512,7 @@ namespace RENLAREL.OblaRo.Views
 
             if (m_ctrlL1Editor != null)
             {
-                m_ctrlL1Editor.MaskEnabled = (this.L1TextMode == EOCTextModes.Index);
+                m_ctrlL1Editor.MaskEnabled = (this.L1TextMode == EOCTextModes.MediaId);
             }
         }
 
@@ -526,7 +526,7 @@ namespace RENLAREL.OblaRo.Views
             CCxL2Record           cxScene    = null;
             int                   iImageIndex = 0;
 
-            if (m_mediaGroups != null) treeGroup = m_mediaGroups.Find(EOCMediaTypes.ePresentation);
+            if (m_mediaGroups != null) treeGroup = m_mediaGroups.Find(EOCMediaTypes.Presentation);
             if (treeGroup == null) return;
 
             if (treeGroup.L1Nodes != null && treeGroup.L1Nodes.Count > 0)
@@ -539,7 +539,7 @@ namespace RENLAREL.OblaRo.Views
                         {
                             if ((cxScene = (CCxL2Record)treeChild.GetMediaRecord()) != null)
                             {
-                                if (cxScene.GetSource() != null && cxScene.GetSource().MediaType == EOCMediaTypes.eDesignation)                                
+                                if (cxScene.GetSource() != null && cxScene.GetSource().MediaType == EOCMediaTypes.Designation)                                
                                 {
                                     iImageIndex = GetImage1Index(treeChild);
                                     if(iImageIndex != (int)treeChild.Override.NodeAppearance.Image) 
@@ -570,18 +570,18 @@ namespace RENLAREL.OblaRo.Views
             {
                 if (m_dropDestination.node.ICxL2 != null)
                 {
-                    this.Reorder(m_dragSource.SourceObjects, m_dropDestination.node, (m_dropDestination.ePosition == EOCTreeDropPositions.After));
+                    this.Reorder(m_dragSource.SourceObjects, m_dropDestination.node, (m_dropDestination.ePosition == EOCTreeDropPositions.AboveNode));
                 }
                 return;
             }
 
-            if (m_dropDestination.node.MediaType == EOCMediaTypes.ePresentation)
+            if (m_dropDestination.node.MediaType == EOCMediaTypes.Presentation)
             {
                 this.Add(m_dropDestination.node, m_dragSource.SourceObjects, false, false);
             }
-            else if (m_dropDestination.node.MediaType == EOCMediaTypes.eScene)
+            else if (m_dropDestination.node.MediaType == EOCMediaTypes.Scene)
             {
-                if (m_dropDestination.ePosition == EOCTreeDropPositions.After)
+                if (m_dropDestination.ePosition == EOCTreeDropPositions.AboveNode)
                 {
                     this.Add(m_dropDestination.node, m_dragSource.SourceObjects, true, true);
                 }
@@ -597,20 +597,20 @@ namespace RENLAREL.OblaRo.Views
         /// </summary>
         public override void RefreshText()
         {
-            try { this.SetText(EOCMediaLevels.eL2Media); }
+            try { this.SetText(EOCMediaLevels.L2); }
             catch {}
 
-            try { this.SetText(EOCMediaLevels.eL3Media); }
+            try { this.SetText(EOCMediaLevels.L3); }
             catch {}
 
-            try { this.SetText(EOCMediaLevels.eL4Media); }
+            try { this.SetText(EOCMediaLevels.L4); }
             catch {}
 
             if (m_mediaGroups != null && m_mediaGroups.Count > 0)            
             {                
                 m_mediaGroups.SetL1TextMode(m_eL1TextMode);
                 
-                if (m_L1Sorter != null && m_L1Sorter.SortOn == EOCTreeSortFields.RecordLabel)
+                if (m_L1Sorter != null && m_L1Sorter.SortOn == EOCTreeSortFields.Text)
                 {
                     m_mediaGroups.Sort();
                 }
@@ -678,7 +678,7 @@ namespace RENLAREL.OblaRo.Views
                 case ECaseTreeCommands.DepoRunAfterDesignations:
                 {
                     bool bDepoRun = selectedNodes.OfType<COCCaseTreeNode>().
-                                     All(n => (n.MediaType == EOCMediaTypes.eScene && n.ICxL1.GetFlag(EOCMediaFlags.eIsDepoRun)));
+                                     All(n => (n.MediaType == EOCMediaTypes.Scene && n.ICxL1.GetFlag((long)EOCL1Flags.Playlist)));
                     return bDepoRun;
                 }
 
@@ -697,7 +697,7 @@ namespace RENLAREL.OblaRo.Views
                 case ECaseTreeCommands.PresentationAfterBarcodes:
                 {
                     bool bDepoRun = selectedNodes.OfType<COCCaseTreeNode>().
-                                     All(n => (n.MediaType == EOCMediaTypes.eScene && n.ICxL1.GetFlag(EOCMediaFlags.eIsDepoRun)));
+                                     All(n => (n.MediaType == EOCMediaTypes.Scene && n.ICxL1.GetFlag((long)EOCL1Flags.Playlist)));
                     if (bDepoRun) return false;
 
                     if (selectedNodes == null) 
@@ -712,7 +712,7 @@ namespace RENLAREL.OblaRo.Views
                     {
                         bVisible = false; 
                     }
-                    else if (selectedNodes[0].ICxL1.GetMediaType() != EOCMediaTypes.ePresentation)
+                    else if (selectedNodes[0].ICxL1.GetMediaType() != EOCMediaTypes.Presentation)
                     {
                         bVisible = false; 
                     }
@@ -733,14 +733,14 @@ namespace RENLAREL.OblaRo.Views
                     {
                         switch (selectedNodes[0].GetMediaType())
                         {
-                            case EOCMediaTypes.eDocument:
-                            case EOCMediaTypes.eAudioVisual:
-                            case EOCMediaTypes.ePage:
-                            case EOCMediaTypes.eNotebook:
+                            case EOCMediaTypes.Document:
+                            case EOCMediaTypes.AudioVisual:
+                            case EOCMediaTypes.Page:
+                            case EOCMediaTypes.Unknown:
                                 bVisible = false;
                                 break;
-                            case EOCMediaTypes.eSegment:
-                                bVisible = (selectedNodes[0].ICxL1.GetMediaType() != EOCMediaTypes.eAudioVisual);
+                            case EOCMediaTypes.Segment:
+                                bVisible = (selectedNodes[0].ICxL1.GetMediaType() != EOCMediaTypes.AudioVisual);
                                 break;                                       
                         }
                     }
@@ -761,7 +761,7 @@ namespace RENLAREL.OblaRo.Views
                 case ECaseTreeCommands.New:
                     if (selectedNodes == null || selectedNodes.Count == 0)
                     {
-                        bVisible = (this.L1Type == EOCMediaTypes.ePresentation);
+                        bVisible = (this.L1Type == EOCMediaTypes.Presentation);
                     }
                     else 
                     {
@@ -798,9 +798,9 @@ namespace RENLAREL.OblaRo.Views
 				{    
 					if (selectedNodes.Count != 1) return false;								
 					if (selectedNodes[0].ICxL1 == null) return false;
-                    if (selectedNodes[0].ICxL1.GetFlag(EOCMediaFlags.eIsDepoRun) == false) return false;                    
+                    if (selectedNodes[0].ICxL1.GetFlag((long)EOCL1Flags.Playlist) == false) return false;                    
                     if (selectedNodes[0].ICxL2 == null) return false;
-                    if (selectedNodes[0].MediaType != EOCMediaTypes.eScene) return false;
+                    if (selectedNodes[0].MediaType != EOCMediaTypes.Scene) return false;
 					if (selectedNodes[0].ICxNotebook != null) return false;                             
 					break;
 				}
@@ -812,7 +812,7 @@ namespace RENLAREL.OblaRo.Views
                 {    
                     if (selectedNodes.Count != 1) return false;								
                     if (selectedNodes[0].ICxL1== null) return false;	                    
-                    if (selectedNodes[0].MediaType != EOCMediaTypes.ePresentation) return false;                    							
+                    if (selectedNodes[0].MediaType != EOCMediaTypes.Presentation) return false;                    							
                     break;
                 }
 
@@ -820,7 +820,7 @@ namespace RENLAREL.OblaRo.Views
                 {    
                     if (selectedNodes.Count != 1) return false;								
                     if (selectedNodes[0].ICxL1== null) return false;	                    
-                    if (selectedNodes[0].MediaType != EOCMediaTypes.ePresentation) return false;
+                    if (selectedNodes[0].MediaType != EOCMediaTypes.Presentation) return false;
                     if (((CCxL1Record)selectedNodes[0].ICxL1).Playlist) return false;
                     break;
                 }
@@ -830,7 +830,7 @@ namespace RENLAREL.OblaRo.Views
                 {
                     if (selectedNodes.Count != 1) return false;
                     if (selectedNodes[0].ICxL2 == null) return false;
-                    if (selectedNodes[0].MediaType != EOCMediaTypes.eScene) return false;
+                    if (selectedNodes[0].MediaType != EOCMediaTypes.Scene) return false;
                     if (selectedNodes[0].ICxNotebook != null) return false;
                     if (((CCxL1Record)selectedNodes[0].ICxL1).Playlist) return false;
                     break;
@@ -844,9 +844,9 @@ namespace RENLAREL.OblaRo.Views
                 case ECaseTreeCommands.PresentationAfterBarcodes:
                 {    
                     if (selectedNodes.Count != 1) return false;
-                    if (selectedNodes[0].ICxL1.GetFlag(EOCMediaFlags.eIsDepoRun)) return false;
+                    if (selectedNodes[0].ICxL1.GetFlag((long)EOCL1Flags.Playlist)) return false;
                     if (selectedNodes[0].ICxL2 == null) return false;
-                    if (selectedNodes[0].MediaType != EOCMediaTypes.eScene) return false;
+                    if (selectedNodes[0].MediaType != EOCMediaTypes.Scene) return false;
                     if (selectedNodes[0].ICxNotebook != null) return false;
 					break;
 				}
@@ -895,7 +895,7 @@ namespace RENLAREL.OblaRo.Views
                 
                 foreach (COCCaseTreeNode n in treeNodes)
                 {
-                    if (n.MediaType != EOCMediaTypes.eNone && n.MediaType != EOCMediaTypes.eNotebook)
+                    if (n.MediaType != EOCMediaTypes.Unknown && n.MediaType != EOCMediaTypes.Unknown)
                     {
                         GetGroupCmdObjects(n, cmdObjects, false);
                     }
@@ -931,7 +931,7 @@ namespace RENLAREL.OblaRo.Views
                 
                 foreach (COCCaseTreeNode treeNode in treeNodes)
                 {
-                    if (treeNode.MediaType == EOCMediaTypes.eDocument || treeNode.MediaType == EOCMediaTypes.ePresentation)
+                    if (treeNode.MediaType == EOCMediaTypes.Document || treeNode.MediaType == EOCMediaTypes.Presentation)
                     {
                         cmdObjBuffer = new COCObjects();
 
@@ -979,7 +979,7 @@ namespace RENLAREL.OblaRo.Views
 
                 foreach (COCCaseTreeNode n in treeNodes)
                 {
-                    if (n.MediaType == EOCMediaTypes.ePresentation)
+                    if (n.MediaType == EOCMediaTypes.Presentation)
                     {
                         this.GetGroupCmdObjects(n, cmdObjects, false);
 
@@ -987,7 +987,7 @@ namespace RENLAREL.OblaRo.Views
                     }
                     else
                     {
-                        if (n.MediaType == EOCMediaTypes.eNotebook && eReportType == EOCReportTypes.Inventory)
+                        if (n.MediaType == EOCMediaTypes.Unknown && eReportType == EOCReportTypes.Unknown)
                         {
                             GetGroupCmdObjects(n, cmdObjects, false);
                             
@@ -1017,8 +1017,8 @@ namespace RENLAREL.OblaRo.Views
 
             if (treeNodes == null) return null;
             if (treeNodes.Count == 0) return null;
-            if (eFormat == EOCExportFormats.eNotebookCxAscii) return null;            
-            if (eFormat == EOCExportFormats.eNotebookCxXML)   return null;            
+            if (eFormat == EOCExportFormats.AsciiNotebook) return null;            
+            if (eFormat == EOCExportFormats.XMLNotebook)   return null;            
                                         
             if (treeNodes[0].ICxL1 != null)
             {
@@ -1032,10 +1032,10 @@ namespace RENLAREL.OblaRo.Views
                 {
                     switch (eFormat)
                     {   
-                        case EOCExportFormats.ePresentationCxAscii:
-                        case EOCExportFormats.ePresentationCxXML:
-                        case EOCExportFormats.eIndex:
-                            if (treeNode.MediaType == EOCMediaTypes.ePresentation)
+                        case EOCExportFormats.AsciiPresentation:
+                        case EOCExportFormats.XMLPresentation:
+                        case EOCExportFormats.ExhibitList:
+                            if (treeNode.MediaType == EOCMediaTypes.Presentation)
                             {
                                 GetGroupCmdObjects(treeNode, cmdObjects, bBreakOnFirst);                            
                             }
@@ -1104,7 +1104,7 @@ namespace RENLAREL.OblaRo.Views
 
             if (m_caseTree != null && m_caseTree.Nodes != null && m_caseDatabase != null)
             {    
-                if (eType == EOCMediaTypes.eNone)
+                if (eType == EOCMediaTypes.Unknown)
                 {                    
                     records = m_caseDatabase.CxL1Records;
                 }
@@ -1134,9 +1134,9 @@ namespace RENLAREL.OblaRo.Views
           
             foreach (CVMediaTreeGroup group in m_mediaGroups)
             {
-                if (eType == EOCMediaTypes.eNone || eType == group.MediaType)
+                if (eType == EOCMediaTypes.Unknown || eType == group.MediaType)
                 {                                                  
-                    if (eType != EOCMediaTypes.eNone && group.MediaType == eType)
+                    if (eType != EOCMediaTypes.Unknown && group.MediaType == eType)
                     {
                         group.Sort();	
                     }
@@ -1153,7 +1153,7 @@ namespace RENLAREL.OblaRo.Views
                         }
                     }
 
-                    if (eType != EOCMediaTypes.eNone && group.MediaType == eType)
+                    if (eType != EOCMediaTypes.Unknown && group.MediaType == eType)
                     {
                         break;
                     }                       
@@ -1208,7 +1208,7 @@ namespace RENLAREL.OblaRo.Views
 
             switch (caseNode.MediaLevel)
             {
-                case EOCMediaLevels.eL1Media:
+                case EOCMediaLevels.L1:
                 {
                     if ((mediaTypGroup = m_mediaGroups.Find(caseNode.MediaType)) != null)
                     {
@@ -1231,13 +1231,13 @@ namespace RENLAREL.OblaRo.Views
 
 					    Refresh(parentNode);
 					    				    
-                        if (parentNode.MediaType != EOCMediaTypes.ePresentation &&
-					        parentNode.MediaType != EOCMediaTypes.eLink)
+                        if (parentNode.MediaType != EOCMediaTypes.Presentation &&
+					        parentNode.MediaType != EOCMediaTypes.Link)
 					    {
 						    RefreshSceneNodes();
 					    }
                     
-				        if (parentNode.MediaLevel == EOCMediaLevels.eL2Media)
+				        if (parentNode.MediaLevel == EOCMediaLevels.L2)
 				        {
 					        if (parentNode.Nodes.Count == 0)
 					        {
@@ -1270,7 +1270,7 @@ namespace RENLAREL.OblaRo.Views
 
 			if (m_mediaGroups != null) 
 			{
-				mediaTypGroup = m_mediaGroups.Find(EOCMediaTypes.ePresentation);
+				mediaTypGroup = m_mediaGroups.Find(EOCMediaTypes.Presentation);
 			}
 
 			if (mediaTypGroup == null) return 0;
@@ -1307,7 +1307,7 @@ namespace RENLAREL.OblaRo.Views
 		{
 			CVMediaTreeGroup mediaTypGroup = null; 
 
-			if (m_mediaGroups != null) mediaTypGroup = m_mediaGroups.Find(EOCMediaTypes.ePresentation);
+			if (m_mediaGroups != null) mediaTypGroup = m_mediaGroups.Find(EOCMediaTypes.Presentation);
 			if (mediaTypGroup == null) return;
 
 			if (mediaTypGroup.L1Nodes != null && mediaTypGroup.L1Nodes.Count > 0)
@@ -1380,8 +1380,8 @@ namespace RENLAREL.OblaRo.Views
 
             switch (O.MediaType)
             {
-                case EOCMediaTypes.eClip:
-                case EOCMediaTypes.eDesignation:
+                case EOCMediaTypes.Clip:
+                case EOCMediaTypes.Designation:
                     if ((level2Rec = base.Database.GetSceneFromSource((CCxCaseRecord)O.GetMediaRecord())) != null)
                     {
                         level1Record = level2Rec.CxL1;
@@ -1389,7 +1389,7 @@ namespace RENLAREL.OblaRo.Views
                     }
                     break;
 
-                case EOCMediaTypes.eLink:
+                case EOCMediaTypes.Link:
                     if ((level2Rec = base.Database.GetSceneFromLink((CCxL4Record)O.GetMediaRecord())) != null)
                     {
                         level1Record = level2Rec.CxL1;
@@ -1653,7 +1653,7 @@ namespace RENLAREL.OblaRo.Views
 			m_caseTree.BeginUpdate();
             Cursor.Current = Cursors.WaitCursor;
 
-            if (this.L1Type == EOCMediaTypes.eNone)
+            if (this.L1Type == EOCMediaTypes.Unknown)
             {	
 			    this.Add(m_mediaTypes);
             }
@@ -1672,15 +1672,15 @@ namespace RENLAREL.OblaRo.Views
             {                            
                 foreach (CCxL1Record cxL1Record in cxL1Records)
                 {                    
-                    if (this.L1Type == EOCMediaTypes.eNone || this.L1Type == cxL1Record.MediaType)
+                    if (this.L1Type == EOCMediaTypes.Unknown || this.L1Type == cxL1Record.MediaType)
                     {
-                        if (this.L1Type == EOCMediaTypes.ePresentation)
+                        if (this.L1Type == EOCMediaTypes.Presentation)
                         {
-                            if (this.PresentationType == EOCPresentationTypes.PlayList)
+                            if (this.PresentationType == EOCPresentationTypes.DepoRun)
                             {
                                 if (!cxL1Record.Playlist) continue;
                             }
-                            else if (this.PresentationType == EOCPresentationTypes.Documents)
+                            else if (this.PresentationType == EOCPresentationTypes.MixedMedia)
                             {
                                 if (cxL1Record.Playlist) continue;
                             }
@@ -1704,7 +1704,7 @@ namespace RENLAREL.OblaRo.Views
 
             this.m_mediaGroups.Load();
 			            
-            this.SortL1Records(EOCMediaTypes.eNone);
+            this.SortL1Records(EOCMediaTypes.Unknown);
 			
 			m_caseTree.EndUpdate();
             Cursor.Current = Cursors.Default;
@@ -1766,7 +1766,7 @@ namespace RENLAREL.OblaRo.Views
 			*/
 			if ((toolbar = this.GetToolbar(ULTRA_KEY_MEDIA_TOOLBAR)) != null)
 			{
-				toolbar.Visible = (this.L1Type == EOCMediaTypes.eNone && m_bUltraBarsVisible);
+				toolbar.Visible = (this.L1Type == EOCMediaTypes.Unknown && m_bUltraBarsVisible);
 			}
 
 			m_ctrlStatusBar.Visible = m_bUltraBarsVisible;
@@ -1880,15 +1880,15 @@ namespace RENLAREL.OblaRo.Views
             {
                 switch (cxCaseRecord.MediaType)
                 {
-                    case EOCMediaTypes.eClip:
-                    case EOCMediaTypes.eDesignation:
+                    case EOCMediaTypes.Clip:
+                    case EOCMediaTypes.Designation:
                         if ((L2Record = base.Database.GetSceneFromSource(cxCaseRecord)) != null)
                         {
                             L1Record = L2Record.CxL1;                            
                         }
                         break;
 
-                    case EOCMediaTypes.eLink:
+                    case EOCMediaTypes.Link:
                         if ((L2Record = base.Database.GetSceneFromLink((CCxL4Record)cxCaseRecord)) != null)
                         {
                             L1Record = L2Record.CxL1;

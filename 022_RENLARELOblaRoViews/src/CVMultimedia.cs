@@ -117,9 +117,9 @@ namespace RENLAREL.OblaRo.Views
            }
 
            if (bCounterClockwise)
-              COcxViewer.GetKeys(EOcxViewerCommands.RotateBack, ref keyIncr, ref keyDecr);
+              COcxViewer.GetKeys(EOcxViewerCommands.RotateCCW, ref keyIncr, ref keyDecr);
            else
-              COcxViewer.GetKeys(EOcxViewerCommands.RotateNext, ref keyIncr, ref keyDecr);
+              COcxViewer.GetKeys(EOcxViewerCommands.RotateCW, ref keyIncr, ref keyDecr);
 
            if (m_ctrlViewer != null && m_ctrlViewer.IsDisposed == false)
               m_ctrlViewer.OnKeyDown(keyIncr, keyDecr);
@@ -159,9 +159,9 @@ namespace RENLAREL.OblaRo.Views
            {
               m_ctrlViewer.SysEventTrigger.MouseDblClickEvent += new MouseEventHandler(this.OnMouseDblClick);
               m_ctrlViewer.OcxViewerEvent += new OcxViewerEventHandler(OnOcxViewerEvent);
-              m_ctrlViewer.SetOcxViewerSettings(m_ocxViewerSettings);
+              m_ctrlViewer.OcxViewerSettings = m_ocxViewerSettings;
 
-              bStatus = m_ctrlViewer.Initialize();
+              bStatus = m_ctrlViewer.AxInitialize();
            }
 
            return bStatus;
@@ -174,7 +174,7 @@ namespace RENLAREL.OblaRo.Views
            xmlSettings.Write(SETTING_KEY_USE_STYLE_COLORS, m_bUseStyleColors);
 
            if (m_ctrlViewer != null)
-              m_ctrlViewer.Terminate();
+              m_ctrlViewer.AxTerminate();
 
            base.Terminate(xmlSettings);
        }
@@ -267,7 +267,7 @@ namespace RENLAREL.OblaRo.Views
                  ocObject = new COCObject(m_cxLink);
                  ocObject.ParentObject = new COCObject(m_cxScene);
 
-                 Activate(ocObject, EOCAppViews.MultimediaViewer, -1);
+                 Activate(ocObject, EOCAppViews.MediaViewer, -1);
               }
               else
               {
@@ -277,7 +277,7 @@ namespace RENLAREL.OblaRo.Views
 
            if (m_cxL3Record != null && object.ReferenceEquals(m_cxL3Record, updatedObject.GetMediaRecord()))
            {
-              if (m_cxL3Record.MediaType == EOCMediaTypes.CxTreatment && updatedObject.Reload == true)
+              if (m_cxL3Record.MediaType == EOCMediaTypes.Treatment && updatedObject.Reload == true)
               {
                  if (PaneVisible == true)
                     View();
@@ -323,15 +323,15 @@ namespace RENLAREL.OblaRo.Views
 
            switch (eAccelerator)
            {
-           case EOCAccelerators.OblaRoLive:
+           case EOCAccelerators.SendToLive:
               eCommand = EMediaViewerCommands.OblaRoLive;
               break;
 
-           case EOCAccelerators.LiveNotebook:
+           case EOCAccelerators.AddToLiveNotebook:
               eCommand = EMediaViewerCommands.AddToLiveNotebook;
               break;
 
-           case EOCAccelerators.OpenScene:
+           case EOCAccelerators.AddToActivePresentation:
               eCommand = EMediaViewerCommands.AddToActivePresentation;
               break;
 
@@ -367,7 +367,7 @@ namespace RENLAREL.OblaRo.Views
                     {
                         if (O.GetMediaRecord() != null)
                         {
-                            if (O.GetMediaRecord().GetMediaType() == EOCMediaTypes.CxCase)
+                            if (O.GetMediaRecord().GetMediaType() == EOCMediaTypes.Document)
                             {
                                 cxL1Record = (CCxL1Record)O.GetMediaRecord();
                                 if (cxL1Record.CxL2Records.Count == 0)
@@ -387,14 +387,14 @@ namespace RENLAREL.OblaRo.Views
                                 }
 
                                 // So we will reload when user clicks on the viewer tab...
-                                O.State = EOCObjectStates.Changed;
+                                O.State = EOCObjectStates.Processed;
                             }
-                            else if (O.GetMediaRecord().GetMediaType() == EOCMediaTypes.CxPages)
+                            else if (O.GetMediaRecord().GetMediaType() == EOCMediaTypes.Page)
                             {
                                 if (Scrub((CCxL2Record)O.GetMediaRecord(), lActions) == true)
                                 {
                                     // So we will reload when user clicks on the viewer tab...
-                                    O.State = EOCObjectStates.Changed;
+                                    O.State = EOCObjectStates.Processed;
                                  }
                             }
                         }
@@ -486,10 +486,10 @@ namespace RENLAREL.OblaRo.Views
            this.m_ctrlViewer.ChildViewId = -1;
            this.m_ctrlViewer.EnableToolbar = true;
            this.m_ctrlViewer.Location = new System.Drawing.Point(21, 14);
-           this.m_ctrlViewer.LockVideoRange = true;
+           this.m_ctrlViewer.LockRange = true;
            this.m_ctrlViewer.Name = "m_ctrlViewer";
            cOcxViewerSettings1.CroppedZoom = false;
-           cOcxViewerSettings1.ScreenMode = RENLAREL.OblaRo.OCX.EOcxViewerScreenModes.NoLock;
+           cOcxViewerSettings1.ScreenMode = RENLAREL.OblaRo.OCX.EOcxViewerScreenModes.None;
            cOcxViewerSettings1.StandardScreenRatio = 1.3333333333333333D;
            cOcxViewerSettings1.WideScreenRatio = 1.7777777777777777D;
            this.m_ctrlViewer.OcxViewerSettings = cOcxViewerSettings1;
@@ -669,7 +669,7 @@ namespace RENLAREL.OblaRo.Views
               ocParameters = new COCCommandParameters();
               ocParameters.Add(EOCCommandParameters.Activate, true);
 
-              FireCommand(EOCCommands.BrowseLiveNotes, new COCObject(cxRecord), ocParameters);
+              FireCommand(EOCCommands.Open, new COCObject(cxRecord), ocParameters);
            }
        }
        private void OnCmdAddToLiveNotebook()
@@ -683,7 +683,7 @@ namespace RENLAREL.OblaRo.Views
 
            if (cxRecord != null)
            {
-              FireCommand(EOCCommands.AddLiveNote, new COCObject(cxRecord));
+              FireCommand(EOCCommands.AddToLiveNotebook, new COCObject(cxRecord));
            }
        }
        private void OnCmdAddToActivePresentation()
@@ -697,7 +697,7 @@ namespace RENLAREL.OblaRo.Views
 
            if (cxRecord != null)
            {
-              FireCommand(EOCCommands.AddActiveScene, new COCObject(cxRecord));
+              FireCommand(EOCCommands.AddToActivePresentation, new COCObject(cxRecord));
            }
        }
        private void OnCmdScreenLockMode(EOcxViewerScreenModes eMode)
@@ -740,15 +740,15 @@ namespace RENLAREL.OblaRo.Views
                  break;
 
               case EMediaViewerCommands.LockNone:
-                 OnCmdScreenLockMode(EOcxViewerScreenModes.NoLock);
+                 OnCmdScreenLockMode(EOcxViewerScreenModes.None);
                  break;
 
               case EMediaViewerCommands.LockStandard:
-                 OnCmdScreenLockMode(EOcxViewerScreenModes.LockStandard);
+                 OnCmdScreenLockMode(EOcxViewerScreenModes.Standard);
                  break;
 
               case EMediaViewerCommands.LockWide:
-                 OnCmdScreenLockMode(EOcxViewerScreenModes.LockWide);
+                 OnCmdScreenLockMode(EOcxViewerScreenModes.Wide);
                  break;
               }
            }
@@ -762,7 +762,7 @@ namespace RENLAREL.OblaRo.Views
            if (m_ocxViewerSettings != null)
               return m_ocxViewerSettings.ScreenMode;
            else
-              return EOcxViewerScreenModes.NoLock;
+              return EOcxViewerScreenModes.None;
        }
        private void SetScreenMode(EOcxViewerScreenModes eMode)
        {
@@ -783,9 +783,9 @@ namespace RENLAREL.OblaRo.Views
            {
               if (lActions > 0 && cxPage != null)
               {
-                 if (cxPage.MediaType == EOCMediaTypes.CxPages)
+                 if (cxPage.MediaType == EOCMediaTypes.Page)
                  {
-                    if (Activate(new COCObject(cxPage), EOCAppViews.MultimediaProcessor, -1))
+                    if (Activate(new COCObject(cxPage), EOCAppViews.MediaViewer, -1))
                     {
                        bStatus = m_ctrlViewer.Scrub(lActions);
                     }
@@ -813,7 +813,7 @@ namespace RENLAREL.OblaRo.Views
            {
               if (m_cxNext == null && m_cxL1Record != null && m_cxL2Record == null)
               {
-                 if (m_cxL1Record.MediaType == EOCMediaTypes.CxCase || m_cxL1Record.MediaType == EOCMediaTypes.CxAvClip)
+                 if (m_cxL1Record.MediaType == EOCMediaTypes.Document || m_cxL1Record.MediaType == EOCMediaTypes.AudioVisual)
                  {
                     if (m_cxL1Record.CxL2Records.Count == 0)
                         m_cxL1Record.Fill();
@@ -848,7 +848,7 @@ namespace RENLAREL.OblaRo.Views
                  }
                  else if (m_cxL1Record != null && m_cxL2Record == null)
                  {
-                    if (m_cxL1Record.MediaType == EOCMediaTypes.CxCase || m_cxL1Record.MediaType == EOCMediaTypes.CxAvClip)
+                    if (m_cxL1Record.MediaType == EOCMediaTypes.Document || m_cxL1Record.MediaType == EOCMediaTypes.AudioVisual)
                        bEnable = (m_cxL1Record.ChildCount > 1 ? true : false);
                  }
 
@@ -871,9 +871,9 @@ namespace RENLAREL.OblaRo.Views
            if (cxRecord != null)
            {
               ocParameters = new COCCommandParameters();
-              ocParameters.Add(EOCCommandParameters.UpdateObservers, true);
+              ocParameters.Add(EOCCommandParameters.SetCurSel, true);
 
-              FireAsyncCommand(EOCCommands.MultimediaViewer, new COCObject(cxRecord), ocParameters);
+              FireAsyncCommand(EOCCommands.Activate, new COCObject(cxRecord), ocParameters);
            }
            else if (bSilent == false)
            {
@@ -887,7 +887,7 @@ namespace RENLAREL.OblaRo.Views
            try
            {
               // If it's an audio/visual clip we can edit...
-              if (m_cxScene == null && m_cxL1Record != null && m_cxL1Record.MediaType == EOCMediaTypes.CxAvClip)
+              if (m_cxScene == null && m_cxL1Record != null && m_cxL1Record.MediaType == EOCMediaTypes.AudioVisual)
                  bVisible = true;
 
               if (m_ctrlClipEditor != null && m_ctrlClipEditor.Visible != bVisible)
@@ -905,7 +905,7 @@ namespace RENLAREL.OblaRo.Views
 
            try
            {
-              if (m_cxScene == null && m_cxL1Record != null && m_cxL1Record.MediaType == EOCMediaTypes.CxAvClip)
+              if (m_cxScene == null && m_cxL1Record != null && m_cxL1Record.MediaType == EOCMediaTypes.AudioVisual)
               {
                  if ((cxL2Record = m_cxL2Record) == null)
                  {
@@ -939,7 +939,7 @@ namespace RENLAREL.OblaRo.Views
                        m_ctrlClipEditor.SetClipExtents(cxL2Record.Start, cxL2Record.Stop);
 
                     // And the current position
-                    m_ctrlClipEditor.CurrentPosition = m_ctrlViewer.Position;
+                    m_ctrlClipEditor.CurrentPosition = m_ctrlViewer.OcxPosition;
                  }
               }
               else
@@ -955,7 +955,7 @@ namespace RENLAREL.OblaRo.Views
 
            if (m_cxL1Record == null || m_cxL2Record == null)
               strWarning = "Unable to locate the audio-visual segment for the new clip.";
-           else if (m_cxL1Record.MediaType != EOCMediaTypes.CxAvClip)
+           else if (m_cxL1Record.MediaType != EOCMediaTypes.AudioVisual)
               strWarning = "Only audio-visual clips can be created here.";
            else if (m_cxScene != null)
               strWarning = "Unable to add presentation scenes from this view.";
@@ -974,7 +974,7 @@ namespace RENLAREL.OblaRo.Views
 
            if (m_cxL1Record == null || m_cxL2Record == null || m_cxL3Record == null)
               strWarning = "Unable to locate the clip record to be updated.";
-           else if (m_cxL1Record.MediaType != EOCMediaTypes.CxAvClip)
+           else if (m_cxL1Record.MediaType != EOCMediaTypes.AudioVisual)
               strWarning = "Only audio-visual clips can be updated here.";
            else if (m_cxScene != null)
               strWarning = "Video editor view should be used to tune presentation clips";
@@ -1015,12 +1015,12 @@ namespace RENLAREL.OblaRo.Views
               if (bActivate == true)
               {
                  ocParameters = new COCCommandParameters();
-                 ocParameters.Add(new COCCommandParameter(EOCCommandParameters.SetAsCurrentObject, true));
+                 ocParameters.Add(new COCCommandParameter(EOCCommandParameters.Activate, true));
               }
 
-              FireCommand(EOCCommands.ProcessMedia, ocClip, ocParameters);
+              FireCommand(EOCCommands.Add, ocClip, ocParameters);
 
-              if (ocSource.GetMediaRecord() != null && ocSource.MediaType == EOCMediaTypes.CxAvDocument)
+              if (ocSource.GetMediaRecord() != null && ocSource.MediaType == EOCMediaTypes.Clip)
                  cxL3Record = (CCxL3Record)ocSource.GetMediaRecord();
            }
            catch (Exception E)
@@ -1042,7 +1042,7 @@ namespace RENLAREL.OblaRo.Views
 
               ocObject = new COCObject(cxClip);
 
-              bStatus = FireCommand(EOCCommands.ReprocessMedia, ocObject);
+              bStatus = FireCommand(EOCCommands.Update, ocObject);
            }
            catch (Exception E)
            {
@@ -1068,15 +1068,15 @@ namespace RENLAREL.OblaRo.Views
                         strText = m_cxScene.GetText();
                     else if (m_cxL3Record != null)
                     {
-                        if (m_cxL3Record.MediaType == EOCMediaTypes.CxAvDocument && m_cxL3Record.NoScene)
-                            strText = m_cxL3Record.GetText(EOCTextModes.BarcodeAuthority);
+                        if (m_cxL3Record.MediaType == EOCMediaTypes.Clip && m_cxL3Record.NoScene)
+                            strText = m_cxL3Record.GetText(EOCTextModes.Barcode);
                         else
-                            strText = m_cxL3Record.GetText(EOCTextModes.BarcodeOnly);
+                            strText = m_cxL3Record.GetText(EOCTextModes.Barcode);
                     }
                     else if (m_cxL2Record != null)
-                        strText = m_cxL2Record.GetText(EOCTextModes.BarcodeOnly);
+                        strText = m_cxL2Record.GetText(EOCTextModes.Barcode);
                     else
-                        strText = m_cxL1Record.GetText(EOCTextModes.BarcodeOnly);
+                        strText = m_cxL1Record.GetText(EOCTextModes.Barcode);
 
                  }
 
@@ -1131,7 +1131,7 @@ namespace RENLAREL.OblaRo.Views
            if (cxL4Record != null)
            {
               cxLink = cxL4Record;
-              if (O.ParentObject.MediaType == EOCMediaTypes.CxScene)
+              if (O.ParentObject.MediaType == EOCMediaTypes.Scene)
                  cxScene = (CCxL2Record)O.ParentObject.GetMediaRecord();
 
               if (cxL4Record.GetSource() != null)
@@ -1193,7 +1193,7 @@ namespace RENLAREL.OblaRo.Views
                       cxNext = cxLink.CxL3.GetCxChildren()[iIndex + 1];
               }
            }
-           else if (cxL1Record != null && cxL1Record.MediaType == EOCMediaTypes.CxPresentation)
+           else if (cxL1Record != null && cxL1Record.MediaType == EOCMediaTypes.Presentation)
            {
               if (cxL2Record == null)
               {
@@ -1262,7 +1262,7 @@ namespace RENLAREL.OblaRo.Views
            {
               if (cxL2Record != null && cxL3Record != null)
               {
-                 if (cxL2Record.MediaType == EOCMediaTypes.CxAv && cxL3Record.MediaType == EOCMediaTypes.CxAvDocument)
+                 if (cxL2Record.MediaType == EOCMediaTypes.Segment && cxL3Record.MediaType == EOCMediaTypes.Clip)
                  {
                     CCxCaseRecords      aDocuments = new CCxCaseRecords();
 
@@ -1383,9 +1383,9 @@ namespace RENLAREL.OblaRo.Views
 
            if (m_cxL3Record != null)
            {
-              if (m_cxL3Record.MediaType == EOCMediaTypes.CxAvDocument || m_cxL3Record.MediaType == EOCMediaTypes.CxImgDocument)
+              if (m_cxL3Record.MediaType == EOCMediaTypes.Clip || m_cxL3Record.MediaType == EOCMediaTypes.Designation)
               {
-                 eViewMediaType = EOCMediaTypes.CxAv;
+                 eViewMediaType = EOCMediaTypes.Segment;
                  strFileSpec = m_caseDatabase.GetFileSpec(m_cxL3Record.CxL2);
 
                  if (m_cxL3Record.GetCxLimit() != null)
@@ -1409,7 +1409,7 @@ namespace RENLAREL.OblaRo.Views
               eViewMediaType = m_cxL2Record.MediaType;;
               strFileSpec = m_caseDatabase.GetFileSpec(m_cxL2Record);
 
-              if (m_cxL2Record.MediaType == EOCMediaTypes.CxAv)
+              if (m_cxL2Record.MediaType == EOCMediaTypes.Segment)
               {
                  if (m_cxL2Record.GetCxLimit() != null)
                  {
@@ -1417,7 +1417,7 @@ namespace RENLAREL.OblaRo.Views
                     dViewerMarkOut = m_cxL2Record.GetCxLimit().Stop;
                  }
               }
-              else if (m_cxL2Record.MediaType == EOCMediaTypes.CxScene)
+              else if (m_cxL2Record.MediaType == EOCMediaTypes.Scene)
               {
                  eViewMediaType = m_cxL2Record.SourceType;
               }
@@ -1436,7 +1436,7 @@ namespace RENLAREL.OblaRo.Views
            {
               SetStatusText();
 
-              if (m_cxL1Record.MediaType == EOCMediaTypes.CxMarker && m_cxL3Record == null)
+              if (m_cxL1Record.MediaType == EOCMediaTypes.Deposition && m_cxL3Record == null)
               {
                  return Unload();
               }
@@ -1453,7 +1453,7 @@ namespace RENLAREL.OblaRo.Views
 
            if (File.Exists(strFileSpec) == false)
            {
-              if (eViewMediaType == EOCMediaTypes.CxAv)
+              if (eViewMediaType == EOCMediaTypes.Segment)
               {
                  m_ctrlViewer.EnableToolbar = false;
               }
@@ -1482,11 +1482,11 @@ namespace RENLAREL.OblaRo.Views
 
            switch (eViewMediaType)
            {
-           case EOCMediaTypes.CxPages:
-           case EOCMediaTypes.CxTreatment:
-           case EOCMediaTypes.CxCase:
+           case EOCMediaTypes.Page:
+           case EOCMediaTypes.Treatment:
+           case EOCMediaTypes.Document:
               m_ctrlViewer.TreatmentSourceFile = strTreatmentSource;
-              if (m_ctrlViewer.View(strFileSpec, !m_bCompositeMedia))
+              if (m_ctrlViewer.View(strFileSpec, !m_bCompositeMedia ? 1 : 0))
               {
                  m_ctrlViewer.ProcessRequest(new COcxViewerReqArgs(EOcxViewerActions.ShowToolbarScrubber));
                  bStatus = true;
@@ -1498,9 +1498,9 @@ namespace RENLAREL.OblaRo.Views
               m_ctrlClipEditor.Unload();
               break;
 
-           case EOCMediaTypes.CxAv:
-           case EOCMediaTypes.CxAvClip:
-           case EOCMediaTypes.CxMarker:
+           case EOCMediaTypes.Segment:
+           case EOCMediaTypes.AudioVisual:
+           case EOCMediaTypes.Deposition:
               if (bIsUnsynchedDesignation == true)
               {
                  bStatus = true;
@@ -1531,7 +1531,7 @@ namespace RENLAREL.OblaRo.Views
        {
            switch (Args.Event)
            {
-           case EOcxViewerEvents.RequestAction:
+           case EOcxViewerEvents.Action:
               switch (Args.Action)
               {
               case EOcxViewerActions.SaveTreatment:
@@ -1542,16 +1542,16 @@ namespace RENLAREL.OblaRo.Views
                  OnOcxUpdateTreatment(Args);
                  break;
 
-              case EOcxViewerActions.SaveAVClip:
+              case EOcxViewerActions.SaveClip:
                  OnOcxSaveClip(Args);
                  break;
 
-              case EOcxViewerActions.UpdateAVClip:
+              case EOcxViewerActions.UpdateClip:
                  OnOcxUpdateClip(Args);
                  break;
 
-              case EOcxViewerActions.RotateBack:
-              case EOcxViewerActions.RotateNext:
+              case EOcxViewerActions.RotateImage:
+              case EOcxViewerActions.ScrubImage:
                  OnOcxModifiedImage(Args);
                  break;
 
@@ -1576,25 +1576,25 @@ namespace RENLAREL.OblaRo.Views
                  OnOcxQueryUpdateTreatmentEnabled(Args);
                  break;
 
-              case EOcxViewerActions.RotateBack:
+              case EOcxViewerActions.RotateImage:
                  OnOcxQueryRotateImage(Args);
                  break;
 
-              case EOcxViewerActions.SaveAVClip:
+              case EOcxViewerActions.SaveClip:
                  Args.QueryResult = CheckSaveClipEnabled(false);
                  break;
 
-              case EOcxViewerActions.UpdateAVClip:
+              case EOcxViewerActions.UpdateClip:
                  Args.QueryResult = CheckUpdateClipEnabled(false);
                  break;
               }
               break;
 
-           case EOcxViewerEvents.QueryActionActive:
+           case EOcxViewerEvents.QueryActionAvailable:
               switch (Args.Action)
               {
-              case EOcxViewerActions.SaveAVClip:
-              case EOcxViewerActions.UpdateAVClip:
+              case EOcxViewerActions.SaveClip:
+              case EOcxViewerActions.UpdateClip:
                  if (m_ctrlClipEditor != null && m_ctrlClipEditor.Visible == true)
                     Args.QueryResult = true;
                  else
@@ -1607,22 +1607,22 @@ namespace RENLAREL.OblaRo.Views
               User.PostMessage(Handle, 33, 0, 0);
               break;
 
-           case EOcxViewerEvents.OblaRoLive:
+           case EOcxViewerEvents.SendToLive:
               if (GetCommandEnabled(EMediaViewerCommands.OblaRoLive) == true)
               {
                  OnCmdOblaRoLive();
               }
               break;
 
-           case EOcxViewerEvents.RequestCompleted:
+           case EOcxViewerEvents.ModifiedOcxSettings:
               if (m_ctrlViewer != null)
                  m_ctrlViewer.OnAfterSetViewerSettings(false);
               break;
 
-           case EOcxViewerEvents.ModelessUpdate:
+           case EOcxViewerEvents.PositionChange:
               if (m_ctrlClipEditor.Visible == true)
               {
-                 m_ctrlClipEditor.CurrentPosition = m_ctrlViewer.Position;
+                 m_ctrlClipEditor.CurrentPosition = m_ctrlViewer.OcxPosition;
               }
               break;
 
@@ -1642,39 +1642,39 @@ namespace RENLAREL.OblaRo.Views
            {
               switch (e.Event)
               {
-              case EOCWaveformEvents.MarkerDoubleClick:
+              case EOCWaveformEvents.EndMarkerDrag:
                  switch (e.Marker)
                  {
                   // Scene Marker: Seek
-                 case EOCWaveformMarkers.ClipWindow:
+                 case EOCWaveformMarkers.CurrentPosition:
                     m_ctrlViewer.Cue(e.Position);
                     break;
 
-                 case EOCWaveformMarkers.ClipIn:
+                 case EOCWaveformMarkers.StartPosition:
                     // Do nothing -- We assume double-click is always associated with mouse-up
                     break;
 
-                 case EOCWaveformMarkers.ClipOut:
+                 case EOCWaveformMarkers.StopPosition:
                     // Do nothing -- We assume double-click is always associated with mouse-up
                     break;
                  }
                  break;
 
-              case EOCWaveformEvents.MarkerLeftClick:
+              case EOCWaveformEvents.BeginMarkerDrag:
                  switch (e.Marker)
                  {
                   // Scene Marker: Seek
-                 case EOCWaveformMarkers.ClipWindow:
+                 case EOCWaveformMarkers.CurrentPosition:
                     m_ctrlViewer.Cue(e.Position);
                     break;
 
-                 case EOCWaveformMarkers.ClipIn:
+                 case EOCWaveformMarkers.StartPosition:
                     // Do nothing -- we are using left-click instead of double-click to avoid the
                     // video going into fast forward mode, as it does when it's playing and a double-click is received for a
                     // scene marker.
                     break;
 
-                 case EOCWaveformMarkers.ClipOut:
+                 case EOCWaveformMarkers.StopPosition:
                     // Do nothing -- Click is always pared with up...
                     break;
                  }
@@ -1697,17 +1697,17 @@ namespace RENLAREL.OblaRo.Views
 
            switch (m_cxL1Record.MediaType)
            {
-           case EOCMediaTypes.CxAvClip:
-           case EOCMediaTypes.CxMarker:
-              switch (m_ctrlViewer.State)
+           case EOCMediaTypes.AudioVisual:
+           case EOCMediaTypes.Deposition:
+              switch (m_ctrlViewer.OcxState)
               {
-              case EOcxViewerStates.Play:
+              case EOcxViewerStates.Playing:
                  m_ctrlViewer.Pause();
                  break;
 
-              case EOcxViewerStates.Cued:
-              case EOcxViewerStates.Freeze:
-              case EOcxViewerStates.Pause:
+              case EOcxViewerStates.Loaded:
+              case EOcxViewerStates.Stopped:
+              case EOcxViewerStates.Paused:
                  m_ctrlViewer.Resume();
                  break;
               }
@@ -1739,9 +1739,9 @@ namespace RENLAREL.OblaRo.Views
            ocObject.IL2Record = m_cxL2Record;
 
            ocParameters = new COCCommandParameters();
-           ocParameters.Add(EOCCommandParameters.SetAsCurrentObject, true);
+           ocParameters.Add(EOCCommandParameters.Activate, true);
 
-           FireCommand(EOCCommands.ProcessMedia, ocObject, ocParameters);
+           FireCommand(EOCCommands.Add, ocObject, ocParameters);
 
            // The server copied the file...delete the source file
            try
@@ -1762,15 +1762,15 @@ namespace RENLAREL.OblaRo.Views
            ocObject.IL2Record = m_cxL2Record;
            ocObject.IL3Record = m_cxL3Record;
 
-           FireCommand(EOCCommands.ReprocessMedia, ocObject);
+           FireCommand(EOCCommands.Update, ocObject);
        }
        private void OnOcxModifiedImage(COcxViewerEventArgs Args)
        {
            if (m_cxL1Record != null && m_cxL2Record == null && m_cxL1Record.Fill() && m_cxL1Record.CxL2Records != null && m_cxL1Record.CxL2Records.Count > 0)
               m_cxL2Record = m_cxL1Record.CxL2Records[0];
 
-           if (m_cxL2Record != null && m_cxL2Record.MediaType == EOCMediaTypes.CxPages)
-              FireCommand(EOCCommands.ReprocessMedia, new COCObject(m_cxL2Record));
+           if (m_cxL2Record != null && m_cxL2Record.MediaType == EOCMediaTypes.Page)
+              FireCommand(EOCCommands.Update, new COCObject(m_cxL2Record));
        }
        private void OnOcxQueryUpdateTreatmentEnabled(COcxViewerEventArgs Args)
        {
@@ -1779,7 +1779,7 @@ namespace RENLAREL.OblaRo.Views
               MessageBox.Show("Unable to locate the treatment record to perform the update.", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
               Args.QueryResult = false;
            }
-           else if (Args.CalloutCount > 0 && GetScreenMode() == EOcxViewerScreenModes.NoLock && MessageBox.Show("When you create callouts you should be using a fixed screen ratio.\n\nDo you want to continue?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+           else if (Args.CalloutCount > 0 && GetScreenMode() == EOcxViewerScreenModes.None && MessageBox.Show("When you create callouts you should be using a fixed screen ratio.\n\nDo you want to continue?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
            {
               Args.QueryResult = false;
            }
@@ -1793,12 +1793,12 @@ namespace RENLAREL.OblaRo.Views
            if (m_cxL1Record != null && m_cxL2Record == null && m_cxL1Record.Fill() && m_cxL1Record.CxL2Records != null && m_cxL1Record.CxL2Records.Count > 0)
               m_cxL2Record = m_cxL1Record.CxL2Records[0];
 
-           if (m_cxL2Record == null || m_cxL2Record.MediaType != EOCMediaTypes.CxPages)
+           if (m_cxL2Record == null || m_cxL2Record.MediaType != EOCMediaTypes.Page)
            {
               MessageBox.Show("Unable to locate the page record this treatment belongs to.", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
               Args.QueryResult = false;
            }
-           else if (Args.CalloutCount > 0 && m_ocxViewerSettings.ScreenMode == EOcxViewerScreenModes.NoLock && MessageBox.Show("When the treatment includes callouts you should use a fixed screen layout.\n\nDo you want to continue?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+           else if (Args.CalloutCount > 0 && m_ocxViewerSettings.ScreenMode == EOcxViewerScreenModes.None && MessageBox.Show("When the treatment includes callouts you should use a fixed screen layout.\n\nDo you want to continue?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
            {
               Args.QueryResult = false;
            }
@@ -1816,7 +1816,7 @@ namespace RENLAREL.OblaRo.Views
               return;
            if (m_cxL2Record == null)
               return;
-           if (m_cxL1Record.MediaType != EOCMediaTypes.CxAvClip)
+           if (m_cxL1Record.MediaType != EOCMediaTypes.AudioVisual)
            {
               return;
            }
@@ -1847,10 +1847,10 @@ namespace RENLAREL.OblaRo.Views
            if (m_cxL3Record == null)
               return;
 
-           if (m_cxL1Record.MediaType != EOCMediaTypes.CxAvClip)
+           if (m_cxL1Record.MediaType != EOCMediaTypes.AudioVisual)
               return;
 
-           if (m_cxL3Record.MediaType != EOCMediaTypes.CxAvDocument)
+           if (m_cxL3Record.MediaType != EOCMediaTypes.Clip)
               return;
 
            if (m_ctrlClipEditor.StartPosition < m_cxL2Record.Start || m_ctrlClipEditor.StartPosition > m_cxL2Record.Stop)
@@ -1868,7 +1868,7 @@ namespace RENLAREL.OblaRo.Views
        }
        private void OnOcxQueryRotateImage(COcxViewerEventArgs Args)
        {
-           if (m_cxL3Record != null && m_cxL3Record.MediaType == EOCMediaTypes.CxTreatment)
+           if (m_cxL3Record != null && m_cxL3Record.MediaType == EOCMediaTypes.Treatment)
            {
               if (MessageBox.Show("Rotating only effects the underlying page. You must also update this treatment.\n\nDo you want to continue?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                  Args.QueryResult = false;
@@ -1880,7 +1880,7 @@ namespace RENLAREL.OblaRo.Views
               if (m_cxL1Record != null && m_cxL2Record == null && m_cxL1Record.Fill() && m_cxL1Record.CxL2Records != null && m_cxL1Record.CxL2Records.Count > 0)
                  m_cxL2Record = m_cxL1Record.CxL2Records[0];
 
-              if (m_cxL2Record == null || m_cxL2Record.MediaType != EOCMediaTypes.CxPages)
+              if (m_cxL2Record == null || m_cxL2Record.MediaType != EOCMediaTypes.Page)
               {
                  MessageBox.Show("Unable to find the page record to perform the rotation.", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                  Args.QueryResult = false;
@@ -1901,7 +1901,7 @@ namespace RENLAREL.OblaRo.Views
            CCxL2Record  cxRecord = null;
            int        iIndex = 0;
 
-           if (m_cxL1Record != null && m_cxL1Record.MediaType == EOCMediaTypes.CxCase && m_cxL3Record == null && m_cxScene == null && m_cxLink == null)
+           if (m_cxL1Record != null && m_cxL1Record.MediaType == EOCMediaTypes.Document && m_cxL3Record == null && m_cxScene == null && m_cxLink == null)
            {
               if (m_cxL1Record.CxL2Records.Count == 0)
                  m_cxL1Record.Fill();
@@ -1951,7 +1951,7 @@ namespace RENLAREL.OblaRo.Views
               if (cxRecord != null)
               {
                  ocObject = new COCObject(cxRecord);
-                 FireCommand(EOCCommands.MultimediaViewer, ocObject);
+                 FireCommand(EOCCommands.Activate, ocObject);
               }
            }
        }

@@ -53,8 +53,8 @@ namespace RENLAREL.OblaRo.Views
     {
       if (!base.Initialize())
         return false;
-      this.m_eL2TextMode = EOCTextModes.Direct;
-      this.m_eL3TextMode = EOCTextModes.Direct;
+      this.m_eL2TextMode = EOCTextModes.Name;
+      this.m_eL3TextMode = EOCTextModes.Name;
       this.SetUltraBarsVisible(this.m_bUltraBarsVisible);
       return true;
     }
@@ -122,7 +122,7 @@ namespace RENLAREL.OblaRo.Views
         this.MoveTo(this.m_dropDestination.node, this.m_dragSource.SourceObjects, false, true);
       else if (eDropCommand == CVCaseTree.ECaseTreeDropCommands.Reorder)
         this.Reorder(this.m_dragSource.SourceObjects, this.m_dropDestination.node, this.m_dropDestination.ePosition 
-            == EOCTreeDropPositions.DropLineTop);
+            == EOCTreeDropPositions.AboveNode);
     }
 
     public override void OnRegistered(COCSourceFolder srcFolder, EOCAppViews eAppView, int iChildViewId)
@@ -235,7 +235,7 @@ namespace RENLAREL.OblaRo.Views
             this.SetText(rootNode, false);          
         }
       }
-      else if (reorderedObject.MediaType == EOCMediaTypes.AV_Segment || reorderedObject.MediaType == EOCMediaTypes.depoRun)
+      else if (reorderedObject.MediaType == EOCMediaTypes.Designation || reorderedObject.MediaType == EOCMediaTypes.Scene)
       {
         COCCaseTreeNodes nodes = new COCCaseTreeNodes();
         this.GetSceneNodes(nodes, null, (CCxCaseRecord)reorderedObject.GetMediaRecord());
@@ -304,7 +304,7 @@ namespace RENLAREL.OblaRo.Views
         cocObjects = commandObjects;
         if (commandObjects == null || cocObjects.Count <= 0)
           return;
-        this.FireCommand(EOCCommands.SelectionChanged, cocObjects);
+        this.FireCommand(EOCCommands.Copy, cocObjects);
       }
       catch
       {
@@ -337,7 +337,7 @@ namespace RENLAREL.OblaRo.Views
         {
           cocObject2 = new COCObject();
           cocObject2.DataType = EOCDataTypes.Notebook;
-          cocObject2.MediaType = EOCMediaTypes.Notebook;          
+          cocObject2.MediaType = EOCMediaTypes.Unknown;          
         }
         else
           cocObject2 = this.GetCommandObject(selectedNode);        
@@ -348,7 +348,7 @@ namespace RENLAREL.OblaRo.Views
         {
           cocObject2 = new COCObject();
           cocObject2.DataType = EOCDataTypes.Notebook;
-          cocObject2.MediaType = EOCMediaTypes.Notebook;          
+          cocObject2.MediaType = EOCMediaTypes.Unknown;          
         }
         else
           cocObject2 = this.GetCommandObject((COCCaseTreeNode)selectedNode.Parent);                
@@ -358,11 +358,11 @@ namespace RENLAREL.OblaRo.Views
          return;
 
       cocCommandParameters = new COCCommandParameters();
-      cocCommandParameters.Add(EOCCommandParameters.NewEnginePosition, bBefore);
-      if (ePresentationType != EOCPresentationTypes.NotSpecified)
+      cocCommandParameters.Add(EOCCommandParameters.Before, bBefore);
+      if (ePresentationType != EOCPresentationTypes.Unknown)
       {
-        cocCommandParameters.Add(EOCCommandParameters.NewMediaID, this.GetNewMediaID(ePresentationType));
-        cocCommandParameters.Add(EOCCommandParameters.NewMediaPresentationType, (int)ePresentationType);
+        cocCommandParameters.Add(EOCCommandParameters.MediaID, this.GetNewMediaID(ePresentationType));
+        cocCommandParameters.Add(EOCCommandParameters.FixedPresentationType, (int)ePresentationType);
       }
       cocObject1 = new COCObject();
       cocObject1.MediaType = eMediaType;
@@ -372,7 +372,7 @@ namespace RENLAREL.OblaRo.Views
       if (cocObject3 != null)
         cocObject2.SubObjects.Add(cocObject3);
       this.m_bSelectOnAdd = true;
-      this.FireCommand(EOCCommands.AddRecord, cocObject2, cocCommandParameters);
+      this.FireCommand(EOCCommands.Add, cocObject2, cocCommandParameters);
       this.m_bSelectOnAdd = false;
     }
 
@@ -501,9 +501,9 @@ namespace RENLAREL.OblaRo.Views
         notebookRecord = (CCxNotebookRecord)caseNode.ICxNotebook;
         if (strLabel.Length > 0 && notebookRecord.Name != strLabel)
         {
-          flag = notebookRecord.SetProperty(7, (object)strLabel);
+          flag = notebookRecord.SetProperty(7, strLabel);
           if (flag)
-            this.FireCommand(EOCCommands.UpdateRecord, caseNode, false);
+            this.FireCommand(EOCCommands.Update, caseNode, false);
         }
       }
       else
@@ -531,7 +531,7 @@ namespace RENLAREL.OblaRo.Views
           {
             if (selectedNodes[0].MediaType == EOCMediaTypes.Document)
               return true;
-            if (selectedNodes[0].MediaType == EOCMediaTypes.AV)
+            if (selectedNodes[0].MediaType == EOCMediaTypes.AudioVisual)
               return true;
           }
           return false;
@@ -571,7 +571,7 @@ namespace RENLAREL.OblaRo.Views
           }
           else
           {
-            if (((COCCaseTreeNode)selectedNodes[0].Parent).MediaType != EOCMediaTypes.Notebook)
+            if (((COCCaseTreeNode)selectedNodes[0].Parent).MediaType != EOCMediaTypes.Unknown)
               return false;
             if (((COCCaseTreeNode)selectedNodes[0].Parent).ICxNotebook == null)
               return false;
@@ -704,7 +704,7 @@ namespace RENLAREL.OblaRo.Views
             return false;
           if (selectedNodes[0].GetMediaRecord().GetMediaType() == EOCMediaTypes.Presentation)
             return true;
-          if (selectedNodes[0].GetMediaRecord().GetMediaType() == EOCMediaTypes.Designation || selectedNodes[0].GetMediaRecord().GetMediaType() == EOCMediaTypes.Barcode)
+          if (selectedNodes[0].GetMediaRecord().GetMediaType() == EOCMediaTypes.Designation || selectedNodes[0].GetMediaRecord().GetMediaType() == EOCMediaTypes.Clip)
           {
             if (selectedNodes[0].ICxNotebook == null)
               return true;
@@ -772,9 +772,9 @@ namespace RENLAREL.OblaRo.Views
         if (bInsert && selectedNode != null)
         {
           notebookObject.SubObjects.Add(this.GetCommandObject(selectedNode));
-          cocCommandParameters.Add(EOCCommandParameters.NewEnginePosition, bBefore);
+          cocCommandParameters.Add(EOCCommandParameters.Before, bBefore);
         }
-        flag = this.FireCommand(EOCCommands.AddRecord, notebookObject, cocCommandParameters);
+        flag = this.FireCommand(EOCCommands.Add, notebookObject, cocCommandParameters);
       }
       return flag;
     }
@@ -790,15 +790,15 @@ namespace RENLAREL.OblaRo.Views
         return base.MoveTo(destinationNode, moveObjects, bInto, bBefore);
 
       cocCommandParameters = new COCCommandParameters();
-      cocCommandParameters.Add(EOCCommandParameters.IgnoreUserAccount, true);
+      cocCommandParameters.Add(EOCCommandParameters.AllowDuplicates, true);
       this.FillSourceObjects(notebookObject, moveObjects, notebookObject.INotebook != null);
       if (!bInto && destinationNode != null)
       {
         notebookObject.SubObjects.Add(this.GetCommandObject(destinationNode));
-        cocCommandParameters.Add(EOCCommandParameters.NewEnginePosition, bBefore);
+        cocCommandParameters.Add(EOCCommandParameters.Before, bBefore);
       }
       if (notebookObject.SourceObjects != null && notebookObject.SourceObjects.Count > 0)
-        flag = this.FireCommand(EOCCommands.MoveRecord, notebookObject, cocCommandParameters);
+        flag = this.FireCommand(EOCCommands.Move, notebookObject, cocCommandParameters);
       return flag;
     }
 
@@ -831,7 +831,7 @@ namespace RENLAREL.OblaRo.Views
       {
         cocObject = new COCObject();
         cocObject.DataType = EOCDataTypes.Notebook;
-        cocObject.MediaType = EOCMediaTypes.Notebook;
+        cocObject.MediaType = EOCMediaTypes.Unknown;
       }
       cocObject.SourceObjects = this.GetCommandObjects(dragNodes);
       return cocObject;
@@ -854,7 +854,7 @@ namespace RENLAREL.OblaRo.Views
         cxCaseRecord = ((COCCaseTreeNode)this.m_dropDestination.node.Parent).ICxNotebook;
       if (cxCaseRecord == null)
         treeDropCommands = this.GetDropRecordsInRootCommand();
-      else if (cxCaseRecord.GetMediaType() == EOCMediaTypes.Notebook)
+      else if (cxCaseRecord.GetMediaType() == EOCMediaTypes.Unknown)
         treeDropCommands = this.GetDropRecordsInNotebookCommand();
       else
         treeDropCommands = base.GetDropRecordsCommand();
@@ -870,18 +870,18 @@ namespace RENLAREL.OblaRo.Views
         treeDropCommands = CVCaseTree.ECaseTreeDropCommands.Add;
       else if (this.m_dropDestination.node.GetMediaRecord() == null)
       {
-        if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropLineTop)
+        if (this.m_dropDestination.ePosition == EOCTreeDropPositions.AboveNode)
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.InsertBefore;
-        else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropLineBottom)
+        else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.BelowNode)
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.InsertAfter;
-        else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropInto)
+        else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.OnNode)
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.Add;
       }
       else if (this.m_dropDestination.node.Parent != null && ((COCCaseTreeNode)this.m_dropDestination.node.Parent).GetMediaRecord() == null)
       {
-        if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropLineTop)
+        if (this.m_dropDestination.ePosition == EOCTreeDropPositions.AboveNode)
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.InsertBefore;
-        else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropLineBottom)
+        else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.BelowNode)
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.InsertAfter;
       }
       return treeDropCommands;
@@ -1012,7 +1012,7 @@ namespace RENLAREL.OblaRo.Views
           cocObject1.SubObjects.Add(subObject);          
         }
       }
-      this.FireCommand(EOCCommands.ReorderRecord, cocObject1);
+      this.FireCommand(EOCCommands.Reorder, cocObject1);
     }
 
     protected override void OnTreeMouseDown(object sender, MouseEventArgs e)
@@ -1116,7 +1116,7 @@ namespace RENLAREL.OblaRo.Views
         {
           cocObject = new COCObject();
           cocObject.DataType = EOCDataTypes.Notebook;
-          cocObject.MediaType = EOCMediaTypes.Notebook;
+          cocObject.MediaType = EOCMediaTypes.Unknown;
         }
         else
           cocObject = this.GetCommandObject(caseNode, false);
@@ -1138,7 +1138,7 @@ namespace RENLAREL.OblaRo.Views
           if (bEnsureVisible)
             this.m_caseTree.EnsureVisible((COCBaseTreeNode)notebook);
           if (bActivate)
-            this.FireAsyncCommand(EOCCommands.SelectRecord, notebook);
+            this.FireAsyncCommand(EOCCommands.Activate, notebook);
           flag = true;
         }
         else
@@ -1185,7 +1185,7 @@ namespace RENLAREL.OblaRo.Views
     {
       TreeNodesCollection nodes = null;
       CCxCaseRecord cxCaseRecord = null;
-      EOCMediaTypes eocMediaTypes = EOCMediaTypes.Notebook;
+      EOCMediaTypes eocMediaTypes = EOCMediaTypes.Unknown;
       long count;
       if (caseNodes != null && mediaRecord != null)
       {
@@ -1398,7 +1398,7 @@ namespace RENLAREL.OblaRo.Views
         sourcePath = ((CCxL1Record)cocObject.IL1Record).RegisteredFrom;
         if (sourcePath.Length == 0 && cocObject.SourceFolder != null)
           sourcePath = cocObject.SourceFolder.FullPath;
-        if (sourcePath.Length > 0 && cocObject.MediaType != EOCMediaTypes.Case)
+        if (sourcePath.Length > 0 && cocObject.MediaType != EOCMediaTypes.Deposition)
         {
           if (sourcePath.EndsWith("\\"))
             sourcePath = sourcePath.Substring(0, sourcePath.Length - 1);
@@ -1453,7 +1453,7 @@ namespace RENLAREL.OblaRo.Views
       if (addedObjects == null || addedObjects.Count <= 0)
         return;
 
-      if (cxParent.MediaType == EOCMediaTypes.depoRun || cxParent.MediaType == EOCMediaTypes.AV_Segment)
+      if (cxParent.MediaType == EOCMediaTypes.Scene || cxParent.MediaType == EOCMediaTypes.Designation)
         this.GetSceneNodes(nodes = new COCCaseTreeNodes(), (COCCaseTreeNode)null, cxParent);
       else
         this.GetNodes(nodes = new COCCaseTreeNodes(), (COCCaseTreeNode)null, (ICxCaseRecord)cxParent);
@@ -1490,7 +1490,7 @@ namespace RENLAREL.OblaRo.Views
         {
           cocCaseTreeNode = new COCCaseTreeNode(((CCxCaseRecord)cxNotebook).Name);
           cocCaseTreeNode.ICxNotebook = (ICxCaseRecord)cxNotebook;
-          cocCaseTreeNode.MediaType = EOCMediaTypes.Notebook;
+          cocCaseTreeNode.MediaType = EOCMediaTypes.Unknown;
           if (this.m_bCheckBoxesEnabled)
             cocCaseTreeNode.Override.NodeStyle = NodeStyle.CheckBox;
         }
@@ -1518,7 +1518,7 @@ namespace RENLAREL.OblaRo.Views
         cxCaseRecord1 = m_dragSource.INotebook;
       if (this.m_dropDestination.bDraggingMedia)
       {
-        if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropInto)
+        if (this.m_dropDestination.ePosition == EOCTreeDropPositions.OnNode)
         {
           if (this.GetControlPressed() || !this.m_dropDestination.bAllNotebooks)
             treeDropCommands = CVCaseTree.ECaseTreeDropCommands.Add;
@@ -1528,7 +1528,7 @@ namespace RENLAREL.OblaRo.Views
       }
       else if (cxCaseRecord1 == null)
       {
-        if (this.m_dropDestination.ePosition != EOCTreeDropPositions.DropInto)
+        if (this.m_dropDestination.ePosition != EOCTreeDropPositions.OnNode)
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.Reorder;
         else
         {
@@ -1546,21 +1546,21 @@ namespace RENLAREL.OblaRo.Views
           }
         }
       }
-      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropInto)
+      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.OnNode)
       {
         if (this.GetControlPressed())
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.Add;
         else
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.MoveInto;
       }
-      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropLineTop)
+      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.AboveNode)
       {
         if (this.GetControlPressed())
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.InsertBefore;
         else
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.MoveBefore;
       }
-      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropLineBottom)
+      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.BelowNode)
       {
         if (this.GetControlPressed())
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.InsertAfter;
@@ -1586,7 +1586,7 @@ namespace RENLAREL.OblaRo.Views
         cxCaseRecord1 = this.m_dragSource.INotebook;
       if (cxCaseRecord1 != null && object.ReferenceEquals((object)cxCaseRecord1, (object)cxCaseRecord2))
       {
-        if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropInto)
+        if (this.m_dropDestination.ePosition == EOCTreeDropPositions.OnNode)
         {
           if (this.m_dropDestination.node.GetMediaRecord() != null)
           {
@@ -1595,10 +1595,10 @@ namespace RENLAREL.OblaRo.Views
               treeDropCommands = CVCaseTree.ECaseTreeDropCommands.Add;
               foreach (COCObject O in (CollectionBase)this.m_dragSource.SourceObjects)
               {
-                if (O.IL1Record != null && O.IL1Record.GetMediaType() == EOCMediaTypes.Case)
+                if (O.IL1Record != null && O.IL1Record.GetMediaType() == EOCMediaTypes.Deposition)
                 {
                   EOCMediaTypes mediaType;
-                  if ((mediaType = O.GetMediaRecord().GetMediaType()) == EOCMediaTypes.Document_Segment || mediaType == EOCMediaTypes.Case)
+                  if ((mediaType = O.GetMediaRecord().GetMediaType()) == EOCMediaTypes.Segment || mediaType == EOCMediaTypes.Deposition)
                     treeDropCommands = CVCaseTree.ECaseTreeDropCommands.None;
                 }
               }
@@ -1620,7 +1620,7 @@ namespace RENLAREL.OblaRo.Views
         else
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.Reorder;
       }
-      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropInto)
+      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.OnNode)
       {
         if (this.m_dropDestination.node.GetMediaRecord() != null)
         {
@@ -1629,9 +1629,9 @@ namespace RENLAREL.OblaRo.Views
             treeDropCommands = CVCaseTree.ECaseTreeDropCommands.Add;
             foreach (COCObject O in (CollectionBase)this.m_dragSource.SourceObjects)
             {
-              if (O.IL1Record != null && O.IL1Record.GetMediaType() == EOCMediaTypes.Case)
+              if (O.IL1Record != null && O.IL1Record.GetMediaType() == EOCMediaTypes.Deposition)
               {
-                if (O.GetMediaRecord().GetMediaType() == EOCMediaTypes.Case || O.GetMediaRecord().GetMediaType() == EOCMediaTypes.Document_Segment)
+                if (O.GetMediaRecord().GetMediaType() == EOCMediaTypes.Deposition || O.GetMediaRecord().GetMediaType() == EOCMediaTypes.Segment)
                   treeDropCommands = CVCaseTree.ECaseTreeDropCommands.None;
               }
             }
@@ -1645,7 +1645,7 @@ namespace RENLAREL.OblaRo.Views
           flag = true;
         }
       }
-      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropLineTop)
+      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.AboveNode)
       {
         if (this.GetControlPressed() || !this.m_dropDestination.bAllNotebooks)
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.InsertBefore;
@@ -1655,7 +1655,7 @@ namespace RENLAREL.OblaRo.Views
           flag = true;
         }
       }
-      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropLineBottom)
+      else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.BelowNode)
       {
         if (this.GetControlPressed() || !this.m_dropDestination.bAllNotebooks)
           treeDropCommands = CVCaseTree.ECaseTreeDropCommands.InsertAfter;
@@ -1788,12 +1788,12 @@ namespace RENLAREL.OblaRo.Views
       {
         rParams.dropNode = this.m_dropDestination.node;
         rParams.dropParent = (COCCaseTreeNode)rParams.dropNode.Parent;
-        if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropLineTop)
+        if (this.m_dropDestination.ePosition == EOCTreeDropPositions.AboveNode)
         {
           rParams.bBefore = true;
           rParams.bInsert = true;
         }
-        else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.DropLineBottom)
+        else if (this.m_dropDestination.ePosition == EOCTreeDropPositions.BelowNode)
         {
           rParams.bBefore = false;
           rParams.bInsert = true;
@@ -1887,7 +1887,7 @@ namespace RENLAREL.OblaRo.Views
                 this.OnPauseIndicatorSecondsChanged(caseNode1);
             }
           }
-          else if (cxCaseRecord.MediaType == EOCMediaTypes.depoRun || cxCaseRecord.MediaType == EOCMediaTypes.Designation)
+          else if (cxCaseRecord.MediaType == EOCMediaTypes.Scene || cxCaseRecord.MediaType == EOCMediaTypes.Designation)
           {
             num = this.GetImage1Index(caseNode);
             if (num != (int)caseNode.Override.NodeAppearance.Image)

@@ -195,13 +195,13 @@ namespace RENLAREL.OblaRo.Views
 				return;
 
 			// Check if scenes have been added
-			if (parentObject.MediaType == EOCMediaTypes.OC_CX_CASE_L1 && object.ReferenceEquals(m_cxOwner, parentObject.GetMediaRecord()))
+			if (parentObject.MediaType == EOCMediaTypes.Presentation && object.ReferenceEquals(m_cxOwner, parentObject.GetMediaRecord()))
 			{
 				foreach (COCObject objectB in addObjects)
 				{
 					if ((cxScene = (CCxL2Record)objectB.GetMediaRecord()) != null)
 					{
-						if (cxScene.SourceType == EOCMediaTypes.OC_CX_CASE_L3ST || cxScene.SourceType == EOCMediaTypes.OC_CX_CASE_L3TD)
+						if (cxScene.SourceType == EOCMediaTypes.Designation || cxScene.SourceType == EOCMediaTypes.Clip)
 						{
 							if (cxScene.CxSource != null)
 							{
@@ -216,7 +216,7 @@ namespace RENLAREL.OblaRo.Views
 			}
 
 			// Check if sources have been added
-			if (parentObject.MediaType == EOCMediaTypes.OC_CX_CASE_L2SG)
+			if (parentObject.MediaType == EOCMediaTypes.Segment)
 			{
 				if (object.ReferenceEquals(m_cxOwner, parentObject.GetMediaRecord()))
 				{
@@ -257,17 +257,17 @@ namespace RENLAREL.OblaRo.Views
 			// Switch to the correct event handler
 			switch (e.EventId)
 			{
-				case EFenbeRixCtrlEvents.OC_VNC_SAVE_CHANGES:					OnVidCtrlSaveChanges(e);			break;
-				case EFenbeRixCtrlEvents.OC_VNC_NAVIGATE:						OnVidCtrlNavigate(e);				break;
-				case EFenbeRixCtrlEvents.OC_VNC_EDIT_DESIGNATION_EXTENTS:		OnVidCtrlEditDesignationExtents(e);	break;
-				case EFenbeRixCtrlEvents.OC_VNC_EDIT_DESIGNATION_TEXT:			OnVidCtrlEditDesignationText(e);	break;
-				case EFenbeRixCtrlEvents.OC_VNC_QUERY_CAN_CONTINUE:				OnVidCtrlQueryCanContinue(e);		break;
-				case EFenbeRixCtrlEvents.OC_VNC_ADD_LINK:						OnVidCtrlAddLink(e);				break;
-				case EFenbeRixCtrlEvents.OC_VNC_DELETE_LINK:						OnVidCtrlDeleteLink(e);				break;
-				case EFenbeRixCtrlEvents.OC_VNC_QUERY_LINK_SOURCE_DBID:			OnVidCtrlQueryLinkSourceDbId(e);	break;
-				case EFenbeRixCtrlEvents.OC_VNC_SELECT_LINK:						OnVidCtrlSelectLink(e);				break;
-				case EFenbeRixCtrlEvents.OC_VNC_QUERY_LINK_DROP_BARCODE:			OnVidCtrlQueryLinkDropBarcode(e);	break;
-				case EFenbeRixCtrlEvents.OC_VNC_QUERY_NAVIGATOR_ENABLED:			OnVidCtrlQueryNavigatorEnabled(e);	break;
+				case EFenbeRixCtrlEvents.SaveChanges:					OnVidCtrlSaveChanges(e);			break;
+				case EFenbeRixCtrlEvents.Navigate:						OnVidCtrlNavigate(e);				break;
+				case EFenbeRixCtrlEvents.EditDesignationExtents:		OnVidCtrlEditDesignationExtents(e);	break;
+				case EFenbeRixCtrlEvents.EditDesignationText:			OnVidCtrlEditDesignationText(e);	break;
+				case EFenbeRixCtrlEvents.QueryCanContinue:				OnVidCtrlQueryCanContinue(e);		break;
+				case EFenbeRixCtrlEvents.AddLink:						OnVidCtrlAddLink(e);				break;
+				case EFenbeRixCtrlEvents.DeleteLink:						OnVidCtrlDeleteLink(e);				break;
+				case EFenbeRixCtrlEvents.QueryLinkSourceDbId:			OnVidCtrlQueryLinkSourceDbId(e);	break;
+				case EFenbeRixCtrlEvents.SelectLink:						OnVidCtrlSelectLink(e);				break;
+				case EFenbeRixCtrlEvents.QueryLinkDropBarcode:			OnVidCtrlQueryLinkDropBarcode(e);	break;
+				case EFenbeRixCtrlEvents.QueryNavigatorEnabled:			OnVidCtrlQueryNavigatorEnabled(e);	break;
 				default: break;
 			}
 		}
@@ -294,7 +294,7 @@ namespace RENLAREL.OblaRo.Views
 				return;
 
 			// Handle as ST or TD
-			if (m_cxSource.MediaType == EOCMediaTypes.OC_CX_CASE_L3ST)
+			if (m_cxSource.MediaType == EOCMediaTypes.Designation)
 			{
 				CFAddDesignations box = new CFAddDesignations();
 				box.AppViewId = base.AppViewId;
@@ -307,7 +307,7 @@ namespace RENLAREL.OblaRo.Views
 				box.CxDeposition = m_cxSource.CxL2.CxL1;
 				bResult = (box.ShowDialog() == DialogResult.OK);
 			}
-			else if (m_cxSource.MediaType == EOCMediaTypes.OC_CX_CASE_L3TD)
+			else if (m_cxSource.MediaType == EOCMediaTypes.Clip)
 			{
 				CFAddClips box = new CFAddClips();
 				box.AppViewId = base.AppViewId;
@@ -319,7 +319,7 @@ namespace RENLAREL.OblaRo.Views
 				box.CxClip = m_cxSource;
 				box.CxSegment = (CCxL2Record)m_cxOwner;
 				box.CxAudioVisual = ((CCxL2Record)m_cxOwner).CxL1;
-				if (m_cxOwner.MediaType == EOCMediaTypes.OC_CX_CASE_L1)
+				if (m_cxOwner.MediaType == EOCMediaTypes.Presentation)
 				{
 					box.CxPresentation = (CCxL1Record)m_cxOwner;
 					box.CxScene = m_cxScene;
@@ -350,9 +350,9 @@ namespace RENLAREL.OblaRo.Views
 				box.ShowDialog();
 				if (box.IsModified == true)
 				{
-					FireCommand(EOCCommands.OC_EDIT_MEDIA, new COCObject(m_cxSource));
+					FireCommand(EOCCommands.Update, new COCObject(m_cxSource));
 					if (m_cxScene != null)
-						FireCommand(EOCCommands.OC_EDIT_MEDIA, new COCObject(m_cxScene));
+						FireCommand(EOCCommands.Update, new COCObject(m_cxScene));
 					m_xmlDesignation.ModifiedBy	= m_caseDatabase.GetUserName(m_cxSource.ModifiedBy);
 					m_xmlDesignation.ModifiedOn	= m_cxSource.ModifiedOn.ToString();
 					m_xmlDesignation.Save();
@@ -394,12 +394,12 @@ namespace RENLAREL.OblaRo.Views
 
 			if ((cxFoundCaseRecord = m_caseDatabase.GetRecordFromBarcode(e.LinkSourceMediaId, true)) != null)
 			{
-				if (cxFoundCaseRecord.MediaType == EOCMediaTypes.OC_CX_CASE_L2)
+				if (cxFoundCaseRecord.MediaType == EOCMediaTypes.Scene)
 				{
 					cxFoundCaseRecord = ((CCxL2Record)cxFoundCaseRecord).GetSource();
 					e.LinkSourceMediaId = cxFoundCaseRecord.GetBarcode();
 				}
-				else if (cxFoundCaseRecord.MediaType == EOCMediaTypes.OC_CX_CASE_L4)
+				else if (cxFoundCaseRecord.MediaType == EOCMediaTypes.Link)
 				{
 					cxFoundCaseRecord = ((CCxL4Record)cxFoundCaseRecord).GetSource();
 					e.LinkSourceMediaId = cxFoundCaseRecord.GetBarcode();
@@ -409,12 +409,12 @@ namespace RENLAREL.OblaRo.Views
 			{
 				switch (cxFoundCaseRecord.MediaType)
 				{
-					case EOCMediaTypes.OC_CX_CASE_L3CK:
+					case EOCMediaTypes.Page:
 					{
 						e.LinkSourceDbId = cxFoundCaseRecord.GetUniqueId();
 						break;
 					}
-					case EOCMediaTypes.OC_CX_CASE_L3TR:
+					case EOCMediaTypes.Treatment:
 					{
 						if (((CCxL3Record)cxFoundCaseRecord).SplitScreen == false)
 						{
@@ -457,14 +457,14 @@ namespace RENLAREL.OblaRo.Views
 				{
 					switch (e.NavigatorPosition)
 					{
-						case EFenbeRixCtrlNavigatorPositions.OC_VNP_FIRST:
-						case EFenbeRixCtrlNavigatorPositions.OC_VNP_PREVIOUS:
+						case EFenbeRixCtrlNavigatorPositions.First:
+						case EFenbeRixCtrlNavigatorPositions.Previous:
 						{
 							e.QuerySuccess = (iIndex > 0);
 							break;
 						}
-						case EFenbeRixCtrlNavigatorPositions.OC_VNP_NEXT:
-						case EFenbeRixCtrlNavigatorPositions.OC_VNP_LAST:
+						case EFenbeRixCtrlNavigatorPositions.Next:
+						case EFenbeRixCtrlNavigatorPositions.Last:
 						{
 							e.QuerySuccess = (iIndex < m_navigatorRecords.Count - 1);
 							break;
@@ -487,17 +487,17 @@ namespace RENLAREL.OblaRo.Views
 			{
 				switch (e.NavigatorPosition)
 				{
-					case EFenbeRixCtrlNavigatorPositions.OC_VNP_FIRST:
+					case EFenbeRixCtrlNavigatorPositions.First:
 					{
 						iIndex = 0;
 						break;
 					}
-					case EFenbeRixCtrlNavigatorPositions.OC_VNP_LAST:
+					case EFenbeRixCtrlNavigatorPositions.Last:
 					{
 						iIndex = m_navigatorRecords.Count - 1;
 						break;
 					}
-					case EFenbeRixCtrlNavigatorPositions.OC_VNP_PREVIOUS:
+					case EFenbeRixCtrlNavigatorPositions.Previous:
 					{
 						if (m_cxSource != null)
 							iIndex = m_navigatorRecords.IndexOf(m_cxSource);
@@ -511,7 +511,7 @@ namespace RENLAREL.OblaRo.Views
 						}
 						break;
 					}
-					case EFenbeRixCtrlNavigatorPositions.OC_VNP_NEXT:
+					case EFenbeRixCtrlNavigatorPositions.Next:
 					{
 						if (m_cxSource != null)
 							iIndex = m_navigatorRecords.IndexOf(m_cxSource);
@@ -528,7 +528,7 @@ namespace RENLAREL.OblaRo.Views
 				}
 				if (iIndex >= 0 && iIndex < m_navigatorRecords.Count)
 				{
-					if (m_cxOwner != null && m_cxOwner.MediaType == EOCMediaTypes.OC_CX_CASE_L1)
+					if (m_cxOwner != null && m_cxOwner.MediaType == EOCMediaTypes.Presentation)
 					{
 						SetScene(GetSceneFromSource(m_navigatorRecords[iIndex]));
 					}
@@ -546,17 +546,17 @@ namespace RENLAREL.OblaRo.Views
 
 			e.QueryHandled = true;
 			e.LinkDropBarcode = "";
-			if (m_eDragSourceType == COCBaseView.EDragSourceTypes.OC_DST_OCSELECTEDOBJECT &&
+			if (m_eDragSourceType == COCBaseView.EDragSourceTypes.Records &&
 				m_dragSource.SourceObjects != null &&
 				m_dragSource.SourceObjects.Count == 1 &&
 				m_dragSource.SourceObjects[0].GetMediaRecord() != null)
 			{
 				cxFoundCaseRecord = (CCxCaseRecord)m_dragSource.SourceObjects[0].GetMediaRecord();
-				if (cxFoundCaseRecord.MediaType == EOCMediaTypes.OC_CX_CASE_L2)
+				if (cxFoundCaseRecord.MediaType == EOCMediaTypes.Scene)
 				{
 					cxFoundCaseRecord = ((CCxL2Record)cxFoundCaseRecord).GetSource();
 				}
-				else if (cxFoundCaseRecord.MediaType == EOCMediaTypes.OC_CX_CASE_L4)
+				else if (cxFoundCaseRecord.MediaType == EOCMediaTypes.Link)
 				{
 					cxFoundCaseRecord = ((CCxL4Record)cxFoundCaseRecord).GetSource();
 				}
@@ -564,12 +564,12 @@ namespace RENLAREL.OblaRo.Views
 				{
 					switch (cxFoundCaseRecord.MediaType)
 					{
-						case EOCMediaTypes.OC_CX_CASE_L3CK:
+						case EOCMediaTypes.Page:
 						{
 							e.LinkDropBarcode = cxFoundCaseRecord.GetBarcode();
 							break;
 						}
-						case EOCMediaTypes.OC_CX_CASE_L3TR:
+						case EOCMediaTypes.Treatment:
 						{
 							if (((CCxL3Record)cxFoundCaseRecord).SplitScreen == false)
 							{
@@ -681,7 +681,7 @@ namespace RENLAREL.OblaRo.Views
 			Object.XmlDesignation = m_xmlDesignation;
 			Object.SourceObjects.Add(new COCObject());
 			Object.SourceObjects[0].XmlLink = xmlLink;
-			FireCommand(EOCCommands.OC_ADD_OBJECTS, Object);
+			FireCommand(EOCCommands.Add, Object);
 		}
 
 		protected void OnDeleteLink(COCXmlDesignation xmlDesignation, COCXmlLink xmlLink)
@@ -698,7 +698,7 @@ namespace RENLAREL.OblaRo.Views
 				Object.XmlDesignation = m_xmlDesignation;
 				Object.SubObjects.Add(new COCObject(cxRecord));
 				Object.SubObjects[0].XmlLink = xmlLink;
-				FireCommand(EOCCommands.OC_DELETE_OBJECTS, Object);
+				FireCommand(EOCCommands.Delete, Object);
 			}
 		}
 
@@ -710,13 +710,13 @@ namespace RENLAREL.OblaRo.Views
 
 			try
 			{
-				if (parentObject.MediaLevel == EOCMediaLevels.OC_ML_DATABASE)
+				if (parentObject.MediaLevel == EOCMediaLevels.None)
 				{
-					if (m_cxOwner != null && m_cxOwner.MediaType == EOCMediaTypes.OC_CX_CASE_L1)
+					if (m_cxOwner != null && m_cxOwner.MediaType == EOCMediaTypes.Presentation)
 					{
 						foreach (COCObject Object in parentObject.SubObjects)
 						{
-							if (Object.MediaType == EOCMediaTypes.OC_CX_CASE_L1 && object.ReferenceEquals(m_cxOwner, Object.GetMediaRecord()))
+							if (Object.MediaType == EOCMediaTypes.Presentation && object.ReferenceEquals(m_cxOwner, Object.GetMediaRecord()))
 							{
 								Unload();
 								break;
@@ -724,7 +724,7 @@ namespace RENLAREL.OblaRo.Views
 						}
 					}
 				}
-				else if (parentObject.MediaLevel == EOCMediaLevels.OC_ML_L1)
+				else if (parentObject.MediaLevel == EOCMediaLevels.L1)
 				{
 					if (m_cxOwner != null && object.ReferenceEquals(m_cxOwner, parentObject.GetMediaRecord()))
 					{
@@ -732,7 +732,7 @@ namespace RENLAREL.OblaRo.Views
 						{
 							foreach (COCObject Object in parentObject.SubObjects)
 							{
-								if (Object.MediaType == EOCMediaTypes.OC_CX_CASE_L2 && ((CCxL2Record)Object.GetMediaRecord()).CxSource != null)
+								if (Object.MediaType == EOCMediaTypes.Scene && ((CCxL2Record)Object.GetMediaRecord()).CxSource != null)
 								{
 									cxScene = (CCxL2Record)Object.GetMediaRecord();
 									if (m_navigatorRecords.Contains(cxScene.CxSource))
@@ -751,7 +751,7 @@ namespace RENLAREL.OblaRo.Views
 						}
 					}
 				}
-				else if (parentObject.MediaLevel == EOCMediaLevels.OC_ML_L2)
+				else if (parentObject.MediaLevel == EOCMediaLevels.L2)
 				{
 					if (m_cxOwner != null && object.ReferenceEquals(m_cxOwner, parentObject.GetMediaRecord()))
 					{
@@ -771,7 +771,7 @@ namespace RENLAREL.OblaRo.Views
 							SetScene(null);
 					}
 				}
-				else if (parentObject.MediaLevel == EOCMediaLevels.OC_ML_L3)
+				else if (parentObject.MediaLevel == EOCMediaLevels.L3)
 				{
 					if (object.ReferenceEquals(parentObject.IL3Record, m_cxSource) && m_xmlDesignation != null)
 					{
@@ -782,8 +782,8 @@ namespace RENLAREL.OblaRo.Views
 								if (object.ReferenceEquals(m_xmlLink, xmlLink))
 								{
 									m_xmlLink = null;
-									if (m_ctrlTuner.TunePosition == EFenbeRixCtrlTunePositions.OC_VTP_LINK)
-										m_ctrlTuner.SetTunePosition(EFenbeRixCtrlTunePositions.OC_VTP_CUR);
+									if (m_ctrlTuner.TunePosition == EFenbeRixCtrlTunePositions.Link)
+										m_ctrlTuner.SetTunePosition(EFenbeRixCtrlTunePositions.Start);
 								}
 								m_ctrlLinks.Delete(xmlLink);
 								m_xmlDesignation.Links.Remove(xmlLink);
@@ -807,7 +807,7 @@ namespace RENLAREL.OblaRo.Views
 
 			switch (updatedObject.GetMediaRecord().GetMediaType())
 			{
-				case EOCMediaTypes.OC_CX_CASE_L2:
+				case EOCMediaTypes.Scene:
 				{
 					if (m_cxScene != null && object.ReferenceEquals(m_cxScene, updatedObject.GetMediaRecord()))
 					{
@@ -816,7 +816,7 @@ namespace RENLAREL.OblaRo.Views
 					}
 					break;
 				}
-				case EOCMediaTypes.OC_CX_CASE_L3ST:
+				case EOCMediaTypes.Designation:
 				{
 					if (m_cxSource != null && object.ReferenceEquals(m_cxSource, updatedObject.GetMediaRecord()))
 					{
@@ -844,7 +844,7 @@ namespace RENLAREL.OblaRo.Views
 					}
 					break;
 				}
-				case EOCMediaTypes.OC_CX_CASE_L3TD:
+				case EOCMediaTypes.Clip:
 				{
 					if (m_cxSource != null && object.ReferenceEquals(m_cxSource, updatedObject.GetMediaRecord()))
 					{
@@ -853,7 +853,7 @@ namespace RENLAREL.OblaRo.Views
 					}
 					break;
 				}
-				case EOCMediaTypes.OC_CX_CASE_L4:
+				case EOCMediaTypes.Link:
 				{
 					if (m_cxLink != null && object.ReferenceEquals(m_cxLink, updatedObject.GetMediaRecord()))
 					{
@@ -878,8 +878,8 @@ namespace RENLAREL.OblaRo.Views
 
 			switch (O.GetMediaRecord().GetMediaType())
 			{
-				case EOCMediaTypes.OC_CX_CASE_L2SG:
-				case EOCMediaTypes.OC_CX_CASE_L1:
+				case EOCMediaTypes.Segment:
+				case EOCMediaTypes.Presentation:
 				{
 					if (m_cxOwner != null && m_navigatorRecords != null && object.ReferenceEquals(m_cxOwner, O.GetMediaRecord()))
 					{
@@ -888,8 +888,8 @@ namespace RENLAREL.OblaRo.Views
 					}
 					break;
 				}
-				case EOCMediaTypes.OC_CX_CASE_L3TD:
-				case EOCMediaTypes.OC_CX_CASE_L3ST:
+				case EOCMediaTypes.Clip:
+				case EOCMediaTypes.Designation:
 				{
 					if (m_cxSource != null && object.ReferenceEquals(m_cxSource, O.GetMediaRecord()))
 					{
@@ -965,14 +965,14 @@ namespace RENLAREL.OblaRo.Views
 			{
 				switch (activateObject.MediaType)
 				{
-					case EOCMediaTypes.OC_CX_CASE_L1:
-					case EOCMediaTypes.OC_CX_CASE_L2:
-					case EOCMediaTypes.OC_CX_CASE_L4:
+					case EOCMediaTypes.Presentation:
+					case EOCMediaTypes.Scene:
+					case EOCMediaTypes.Link:
 					{
 						m_activateObject = activateObject;
 						break;
 					}
-					case EOCMediaTypes.OC_CX_CASE_L3TD:
+					case EOCMediaTypes.Clip:
 					{
 						if (((CCxL3Record)activateObject.GetMediaRecord()).NoScene)
 						{
@@ -1005,21 +1005,21 @@ namespace RENLAREL.OblaRo.Views
 			if (CanContinue(true, true) == false)
 				return false;
 
-			if (activateObject.MediaType == EOCMediaTypes.OC_CX_CASE_L1)
+			if (activateObject.MediaType == EOCMediaTypes.Presentation)
 			{
 				cxNewOwner = (CCxL1Record)activateObject.GetMediaRecord();
 			}
-			else if (activateObject.MediaType == EOCMediaTypes.OC_CX_CASE_L2)
+			else if (activateObject.MediaType == EOCMediaTypes.Scene)
 			{
 				// Set the owner
 				cxNewScene = (CCxL2Record)activateObject.GetMediaRecord();
 				cxNewOwner = cxNewScene.CxL1;
 
 				// Make sure we got a valid scene
-				if (cxNewScene.SourceType != EOCMediaTypes.OC_CX_CASE_L3ST && cxNewScene.SourceType != EOCMediaTypes.OC_CX_CASE_L3TD)
+				if (cxNewScene.SourceType != EOCMediaTypes.Designation && cxNewScene.SourceType != EOCMediaTypes.Clip)
 					cxNewScene = null;
 			}
-			else if (activateObject.MediaType == EOCMediaTypes.OC_CX_CASE_L3TD)
+			else if (activateObject.MediaType == EOCMediaTypes.Clip)
 			{
 				if ((cxNewSource = (CCxL3Record)activateObject.GetMediaRecord()) != null)
 				{
@@ -1033,17 +1033,17 @@ namespace RENLAREL.OblaRo.Views
 					}
 				}
 			}
-			else if (activateObject.MediaType == EOCMediaTypes.OC_CX_CASE_L4)
+			else if (activateObject.MediaType == EOCMediaTypes.Link)
 			{
 				cxNewLink = (CCxL4Record)activateObject.GetMediaRecord();
 				if (activateObject.ParentObject != null)
 				{
-					if (activateObject.ParentObject.MediaType == EOCMediaTypes.OC_CX_CASE_L2)
+					if (activateObject.ParentObject.MediaType == EOCMediaTypes.Scene)
 					{
 						cxNewScene = (CCxL2Record)activateObject.ParentObject.GetMediaRecord();
 						cxNewOwner = cxNewScene.CxL1;
 					}
-					else if (activateObject.ParentObject.MediaType == EOCMediaTypes.OC_CX_CASE_L3TD)
+					else if (activateObject.ParentObject.MediaType == EOCMediaTypes.Clip)
 					{
 						cxNewSource = (CCxL3Record)activateObject.ParentObject.GetMediaRecord();
 						cxNewOwner = cxNewSource.CxL2;
@@ -1063,14 +1063,14 @@ namespace RENLAREL.OblaRo.Views
 			}
 
 			// Check if we need to find the scene or source
-			if (cxNewScene == null && bChangedOwner == true && m_cxOwner != null && m_cxOwner.MediaType == EOCMediaTypes.OC_CX_CASE_L1)
+			if (cxNewScene == null && bChangedOwner == true && m_cxOwner != null && m_cxOwner.MediaType == EOCMediaTypes.Presentation)
 			{
 				if (m_navigatorRecords.Count > 0)
 					cxNewScene = GetSceneFromSource(m_navigatorRecords[0]);
 			}
 			else if (cxNewSource == null)
 			{
-				if (bChangedOwner && m_cxOwner != null && m_cxOwner.MediaType == EOCMediaTypes.OC_CX_CASE_L2SG && m_navigatorRecords.Count > 0)
+				if (bChangedOwner && m_cxOwner != null && m_cxOwner.MediaType == EOCMediaTypes.Segment && m_navigatorRecords.Count > 0)
 					cxNewSource = (CCxL3Record)m_navigatorRecords[0];
 			}
 
@@ -1093,11 +1093,11 @@ namespace RENLAREL.OblaRo.Views
 				if (!object.ReferenceEquals(cxNewLink, m_cxLink))
 				{
 					SetLink(cxNewLink);
-					m_ctrlTuner.SetTunePosition(EFenbeRixCtrlTunePositions.OC_VTP_LINK);
+					m_ctrlTuner.SetTunePosition(EFenbeRixCtrlTunePositions.Link);
 				}
 				else
 				{
-					m_ctrlTuner.SetTunePosition(EFenbeRixCtrlTunePositions.OC_VTP_LINK);
+					m_ctrlTuner.SetTunePosition(EFenbeRixCtrlTunePositions.Link);
 				}
 			}
 
@@ -1233,7 +1233,7 @@ namespace RENLAREL.OblaRo.Views
 			cxDesignation.SetProperties(xmlDesignation);
 
 			// Clips require a generated name
-			if (cxDesignation.MediaType == EOCMediaTypes.OC_CX_CASE_L3TD)
+			if (cxDesignation.MediaType == EOCMediaTypes.Clip)
 			{
 				// Build the name from the parent's name or filename
 				if (cxDesignation.CxL2.Name.Length > 0)
@@ -1248,7 +1248,7 @@ namespace RENLAREL.OblaRo.Views
 			}
 
 			// Update database
-			return (FireCommand(EOCCommands.OC_EDIT_MEDIA, new COCObject(cxDesignation)) && xmlDesignation.Save());
+			return (FireCommand(EOCCommands.Update, new COCObject(cxDesignation)) && xmlDesignation.Save());
 		}
 
 		private bool Update(COCXmlDesignation xmlDesignation, COCXmlLink xmlLink)
@@ -1307,7 +1307,7 @@ namespace RENLAREL.OblaRo.Views
 					}
 					refResortedLinks.Clear();
 					refResortedLinks = null;
-					if (!FireCommand(EOCCommands.OC_MOVE_OBJECTS, Object))
+					if (!FireCommand(EOCCommands.Reorder, Object))
 						break;
 				}
 
@@ -1315,7 +1315,7 @@ namespace RENLAREL.OblaRo.Views
 				else
 				{
 					Object = new COCObject(cxLink);
-					if (!FireCommand(EOCCommands.OC_EDIT_MEDIA, Object))
+					if (!FireCommand(EOCCommands.Update, Object))
 						break;
 				}
 
@@ -1391,7 +1391,7 @@ namespace RENLAREL.OblaRo.Views
 			string				strJVideoName = "";
 
 			// Must have extents
-			if (cxSource.MediaType == EOCMediaTypes.OC_CX_CASE_L3ST || cxSource.MediaType == EOCMediaTypes.OC_CX_CASE_L3TD)
+			if (cxSource.MediaType == EOCMediaTypes.Designation || cxSource.MediaType == EOCMediaTypes.Clip)
 			{
 				if (cxSource.GetCxLimit() == null)
 				{
@@ -1423,7 +1423,7 @@ namespace RENLAREL.OblaRo.Views
 			COCXmlDesignation	xmlDesignation = null;
 			
 			// Must be a source
-			if (cxScene.SourceType == EOCMediaTypes.OC_CX_CASE_L3ST || cxScene.SourceType == EOCMediaTypes.OC_CX_CASE_L3TD)
+			if (cxScene.SourceType == EOCMediaTypes.Designation || cxScene.SourceType == EOCMediaTypes.Clip)
 			{
 				// Check for a valid source (should exist if the scene type is a source)
 				if (cxScene.CxSource != null)
@@ -1449,7 +1449,7 @@ namespace RENLAREL.OblaRo.Views
 			{
 				if (cxScene.CxSource != null)
 				{
-					if (cxScene.CxSource.MediaType == EOCMediaTypes.OC_CX_CASE_L3ST || cxScene.CxSource.MediaType == EOCMediaTypes.OC_CX_CASE_L3TD)
+					if (cxScene.CxSource.MediaType == EOCMediaTypes.Designation || cxScene.CxSource.MediaType == EOCMediaTypes.Clip)
 					{
 						bSetSource = SetSource((CCxL3Record)cxScene.CxSource);
 					}
@@ -1513,7 +1513,7 @@ namespace RENLAREL.OblaRo.Views
 			CCxL1Record cxCaseL1 = null;
 
 			// Search for the scene that contains this source
-			if (m_cxOwner != null && m_cxOwner.MediaType == EOCMediaTypes.OC_CX_CASE_L1)
+			if (m_cxOwner != null && m_cxOwner.MediaType == EOCMediaTypes.Presentation)
 			{
 				cxCaseL1 = (CCxL1Record)m_cxOwner;
 				foreach (CCxL2Record cxScene in cxCaseL1.CxL2Records)
@@ -1540,7 +1540,7 @@ namespace RENLAREL.OblaRo.Views
 			ResetScene(true);
 
 			// Must be a presentation
-			if (cxOwner != null && cxOwner.MediaType == EOCMediaTypes.OC_CX_CASE_L1)
+			if (cxOwner != null && cxOwner.MediaType == EOCMediaTypes.Presentation)
 			{
 				m_cxOwner = cxOwner;
 				cxCaseL1 = (CCxL1Record)cxOwner;
@@ -1551,7 +1551,7 @@ namespace RENLAREL.OblaRo.Views
 				{
 					foreach (CCxL2Record cxScene in cxCaseL1.CxL2Records)
 					{
-						if (cxScene.SourceType == EOCMediaTypes.OC_CX_CASE_L3ST || cxScene.SourceType == EOCMediaTypes.OC_CX_CASE_L3TD)
+						if (cxScene.SourceType == EOCMediaTypes.Designation || cxScene.SourceType == EOCMediaTypes.Clip)
 						{
 							m_navigatorRecords.AddList(cxScene.CxSource);
 						}
@@ -1560,10 +1560,10 @@ namespace RENLAREL.OblaRo.Views
 			}
 
 			// Must be a segment
-			else if (cxOwner != null && cxOwner.MediaType == EOCMediaTypes.OC_CX_CASE_L2SG)
+			else if (cxOwner != null && cxOwner.MediaType == EOCMediaTypes.Segment)
 			{
 				cxCaseL2 = (CCxL2Record)cxOwner;
-				if (cxCaseL2.CxL1 != null && cxCaseL2.CxL1.MediaType == EOCMediaTypes.OC_CX_CASE_L0)
+				if (cxCaseL2.CxL1 != null && cxCaseL2.CxL1.MediaType == EOCMediaTypes.AudioVisual)
 				{
 					m_cxOwner = cxOwner;
 					if (cxCaseL2.CxL3Records == null || cxCaseL2.CxL3Records.Count == 0)

@@ -43,7 +43,7 @@ namespace RENLAREL.OblaRo.Views
 				{
 					iReturn = 0;
 				}
-				else if(baseRecord1.GetMediaLevel() == EOCMediaLevels.Level3 && baseRecord2.GetMediaLevel() == EOCMediaLevels.Level3)
+				else if(baseRecord1.GetMediaLevel() == EOCMediaLevels.L3 && baseRecord2.GetMediaLevel() == EOCMediaLevels.L3)
 				{
 					iReturn = Compare((CCxL3Record)baseRecord1, (CCxL3Record)baseRecord2);
 				}

@@ -55,6 +55,26 @@ namespace RENLAREL.OblaRo.CSLib.Xml
 		}
 
 		/// <summary>
+		/// Index of the link in effect at dPosition: the last one (in list order, from iStartAt when it
+		/// is in range, else from the first) whose video position is not past dPosition; with bMustMatch
+		/// only a link at exactly dPosition. -1 when there is none.
+		/// </summary>
+		public int Find(int iStartAt, double dPosition, bool bMustMatch)
+		{
+			int iResult = -1;
+
+			if (iStartAt < 0 || iStartAt >= Count || this[iStartAt].VideoPos > dPosition)
+				iStartAt = 0;
+
+			for (int i = iStartAt; i < Count; i++)
+			{
+				if (this[i].VideoPos > dPosition) break;
+				if (!bMustMatch || this[i].VideoPos == dPosition) iResult = i;
+			}
+			return iResult;
+		}
+
+		/// <summary>
 		/// True when every link's video position lies within dStart..dStop; the links outside are
 		/// added to linksOutside when one is given.
 		/// </summary>

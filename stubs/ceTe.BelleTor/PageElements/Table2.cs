@@ -1,6 +1,7 @@
 // Stand-in for ceTe.BelleTor.PageElements.Table2 and its Column2, Row2 and Cell2 (the PDF library's table):
-// columns of given widths, rows of given least heights that grow to fit their cells' text, cells that hold
-// wrapped text or a nested table and may span columns, with borders, padding, backgrounds, fonts and
+// columns of given widths, rows of given least heights that grow to fit their cells' text (rows that then
+// run past the table's height overflow it and are not drawn), cells that hold wrapped text or a nested table
+// and may span columns, with borders, padding, backgrounds, fonts and
 // alignment set on the cell, else on its row's, column's or table's cell defaults. Drawn with iTextSharp.
 using System.Collections;
 using System.Collections.Generic;
@@ -60,15 +61,16 @@ namespace ceTe.BelleTor.PageElements
 		{
 			List<Placed> placed = new List<Placed>();
 			List<float> colX = new List<float>();
-			float x = fX + m_fCellSpacing;
+			float fSpacing = m_fCellSpacing > 0 ? m_fCellSpacing : 0;	// cells never overlap
+			float x = fX + fSpacing;
 			foreach (Column2 column in m_columns)
 			{
 				colX.Add(x);
-				x += column.Width + m_fCellSpacing;
+				x += column.Width + fSpacing;
 			}
 			fTotalWidth = x - fX;
 
-			float y = fY + m_fCellSpacing;
+			float y = fY + fSpacing;
 			foreach (Row2 row in m_rows)
 			{
 				List<Placed> rowCells = new List<Placed>();
@@ -112,10 +114,13 @@ namespace ceTe.BelleTor.PageElements
 					rowCells.Add(p);
 					iCol += iSpan;
 				}
+				// rows past the table's height overflow it and are not drawn
+				if (y + fRowHeight - fY > m_fHeight + 0.01f)
+					break;
 				foreach (Placed p in rowCells)
 					p.H = fRowHeight;
 				placed.AddRange(rowCells);
-				y += fRowHeight + m_fCellSpacing;
+				y += fRowHeight + fSpacing;
 			}
 			fTotalHeight = y - fY;
 			return placed;
@@ -182,8 +187,9 @@ namespace ceTe.BelleTor.PageElements
 
 		private float Padding(Placed p)
 		{
-			return p.Row.CellDefault.Padding.m_fValue ?? p.Column.CellDefault.Padding.m_fValue
+			float fPad = p.Row.CellDefault.Padding.m_fValue ?? p.Column.CellDefault.Padding.m_fValue
 				?? m_cellDefault.Padding.m_fValue ?? 2f;
+			return fPad > 0 ? fPad : 0;
 		}
 
 		private Font FontOf(Placed p)
@@ -362,6 +368,11 @@ namespace ceTe.BelleTor.PageElements
 			cell.m_font = font;
 			cell.m_fFontSize = fontSize;
 			return cell;
+		}
+
+		public Cell2 Add(string text, Font font, float fontSize, RgbColor textColor, RgbColor backgroundColor)
+		{
+			return Add(text, font, fontSize, textColor, backgroundColor, 1);
 		}
 
 		public Cell2 Add(string text, Font font, float fontSize, RgbColor textColor, RgbColor backgroundColor, int columnSpan)

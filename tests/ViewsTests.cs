@@ -1,0 +1,119 @@
+// Tests of the views (part 022): a media tree on a case made for the test, driven as the main
+// window drives it (shared objects set, Initialize, then the open database), and the commands it
+// sends the host.
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using RENLAREL.OblaRo.Base.Views;
+using RENLAREL.OblaRo.Controls;
+using RENLAREL.OblaRo.CSLib;
+using RENLAREL.OblaRo.Database;
+using RENLAREL.OblaRo.Views;
+using Xunit;
+
+namespace OblaRo.Tests
+{
+    public class ViewsTests
+    {
+        private static COCCaseDatabase NewCase(out string strFolder)
+        {
+            strFolder = Path.Combine(Path.GetTempPath(), "h9_case_" + Guid.NewGuid().ToString("N"));
+            COCCaseDatabase db = new COCCaseDatabase();
+            db.AppSettings = new COCAppSettings();
+            db.AppFolder = Path.GetTempPath();
+            Assert.True(db.Create(strFolder, "Views Test", "tester"));
+            return db;
+        }
+
+        private static CVMediaTree NewTree(EOCMediaTypes eL1Type, EOCPresentationTypes ePresentationType, COCCaseDatabase db)
+        {
+            // As the host sets a view up: shared objects, Initialize, then the open case.
+            CVMediaTree tree = new CVMediaTree();
+            tree.L1Type = eL1Type;
+            tree.PresentationType = ePresentationType;
+            tree.AppSettings = db.AppSettings;
+            tree.MediaTypes = new COCMediaTypes();
+            tree.SourceTypes = new COCSourceTypes();
+            tree.AppClipboard = new COCObjects();
+            Assert.True(tree.Initialize());
+            tree.Database = db;
+            return tree;
+        }
+
+        private static Form Show(Control ctrl)
+        {
+            Form form = new Form();
+            form.ClientSize = new System.Drawing.Size(400, 300);
+            ctrl.Dock = DockStyle.Fill;
+            form.Controls.Add(ctrl);
+            form.Show();
+            for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(5); }
+            return form;
+        }
+
+        private static string[] Texts(CVMediaTree tree)
+        {
+            return tree.TreeCtrl.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+        }
+
+        [Fact]
+        public void MediaTree_ShowsTheCaseRecordsOfItsType_AndTheOnesTheHostAdds()
+        {
+            string strFolder;
+            COCCaseDatabase db = NewCase(out strFolder);
+            Assert.NotNull(db.AddL1Record(EOCMediaTypes.Document, "EXH-1", "First exhibit"));
+            Assert.NotNull(db.AddL1Record(EOCMediaTypes.AudioVisual, "AV-1", "A video"));
+            Assert.NotNull(db.AddL1Record(EOCMediaTypes.Presentation, "RUN-1", "", EOCPresentationTypes.DepoRun));
+            Assert.NotNull(db.AddL1Record(EOCMediaTypes.Presentation, "PRES-1", "", EOCPresentationTypes.MixedMedia));
+            db.Close();
+
+            db = new COCCaseDatabase();
+            db.AppSettings = new COCAppSettings();
+            Assert.True(db.Open(strFolder, "tester"));
+
+            CVMediaTree documents = NewTree(EOCMediaTypes.Document, EOCPresentationTypes.Unknown, db);
+            CVMediaTree depoRuns = NewTree(EOCMediaTypes.Presentation, EOCPresentationTypes.DepoRun, db);
+            CVMediaTree presentations = NewTree(EOCMediaTypes.Presentation, EOCPresentationTypes.MixedMedia, db);
+            using (Form form = Show(documents))
+            {
+                Assert.Equal(new[] { "EXH-1" }, Texts(documents).Select(s => s.Split(' ')[0]).ToArray());
+                // the media bar's two presentation trees split the presentations by type
+                Assert.Equal(new[] { "RUN-1" }, Texts(depoRuns).Select(s => s.Split(' ')[0]).ToArray());
+                Assert.Equal(new[] { "PRES-1" }, Texts(presentations).Select(s => s.Split(' ')[0]).ToArray());
+
+                // the host adds a record and tells the view, which shows it at once
+                CCxL1Record cxAdded = db.AddL1Record(EOCMediaTypes.Document, "EXH-2", "Second exhibit");
+                COCObjects added = new COCObjects();
+                added.Add(new COCObject(cxAdded));
+                documents.OnAdded(new COCObject(), added);
+                Assert.Equal(2, documents.TreeCtrl.Nodes.Count);
+                Assert.Contains(Texts(documents), s => s.StartsWith("EXH-2"));
+            }
+            db.Close();
+        }
+
+        [Fact]
+        public void MediaTree_DeleteOfASelectedRecord_SendsDeleteWithTheRecordAndTheDatabaseDeleteMode()
+        {
+            string strFolder;
+            COCCaseDatabase db = NewCase(out strFolder);
+            CCxL1Record cxDocument = db.AddL1Record(EOCMediaTypes.Document, "EXH-9", "To delete");
+            CVMediaTree tree = NewTree(EOCMediaTypes.Document, EOCPresentationTypes.Unknown, db);
+            COCCommandArgs sent = null;
+            tree.OCCommandEvent += (sender, Args) => { sent = Args; Args.Successful = true; };
+            using (Form form = Show(tree))
+            {
+                Assert.True(tree.Select(new COCObject(cxDocument), false, true));
+                Assert.True(tree.OnPressAccelerator(EOCAccelerators.Delete));
+
+                Assert.NotNull(sent);
+                Assert.Equal(EOCCommands.Delete, sent.Command);
+                Assert.Equal((int)EOCDeleteModes.DeleteFromDatabase, sent.Parameters.Find(EOCCommandParameters.DeleteMode).AsInteger());
+                Assert.Same(cxDocument, sent.Objects[0].SubObjects[0].GetMediaRecord());
+                Assert.Equal(EOCMediaTypes.Document, sent.Objects[0].MediaType);
+            }
+            db.Close();
+        }
+    }
+}
