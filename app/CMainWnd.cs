@@ -368,6 +368,7 @@ namespace RENLAREL.OblaRo
             COCCommandParameter ocParameter = null;
 
             Args.Successful = false;
+            Console.WriteLine("TRACE cmd " + Args.Command + " from " + O + " objs=" + (Args.Objects == null ? -1 : Args.Objects.Count));
 
             try
             {
@@ -409,7 +410,8 @@ namespace RENLAREL.OblaRo
                     case EOCCommands.Activate:
                         if (!object.ReferenceEquals(O, m_viewMediaBar))
                             m_viewMediaBar.Select(ocObject, false, true);
-                        m_viewPictureBox.FileSpec = m_caseDatabase.GetFileSpec(ocObject);
+                        // GDI+ under Mono takes the path as it is, without MONO_IOMAP
+                        m_viewPictureBox.FileSpec = m_caseDatabase.GetFileSpec(ocObject).Replace('\\', Path.DirectorySeparatorChar);
                         m_viewVideoEditor.Activate(ocObject, EOCAppViews.VideoEditor, -1);
                         Args.Successful = m_viewMultimedia.Activate(ocObject, EOCAppViews.MediaViewer, -1);
                         break;
@@ -747,6 +749,7 @@ namespace RENLAREL.OblaRo
         private void OnAccelerator(object O, EOCAccelerators eAccelerator, ref bool rProcessed)
         {
             COCBaseView view = null;
+            Console.WriteLine("TRACE accel " + eAccelerator + " focus=" + ContainsFocus + " active=" + GetActiveView());
 
             if (m_appSettings.DisableKeyboardHook || !ContainsFocus)
                 return;

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using RENLAREL.OblaRo.CSLib;
+using RENLAREL.OblaRo.CSLib.Xml;
 using RENLAREL.OblaRo.Database;
 using Xunit;
 
@@ -24,7 +25,9 @@ namespace OblaRo.Tests
             m_db.AppFolder = m_strFolder;
             m_db.MediaTypes = new COCMediaTypes();
             m_db.SourceTypes = new COCSourceTypes();
-            m_db.SysEventTrigger.ErrorEvent += (O, Args) => m_aErrors.Add(Args.Source + ": " + Args.Message + " " + Args.Exception);
+            m_db.AppSettings = new COCAppSettings();
+            m_db.RegisterSettings = new COCRegisterSettings();
+            m_db.SysEventTrigger.ErrorEvent += (O, Args) => m_aErrors.Add(Args.Source + ": " + Args.Message + " " + Args.Details);
         }
 
         public void Dispose()
@@ -62,11 +65,64 @@ namespace OblaRo.Tests
 
             MakeMedia(strMedia);
             Assert.True(m_db.Create(CaseFolder, "Smith", "alice"), string.Join("\n", m_aErrors));
-            sourceFolder = new COCSourceFolder(strMedia);
+            sourceFolder = new COCSourceFolder(Directory.GetFiles(strMedia));
             sourceFolder.FillRegistrationSources(m_db.SourceTypes);
             CloseDialogsAfter(60);
-            Assert.True(m_db.Register(sourceFolder, null));
-            Assert.Empty(m_aErrors);
+            Assert.True(m_db.Register(sourceFolder, null), string.Join("\n", m_aErrors));
+            Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
+        }
+
+        /// <summary>
+        /// Answers the dialogs a job shows, as the user would: a file dialog gets the file typed in and
+        /// Open, any other dialog its OK button once it shows one. The lists the dialogs show are kept.
+        /// </summary>
+        private System.Windows.Forms.Timer AnswerDialogs(string strFileSpec, System.Collections.Generic.List<string> aShown)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 200;
+            timer.Tick += (O, Args) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!form.Modal || !form.Visible) continue;
+                    Control[] aControls = AllControls(form).ToArray();
+                    Button ok = aControls.OfType<Button>().FirstOrDefault(b => b.Visible && b.Enabled &&
+                        (b.Text.Replace("&", "") == "OK" || b.Text.Replace("&", "") == "Open"));
+                    if (ok == null) continue;
+                    if (ok.Text.Replace("&", "") == "Open")
+                        aControls.OfType<ComboBox>().First(c => c.Visible).Text = strFileSpec;
+                    foreach (ListView list in aControls.OfType<ListView>())
+                        foreach (ListViewItem item in list.Items)
+                            aShown.Add(string.Join(" ", item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text)));
+                    ok.PerformClick();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in AllControls(control))
+                    yield return child;
+            }
+        }
+
+        /// <summary>Imports the file through the case database as the import command does.</summary>
+        private bool Import(EOCImportFormats eFormat, string strFileSpec, COCObject cmdObject, System.Collections.Generic.List<string> aShown)
+        {
+            System.Windows.Forms.Timer timer = AnswerDialogs(strFileSpec, aShown);
+            try
+            {
+                return m_db.Import(eFormat, cmdObject, new CGarteLixResults());
+            }
+            finally
+            {
+                timer.Stop();
+            }
         }
 
         /// <summary>Closes the modal status forms a job leaves open (only after an error) so a failing test ends.</summary>
@@ -90,7 +146,7 @@ namespace OblaRo.Tests
 
             CCxL1Record[] aL1 = m_db.CxL1Records.Cast<CCxL1Record>().ToArray();
             Assert.True(aL1.Length >= 2, string.Join(", ", aL1.Select(r => r.MediaId + ":" + r.MediaType)));
-            CCxL1Record cxPdf = aL1.Single(r => r.MediaType == EOCMediaTypes.Document && r.PDFSourced);
+            CCxL1Record cxPdf = aL1.Single(r => r.MediaId == "PAGES");
             cxPdf.Fill();
             Assert.Equal(3, cxPdf.CxL2Records.Count);
             Assert.True(File.Exists(cxPdf.CxL2Records[2].GetFileSpec()), cxPdf.CxL2Records[2].GetFileSpec());
@@ -98,9 +154,299 @@ namespace OblaRo.Tests
             CCxL1Record cxVideo = aL1.Single(r => r.MediaType == EOCMediaTypes.AudioVisual);
             cxVideo.Fill();
             Assert.Equal(1, cxVideo.CxL2Records.Count);
-            CCxL1Record cxImages = aL1.Single(r => r.MediaType == EOCMediaTypes.Document && !r.PDFSourced);
+            CCxL1Record cxImages = aL1.Single(r => r.MediaType == EOCMediaTypes.Document && r.MediaId != "PAGES");
             cxImages.Fill();
             Assert.Equal(2, cxImages.CxL2Records.Count);
+        }
+
+        private CCxL1Record FindL1(string strMediaId)
+        {
+            return m_db.CxL1Records.Cast<CCxL1Record>().Single(r => r.MediaId == strMediaId);
+        }
+
+        [Fact]
+        public void Records_AddUpdateReorderDelete_AreKeptInTheCase()
+        {
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            COCObject ocObject = new COCObject();
+            CCxL1Record cxImages = null;
+            CCxL1Record cxPresentation = null;
+
+            CreateWithMedia();
+            cxImages = FindL1("MEDIA_DOCUMENT");
+
+            // Add a presentation, then a scene for each page of the images
+            ocObject.DataType = EOCDataTypes.Media;
+            ocObject.MediaType = EOCMediaTypes.Presentation;
+            cmdParameters.Add(EOCCommandParameters.MediaID, "PRES1");
+            cmdParameters.Add(EOCCommandParameters.MediaName, "Opening");
+            Assert.True(m_db.Add(ocObject, cmdParameters, new CGarteLixResults()));
+            cxPresentation = FindL1("PRES1");
+            ocObject = new COCObject(cxPresentation);
+            ocObject.SourceObjects.Add(new COCObject(cxImages));
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()));
+            Assert.Equal(2, cxPresentation.CxL2Records.Count);
+
+            // Update the name, reverse the scenes, delete the one now first
+            cxPresentation.Name = "Closing";
+            Assert.True(m_db.Update(new COCObject(cxPresentation), null, new CGarteLixResults()));
+            ocObject = new COCObject(cxPresentation);
+            ocObject.SubObjects.Add(new COCObject(cxPresentation.CxL2Records[1]));
+            ocObject.SubObjects.Add(new COCObject(cxPresentation.CxL2Records[0]));
+            Assert.True(m_db.Reorder(ocObject));
+            ocObject = new COCObject(cxPresentation);
+            ocObject.SubObjects.Add(new COCObject(cxPresentation.CxL2Records[0]));
+            cmdParameters = new COCCommandParameters();
+            cmdParameters.Add(EOCCommandParameters.DeleteMode, (int)EOCDeleteModes.DeleteFromDatabase);
+            Assert.True(m_db.Delete(ocObject, cmdParameters, new CGarteLixResults()));
+
+            m_db.Close();
+            Assert.True(m_db.Open(CaseFolder, "alice"));
+            cxPresentation = FindL1("PRES1");
+            cxPresentation.Fill();
+            Assert.Equal("Closing", cxPresentation.Name);
+            Assert.Equal(1, cxPresentation.CxL2Records.Count);
+            Assert.Equal("MEDIA_DOCUMENT.1", cxPresentation.CxL2Records[0].GetSource().GetBarcode());
+            Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
+        }
+
+        private CCxNotebookRecord AddNotebook(CCxNotebookRecord cxParent, string strName)
+        {
+            COCObject ocObject = new COCObject();
+            COCObject ocSource = new COCObject();
+
+            ocObject.DataType = EOCDataTypes.Notebook;
+            ocObject.INotebook = cxParent;
+            ocSource.SourceFile = new COCSourceFile(Path.Combine(m_strFolder, strName + ".txt"));
+            ocObject.SourceObjects.Add(ocSource);
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()), string.Join("\n", m_aErrors));
+            return (CCxNotebookRecord)ocObject.ReturnObject.SourceObjects[0].INotebook;
+        }
+
+        [Fact]
+        public void Notebooks_AddFillMoveAndSetLive_AreKeptInTheCase()
+        {
+            CCxNotebookRecord cxExhibits = null;
+            CCxNotebookRecord cxWitnesses = null;
+            COCObject ocObject = new COCObject();
+            COCObject ocEntry = null;
+
+            CreateWithMedia();
+            cxExhibits = AddNotebook(null, "Exhibits");
+            cxWitnesses = AddNotebook(null, "Witnesses");
+            ocObject.DataType = EOCDataTypes.Notebook;
+            ocObject.INotebook = cxExhibits;
+            ocObject.SourceObjects.Add(new COCObject(FindL1("PAGES")));
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()));
+
+            // Move the entry into the other notebook and make that one live
+            ocEntry = new COCObject();
+            ocEntry.INotebook = cxExhibits.CxChildren[0];
+            ocObject = new COCObject();
+            ocObject.DataType = EOCDataTypes.Notebook;
+            ocObject.INotebook = cxWitnesses;
+            ocObject.SourceObjects.Add(ocEntry);
+            Assert.True(m_db.Move(ocObject, null));
+            Assert.True(m_db.SetCxLiveNotebook(cxWitnesses));
+
+            m_db.Close();
+            Assert.True(m_db.Open(CaseFolder, "alice"));
+            Assert.Equal(new[] { "Exhibits", "Witnesses" }, m_db.CxNotebooks.Cast<CCxNotebookRecord>().Select(n => n.Name).ToArray());
+            cxExhibits = m_db.CxNotebooks[0];
+            cxWitnesses = m_db.CxNotebooks[1];
+            Assert.True(cxExhibits.Fill());
+            Assert.True(cxWitnesses.Fill());
+            Assert.Equal(0, cxExhibits.CxChildren.Count);
+            Assert.Same(FindL1("PAGES"), cxWitnesses.CxChildren[0].GetCxSource(false));
+            Assert.Equal(cxWitnesses.AutoId, m_db.GetCxLiveNotebook().AutoId);
+            Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
+        }
+
+        [Fact]
+        public void RenumberBarcodes_FollowsTheOrder_AndLookupsFindTheRecords()
+        {
+            CCxL1Record cxImages = null;
+            CCxL2Record cxSecond = null;
+            COCObject ocObject = null;
+            COCObjects aRenumbered = new COCObjects();
+
+            CreateWithMedia();
+            cxImages = FindL1("MEDIA_DOCUMENT");
+            cxImages.Fill();
+            cxSecond = cxImages.CxL2Records[1];
+            ocObject = new COCObject(cxImages);
+            ocObject.SubObjects.Add(new COCObject(cxSecond));
+            ocObject.SubObjects.Add(new COCObject(cxImages.CxL2Records[0]));
+            Assert.True(m_db.Reorder(ocObject));
+            Assert.Equal("MEDIA_DOCUMENT.2", cxSecond.GetBarcode());
+
+            COCObjects aParents = new COCObjects();
+            aParents.Add(new COCObject(cxImages));
+            Assert.True(m_db.RenumberBarcodes(aParents, aRenumbered));
+            Assert.Equal("MEDIA_DOCUMENT.1", cxSecond.GetBarcode());
+
+            m_db.Close();
+            Assert.True(m_db.Open(CaseFolder, "alice"));
+            CCxCaseRecord cxFound = m_db.GetRecordFromBarcode("media_document.1", true);
+            Assert.Equal("image2.png", ((CCxL2Record)cxFound).Filename);
+            Assert.Same(cxFound, m_db.GetCaseRecord(cxFound.GetUniqueId(), false));
+            Assert.Same(FindL1("PAGES"), m_db.GetRecordFromBarcode("PAGES", true));
+            Assert.Null(m_db.GetRecordFromBarcode("PAGES.9", true));
+            Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
+        }
+
+        /// <summary>A case with a registered deposition: its transcript (pages 1-2, 25 lines each) synched to a two-second video.</summary>
+        private CCxL1Record CreateWithDeposition()
+        {
+            string strMedia = Path.Combine(m_strFolder, "Depo");
+            System.Text.StringBuilder xml = new System.Text.StringBuilder();
+            COCSourceFolder sourceFolder = null;
+
+            Directory.CreateDirectory(strMedia);
+            MakeVideo(Path.Combine(strMedia, "depo.mp4"), 2);
+            xml.Append("<?xml version=\"1.0\"?><oblaRo><deposition mediaId=\"DOE_J\" depoLastName=\"Doe\" depoFirstName=\"Jane\" date=\"2020-01-02\" linesPerPage=\"25\">");
+            xml.AppendFormat("<depoVideo ID=\"1\" filename=\"depo.mp4\" startTime=\"0\" stopTime=\"2\" firstPGLN=\"{0}\" lastPGLN=\"{1}\">", COCHelper.GetPGLN(1, 1), COCHelper.GetPGLN(2, 25));
+            for (int i = 0; i < 50; i++)
+            {
+                xml.AppendFormat(System.Globalization.CultureInfo.InvariantCulture,
+                    "<depoLine page=\"{0}\" line=\"{1}\" pgLN=\"{2}\" text=\"Line {0}:{1}\" videoID=\"1\" videoStart=\"{3}\" videoStop=\"{4}\"/>",
+                    1 + i / 25, 1 + i % 25, COCHelper.GetPGLN(1 + i / 25, 1 + i % 25), i * 0.04, (i + 1) * 0.04);
+            }
+            xml.Append("</depoVideo></deposition></oblaRo>");
+            File.WriteAllText(Path.Combine(strMedia, "doe.xml"), xml.ToString());
+
+            Assert.True(m_db.Create(CaseFolder, "Smith", "alice"), string.Join("\n", m_aErrors));
+            sourceFolder = new COCSourceFolder(Directory.GetFiles(strMedia));
+            sourceFolder.FillRegistrationSources(m_db.SourceTypes);
+            CloseDialogsAfter(60);
+            Assert.True(m_db.Register(sourceFolder, null), string.Join("\n", m_aErrors));
+            Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
+            return m_db.CxL1Records.Cast<CCxL1Record>().Single(r => r.MediaType == EOCMediaTypes.Deposition);
+        }
+
+        private static long PGLN(long lPage, int iLine)
+        {
+            return COCHelper.GetPGLN(lPage, iLine);
+        }
+
+        [Fact]
+        public void Designations_CreateEditAndSync()
+        {
+            CCxL1Record cxDepo = CreateWithDeposition();
+            COCXmlDesignations xmlDesignations = new COCXmlDesignations();
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            CCxL2Record cxSegment = null;
+            CCxL1Record cxPresentation = null;
+            CCxL3Record cxDesignation = null;
+            COCObject ocObject = null;
+            COCObject ocSource = new COCObject();
+
+            // Create: lines 1:3 to 1:10 of the transcript, under its video
+            cxDepo.Fill();
+            cxSegment = cxDepo.CxL2Records[0];
+            Assert.True(m_db.GetXmlDeposition(cxDepo, true, true).CreateDesignations(xmlDesignations, PGLN(1, 3), PGLN(1, 10), (int)m_db.CxHighlighters[0].AutoId));
+            ocObject = new COCObject(cxSegment);
+            ocSource.XmlDesignation = xmlDesignations[0];
+            ocObject.SourceObjects.Add(ocSource);
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()), string.Join("\n", m_aErrors));
+            cxDesignation = (CCxL3Record)ocSource.GetMediaRecord();
+            Assert.Equal(EOCMediaTypes.Designation, cxDesignation.MediaType);
+            Assert.Equal(PGLN(1, 10), cxDesignation.LastPGLN);
+            Assert.True(File.Exists(cxDesignation.GetFileSpec()));
+
+            // Edit: a presentation plays it; split it after 1:5, then narrow the first half to 1:4
+            cmdParameters.Add(EOCCommandParameters.MediaID, "RUN1");
+            ocObject = new COCObject();
+            ocObject.DataType = EOCDataTypes.Media;
+            ocObject.MediaType = EOCMediaTypes.Presentation;
+            Assert.True(m_db.Add(ocObject, cmdParameters, new CGarteLixResults()));
+            cxPresentation = FindL1("RUN1");
+            ocObject = new COCObject(cxPresentation);
+            ocObject.SourceObjects.Add(new COCObject(cxDesignation));
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()));
+            Assert.True(EditDesignation(cxPresentation.CxL2Records[0], EOCEditDesignationModes.SplitAfter, PGLN(1, 3), PGLN(1, 5)));
+            Assert.Equal(2, cxPresentation.CxL2Records.Count);
+            Assert.True(EditDesignation(cxPresentation.CxL2Records[0], EOCEditDesignationModes.Extents, PGLN(1, 3), PGLN(1, 4)));
+            cxDesignation = (CCxL3Record)cxPresentation.CxL2Records[0].GetSource();
+            Assert.Equal(PGLN(1, 4), cxDesignation.LastPGLN);
+            Assert.Equal(PGLN(1, 6), ((CCxL3Record)cxPresentation.CxL2Records[1].GetSource()).FirstPGLN);
+
+            // Sync: the record's name goes into its designation file
+            cxDesignation.Name = "Opening";
+            Assert.True(m_db.SyncXmlDesignation(cxDesignation));
+            COCXmlDesignation xmlDesignation = new COCXmlDesignation();
+            Assert.True(xmlDesignation.XPLoad(cxDesignation.GetFileSpec(), false, true));
+            Assert.Equal("Opening", xmlDesignation.Name);
+            Assert.Equal(PGLN(1, 4), xmlDesignation.LastPGLN);
+            Assert.Equal(2, xmlDesignation.Transcript.Count);
+            Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
+        }
+
+        private bool EditDesignation(CCxL2Record cxScene, EOCEditDesignationModes eMode, long lFirstPGLN, long lLastPGLN)
+        {
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            COCObjects aScenes = new COCObjects();
+
+            aScenes.Add(new COCObject(cxScene));
+            cmdParameters.Add(EOCCommandParameters.Mode, (int)eMode);
+            cmdParameters.Add(EOCCommandParameters.FirstPGLN, lFirstPGLN);
+            cmdParameters.Add(EOCCommandParameters.LastPGLN, lLastPGLN);
+            return m_db.EditDesignations(aScenes, cmdParameters, new CGarteLixResults());
+        }
+
+        [Fact]
+        public void LiveTreatments_ListedFromTheExchangeFolder_AreAddedToTheirPages()
+        {
+            string strExchange = Path.Combine(CaseFolder, "_exchange", "treatments");
+            CCxL1Record cxImages = null;
+            CGarteLixResults dbResults = new CGarteLixResults();
+
+            CreateWithMedia();
+            cxImages = FindL1("MEDIA_DOCUMENT");
+            cxImages.Fill();
+            string strFirst = cxImages.CxL2Records[0].GetUniqueId();
+            string strSecond = cxImages.CxL2Records[1].GetUniqueId();
+            Directory.CreateDirectory(strExchange);
+            File.WriteAllText(Path.Combine(strExchange, strFirst + ".oclive"), "first");
+            File.WriteAllText(Path.Combine(strExchange, strSecond + "_1-" + strFirst + ".oclive"), "left");
+            File.WriteAllText(Path.Combine(strExchange, strFirst + ".brlive"), "right");
+
+            Assert.Equal(2, m_db.GetOCLiveTreatments().Count);
+            m_db.AddLiveTreatments(dbResults);
+            Assert.Empty(m_db.GetOCLiveTreatments());
+
+            CCxL3Record[] aFirst = cxImages.CxL2Records[0].CxL3Records.Cast<CCxL3Record>().ToArray();
+            CCxL3Record cxLeft = cxImages.CxL2Records[1].CxL3Records.Cast<CCxL3Record>().Single();
+            Assert.Equal(2, aFirst.Length);
+            Assert.All(aFirst, t => Assert.Equal(EOCMediaTypes.Treatment, t.MediaType));
+            Assert.Equal(new[] { "first", "right" }, aFirst.Select(t => File.ReadAllText(t.GetFileSpec())).OrderBy(t => t).ToArray());
+            Assert.True(cxLeft.SplitScreen && !cxLeft.SplitRight && cxLeft.SplitHorizontal);
+            Assert.Equal("right", File.ReadAllText(cxLeft.CxSplitScreen.GetFileSpec()));
+            Assert.True(cxLeft.CxSplitScreen.SplitRight);
+            Assert.Equal(2, dbResults.Added.Count);
+            Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
+        }
+
+        [Fact]
+        public void Import_NamesAndBates_ChangeTheRecords()
+        {
+            string strNames = Path.Combine(m_strFolder, "names.txt");
+            string strBates = Path.Combine(m_strFolder, "bates.txt");
+            System.Collections.Generic.List<string> aShown = new System.Collections.Generic.List<string>();
+
+            CreateWithMedia();
+            File.WriteAllText(strNames, "MEDIA_DOCUMENT.1\tFront page\r\nPAGES\tThe pages\r\n");
+            File.WriteAllText(strBates, "PAGES\tABC0001\r\n");
+            Assert.True(Import(EOCImportFormats.AsciiNames, strNames, null, aShown), string.Join("\n", m_aErrors.Concat(aShown)));
+            Assert.True(Import(EOCImportFormats.AsciiBates, strBates, null, aShown), string.Join("\n", m_aErrors.Concat(aShown)));
+
+            m_db.Close();
+            Assert.True(m_db.Open(CaseFolder, "alice"));
+            Assert.Equal("Front page", m_db.GetRecordFromBarcode("MEDIA_DOCUMENT.1", true).Name);
+            Assert.Equal("The pages", FindL1("PAGES").Name);
+            FindL1("PAGES").Fill();
+            Assert.Equal(new[] { "ABC0001", "ABC0002", "ABC0003" }, FindL1("PAGES").CxL2Records.Cast<CCxL2Record>().Select(r => r.BatesNumber).ToArray());
+            Assert.True(m_aErrors.Count == 0 && aShown.Count == 0, string.Join("\n", m_aErrors.Concat(aShown)));
         }
 
         /// <summary>Two images, a three-page PDF and a one-second video.</summary>
@@ -124,8 +470,13 @@ namespace OblaRo.Tests
                 }
                 document.Close();
             }
+            MakeVideo(Path.Combine(strFolder, "clip.mp4"), 1);
+        }
+
+        private static void MakeVideo(string strFileSpec, int iSeconds)
+        {
             using (Process ffmpeg = Process.Start(new ProcessStartInfo("ffmpeg",
-                "-loglevel error -f lavfi -i testsrc=duration=1:size=160x120:rate=10 -pix_fmt yuv420p \"" + Path.Combine(strFolder, "clip.mp4") + "\"")
+                "-loglevel error -f lavfi -i testsrc=duration=" + iSeconds + ":size=160x120:rate=10 -pix_fmt yuv420p \"" + strFileSpec + "\"")
                 { UseShellExecute = false }))
                 ffmpeg.WaitForExit();
         }

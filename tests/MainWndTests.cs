@@ -1,6 +1,5 @@
 // Tests of the main window (app/CMainWnd), the host of the views: a case made, closed and opened
-// again from the command line; a folder of images, a three-page PDF and a short video registered
-// the way the file explorer asks for it, then a record deleted and the views told; and a folder
+// again from the command line; a folder of images, a three-page PDF and a short video registered, then a record deleted and the views told; and a folder
 // without a case on the command line, reported in the errors pane rather than thrown.
 using System;
 using System.Diagnostics;
@@ -97,20 +96,25 @@ namespace OblaRo.Tests
             MakeMedia(strMedia);
             Assert.True(wnd.CreateCase(Path.Combine(m_strFolder, "Case"), ""));
 
-            // As the file explorer sends it
-            sourceFolder = new COCSourceFolder(strMedia);
+            // As the case tree sends a dropped folder
+            sourceFolder = new COCSourceFolder(m_strFolder);
+            sourceFolder.SubFolders.Add(new COCSourceFolder(strMedia));
             sourceFolder.FillRegistrationSources(wnd.CaseDatabase.SourceTypes);
-            Args = new COCCommandArgs(EOCCommands.RegisterFiles, (int)EOCAppViews.FileExplorer, new COCObject(), null);
+            Args = new COCCommandArgs(EOCCommands.RegisterFiles, (int)EOCAppViews.MediaBar, new COCObject(), null);
             Args.Objects[0].SourceFolder = sourceFolder;
-            wnd.OnOCCommand(wnd.GetView(EOCAppViews.FileExplorer), Args);
+            wnd.OnOCCommand(mediaBar, Args);
 
             Assert.True(Args.Successful);
             Assert.True(wnd.CaseDatabase.CxL1Records.Count >= 3);
             iNodes = mediaBar.GetSelectedGroupTree(false).TreeCtrl.Nodes.Count;
             Assert.True(iNodes > 0);
 
-            // As the case tree sends it
-            cxDeleted = wnd.CaseDatabase.CxL1Records[0];
+            // As the case tree sends it, for a record of the documents tree
+            foreach (CCxL1Record cxL1 in wnd.CaseDatabase.CxL1Records)
+            {
+                if (cxL1.MediaType == EOCMediaTypes.Document)
+                    cxDeleted = cxL1;
+            }
             deleteObject = new COCObject();
             deleteObject.MediaType = cxDeleted.MediaType;
             deleteObject.SubObjects.Add(new COCObject(cxDeleted));

@@ -91,6 +91,7 @@ namespace OblaRo.Tests
                 Assert.Contains(Texts(documents), s => s.StartsWith("EXH-2"));
             }
             db.Close();
+            Directory.Delete(strFolder, true);
         }
 
         [Fact]
@@ -114,6 +115,7 @@ namespace OblaRo.Tests
                 Assert.Equal(EOCMediaTypes.Document, sent.Objects[0].MediaType);
             }
             db.Close();
+            Directory.Delete(strFolder, true);
         }
     }
 }

@@ -172,7 +172,7 @@ namespace RENLAREL.OblaRo.Database
 		/// </summary>
 		private string m_strAppFolder = Environment.CurrentDirectory;
 		/// <summary>
-		/// Lower-cased case folder set by the private Open. It is the base for default case folder
+		/// Case folder set by the private Open. It is the base for default case folder
 		/// paths and for the _exchange\treatments import folder, and Close empties it.
 		/// </summary>
 		private string m_strFolder = Environment.CurrentDirectory;
@@ -1583,6 +1583,7 @@ namespace RENLAREL.OblaRo.Database
 			// quotes by GetSearchEscapedText, and compares it with UCASE(ID), so the check ignores
 			// case. For the ids a and b'c the list is ('A','B''C'). Returns true when at least one
 			// L1 row matches.
+			if (!mediaIds.Any()) return false;
 			using (var cmd = Connection.CreateCommand())
 			{
 				cmd.CommandText = " SELECT count(AutoId) FROM L1Media WHERE UCASE(ID)   IN (" +
@@ -2021,9 +2022,10 @@ namespace RENLAREL.OblaRo.Database
 		//
 		public string GetCasePath(EOCMediaTypes eMediaType)
 		{
-			// Returns the case folder for the type with a trailing backslash, lower-cased. Types
-			// without a folder give an empty string. Callers that compare paths with it must
-			// lower-case their own side, as SetRelativePath does.
+			// Returns the case folder for the type with a trailing backslash, in the case folder's
+			// own letter case (file names are case-sensitive here). Types without a folder give an
+			// empty string. Callers that compare paths with it lower-case both sides, as
+			// SetRelativePath does.
 			COCSourceFolder caseFolder = null;
 			string strPath = "";
 			
@@ -2035,7 +2037,7 @@ namespace RENLAREL.OblaRo.Database
 					strPath += "\\";
 				}
 			}
-			return strPath.ToLower();
+			return strPath;
 		}
 
 		/// <summary>
@@ -2440,8 +2442,8 @@ namespace RENLAREL.OblaRo.Database
 			string strFolder = "";
 
 			// Transcript files are kept in the folder at slot 3, the slot GetCaseFolder uses for
-			// depositions, under a subfolder named by the transcript's L1ID. The whole path is
-			// lower-cased. Fewer than four case folders gives an empty string.
+			// depositions, under a subfolder named by the transcript's L1ID. Fewer than four case
+			// folders gives an empty string.
 			if(m_caseFolders != null && 3 < m_caseFolders.Count)
 			{
 				strFolder = m_caseFolders[3].FullPath;
@@ -2450,7 +2452,6 @@ namespace RENLAREL.OblaRo.Database
 					strFolder += "\\";
 				}
 				strFolder += cxTranscript.L1ID + "\\";
-				strFolder = strFolder.ToLower();
 			}
 			return strFolder;
 		}
@@ -3184,10 +3185,9 @@ namespace RENLAREL.OblaRo.Database
 
         protected string GetSearchEscapedText(string text, bool wrapWithQuotes = false)
         {
-            // Doubles single quotes so the text can sit inside a quoted SQL literal, and doubles
-            // percent signs. With wrapWithQuotes the result is also put in quotes, so O'Neil
-            // becomes 'O''Neil'.
-            text = text.Replace("'", "''").Replace("%", "%%");
+            // Doubles single quotes so the text can sit inside a quoted SQL literal. With
+            // wrapWithQuotes the result is also put in quotes, so O'Neil becomes 'O''Neil'.
+            text = text.Replace("'", "''");
 
             if (!wrapWithQuotes)
             {
@@ -3199,16 +3199,16 @@ namespace RENLAREL.OblaRo.Database
         public Dictionary<long, string> GetBatesNumbersByL2ID(IEnumerable<string> batesNumbers)
         {
             // Looks up L2 rows whose Bates number, compared upper-case, is in the given list. The
-            // list is split into batches of at most 1000 values per query. With 2500 numbers, 2500
-            // / 1000 + 1 gives 3 batches of 1000, 1000 and 500. Keys are L2 AutoIds and values the
-            // Bates numbers as stored.
+            // list is split into batches of at most 1000 values per query. With 2500 numbers,
+            // (2500 + 999) / 1000 gives 3 batches of 1000, 1000 and 500; no numbers, no query.
+            // Keys are L2 AutoIds and values the Bates numbers as stored.
             Dictionary<long, string> batesNumbersByL2ID = new Dictionary<long, string>();
             using (DbCommand cmd = Connection.CreateCommand())
             {
                 const int step = 1000;
                 int total = batesNumbers.Count();
                 // The command object is reused for every batch; only its text changes.
-                int steps = (total / step) + 1;
+                int steps = (total + step - 1) / step;
                 for (int i = 0; i < steps; i++)
                 {
                     var range = batesNumbers.Skip(i * step).Take(step);
@@ -4703,7 +4703,7 @@ namespace RENLAREL.OblaRo.Database
 		{
 			// Closes any open case first, opens the database file, then loads the settings file
 			// next to it with the extension changed to xml, builds the case folders and opens the
-			// tables. The case folder is stored lower-cased.
+			// tables.
 			string strFile = "";
 			bool bSuccess = false;
 
@@ -4713,7 +4713,7 @@ namespace RENLAREL.OblaRo.Database
 			{
 				// m_strFolder must be set before FillCaseFolders, which uses it as the base of
 				// default folder paths.
-				m_strFolder = strFolder.ToLower();
+				m_strFolder = strFolder;
 				strFile = Path.ChangeExtension(strFile,"xml");
 				m_caseSettings.CaseFolder = m_strFolder;
 				m_caseSettings.Load(null, strFile);
@@ -6668,8 +6668,7 @@ namespace RENLAREL.OblaRo.Database
 				}
 				bUserDefined = true;
 			}
-			// The path is stored lower-cased, which is why GetCasePath output is lower-case.
-			sourceFolder.Initialize(strPath.ToLower());
+			sourceFolder.Initialize(strPath);
 			sourceFolder.UserDefined = !bUserDefined;
 			return CreateCaseFolder(sourceFolder,bPrompt);
 		}
@@ -7104,7 +7103,7 @@ namespace RENLAREL.OblaRo.Database
 		//
 		public string Folder
 		{
-			// Lower-cased case folder; empty after Close.
+			// Case folder; empty after Close.
 			get { return m_strFolder; }
 		}
 

@@ -60,24 +60,11 @@ namespace ceTe.BelleTor.PageElements
 
 	public class Path : PageElement
 	{
-		private float m_fX, m_fY;
-		private RgbColor m_lineColor, m_fillColor;
-		private float m_fLineWidth;
-		private LineStyle m_lineStyle;
-		private bool m_bClosePath;
-
+		// The reports give no sub-paths, so the start point, colours and line settings mark nothing.
 		public Path(float x, float y, RgbColor lineColor, RgbColor fillColor, float lineWidth, LineStyle lineStyle, bool closePath)
 		{
-			m_fX = x;
-			m_fY = y;
-			m_lineColor = lineColor;
-			m_fillColor = fillColor;
-			m_fLineWidth = lineWidth;
-			m_lineStyle = lineStyle;
-			m_bClosePath = closePath;
 		}
 
-		// A path of its start point alone encloses nothing and draws no line.
 		internal override void Draw(DrawContext ctx)
 		{
 		}

@@ -1,8 +1,9 @@
 // Stand-in for ceTe.BelleTor.PageElements.Table2 and its Column2, Row2 and Cell2 (the PDF library's table):
 // columns of given widths, rows of given least heights that grow to fit their cells' text (rows that then
-// run past the table's height overflow it and are not drawn), cells that hold wrapped text or a nested table
-// and may span columns, with borders, padding, backgrounds, fonts and
-// alignment set on the cell, else on its row's, column's or table's cell defaults. Drawn with iTextSharp.
+// run past the table's height overflow it and are not drawn), cells that hold wrapped text or a nested
+// table (placed at its X, Y inside the cell, taking up its own height) and may span columns, with borders,
+// padding, backgrounds, fonts and alignment set on the cell, else on its row's, column's or table's cell
+// defaults. Drawn with iTextSharp.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -97,11 +98,7 @@ namespace ceTe.BelleTor.PageElements
 
 					float fContent = 0;
 					if (cell.Table != null)
-					{
-						float fW, fH;
-						cell.Table.Layout(0, 0, out fW, out fH);
-						fContent = 2 * p.Pad + cell.Table.Y + fH;
-					}
+						fContent = 2 * p.Pad + cell.Table.Height;	// a nested table takes up its own height
 					else
 					{
 						p.Lines = TextBox.Wrap(cell.Text, p.Font, p.FontSize, p.W - 2 * p.Pad);
