@@ -368,7 +368,6 @@ namespace RENLAREL.OblaRo
             COCCommandParameter ocParameter = null;
 
             Args.Successful = false;
-            Console.WriteLine("TRACE cmd " + Args.Command + " from " + O + " objs=" + (Args.Objects == null ? -1 : Args.Objects.Count));
 
             try
             {
@@ -749,7 +748,6 @@ namespace RENLAREL.OblaRo
         private void OnAccelerator(object O, EOCAccelerators eAccelerator, ref bool rProcessed)
         {
             COCBaseView view = null;
-            Console.WriteLine("TRACE accel " + eAccelerator + " focus=" + ContainsFocus + " active=" + GetActiveView());
 
             if (m_appSettings.DisableKeyboardHook || !ContainsFocus)
                 return;

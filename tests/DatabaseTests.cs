@@ -79,22 +79,30 @@ namespace OblaRo.Tests
         private System.Windows.Forms.Timer AnswerDialogs(string strFileSpec, System.Collections.Generic.List<string> aShown)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            System.Collections.Generic.Dictionary<Form, int> aSeen = new System.Collections.Generic.Dictionary<Form, int>();
+            bool bBusy = false;
             timer.Interval = 200;
             timer.Tick += (O, Args) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                 {
                     if (!form.Modal || !form.Visible) continue;
+                    aSeen[form] = aSeen.ContainsKey(form) ? aSeen[form] + 1 : 1;
+                    bool bMessageBox = form.GetType().Name == "MessageBoxForm";
+                    if ((bBusy && !bMessageBox) || aSeen[form] < 3) continue;
                     Control[] aControls = AllControls(form).ToArray();
                     Button ok = aControls.OfType<Button>().FirstOrDefault(b => b.Visible && b.Enabled &&
                         (b.Text.Replace("&", "") == "OK" || b.Text.Replace("&", "") == "Open"));
                     if (ok == null) continue;
-                    if (ok.Text.Replace("&", "") == "Open")
-                        aControls.OfType<ComboBox>().First(c => c.Visible).Text = strFileSpec;
-                    foreach (ListView list in aControls.OfType<ListView>())
+                    if (bMessageBox)
+                        aShown.Add(form.Text + ": " + string.Join(" ", aControls.Select(c => c.Text)));
+                    else if (ok.Text.Replace("&", "") == "Open")
+                        aControls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = strFileSpec;
+                    else foreach (ListView list in aControls.OfType<ListView>())
                         foreach (ListViewItem item in list.Items)
                             aShown.Add(string.Join(" ", item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text)));
-                    ok.PerformClick();
+                    bBusy = true;
+                    try { ok.PerformClick(); } finally { bBusy = false; }
                 }
             };
             timer.Start();

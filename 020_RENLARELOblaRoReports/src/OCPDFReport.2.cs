@@ -70,7 +70,7 @@ namespace RENLAREL.OblaRo.Reports
             {
                 this.PdfType = PDFType.TRANSCRIPT_STANDARD;
             }
-                getReportType(XMLFilename);
+            getReportType(XMLFilename);
             if (this.PdfBorderStyle.ToString() == string.Empty || this.PdfBorderStyle.ToString() == "0")
             {
                 this.PdfBorderStyle = PDFBorderStyle.CURVED_EDGES;

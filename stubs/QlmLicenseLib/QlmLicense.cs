@@ -1,4 +1,4 @@
-// Stand-in for QlmLicenseLib, the QLM (Quick License Manager) client library (no registry serves it).
+// Stand-in for QlmLicenseLib, the QLM licence client library (no registry serves it).
 // It always refuses: it stores and reads back no key, validates no key, and answers every activation
 // with an error message that the program reports; the server checks answer "revoked"/"illegal" and the
 // data queries return nothing. It makes no network call. Only the members the program calls are here.
