@@ -5,12 +5,11 @@
  * Initialize and Terminate with the settings and lays them out: the media bar on the left, the
  * other panes in tabs on the right and the errors list under them. It answers the commands the
  * views fire, at once through OCCommandEvent or posted through the message filter, with the case
- * database and the dialogs of the parts, and then tells every view (and every listener) what
- * changed. Its own menu creates, opens and closes cases and checks for updates; accelerators go to
- * the views. Errors and harmless mistakes are listed in the errors pane, not thrown.
+ * database and the dialogs of the parts, and then tells every view what changed. Its own menu
+ * creates, opens and closes cases and checks for updates; accelerators go to the views. Errors
+ * and harmless mistakes are listed in the errors pane, not thrown.
  */
 using System;
-using System.Collections;
 using System.IO;
 using System.Windows.Forms;
 using RENLAREL.OblaRo.Base.Views;
@@ -42,7 +41,6 @@ namespace RENLAREL.OblaRo
         private COCUpdatesManager	m_updatesManager = new COCUpdatesManager();
         private COCMessageFilter	m_messageFilter = new COCMessageFilter();
         private COCKeyboardHook		m_keyboardHook = new COCKeyboardHook();
-        private ArrayList			m_aListeners = new ArrayList();
         private COcxVideo			m_ocxVideo = null;
 
         // Views
@@ -450,8 +448,6 @@ namespace RENLAREL.OblaRo
                             {
                                 foreach (COCBaseView view in m_aViews)
                                     view.OnReordered(reorderObject);
-                                foreach (IOCListener listener in m_aListeners)
-                                    listener.OnReordered(reorderObject);
                                 Args.Successful = true;
                             }
                         }
@@ -564,17 +560,6 @@ namespace RENLAREL.OblaRo
                         }
                         break;
 
-                    case EOCCommands.AddListener:
-                        if (ocObject != null && ocObject.IAppListener != null && !m_aListeners.Contains(ocObject.IAppListener))
-                            m_aListeners.Add(ocObject.IAppListener);
-                        Args.Successful = true;
-                        break;
-
-                    case EOCCommands.RemoveListener:
-                        if (ocObject != null)
-                            m_aListeners.Remove(ocObject.IAppListener);
-                        Args.Successful = true;
-                        break;
                 }
             }
             catch (Exception e)
@@ -584,31 +569,25 @@ namespace RENLAREL.OblaRo
             }
         }
 
-        /// <summary>Tells the views and listeners what the database added, deleted and updated.</summary>
+        /// <summary>Tells the views what the database added, deleted and updated.</summary>
         private void OnResults(CGarteLixResults dbResults)
         {
             if (dbResults.Deleted.Count > 0)
             {
                 foreach (COCBaseView view in m_aViews)
                     view.OnDeleted(dbResults.Deleted);
-                foreach (IOCListener listener in m_aListeners)
-                    listener.OnDeleted(dbResults.Deleted);
             }
 
             foreach (COCObject addedObject in dbResults.Added)
             {
                 foreach (COCBaseView view in m_aViews)
                     view.OnAdded(addedObject, addedObject.SubObjects);
-                foreach (IOCListener listener in m_aListeners)
-                    listener.OnAdded(addedObject, addedObject.SubObjects);
             }
 
             if (dbResults.Updated.Count > 0)
             {
                 foreach (COCBaseView view in m_aViews)
                     view.OnUpdated(dbResults.Updated);
-                foreach (IOCListener listener in m_aListeners)
-                    listener.OnUpdated(dbResults.Updated);
             }
         }
 

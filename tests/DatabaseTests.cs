@@ -28,6 +28,8 @@ namespace OblaRo.Tests
             m_db.AppSettings = new COCAppSettings();
             m_db.RegisterSettings = new COCRegisterSettings();
             m_db.SysEventTrigger.ErrorEvent += (O, Args) => m_aErrors.Add(Args.Source + ": " + Args.Message + " " + Args.Details);
+            // Mono's file dialogs open in the desktop folder and refuse every file while it is missing
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
         }
 
         public void Dispose()
@@ -67,8 +69,9 @@ namespace OblaRo.Tests
             Assert.True(m_db.Create(CaseFolder, "Smith", "alice"), string.Join("\n", m_aErrors));
             sourceFolder = new COCSourceFolder(Directory.GetFiles(strMedia));
             sourceFolder.FillRegistrationSources(m_db.SourceTypes);
-            CloseDialogsAfter(60);
+            System.Windows.Forms.Timer timer = CloseDialogsAfter(60);
             Assert.True(m_db.Register(sourceFolder, null), string.Join("\n", m_aErrors));
+            timer.Stop();
             Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
         }
 
@@ -80,7 +83,6 @@ namespace OblaRo.Tests
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             System.Collections.Generic.Dictionary<Form, int> aSeen = new System.Collections.Generic.Dictionary<Form, int>();
-            bool bBusy = false;
             timer.Interval = 200;
             timer.Tick += (O, Args) =>
             {
@@ -88,21 +90,22 @@ namespace OblaRo.Tests
                 {
                     if (!form.Modal || !form.Visible) continue;
                     aSeen[form] = aSeen.ContainsKey(form) ? aSeen[form] + 1 : 1;
-                    bool bMessageBox = form.GetType().Name == "MessageBoxForm";
-                    if ((bBusy && !bMessageBox) || aSeen[form] < 3) continue;
+                    if (aSeen[form] < 3) continue;
                     Control[] aControls = AllControls(form).ToArray();
                     Button ok = aControls.OfType<Button>().FirstOrDefault(b => b.Visible && b.Enabled &&
-                        (b.Text.Replace("&", "") == "OK" || b.Text.Replace("&", "") == "Open"));
+                        (b.Text.Replace("&", "") == "OK" || b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save"));
                     if (ok == null) continue;
-                    if (bMessageBox)
+                    if (form.GetType().Name == "MessageBoxForm")
                         aShown.Add(form.Text + ": " + string.Join(" ", aControls.Select(c => c.Text)));
-                    else if (ok.Text.Replace("&", "") == "Open")
+                    else if (ok.Text.Replace("&", "") == "Open" || ok.Text.Replace("&", "") == "Save")
                         aControls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = strFileSpec;
                     else foreach (ListView list in aControls.OfType<ListView>())
                         foreach (ListViewItem item in list.Items)
                             aShown.Add(string.Join(" ", item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text)));
-                    bBusy = true;
-                    try { ok.PerformClick(); } finally { bBusy = false; }
+                    aSeen[form] = -1000;
+                    // Clicked from the message queue, not inside the tick: Mono fires no timer
+                    // while a tick runs, so a message box the click shows would not be answered
+                    form.BeginInvoke((MethodInvoker)ok.PerformClick);
                 }
             };
             timer.Start();
@@ -119,7 +122,7 @@ namespace OblaRo.Tests
             }
         }
 
-        /// <summary>Imports the file through the case database as the import command does.</summary>
+        /// <summary>Imports the file through the case database as the import command does, answering its dialogs.</summary>
         private bool Import(EOCImportFormats eFormat, string strFileSpec, COCObject cmdObject, System.Collections.Generic.List<string> aShown)
         {
             System.Windows.Forms.Timer timer = AnswerDialogs(strFileSpec, aShown);
@@ -134,7 +137,7 @@ namespace OblaRo.Tests
         }
 
         /// <summary>Closes the modal status forms a job leaves open (only after an error) so a failing test ends.</summary>
-        private static void CloseDialogsAfter(int iSeconds)
+        private static System.Windows.Forms.Timer CloseDialogsAfter(int iSeconds)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = iSeconds * 1000;
@@ -145,6 +148,7 @@ namespace OblaRo.Tests
                     if (form.Modal) form.Close();
             };
             timer.Start();
+            return timer;
         }
 
         [Fact]
@@ -326,8 +330,9 @@ namespace OblaRo.Tests
             Assert.True(m_db.Create(CaseFolder, "Smith", "alice"), string.Join("\n", m_aErrors));
             sourceFolder = new COCSourceFolder(Directory.GetFiles(strMedia));
             sourceFolder.FillRegistrationSources(m_db.SourceTypes);
-            CloseDialogsAfter(60);
+            System.Windows.Forms.Timer timer = CloseDialogsAfter(60);
             Assert.True(m_db.Register(sourceFolder, null), string.Join("\n", m_aErrors));
+            timer.Stop();
             Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
             return m_db.CxL1Records.Cast<CCxL1Record>().Single(r => r.MediaType == EOCMediaTypes.Deposition);
         }
@@ -455,6 +460,136 @@ namespace OblaRo.Tests
             FindL1("PAGES").Fill();
             Assert.Equal(new[] { "ABC0001", "ABC0002", "ABC0003" }, FindL1("PAGES").CxL2Records.Cast<CCxL2Record>().Select(r => r.BatesNumber).ToArray());
             Assert.True(m_aErrors.Count == 0 && aShown.Count == 0, string.Join("\n", m_aErrors.Concat(aShown)));
+        }
+
+        /// <summary>A deposition with a designation played by presentation RUN1, which notebook Trial holds.</summary>
+        private CCxL1Record CreateWithPresentation()
+        {
+            CCxL1Record cxDepo = CreateWithDeposition();
+            COCXmlDesignations xmlDesignations = new COCXmlDesignations();
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            COCObject ocObject = null;
+            COCObject ocSource = new COCObject();
+
+            cxDepo.Fill();
+            Assert.True(m_db.GetXmlDeposition(cxDepo, true, true).CreateDesignations(xmlDesignations, PGLN(1, 3), PGLN(1, 10), (int)m_db.CxHighlighters[0].AutoId));
+            ocObject = new COCObject(cxDepo.CxL2Records[0]);
+            ocSource.XmlDesignation = xmlDesignations[0];
+            ocObject.SourceObjects.Add(ocSource);
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()));
+            cmdParameters.Add(EOCCommandParameters.MediaID, "RUN1");
+            ocObject = new COCObject();
+            ocObject.DataType = EOCDataTypes.Media;
+            ocObject.MediaType = EOCMediaTypes.Presentation;
+            Assert.True(m_db.Add(ocObject, cmdParameters, new CGarteLixResults()));
+            ocObject = new COCObject(FindL1("RUN1"));
+            ocObject.SourceObjects.Add(new COCObject(ocSource.GetMediaRecord()));
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()));
+            ocObject = new COCObject();
+            ocObject.DataType = EOCDataTypes.Notebook;
+            ocObject.INotebook = AddNotebook(null, "Trial");
+            ocObject.SourceObjects.Add(new COCObject(FindL1("RUN1")));
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()));
+            return FindL1("RUN1");
+        }
+
+        private string[] Export(EOCExportFormats eFormat, ICxBaseRecord cxSource, System.Collections.Generic.List<string> aShown)
+        {
+            string strExports = Path.Combine(CaseFolder, "_exports");
+            COCObjects aSource = new COCObjects();
+            System.Windows.Forms.Timer timer = AnswerDialogs(Path.Combine(strExports, "exhibits.txt"), aShown);
+
+            if (Directory.Exists(strExports)) Directory.Delete(strExports, true);
+            aSource.Add(new COCObject(cxSource));
+            try
+            {
+                Assert.True(m_db.Export(eFormat, aSource), eFormat + ": " + string.Join("\n", m_aErrors.Concat(aShown)));
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            return Directory.GetFiles(strExports);
+        }
+
+        [Fact]
+        public void Export_EachFormat_WritesItsFile()
+        {
+            System.Collections.Generic.List<string> aShown = new System.Collections.Generic.List<string>();
+            CCxL1Record cxPresentation = CreateWithPresentation();
+            CCxNotebookRecord cxNotebook = m_db.CxNotebooks[0];
+            string[] aFiles = null;
+
+            aFiles = Export(EOCExportFormats.AsciiPresentation, cxPresentation, aShown);
+            Assert.Contains("[ID=RUN1]", File.ReadAllText(aFiles.Single()));
+            Assert.Contains("1 3 1 10", File.ReadAllText(aFiles.Single()));
+            aFiles = Export(EOCExportFormats.AsciiNotebook, cxNotebook, aShown);
+            Assert.Equal("[ID=Trial]\nRUN1", File.ReadAllText(aFiles.Single()).Replace("\r", "").Trim());
+            aFiles = Export(EOCExportFormats.XMLPresentation, cxPresentation, aShown);
+            Assert.Contains("firstPGLN=\"1003\" lastPGLN=\"1010\"", File.ReadAllText(aFiles.Single()));
+            aFiles = Export(EOCExportFormats.XMLNotebook, cxNotebook, aShown);
+            Assert.Contains("<notebook mediaID=\"RUN1\"", File.ReadAllText(aFiles.Single()));
+            aFiles = Export(EOCExportFormats.TextMap, cxPresentation, aShown);
+            Assert.Contains("\"DOE_J\",1,3,1,10,,\"Our Designations\"", File.ReadAllText(aFiles.Single()));
+            aFiles = Export(EOCExportFormats.EDL, cxPresentation, aShown);
+            Assert.Contains("DOE_J.1 VA C .1s .4s", File.ReadAllText(aFiles.Single()));
+            aFiles = Export(EOCExportFormats.ExhibitList, cxPresentation, aShown);
+            Assert.Contains("[Transcripts]", File.ReadAllText(aFiles.Single()));
+            Assert.True(m_aErrors.Count == 0 && aShown.Count == 0, string.Join("\n", m_aErrors.Concat(aShown)));
+        }
+
+        [Fact]
+        public void Import_EachFormat_AddsItsRecords()
+        {
+            System.Collections.Generic.List<string> aShown = new System.Collections.Generic.List<string>();
+            CCxL1Record cxPresentation = CreateWithPresentation();
+            string strXml = File.ReadAllText(Export(EOCExportFormats.XMLPresentation, cxPresentation, aShown).Single());
+            string strFile = null;
+
+            strFile = WriteFile("ascii.txt", "[ID=PRES2]\r\nDOE_J.1.1\r\n[transcript=DOE_J]\r\n[hl=1]\r\n1\t12\t1\t14\r\n");
+            Assert.True(Import(EOCImportFormats.AsciiPresentation, strFile, null, aShown), Messages(aShown));
+            strFile = WriteFile("run.txt", "[ID=RUN2]\r\n[transcript=DOE_J]\r\n[hl=2]\r\n1 15 1 20\r\n");
+            Assert.True(Import(EOCImportFormats.AsciiDepoRun, strFile, null, aShown), Messages(aShown));
+            strFile = WriteFile("RUN3.csv", "Transcript,PgFrom,LnFrom,PgTo,LnTo,Notes,Issues\r\n\"DOE_J\",2,1,2,5,,\"Our Designations\"\r\n");
+            Assert.True(Import(EOCImportFormats.TextMapDepoRun, strFile, null, aShown), Messages(aShown));
+            strFile = WriteFile("pres.xml", strXml);
+            Assert.True(Import(EOCImportFormats.XMLPresentation, strFile, null, aShown), Messages(aShown));
+            strFile = WriteFile("desig.xml", strXml);
+            Assert.True(Import(EOCImportFormats.XMLDepoRun, strFile, null, aShown), Messages(aShown));
+            strFile = WriteFile("notebook.txt", "[ID=Exhibits]\r\nDOE_J\r\n");
+            Assert.True(Import(EOCImportFormats.AsciiNotebook, strFile, null, aShown), Messages(aShown));
+            strFile = WriteFile("notebook.xml", "<?xml version=\"1.0\"?><oblaRo><notebook name=\"Runs\" displayOrder=\"1\" flags=\"0\"><notebook mediaID=\"RUN2\" displayOrder=\"1\" flags=\"1\" /></notebook></oblaRo>");
+            Assert.True(Import(EOCImportFormats.XMLNotebook, strFile, null, aShown), Messages(aShown));
+
+            m_db.Close();
+            Assert.True(m_db.Open(CaseFolder, "alice"));
+            Assert.Equal(new[] { 2, 1, 1, 1, 1 }, new[] { "PRES2", "RUN2", "RUN3", "pres", "desig" }.Select(s => { FindL1(s).Fill(); return FindL1(s).CxL2Records.Count; }).ToArray());
+            Assert.Equal(PGLN(2, 5), ((CCxL3Record)FindL1("RUN3").CxL2Records[0].GetSource()).LastPGLN);
+            Assert.Equal(new[] { "Trial", "Exhibits", "Runs" }, m_db.CxNotebooks.Cast<CCxNotebookRecord>().Select(n => n.Name).ToArray());
+            Assert.True(m_aErrors.Count == 0 && aShown.Count == 0, Messages(aShown));
+        }
+
+        [Fact]
+        public void Import_UnknownBarcode_IsReportedInTheImportMessages()
+        {
+            System.Collections.Generic.List<string> aShown = new System.Collections.Generic.List<string>();
+
+            CreateWithMedia();
+            Import(EOCImportFormats.AsciiNames, WriteFile("names.txt", "MEDIA_DOCUMENT.1\tFront\r\nNOSUCH.9\tBack\r\n"), null, aShown);
+            Assert.Contains(aShown, m => m.Contains("NOSUCH.9"));
+            Assert.Equal("Front", m_db.GetRecordFromBarcode("MEDIA_DOCUMENT.1", true).Name);
+        }
+
+        private string WriteFile(string strName, string strText)
+        {
+            string strFile = Path.Combine(m_strFolder, strName);
+            File.WriteAllText(strFile, strText);
+            return strFile;
+        }
+
+        private string Messages(System.Collections.Generic.List<string> aShown)
+        {
+            return string.Join("\n", m_aErrors.Concat(aShown));
         }
 
         /// <summary>Two images, a three-page PDF and a one-second video.</summary>

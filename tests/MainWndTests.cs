@@ -1,5 +1,6 @@
 // Tests of the main window (app/CMainWnd), the host of the views: a case made, closed and opened
-// again from the command line; a folder of images, a three-page PDF and a short video registered, then a record deleted and the views told; and a folder
+// again from the command line; a folder of images, a three-page PDF and a short video registered
+// as the case tree sends a dropped folder, then a record deleted and the views told; and a folder
 // without a case on the command line, reported in the errors pane rather than thrown.
 using System;
 using System.Diagnostics;

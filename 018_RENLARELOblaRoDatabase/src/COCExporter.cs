@@ -499,6 +499,7 @@ namespace RENLAREL.OblaRo.Database
 
                 if (this.m_lFiles > 0)
                 {
+                    this.m_lExported += count;
                     this.SetSummary(string.Format("Exported {0:N0} exhibits to 1 file.", count));
                 }
             }

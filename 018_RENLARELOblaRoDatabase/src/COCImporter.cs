@@ -1328,7 +1328,7 @@ namespace RENLAREL.OblaRo.Database
 			}
 
 			parentObject = new COCObject();
-			parentObject.DataType = EOCDataTypes.Media;
+			parentObject.DataType = EOCDataTypes.Notebook;
 
 			parentObject.INotebook = (CCxCaseRecord)Owner;
 		
@@ -2877,7 +2877,7 @@ namespace RENLAREL.OblaRo.Database
 				if (m_caseDatabase != null && m_notebooksManager != null)
 				{
 					parentObject = new COCObject();
-					parentObject.DataType = EOCDataTypes.Media;
+					parentObject.DataType = EOCDataTypes.Notebook;
 					parentObject.SourceFile = new COCSourceFile(strParentID);
 
 					cxRecord = m_notebooksManager.Add((CCxNotebookRecord)Owner, parentObject, (CCxNotebookRecord)InsertAt, InsertBefore, null);
