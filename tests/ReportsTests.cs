@@ -306,5 +306,78 @@ namespace OblaRo.Tests
                     "-x 306 -y 0 -W 306 -H 396" : "-x 0 -y 396 -W 306 -H 396"));
             db.Close();
         }
+
+        [Fact]
+        public void TranscriptDialog_OkOnAPresentationOfTwoDesignations_WritesTheirDepositionsLines()
+        {
+            // a case with a registered deposition (its transcript file and a video) as DatabaseTests registers one
+            string strFolder = H7Ui.TempDir(), strMedia = Path.Combine(strFolder, "Depo");
+            COCCaseDatabase db = new COCCaseDatabase();
+            db.AppFolder = strFolder;
+            db.MediaTypes = new COCMediaTypes();
+            db.SourceTypes = new COCSourceTypes();
+            db.AppSettings = new COCAppSettings();
+            db.RegisterSettings = new COCRegisterSettings();
+            Directory.CreateDirectory(strMedia);
+            using (Process ffmpeg = Process.Start(new ProcessStartInfo("ffmpeg", "-loglevel error -f lavfi -i testsrc=duration=2:size=160x120:rate=10 -pix_fmt yuv420p \"" + Path.Combine(strMedia, "depo.mp4") + "\"") { UseShellExecute = false }))
+                ffmpeg.WaitForExit();
+            string strXml = "<?xml version=\"1.0\"?><oblaRo><deposition mediaId=\"DOE_J\" depoLastName=\"Doe\" depoFirstName=\"Jane\" linesPerPage=\"25\">" +
+                string.Format("<depoVideo ID=\"1\" filename=\"depo.mp4\" startTime=\"0\" stopTime=\"2\" firstPGLN=\"{0}\" lastPGLN=\"{1}\">", COCHelper.GetPGLN(1, 1), COCHelper.GetPGLN(2, 25));
+            for (int i = 0; i < 50; i++)
+                strXml += string.Format(System.Globalization.CultureInfo.InvariantCulture, "<depoLine page=\"{0}\" line=\"{1}\" pgLN=\"{2}\" text=\"Testimony {0}:{1}\" videoID=\"1\" videoStart=\"{3}\" videoStop=\"{4}\"/>",
+                    1 + i / 25, 1 + i % 25, COCHelper.GetPGLN(1 + i / 25, 1 + i % 25), i * 0.04, (i + 1) * 0.04);
+            File.WriteAllText(Path.Combine(strMedia, "doe.xml"), strXml + "</depoVideo></deposition></oblaRo>");
+            Assert.True(db.Create(Path.Combine(strFolder, "case"), "Reports Test", "tester"));
+            COCSourceFolder sourceFolder = new COCSourceFolder(Directory.GetFiles(strMedia));
+            sourceFolder.FillRegistrationSources(db.SourceTypes);
+            Assert.True(db.Register(sourceFolder, null));
+            CCxL1Record cxDepo = db.CxL1Records.Cast<CCxL1Record>().Single(r => r.MediaType == EOCMediaTypes.Deposition);
+
+            // two designations in the first two highlighters, played by a presentation
+            cxDepo.Fill();
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            cmdParameters.Add(EOCCommandParameters.MediaID, "RUN1");
+            COCObject ocObject = new COCObject();
+            ocObject.DataType = EOCDataTypes.Media;
+            ocObject.MediaType = EOCMediaTypes.Presentation;
+            Assert.True(db.Add(ocObject, cmdParameters, new CGarteLixResults()));
+            CCxL1Record cxPresentation = (CCxL1Record)db.GetRecordFromBarcode("RUN1", true);
+            for (int i = 0; i < 2; i++)
+            {
+                COCXmlDesignations xmlDesignations = new COCXmlDesignations();
+                Assert.True(db.GetXmlDeposition(cxDepo, true, true).CreateDesignations(xmlDesignations, COCHelper.GetPGLN(i + 1, 3), COCHelper.GetPGLN(i + 1, 6), (int)db.CxHighlighters[i].AutoId));
+                COCObject ocSource = new COCObject();
+                ocSource.XmlDesignation = xmlDesignations[0];
+                ocObject = new COCObject(cxDepo.CxL2Records[0]);
+                ocObject.SourceObjects.Add(ocSource);
+                Assert.True(db.Add(ocObject, null, new CGarteLixResults()));
+                ocObject = new COCObject(cxPresentation);
+                ocObject.SourceObjects.Add(new COCObject(ocSource.GetMediaRecord()));
+                Assert.True(db.Add(ocObject, null, new CGarteLixResults()));
+            }
+
+            COCTranscriptReportSettings options = new COCTranscriptReportSettings();
+            options.OutputFolder = Path.Combine(strFolder, "out");
+            options.OpenViewer = false;
+            options.PrintColorKey = true;
+            CFRGTranscript dlg = new CFRGTranscript();
+            dlg.CaseDatabase = db;
+            dlg.AppSettings = db.AppSettings;
+            dlg.UserSelections = new COCObjects();
+            dlg.UserSelections.Add(new COCObject(cxPresentation));
+            dlg.Options = options;
+            Assert.True(dlg.Prepare());
+            Assert.Equal(DialogResult.OK, H7Ui.Modal(dlg, () => H7Ui.Ctl<Button>(dlg, "m_ctrlOk").PerformClick()));
+
+            string strPdf = Path.Combine(options.OutputFolder, "RUN1 - transcript.pdf");
+            string strAll = string.Join("\n", Enumerable.Range(1, Pages(strPdf)).Select(i => Text(strPdf, i)));
+            foreach (string strText in new[] { "Standard Transcript Report", "RUN1", "Testimony 1:3", "Testimony 2:6", db.CxHighlighters[0].GetText(), db.CxHighlighters[1].GetText() })
+                Assert.Contains(strText, strAll);
+            // each designation's lines marked in its highlighter's colour on its own transcript page
+            Assert.True(Shows(strPdf, 2, db.CxHighlighters[0].SysColor));
+            Assert.False(Shows(strPdf, 2, db.CxHighlighters[1].SysColor));
+            Assert.True(Shows(strPdf, 3, db.CxHighlighters[1].SysColor));
+            db.Close();
+        }
     }
 }
