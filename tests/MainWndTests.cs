@@ -1,7 +1,8 @@
 // Tests of the main window (app/CMainWnd), the host of the views: a case made, closed and opened
 // again from the command line; a folder of images, a three-page PDF and a short video registered
 // as the case tree sends a dropped folder, then a record deleted and the views told; and a folder
-// without a case on the command line, reported in the errors pane rather than thrown.
+// without a case on the command line, reported in the errors pane rather than thrown; and a
+// designation shown in the video editor, its extents and a new link saved through the window.
 using System;
 using System.Diagnostics;
 using System.Drawing;
@@ -10,6 +11,7 @@ using System.Windows.Forms;
 using RENLAREL.OblaRo;
 using RENLAREL.OblaRo.Base.Views;
 using RENLAREL.OblaRo.CSLib;
+using RENLAREL.OblaRo.CSLib.Xml;
 using RENLAREL.OblaRo.Database;
 using RENLAREL.OblaRo.Views;
 using Xunit;
@@ -126,6 +128,94 @@ namespace OblaRo.Tests
             Assert.True(Args.Successful);
             Assert.False(wnd.CaseDatabase.CxL1Records.Contains(cxDeleted));
             Assert.True(mediaBar.GetSelectedGroupTree(false).TreeCtrl.Nodes.Count < iNodes);
+        }
+
+        [Fact]
+        public void VideoEditor_EditsADesignationsExtentsAndLinks_AndSavesThem()
+        {
+            string strDepo = Path.Combine(m_strFolder, "Depo");
+            string strCase = Path.Combine(m_strFolder, "Case");
+            CMainWnd wnd = ShowWnd("");
+            CVVideoEditor editor = (CVVideoEditor)wnd.GetView(EOCAppViews.VideoEditor);
+            System.Text.StringBuilder xml = new System.Text.StringBuilder();
+            COCSourceFolder sourceFolder = null;
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            COCXmlDesignations xmlDesignations = new COCXmlDesignations();
+            COCObject ocObject = null;
+            COCObject ocSource = new COCObject();
+            CCxL1Record cxDepo = null, cxPresentation = null;
+            CCxL3Record cxDesignation = null;
+            COCXmlDesignation xmlDesignation = null;
+            System.Reflection.BindingFlags eFlags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+
+            // A deposition (pages 1-2, 25 lines) synched to a two-second video, registered
+            Directory.CreateDirectory(strDepo);
+            using (Process ffmpeg = Process.Start(new ProcessStartInfo("ffmpeg", "-loglevel error -f lavfi -i testsrc=duration=2:size=160x120:rate=10 -pix_fmt yuv420p \"" + Path.Combine(strDepo, "depo.mp4") + "\"") { UseShellExecute = false }))
+                ffmpeg.WaitForExit();
+            xml.AppendFormat("<?xml version=\"1.0\"?><oblaRo><deposition mediaId=\"DOE_J\" depoLastName=\"Doe\" depoFirstName=\"Jane\" date=\"2020-01-02\" linesPerPage=\"25\"><depoVideo ID=\"1\" filename=\"depo.mp4\" startTime=\"0\" stopTime=\"2\" firstPGLN=\"{0}\" lastPGLN=\"{1}\">", COCHelper.GetPGLN(1, 1), COCHelper.GetPGLN(2, 25));
+            for (int i = 0; i < 50; i++)
+                xml.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<depoLine page=\"{0}\" line=\"{1}\" pgLN=\"{2}\" text=\"Line {0}:{1}\" videoID=\"1\" videoStart=\"{3}\" videoStop=\"{4}\"/>",
+                    1 + i / 25, 1 + i % 25, COCHelper.GetPGLN(1 + i / 25, 1 + i % 25), i * 0.04, (i + 1) * 0.04);
+            File.WriteAllText(Path.Combine(strDepo, "doe.xml"), xml.Append("</depoVideo></deposition></oblaRo>").ToString());
+            Assert.True(wnd.CreateCase(strCase, ""));
+            sourceFolder = new COCSourceFolder(Directory.GetFiles(strDepo));
+            sourceFolder.FillRegistrationSources(wnd.CaseDatabase.SourceTypes);
+            ocObject = new COCObject();
+            ocObject.SourceFolder = sourceFolder;
+            Assert.True(Fire(wnd, EOCCommands.RegisterFiles, ocObject, null));
+            foreach (CCxL1Record cxL1 in wnd.CaseDatabase.CxL1Records)
+                if (cxL1.MediaType == EOCMediaTypes.Deposition)
+                    cxDepo = cxL1;
+
+            // Designation 1:3 to 1:10, played by a new presentation, added as the views add them
+            cxDepo.Fill();
+            Assert.True(wnd.CaseDatabase.GetXmlDeposition(cxDepo, true, true).CreateDesignations(xmlDesignations, COCHelper.GetPGLN(1, 3), COCHelper.GetPGLN(1, 10), (int)wnd.CaseDatabase.CxHighlighters[0].AutoId));
+            ocObject = new COCObject(cxDepo.CxL2Records[0]);
+            ocSource.XmlDesignation = xmlDesignations[0];
+            ocObject.SourceObjects.Add(ocSource);
+            Assert.True(Fire(wnd, EOCCommands.Add, ocObject, null));
+            cxDesignation = (CCxL3Record)ocSource.GetMediaRecord();
+            cmdParameters.Add(EOCCommandParameters.MediaID, "RUN1");
+            ocObject = new COCObject();
+            ocObject.DataType = EOCDataTypes.Media;
+            ocObject.MediaType = EOCMediaTypes.Presentation;
+            Assert.True(Fire(wnd, EOCCommands.Add, ocObject, cmdParameters));
+            foreach (CCxL1Record cxL1 in wnd.CaseDatabase.CxL1Records)
+                if (cxL1.MediaId == "RUN1")
+                    cxPresentation = cxL1;
+            ocObject = new COCObject(cxPresentation);
+            ocObject.SourceObjects.Add(new COCObject(cxDesignation));
+            Assert.True(Fire(wnd, EOCCommands.Add, ocObject, null));
+
+            // Activate its scene; once its pane shows, the video editor holds the designation
+            Fire(wnd, EOCCommands.Activate, new COCObject(cxPresentation.CxL2Records[0]), null);
+            ((TabControl)editor.Parent.Parent).SelectedTab = (TabPage)editor.Parent;
+            Application.DoEvents();
+            xmlDesignation = (COCXmlDesignation)typeof(CVVideoEditor).GetField("m_xmlDesignation", eFlags).GetValue(editor);
+            Assert.Equal(COCHelper.GetPGLN(1, 10), xmlDesignation.LastPGLN);
+
+            // The links bar's Add Link, then a new stop saved as the player's save sends it
+            object ctrlLinks = typeof(CVVideoEditor).GetField("m_ctrlLinks", eFlags).GetValue(editor);
+            ctrlLinks.GetType().GetMethod("OnCmdAddLink", eFlags).Invoke(ctrlLinks, null);
+            xmlDesignation.StopTime = 0.3;
+            object ctrlTuner = typeof(CVVideoEditor).GetField("m_ctrlTuner", eFlags).GetValue(editor);
+            ctrlTuner.GetType().GetMethod("FireSaveChanges", eFlags).Invoke(ctrlTuner, new object[] { xmlDesignation, null });
+
+            // Both are in the case after it is opened again
+            Assert.True(wnd.CloseCase());
+            Assert.True(wnd.OpenCase(strCase));
+            cxDesignation = (CCxL3Record)wnd.CaseDatabase.GetCaseRecord(cxDesignation.GetUniqueId(), false);
+            Assert.Equal(0.3, cxDesignation.StopTime, 3);
+            cxDesignation.Fill();
+            Assert.Equal(1, cxDesignation.CxL4Records.Count);
+            Assert.Equal(0, wnd.Errors.Count);
+        }
+
+        private bool Fire(CMainWnd wnd, EOCCommands eCommand, COCObject ocObject, COCCommandParameters cmdParameters)
+        {
+            COCCommandArgs Args = new COCCommandArgs(eCommand, (int)EOCAppViews.MediaBar, ocObject, cmdParameters);
+            wnd.OnOCCommand(wnd.GetView(EOCAppViews.MediaBar), Args);
+            return Args.Successful;
         }
 
         /// <summary>Two images, a three-page PDF and a one-second video.</summary>
