@@ -1,7 +1,8 @@
 // Tests of the main window (app/CMainWnd), the host of the views: a case made, closed and opened
 // again from the command line; a folder of images, a three-page PDF and a short video registered
 // as the case tree sends a dropped folder, then a record deleted and the views told; and a folder
-// without a case on the command line, reported in the errors pane rather than thrown; and a
+// without a case on the command line, reported in the errors pane rather than thrown; one file
+// dropped from the file explorer on the documents tree, registered; and a
 // designation shown in the video editor, its extents and a new link saved through the window.
 using System;
 using System.Diagnostics;
@@ -128,6 +129,31 @@ namespace OblaRo.Tests
             Assert.True(Args.Successful);
             Assert.False(wnd.CaseDatabase.CxL1Records.Contains(cxDeleted));
             Assert.True(mediaBar.GetSelectedGroupTree(false).TreeCtrl.Nodes.Count < iNodes);
+        }
+
+        [Fact]
+        public void FileDroppedOnTheDocumentsTree_IsRegistered()
+        {
+            string strDrop = Path.Combine(m_strFolder, "Drop");
+            CMainWnd wnd = ShowWnd("");
+            Control tree = ((CVMediaBar)wnd.GetView(EOCAppViews.MediaBar)).GetSelectedGroupTree(false).TreeCtrl;
+            DragEventArgs e = null;
+
+            Directory.CreateDirectory(strDrop);
+            using (Bitmap bitmap = new Bitmap(64, 48))
+                bitmap.Save(Path.Combine(strDrop, "exhibit9.png"), System.Drawing.Imaging.ImageFormat.Png);
+            Assert.True(wnd.CreateCase(Path.Combine(m_strFolder, "Case"), ""));
+            wnd.CaseDatabase.RegisterSettings.ShowOnDrop = false;
+
+            // What the file explorer's list hands on when one file is dragged out of it
+            e = new DragEventArgs(new DataObject(DataFormats.FileDrop, new string[] { Path.Combine(strDrop, "exhibit9.png") }),
+                0, 10, 10, DragDropEffects.Copy | DragDropEffects.Link, DragDropEffects.None);
+            foreach (string strEvent in new string[] { "OnDragEnter", "OnDragDrop" })
+                typeof(Control).GetMethod(strEvent, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { e });
+
+            Assert.Equal(0, wnd.Errors.Count);
+            Assert.Equal(1, wnd.CaseDatabase.CxL1Records.Count);
+            Assert.Equal(1, ((TreeView)tree).Nodes.Count);
         }
 
         [Fact]

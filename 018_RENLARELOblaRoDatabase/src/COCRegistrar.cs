@@ -1143,6 +1143,8 @@ public class COCRegistrar
 		{
 			m_wndRegisterStatus = new CFRegisterStatus(strTitle);
 			m_wndRegisterStatus.TotalRequested = lMaximum;
+			// The thread's calls reach the dialog through Invoke, which waits for its window until ShowDialog runs
+			IntPtr hWndStatus = m_wndRegisterStatus.Handle;
 		}
 		catch
 		{
