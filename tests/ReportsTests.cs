@@ -242,8 +242,8 @@ namespace OblaRo.Tests
 
         [Theory]
         [InlineData(EOCTranscriptReportStyles.Standard, 4, "Standard Transcript Report")]
-        [InlineData(EOCTranscriptReportStyles.Condensed, 3, "Condensed Transcript Report")]
-        [InlineData(EOCTranscriptReportStyles.CondensedVertical, 3, "Condensed Transcript Report")]
+        [InlineData(EOCTranscriptReportStyles.Condensed, 2, "Condensed Transcript Report")]
+        [InlineData(EOCTranscriptReportStyles.CondensedVertical, 2, "Condensed Transcript Report")]
         public void TranscriptReport_ADepositionWithTwoDesignations_InTheChosenStyle(EOCTranscriptReportStyles eStyle, int iPages, string strTitle)
         {
             string strFolder;
@@ -255,7 +255,7 @@ namespace OblaRo.Tests
             options.PrintColorKey = true;
             options.FontName = "Times New Roman";
             options.CondensedFontName = "Courier";
-            options.CondensedFontSize = 7;
+            options.CondensedFontSize = 10;
             Directory.CreateDirectory(options.OutputFolder);
 
             // The report file as the transcript dialog assembles it (Generate / CreateTranscript): the case's
@@ -294,16 +294,21 @@ namespace OblaRo.Tests
             Assert.Contains("Testimony on page 2 line 5", strAll);
             Assert.Contains(db.CxHighlighters[0].GetText(), strAll);   // the colour key names the two used highlighters
             Assert.Contains(db.CxHighlighters[1].GetText(), strAll);
-            // designated lines marked in their highlighter's colour (transcript page 1 comes full size in each style)
+            // designated lines marked in their highlighter's colour, on the transcript page's own page (standard)
+            // or on the one sheet of the condensed styles
+            int iPage2 = eStyle == EOCTranscriptReportStyles.Standard ? 3 : 2;
             Assert.True(Shows(strPdf, 2, db.CxHighlighters[0].SysColor));
-            Assert.False(Shows(strPdf, 2, db.CxHighlighters[1].SysColor));
-            Assert.True(Shows(strPdf, 3, db.CxHighlighters[1].SysColor));
-            // the chosen font, and for the condensed styles the chosen order of the pages on a sheet:
-            // page 3 beside page 2 (horizontal) or under it (vertical)
+            Assert.Equal(iPage2 == 2, Shows(strPdf, 2, db.CxHighlighters[1].SysColor));
+            Assert.True(Shows(strPdf, iPage2, db.CxHighlighters[1].SysColor));
+            // the chosen font, and for the condensed styles every page drawn alike, all its lines in its quarter
+            // of the sheet, in the chosen order: 1 2 / 3 (horizontal) or 1 3 / 2 (vertical)
             Assert.Contains(eStyle == EOCTranscriptReportStyles.Standard ? "Times" : "Courier", Poppler("pdffonts", "\"" + strPdf + "\""));
-            if (eStyle != EOCTranscriptReportStyles.Standard)
-                Assert.Contains("page 3 line 5", Text(strPdf, 3, eStyle == EOCTranscriptReportStyles.Condensed ?
-                    "-x 306 -y 0 -W 306 -H 396" : "-x 0 -y 396 -W 306 -H 396"));
+            for (int i = 0; eStyle != EOCTranscriptReportStyles.Standard && i < 3; i++)
+            {
+                bool bAcross = eStyle == EOCTranscriptReportStyles.Condensed;
+                string strQuarter = Text(strPdf, 2, string.Format("-x {0} -y {1} -W 306 -H 396", 306 * (bAcross ? i % 2 : i / 2), 396 * (bAcross ? i / 2 : i % 2)));
+                Assert.Equal(25, strQuarter.Split('\n').Count(l => l.Contains("Testimony on page " + (i + 1) + " line ")));
+            }
             db.Close();
         }
 

@@ -23,7 +23,7 @@ namespace RENLAREL.OblaRo.CSLib
 		protected bool						m_bWordWrapEnabled			= false;
 		protected bool						m_bHighlightTranscriptText	= false;
 		protected double					m_dMinHighlightLightness	= 0.85;
-		protected bool						m_bFirstPageFull			= true;
+		protected bool						m_bFirstPageFull			= false;
 		// --------------->  MAKE ALL DATA CHANGES BELOW THIS LINE  <-------------------
 
 		//*********************************************************
@@ -89,7 +89,7 @@ namespace RENLAREL.OblaRo.CSLib
 			WordWrapEnabled				= false;
 			HighlightTranscriptText		= false;
 			m_dMinHighlightLightness	= 0.85;
-			m_bFirstPageFull			= true;
+			m_bFirstPageFull			= false;
 
 			base.Clear();
 		}

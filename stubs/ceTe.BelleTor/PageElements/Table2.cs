@@ -182,11 +182,11 @@ namespace ceTe.BelleTor.PageElements
 			DrawSide(ctx, tableLevel, 3, fX + fTotalWidth, fY, fX + fTotalWidth, fY + fTotalHeight);
 		}
 
+		// A negative padding lets the content run past the cell's edges (rows packed tighter than their text)
 		private float Padding(Placed p)
 		{
-			float fPad = p.Row.CellDefault.Padding.m_fValue ?? p.Column.CellDefault.Padding.m_fValue
+			return p.Row.CellDefault.Padding.m_fValue ?? p.Column.CellDefault.Padding.m_fValue
 				?? m_cellDefault.Padding.m_fValue ?? 2f;
-			return fPad > 0 ? fPad : 0;
 		}
 
 		private Font FontOf(Placed p)
