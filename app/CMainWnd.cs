@@ -536,6 +536,11 @@ namespace RENLAREL.OblaRo
                             view.OnUpdated(Args.Objects);
                         break;
 
+                    case EOCCommands.OptimizePageNow:
+                        Args.Successful = OnCmdOptimizePages(Args.Objects, dbResults);
+                        OnResults(dbResults);
+                        break;
+
                     case EOCCommands.OpenFileExplorer:
                         Args.Successful = OnCmdOpenFileExplorer(Args);
                         break;
@@ -677,6 +682,89 @@ namespace RENLAREL.OblaRo
 
             cfReport.Dispose();
             return bReported;
+        }
+
+        /// <summary>
+        /// Optimize Page(s) Now: each PDF page selected, or each PDF page of a selected document, is
+        /// rasterized by the splitter to the register settings' image format (the page's ForceColor
+        /// or ForceBW flag choosing the colours), as registration does when it rasterizes. The image
+        /// takes the page's place, the page's record (and its document's, where that names the page)
+        /// is updated to it and the page PDF is removed.
+        /// </summary>
+        private bool OnCmdOptimizePages(COCObjects ocObjects, CGarteLixResults dbResults)
+        {
+            System.Collections.Generic.List<CCxL2Record> aPages = new System.Collections.Generic.List<CCxL2Record>();
+            COCSourceSplitter splitter = null;
+            string strPdf = "";
+            string strPdfName = "";
+            string strImage = "";
+            string strTempFolder = "";
+            bool bOptimized = false;
+
+            foreach (COCObject ocObject in ocObjects)
+            {
+                if (ocObject.GetMediaRecord() is CCxL2Record)
+                {
+                    aPages.Add((CCxL2Record)ocObject.GetMediaRecord());
+                }
+                else if (ocObject.GetMediaRecord() is CCxL1Record && ocObject.GetMediaRecord().GetMediaType() == EOCMediaTypes.Document)
+                {
+                    CCxL1Record cxDocument = (CCxL1Record)ocObject.GetMediaRecord();
+                    if (cxDocument.CxL2Records.Count == 0)
+                        cxDocument.Fill();
+                    foreach (CCxL2Record cxPage in cxDocument.CxL2Records)
+                        aPages.Add(cxPage);
+                }
+            }
+
+            foreach (CCxL2Record cxPage in aPages)
+            {
+                if (!cxPage.IsPDF)
+                    continue;
+
+                strPdf = m_caseDatabase.GetFileSpec(cxPage);
+                strTempFolder = Path.Combine(Path.GetTempPath(), "OblaRo_Optimize_" + Guid.NewGuid().ToString("N"));
+                splitter = new COCSourceSplitter();
+                splitter.RegisterSettings = m_registerSettings.Clone();
+                splitter.RegisterSettings.PdfSplitterRasterize = true;
+                if (cxPage.ForceColor)
+                    splitter.RegisterSettings.PdfSplitterColors = EPdfSplitterColors.RGB;
+                else if (cxPage.ForceBW)
+                    splitter.RegisterSettings.PdfSplitterColors = EPdfSplitterColors.Monochrome;
+                m_caseDatabase.SetHandlers(splitter.SysEventTrigger);
+
+                try
+                {
+                    if (splitter.Split(strPdf, strTempFolder) && splitter.PageFileSpecs.Count > 0)
+                    {
+                        strPdfName = cxPage.Filename;
+                        strImage = Path.ChangeExtension(strPdfName, Path.GetExtension(splitter.PageFileSpecs[0].ToString()));
+                        File.Copy(splitter.PageFileSpecs[0].ToString(), m_caseDatabase.GetFolderSpec(cxPage) + strImage, true);
+
+                        cxPage.Filename = strImage;
+                        if (!m_caseDatabase.Update(new COCObject(cxPage), null, dbResults))
+                        {
+                            cxPage.Filename = strPdfName;
+                            continue;
+                        }
+                        if (string.Compare(cxPage.CxL1.Filename, strPdfName, true) == 0)
+                        {
+                            cxPage.CxL1.Filename = strImage;
+                            m_caseDatabase.Update(new COCObject(cxPage.CxL1), null, dbResults);
+                        }
+                        File.Delete(strPdf);
+                        bOptimized = true;
+                    }
+                }
+                finally
+                {
+                    m_caseDatabase.UnsetHandlers(splitter.SysEventTrigger);
+                    if (Directory.Exists(strTempFolder))
+                        Directory.Delete(strTempFolder, true);
+                }
+            }
+
+            return bOptimized;
         }
 
         /// <summary>

@@ -3,7 +3,8 @@
 // as the case tree sends a dropped folder, then a record deleted and the views told; and a folder
 // without a case on the command line, reported in the errors pane rather than thrown; one file
 // dropped from the file explorer on the documents tree, registered; and a
-// designation shown in the video editor, its extents and a new link saved through the window.
+// designation shown in the video editor, its extents and a new link saved through the window;
+// Optimize Page(s) Now on two page PDFs, and Document Cleanup's deskew on a page scanned askew.
 using System;
 using System.Diagnostics;
 using System.Drawing;
@@ -234,6 +235,84 @@ namespace OblaRo.Tests
             Assert.Equal(0.3, cxDesignation.StopTime, 3);
             cxDesignation.Fill();
             Assert.Equal(1, cxDesignation.CxL4Records.Count);
+            Assert.Equal(0, wnd.Errors.Count);
+        }
+
+        [Fact]
+        public void OptimizePages_TwoPdfPagesBecomeImages_AfterReopeningToo()
+        {
+            string strMedia = Path.Combine(m_strFolder, "Media");
+            string strCase = Path.Combine(m_strFolder, "Case");
+            CMainWnd wnd = ShowWnd("");
+            COCObject ocObject = new COCObject();
+            COCObjects ocPages = new COCObjects();
+            CCxL1Record cxDocument = null;
+            COCCommandArgs Args = null;
+            int iPage = 0;
+
+            // The three-page PDF split into page PDFs at registration, as the register settings dialog leaves it
+            MakeMedia(strMedia);
+            Assert.True(wnd.CreateCase(strCase, ""));
+            wnd.CaseDatabase.RegisterSettings.PdfSplitterRasterize = false;
+            ocObject.SourceFolder = new COCSourceFolder(new string[] { Path.Combine(strMedia, "pages.pdf") });
+            ocObject.SourceFolder.FillRegistrationSources(wnd.CaseDatabase.SourceTypes);
+            Assert.True(Fire(wnd, EOCCommands.RegisterFiles, ocObject, null));
+            cxDocument = wnd.CaseDatabase.CxL1Records[0];
+            cxDocument.Fill();
+
+            // As the case tree sends Optimize Page(s) Now for pages 1 and 2
+            ocPages.Add(new COCObject(cxDocument.CxL2Records[0]));
+            ocPages.Add(new COCObject(cxDocument.CxL2Records[1]));
+            Args = new COCCommandArgs(EOCCommands.OptimizePageNow, (int)EOCAppViews.MediaBar, ocPages, null);
+            wnd.OnOCCommand(wnd.GetView(EOCAppViews.MediaBar), Args);
+            Assert.True(Args.Successful);
+
+            // The register settings' format (TIF), kept in the records and on disk, the page PDFs gone
+            Assert.True(wnd.CloseCase());
+            Assert.True(wnd.OpenCase(strCase));
+            cxDocument = wnd.CaseDatabase.CxL1Records[0];
+            cxDocument.Fill();
+            foreach (CCxL2Record cxPage in cxDocument.CxL2Records)
+            {
+                string strFile = wnd.CaseDatabase.GetFileSpec(cxPage).Replace('\\', Path.DirectorySeparatorChar);
+                Assert.Equal(iPage++ < 2 ? ".tif" : ".pdf", Path.GetExtension(strFile));
+                Assert.True(File.Exists(strFile));
+                Assert.Equal(cxPage.IsPDF, File.Exists(Path.ChangeExtension(strFile, ".pdf")));
+            }
+            Assert.Equal(cxDocument.CxL2Records[0].Filename, cxDocument.Filename);
+            Assert.Equal(0, wnd.Errors.Count);
+        }
+
+        [Fact]
+        public void DocumentCleanupDeskew_StraightensAPageScannedThreeDegreesAskew()
+        {
+            string strScan = Path.Combine(m_strFolder, "scan.png");
+            CMainWnd wnd = ShowWnd("");
+            COCObject ocObject = new COCObject();
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            Func<string, string> convert = delegate(string strArgs)
+            {
+                using (Process process = Process.Start(new ProcessStartInfo("convert", strArgs) { UseShellExecute = false, RedirectStandardOutput = true }))
+                {
+                    string strOutput = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                    return strOutput;
+                }
+            };
+
+            // Lines of a page turned 3 degrees clockwise, as scanned askew, registered
+            convert("-size 600x400 xc:white -fill black -draw \"rectangle 50,60 550,66 rectangle 50,120 500,126 rectangle 50,180 530,186 rectangle 50,240 450,246\" -background white -rotate 3 \"" + strScan + "\"");
+            Assert.True(wnd.CreateCase(Path.Combine(m_strFolder, "Case"), ""));
+            ocObject.SourceFolder = new COCSourceFolder(new string[] { strScan });
+            ocObject.SourceFolder.FillRegistrationSources(wnd.CaseDatabase.SourceTypes);
+            Assert.True(Fire(wnd, EOCCommands.RegisterFiles, ocObject, null));
+
+            // As the case tree's Document Cleanup > Deskew sends it for the document
+            cmdParameters.Add(EOCCommandParameters.Actions, (long)EOCScrubberActions.Deskew);
+            Fire(wnd, EOCCommands.Scrubber, new COCObject(wnd.CaseDatabase.CxL1Records[0]), cmdParameters);
+
+            strScan = wnd.CaseDatabase.GetFileSpec(wnd.CaseDatabase.CxL1Records[0].CxL2Records[0]).Replace('\\', Path.DirectorySeparatorChar);
+            Assert.InRange(double.Parse(convert("\"" + strScan + "\" -deskew 40% -format %[deskew:angle] info:"), System.Globalization.CultureInfo.InvariantCulture), -0.3, 0.3);
             Assert.Equal(0, wnd.Errors.Count);
         }
 

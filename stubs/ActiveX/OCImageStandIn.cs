@@ -7,8 +7,10 @@
  * degree steps and free angles, also by dragging) and saves it. Annotations (highlight, redact,
  * drawing tools, text) and callouts are kept as state in image coordinates, drawn over the image,
  * counted, selected and deleted, and kept in a treatment file of its own plain text format.
- * Deskew and hole-punch removal need the imaging engine and report failure. Events reach
- * the wrapper through its AxOCImageEventMulticaster.
+ * Deskew hands the measuring of the skew on to Debian's ImageMagick (convert -deskew) and turns
+ * the image back by that angle, the exposed corners in the fill colour; hole-punch removal needs
+ * the imaging engine and reports failure. Events reach the wrapper through its
+ * AxOCImageEventMulticaster.
  */
 using System;
 using System.Collections.Generic;
@@ -455,9 +457,40 @@ namespace QualeLia
 			}
 		}
 
-		// Deskew and hole-punch removal need the imaging engine, which is not here.
-		public short Deskew(int lFlags, uint fillColor, short sPane) { return ERROR_FAILED; }
+		// ImageMagick's convert measures the skew (deskew:angle, in degrees clockwise); turning the
+		// image by it straightens it, the exposed corners filled with fillColor.
+		public short Deskew(int lFlags, uint fillColor, short sPane)
+		{
+			string strTemp = Path.Combine(Path.GetTempPath(), "OblaRo_Deskew_" + Guid.NewGuid().ToString("N") + ".png");
+			string strAngle = "";
+			if (m_image == null)
+				return ERROR_FAILED;
+			try
+			{
+				m_image.Save(strTemp, ImageFormat.Png);
+				System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("convert", "\"" + strTemp + "\" -deskew 40% -format %[deskew:angle] info:");
+				info.UseShellExecute = false;
+				info.RedirectStandardOutput = true;
+				using (System.Diagnostics.Process convert = System.Diagnostics.Process.Start(info))
+				{
+					strAngle = convert.StandardOutput.ReadToEnd();
+					convert.WaitForExit();
+				}
+				Rotate(sPane, double.Parse(strAngle.Trim(), CultureInfo.InvariantCulture), lFlags, fillColor);
+				return 0;
+			}
+			catch (Exception ex)
+			{
+				m_events.VelneTecError("OCImage", "Deskew", 1, ex.Message);
+				return ERROR_FAILED;
+			}
+			finally
+			{
+				File.Delete(strTemp);
+			}
+		}
 
+		// Hole-punch removal needs the imaging engine, which is not here.
 		public short RemoveHolePunches(short sPane, double dMinDiameterInches, double dMaxDiameterInches, int lFlags) { return ERROR_FAILED; }
 		#endregion
 
