@@ -302,6 +302,73 @@ namespace OblaRo.Tests
         }
 
         [Fact]
+        public void Tuner_TunesStartAndEndWithThePlayersStepAndCueTools()
+        {
+            string strWave = H6Ui.MakeWave(4.0);
+            CFenbeRixTunerCtrl tuner = new CFenbeRixTunerCtrl();
+            tuner.AppSettings = new COCAppSettings();
+            COCXmlDesignation desig = new COCXmlDesignation();
+            desig.StartTime = 1.0; desig.StopTime = 3.0; desig.HasText = false;
+            try
+            {
+                using (Form form = H6Ui.Show(tuner, 400, 320))
+                {
+                    // Step Fwd steps on from the position
+                    Assert.True(tuner.SetProperties(strWave, desig));
+                    ClickTool(tuner.VideoPlayerCtrl, "StepFwd");
+                    H6Ui.Pump(500);
+                    Assert.Equal(1.05, tuner.PlayerPosition, 2);
+                    Assert.True(tuner.SetAttributes(desig));
+                    Assert.Equal(1.05, desig.StartTime, 2);
+
+                    // the movie's first frame is a position to tune to like any other
+                    ClickTool(tuner.VideoPlayerCtrl, "Back5");
+                    Assert.Equal(0.0, tuner.PlayerPosition, 2);
+                    Assert.True(tuner.IsModified(desig, null));
+                    Assert.True(tuner.SetAttributes(desig));
+                    Assert.Equal(0.0, desig.StartTime, 2);
+
+                    // the end: cued to it, one second back
+                    tuner.SetTunePosition(EFenbeRixCtrlTunePositions.End);
+                    ClickTool(tuner.VideoPlayerCtrl, "Back1");
+                    Assert.True(tuner.SetAttributes(desig));
+                    Assert.Equal(2.0, desig.StopTime, 2);
+                    Assert.True(desig.StopTuned);
+                }
+            }
+            finally
+            {
+                File.Delete(strWave);
+            }
+        }
+
+        [Fact]
+        public void Links_AddsLinksThatCarryTheirPageAndLine()
+        {
+            CFenbeRixLinksCtrl links = new CFenbeRixLinksCtrl();
+            COCXmlDesignation desig = new COCXmlDesignation();
+            desig.StartTime = 0.4; desig.StopTime = 2.0; desig.HasText = true;
+            desig.FirstPGLN = COCHelper.GetPGLN(1, 3); desig.LastPGLN = COCHelper.GetPGLN(1, 10);
+            links.FenbeRixCtrlEvent += delegate (object s, CFenbeRixCtrlArgs e)
+            {
+                if (e.EventId == EFenbeRixCtrlEvents.AddLink) { links.Add(e.XmlLink, true); links.SetLink(e.XmlLink); }
+            };
+            using (Form form = H6Ui.Show(links))
+            {
+                Infragistics.Win.UltraWinGrid.UltraGrid grid = H6Ui.Field<Infragistics.Win.UltraWinGrid.UltraGrid>(links, "m_ctrlGrid");
+                Assert.True(links.SetProperties("depo.mpg", desig));
+                ClickTool(links, "AddLink");
+                Assert.Equal("1", grid.Rows[0].Cells["PG"].Value);
+                Assert.Equal("3", grid.Rows[0].Cells["LN"].Value);
+
+                // a second link follows the first on its line
+                ClickTool(links, "AddLink");
+                Assert.Equal(2, desig.Links.Count);
+                Assert.Equal("3", grid.Rows[links.GetIndex(desig.Links[1])].Cells["LN"].Value);
+            }
+        }
+
+        [Fact]
         public void Links_AddsChangesAndDeletesLinks()
         {
             CFenbeRixLinksCtrl links = new CFenbeRixLinksCtrl();

@@ -723,7 +723,7 @@ namespace RENLAREL.OblaRo.Controls {
 		}
 
 		private bool IsPlayerLoaded() {
-			return PlayerPosition > 0;
+			return PlayerPosition >= 0;
 		}
 
 		/// <summary>
@@ -749,7 +749,7 @@ namespace RENLAREL.OblaRo.Controls {
 				// Done if no static control
 				if (ctrlStaticLabel != null) {
 					// Update the time stamp control
-					if (PlayerPosition > 0) {
+					if (PlayerPosition >= 0) {
 						ctrlStaticLabel.Text = COCHelper.SecondsToString(PlayerPosition, TimeStampPrecision);
 					}
 				}

@@ -236,13 +236,14 @@ namespace TordaLin
 			return 0;
 		}
 
-		// Plays from dFrom to dTo and pauses there; negative values are the movie's start and end.
+		// Plays from dFrom to dTo and pauses there; a negative dTo is the movie's end. A negative
+		// dFrom is the position, and dTo is then the length of the step (COcxVideo.Step(dTime)).
 		public short Step(double dFrom, double dTo)
 		{
 			if (IsLoaded() == 0)
 				return ERROR_FAILED;
-			m_dPosition = dFrom < 0 ? 0 : Clamp(dFrom, 0, m_dDuration);
-			return PlayUntil(dTo < 0 ? m_dDuration : Clamp(dTo, m_dPosition, m_dDuration), true);
+			m_dPosition = dFrom < 0 ? GetPosition() : Clamp(dFrom, 0, m_dDuration);
+			return PlayUntil(dTo < 0 ? m_dDuration : Clamp(dFrom < 0 ? m_dPosition + dTo : dTo, m_dPosition, m_dDuration), true);
 		}
 
 		// sType: 0 range start, 1 range stop, 2 first cue position, 3 last cue position, 4 absolute,

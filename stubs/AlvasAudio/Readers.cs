@@ -117,7 +117,7 @@ namespace Alvas.Audio
             try
             {
                 ProcessStartInfo info = new ProcessStartInfo("ffmpeg",
-                    "-nostdin -v error -y -i \"" + strFileSpec + "\" -vn -acodec pcm_s16le -f wav \"" + strWave + "\"");
+                    "-nostdin -v error -y -i \"" + strFileSpec.Replace('\\', Path.DirectorySeparatorChar) + "\" -vn -acodec pcm_s16le -f wav \"" + strWave + "\"");
                 info.UseShellExecute = false;
                 info.RedirectStandardError = true;
                 using (Process process = Process.Start(info))

@@ -154,7 +154,7 @@ namespace RENLAREL.OblaRo.CSLib.Xml
 			return strDiag;
 		}
 
-		public long PGLN { get { return m_lPGLN; } set { m_lPGLN = value; } }
+		public long PGLN { get { return m_lPGLN; } set { m_lPGLN = value; m_lPage = COCHelper.PGLNToPage(value); m_iLine = COCHelper.PGLNToLine(value); } }
 		public long Page { get { return m_lPage; } set { m_lPage = value; } }
 		public int Line { get { return m_iLine; } set { m_iLine = value; } }
 		public double VideoPos { get { return m_dVideoPos; } set { m_dVideoPos = value; } }
