@@ -312,7 +312,6 @@ namespace OblaRo.Tests
         {
             string strMedia = Path.Combine(m_strFolder, "Depo");
             System.Text.StringBuilder xml = new System.Text.StringBuilder();
-            COCSourceFolder sourceFolder = null;
 
             Directory.CreateDirectory(strMedia);
             MakeVideo(Path.Combine(strMedia, "depo.mp4"), 2);
@@ -326,6 +325,13 @@ namespace OblaRo.Tests
             }
             xml.Append("</depoVideo></deposition></oblaRo>");
             File.WriteAllText(Path.Combine(strMedia, "doe.xml"), xml.ToString());
+            return RegisterDeposition(strMedia);
+        }
+
+        /// <summary>A new case with the files of the folder registered as the file explorer sends them; its deposition.</summary>
+        private CCxL1Record RegisterDeposition(string strMedia)
+        {
+            COCSourceFolder sourceFolder = null;
 
             Assert.True(m_db.Create(CaseFolder, "Smith", "alice"), string.Join("\n", m_aErrors));
             sourceFolder = new COCSourceFolder(Directory.GetFiles(strMedia));
@@ -340,6 +346,49 @@ namespace OblaRo.Tests
         private static long PGLN(long lPage, int iLine)
         {
             return COCHelper.GetPGLN(lPage, iLine);
+        }
+
+        [Fact]
+        public void Register_Deposition_CopiesItsVideoWhereTheCaseLooks_WithoutAVideoRecord()
+        {
+            CCxL1Record cxDepo = CreateWithDeposition();
+
+            Assert.Equal(1, m_db.CxL1Records.Count);
+            cxDepo.Fill();
+            Assert.True(File.Exists(m_db.GetFileSpec(cxDepo.CxL2Records[0])), m_db.GetFileSpec(cxDepo.CxL2Records[0]));
+        }
+
+        [Fact]
+        public void Register_SyncMdb_IsConvertedIntoADepositionWithItsLines()
+        {
+            string strMedia = Path.Combine(m_strFolder, "Sync");
+            System.Text.StringBuilder sql = new System.Text.StringBuilder();
+            CCxL1Record cxDepo = null;
+
+            // The sync database's Info, MPEGS and Main tables: a two-second video at offset 0 and 2 pages of 25 lines
+            Directory.CreateDirectory(strMedia);
+            MakeVideo(Path.Combine(strMedia, "smith1.mp4"), 2);
+            sql.Append("CREATE TABLE Info([Index] INTEGER, MediaGroup TEXT, SourceCase TEXT, FirstName TEXT, LastName TEXT, [Date] TEXT, StartPage INTEGER, EndPage INTEGER, LinesPerPage INTEGER, Complete INTEGER);");
+            sql.Append("CREATE TABLE MPEGS([Index] INTEGER, MediaGroup TEXT, ID TEXT, FullPath TEXT, Duration REAL, Offset REAL);");
+            sql.Append("CREATE TABLE Main([Index] INTEGER, TimeCode REAL, TimeStamp TEXT, Temp TEXT, PageNum INTEGER, LineNum INTEGER, NoDisplay INTEGER, [Text] TEXT, Native TEXT, Redact INTEGER);");
+            sql.Append("INSERT INTO Info VALUES(1, '', '', 'John', 'Smith', '2004-03-07', 1, 2, 25, 1);INSERT INTO MPEGS VALUES(1, '', '1', 'C:\\depo\\smith1.mp4', 2, 0);");
+            for (int i = 0; i < 50; i++)
+                sql.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "INSERT INTO Main VALUES({0}, {1}, '', 'LN', {2}, {3}, 0, '  {3}  Q. Line {2}:{3}', '', 0);", i + 1, 0.01 + i * 0.04, 1 + i / 25, 1 + i % 25);
+            using (Mono.Data.Sqlite.SqliteConnection db = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + Path.Combine(strMedia, "smith.mdb")))
+            {
+                db.Open();
+                using (System.Data.Common.DbCommand cmd = db.CreateCommand())
+                {
+                    cmd.CommandText = sql.ToString();
+                    cmd.ExecuteNonQuery();
+                }
+            }
+
+            cxDepo = RegisterDeposition(strMedia);
+            Assert.Equal(1, m_db.CxL1Records.Count);
+            Assert.Equal(PGLN(2, 25), cxDepo.GetCxTranscript().LastPGLN);
+            Assert.Equal("Line 2:25", m_db.GetXmlDeposition(cxDepo, true, true).Videos[0].Transcript[49].Text);
+            Assert.True(File.Exists(m_db.GetFileSpec(cxDepo.CxL2Records[0])));
         }
 
         [Fact]

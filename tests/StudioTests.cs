@@ -1,5 +1,6 @@
 // Tests of part 021 (video export): a job of clips cut from a short test video is joined into one file by
-// CRallaLiaTranscoder with its progress dialog, using the system's ffmpeg.
+// CRallaLiaTranscoder with its progress dialog, using the system's ffmpeg; a job whose clip file is missing
+// ends with the error instead of leaving the dialog open.
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -86,6 +87,25 @@ namespace OblaRo.Tests
             Assert.False(studio.UserCancelled);
             Assert.Equal(3.5, Duration(strOutput), 1);
             Assert.Empty(NewTemps(before));
+        }
+
+        [Fact]
+        public void VideoExport_ClipFileMissing_EndsWithTheErrorMessage()
+        {
+            string strDir = H7Ui.TempDir();
+            CRallaLiaTranscoder studio = Studio();
+            bool bOk = true;
+            System.Windows.Forms.Timer guard = new System.Windows.Forms.Timer();
+
+            // A dialog left open fails the test instead of holding it
+            guard.Interval = 30000;
+            guard.Tick += delegate { guard.Stop(); foreach (CFStudioStatus status in Application.OpenForms.OfType<CFStudioStatus>().ToList()) status.Close(); };
+            guard.Start();
+            Assert.Equal(1, H7Ui.DismissMessageBoxes(() => bOk = studio.Execute(Job(Path.Combine(strDir, "missing.avi"), Path.Combine(strDir, "exported.mpg"), 0.0, 1.0))));
+            Assert.False(bOk);
+            Assert.NotEqual("", studio.ErrorMessage);
+            Assert.False(File.Exists(Path.Combine(strDir, "exported.mpg")));
+            guard.Dispose();
         }
 
         [Fact]

@@ -2,7 +2,8 @@
  * Shows the progress of an export run, which the exporter drives on the UI thread: the status
  * text, the file being written, a summary, the messages reported on the way and, once the run is
  * finished, the output folder. The exporter shows and hides it (modeless), polls Cancelled between
- * records, and sets Finished at the end, after which Cancel becomes Close. EnableCancel turns the
+ * records, and sets Finished at the end of a run it was not cancelled in; after either Cancel
+ * becomes Close, and the messages stay readable until the form is closed. EnableCancel turns the
  * Cancel button off while the video studio runs its own cancellable dialog, and ClickCancel passes
  * a cancel made there on to this form.
  */
@@ -58,14 +59,15 @@ namespace RENLAREL.OblaRo.Boxes
 
 		private void OnClickCancel(object sender, System.EventArgs e)
 		{
-			if (m_bFinished)
+			if (m_bFinished || m_bCancelled)
 			{
 				Close();
 			}
 			else
 			{
 				m_bCancelled = true;
-				Status = "Cancelling ...";
+				Status = "Export Cancelled";
+				m_ctrlCancel.Text = "&Close";
 			}
 		}
 

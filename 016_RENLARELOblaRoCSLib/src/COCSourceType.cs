@@ -1,7 +1,7 @@
 /*
  * One kind of file a case registers: its source type, the media it becomes, its file extensions,
- * and whether each file is one item of a source folder (SingleFile: images, videos) or a whole
- * source by itself (multi-page documents, XML depositions).
+ * and whether each file is one item of a source folder (SingleFile: images, videos, and depositions,
+ * which take their videos from the same folder) or a whole source by itself (multi-page documents).
  */
 using System;
 using System.IO;

@@ -1,7 +1,7 @@
 /*
  * The kinds of files a case registers, found by source type or from a file name's extension. A
  * PDF is a multi-page source (split into pages) when multi-page files are split, else a document
- * page like an image.
+ * page like an image. A deposition is an XML deposition or a sync .mdb, which the registrar converts.
  */
 using System;
 using System.Collections;
@@ -20,8 +20,8 @@ namespace RENLAREL.OblaRo.CSLib
 				"pdf"));
 			m_aSourceTypes.Add(new COCSourceType(EOCSourceTypes.AudioVisual, EOCMediaTypes.AudioVisual, "Audio Visual", true,
 				"mpg", "mpeg", "mp4", "m4v", "wmv", "avi", "mov", "mp3", "wav", "wma"));
-			m_aSourceTypes.Add(new COCSourceType(EOCSourceTypes.Deposition, EOCMediaTypes.Deposition, "Deposition", false,
-				"xml"));
+			m_aSourceTypes.Add(new COCSourceType(EOCSourceTypes.Deposition, EOCMediaTypes.Deposition, "Deposition", true,
+				"xml", "mdb"));
 		}
 
 		public COCSourceType Find(EOCSourceTypes eSourceType)

@@ -1075,7 +1075,7 @@ public class COCRegistrar
 
 		try
 		{
-			if (cxL1Record.MediaType == EOCMediaTypes.Deposition)
+			if (cxL1Record.MediaType == EOCMediaTypes.Deposition && !File.Exists(sourceFile.FullPath))
 				return true;
 			if (strTargetName != null && strTargetName.Length > 0)
 				strTargetSpec = Database.GetFileSpec(cxL1Record, strTargetName);

@@ -366,6 +366,8 @@ namespace RENLAREL.OblaRo.Studio
 
                     m_wndStatus.SetStatusMessage("Complete", 100);
                 }
+                else
+                    throw new Exception(m_strErrorMessage);
             }
             catch (System.Exception ex)
             {
