@@ -1,6 +1,6 @@
 // Tests of the views (part 022): a media tree on a case made for the test, driven as the main
 // window drives it (shared objects set, Initialize, then the open database), and the commands it
-// sends the host.
+// sends the host; the picture view given an image, then a PDF page.
 using System;
 using System.IO;
 using System.Linq;
@@ -115,6 +115,36 @@ namespace OblaRo.Tests
                 Assert.Equal(EOCMediaTypes.Document, sent.Objects[0].MediaType);
             }
             db.Close();
+            Directory.Delete(strFolder, true);
+        }
+
+        [Fact]
+        public void PictureBox_ShowsAnImage_AndNothingForAPdfPage()
+        {
+            string strFolder = Path.Combine(Path.GetTempPath(), "h9_picture_" + Guid.NewGuid().ToString("N"));
+            string strImage = Path.Combine(strFolder, "01.png"), strPdf = Path.Combine(strFolder, "02.pdf");
+            CVPictureBox view = new CVPictureBox();
+
+            Directory.CreateDirectory(strFolder);
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(64, 48))
+                bitmap.Save(strImage, System.Drawing.Imaging.ImageFormat.Png);
+            // A page as the PDF splitter writes it when it does not rasterize
+            using (FileStream stream = new FileStream(strPdf, FileMode.Create))
+            {
+                iTextSharp.text.Document document = new iTextSharp.text.Document();
+                iTextSharp.text.pdf.PdfWriter.GetInstance(document, stream);
+                document.Open();
+                document.Add(new iTextSharp.text.Paragraph("Page 2"));
+                document.Close();
+            }
+            using (Form form = Show(view))
+            {
+                PictureBox picture = (PictureBox)view.Controls[0];
+                view.FileSpec = strImage;
+                Assert.True(picture.Visible && picture.Image.Width == 64);
+                view.FileSpec = strPdf;
+                Assert.Null(picture.Image);
+            }
             Directory.Delete(strFolder, true);
         }
     }

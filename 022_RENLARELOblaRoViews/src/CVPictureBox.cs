@@ -33,7 +33,7 @@ namespace RENLAREL.OblaRo.Views
 
                     if (m_strFileSpec.Length > 0 && System.IO.File.Exists(m_strFileSpec))
                     {
-                        m_ctrlPictureBox.Image = new System.Drawing.Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(m_strFileSpec)));
+                        m_ctrlPictureBox.Image = new System.Drawing.Bitmap(m_strFileSpec);
                     }
 
                     if (m_ctrlPictureBox.Image == null)
