@@ -54,6 +54,12 @@ namespace AxQualeLia
 		{
 		}
 
+		// Mono's AxHost.ProcessMnemonic throws for every key a form offers its controls; the stand-in has no mnemonics.
+		protected override bool ProcessMnemonic(char charCode)
+		{
+			return false;
+		}
+
 		/// <summary>
 		/// OLE filename to use for LEFT image
 		/// </summary>

@@ -30,6 +30,12 @@ namespace AxOC_LINKLib
         protected override void CreateHandle()
         {
         }
+
+        // Mono's AxHost.ProcessMnemonic throws for every key a form offers its controls; the stand-in has no mnemonics.
+        protected override bool ProcessMnemonic(char charCode)
+        {
+            return false;
+        }
         
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [DispIdAttribute(1)]

@@ -27,6 +27,12 @@ namespace AxOC_PREFERLib
         {
         }
 
+        // Mono's AxHost.ProcessMnemonic throws for every key a form offers its controls; the stand-in has no mnemonics.
+        protected override bool ProcessMnemonic(char charCode)
+        {
+            return false;
+        }
+
         public event _DOCPreferEvents_AxVersionEventHandler AxVersion
         {
             add { AxVersionEvent = (_DOCPreferEvents_AxVersionEventHandler)System.Delegate.Combine(AxVersionEvent, value); }

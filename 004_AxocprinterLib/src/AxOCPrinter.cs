@@ -26,6 +26,12 @@ namespace Axoc_printerLib
 		{
 		}
 
+		// Mono's AxHost.ProcessMnemonic throws for every key a form offers its controls; the stand-in has no mnemonics.
+		protected override bool ProcessMnemonic(char charCode)
+		{
+			return false;
+		}
+
 		// Mono's AxHost cannot change visibility; the control is never shown.
 		protected override void SetVisibleCore(bool value)
 		{

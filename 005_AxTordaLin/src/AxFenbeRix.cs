@@ -26,6 +26,12 @@ namespace AxTordaLin
 		{
 		}
 
+		// Mono's AxHost.ProcessMnemonic throws for every key a form offers its controls; the stand-in has no mnemonics.
+		protected override bool ProcessMnemonic(char charCode)
+		{
+			return false;
+		}
+
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public virtual double StartPosition
 		{
