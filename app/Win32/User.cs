@@ -1,9 +1,9 @@
 /*
  * The program's own Win32 helpers (RENLAREL.Win32), written with managed WinForms equivalents so
  * that they work under Mono, where there is no user32: key state from Control.ModifierKeys and
- * Control.MouseButtons, focus from the active form's active control, beeps from SystemSounds, and
- * posted messages through the WinForms message queue (Mono's XplatUI), so that the application's
- * message filters and the window's WndProc receive them.
+ * Control.MouseButtons, focus from the active form's active control, beeps as the alert of Mono's
+ * WinForms driver (the X server's bell), and posted messages through the WinForms message queue
+ * (Mono's XplatUI), so that the application's message filters and the window's WndProc receive them.
  */
 using System;
 using System.Collections.Generic;
@@ -39,19 +39,31 @@ namespace RENLAREL.Win32
 			return bDown ? unchecked((short)0x8000) : (short)0;
 		}
 
-		/// <summary>Plays the system sound that goes with the MessageBeep type.</summary>
+		/// <summary>
+		/// Sounds the alert that goes with the MessageBeep type through Mono's WinForms driver, as Mono's
+		/// MessageBox does (the X server's bell under X11). SystemSounds is not used: under Mono without a
+		/// sound device its player never ends and spins on a pool thread.
+		/// </summary>
 		public static bool MessageBeep(int uType)
 		{
+			string strAlert = "Default";
+
 			try
 			{
 				switch (uType)
 				{
-					case 0x10: System.Media.SystemSounds.Hand.Play(); break;
-					case 0x20: System.Media.SystemSounds.Question.Play(); break;
-					case 0x30: System.Media.SystemSounds.Exclamation.Play(); break;
-					case 0x40: System.Media.SystemSounds.Asterisk.Play(); break;
-					default:   System.Media.SystemSounds.Beep.Play(); break;
+					case 0x10: strAlert = "Error"; break;
+					case 0x20: strAlert = "Question"; break;
+					case 0x30: strAlert = "Warning"; break;
+					case 0x40: strAlert = "Information"; break;
 				}
+				Type xplat = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI");
+				Type alertType = typeof(Form).Assembly.GetType("System.Windows.Forms.AlertType");
+				if (xplat == null || alertType == null) return false;
+
+				MethodInfo alert = xplat.GetMethod("AudibleAlert", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+				if (alert == null) return false;
+				alert.Invoke(null, new object[] { Enum.Parse(alertType, strAlert) });
 				return true;
 			}
 			catch
