@@ -2,8 +2,9 @@
 // again from the command line; a folder of images, a three-page PDF and a short video registered
 // as the case tree sends a dropped folder, then a record deleted and the views told; and a folder
 // without a case on the command line, reported in the errors pane rather than thrown; one file
-// dropped from the file explorer on the documents tree, registered; and a
-// designation shown in the video editor, its extents and a new link saved through the window.
+// dropped from the file explorer on the documents tree, registered; a
+// designation shown in the video editor, its extents and a new link saved through the window; and a
+// presentation renamed in place in the media bar.
 using System;
 using System.Diagnostics;
 using System.Drawing;
@@ -235,6 +236,37 @@ namespace OblaRo.Tests
             cxDesignation.Fill();
             Assert.Equal(1, cxDesignation.CxL4Records.Count);
             Assert.Equal(0, wnd.Errors.Count);
+        }
+
+        [Fact]
+        public void MediaBar_PresentationRenamedInPlace_ShowsTheCaptionOfItsTree()
+        {
+            CMainWnd wnd = ShowWnd("");
+            CVMediaBar mediaBar = (CVMediaBar)wnd.GetView(EOCAppViews.MediaBar);
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            COCObject ocObject = new COCObject();
+            CCxL1Record cxPresentation = null;
+
+            Assert.True(wnd.CreateCase(Path.Combine(m_strFolder, "Case"), ""));
+            cmdParameters.Add(EOCCommandParameters.MediaID, "PRES1");
+            ocObject.DataType = EOCDataTypes.Media;
+            ocObject.MediaType = EOCMediaTypes.Presentation;
+            Assert.True(Fire(wnd, EOCCommands.Add, ocObject, cmdParameters));
+            foreach (CCxL1Record cxL1 in wnd.CaseDatabase.CxL1Records)
+                if (cxL1.MediaId == "PRES1")
+                    cxPresentation = cxL1;
+            Assert.True(mediaBar.Select(new COCObject(cxPresentation), false, true));
+            RENLAREL.OblaRo.Controls.COCCaseTreeCtrl tree = mediaBar.GetSelectedGroupTree(false).TreeCtrl;
+
+            // A name typed in place, then cleared: saved, and the node keeps the caption its L1 text mode gives
+            foreach (string strName in new string[] { "Opening", "" })
+            {
+                Assert.True(tree.SetSelection((RENLAREL.OblaRo.Base.Controls.COCBaseTreeNode)tree.SelectedNode, true));
+                System.Linq.Enumerable.Single(System.Linq.Enumerable.OfType<TextBox>(tree.Controls)).Text = strName;
+                tree.PerformAction(Infragistics.Win.UltraWinTree.UltraTreeAction.ExitEditMode, false, false);
+                Assert.Equal(strName, cxPresentation.Name);
+                Assert.Equal(cxPresentation.GetText(EOCTextModes.Barcode), tree.SelectedNode.Text);
+            }
         }
 
         private bool Fire(CMainWnd wnd, EOCCommands eCommand, COCObject ocObject, COCCommandParameters cmdParameters)

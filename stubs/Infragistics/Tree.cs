@@ -852,7 +852,10 @@ namespace Infragistics.Win.UltraWinTree
 
         private void OnEditBoxLostFocus(object sender, EventArgs e) { BeginInvokeSafe(() => EndLabelEdit(false)); }
 
-        /// <summary>Ends label editing; unless cancelled, the edited text goes through ValidateLabelEdit to the node.</summary>
+        /// <summary>
+        /// Ends label editing; unless cancelled, the edited text goes to the node and then through
+        /// ValidateLabelEdit, so that a caption its handler sets stays, and a cancel there puts the old text back.
+        /// </summary>
         private bool EndLabelEdit(bool cancel)
         {
             if (m_editNode == null) return false;
@@ -869,8 +872,10 @@ namespace Infragistics.Win.UltraWinTree
             if (!cancel && text != null)
             {
                 ValidateLabelEditEventArgs args = new ValidateLabelEditEventArgs(node, text);
+                string previous = node.Text;
+                node.Text = text;
                 ValidateLabelEdit?.Invoke(this, args);
-                if (!args.Cancel) node.Text = text;
+                if (args.Cancel) node.Text = previous;
             }
             Focus();
             return true;
