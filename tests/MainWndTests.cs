@@ -3,8 +3,8 @@
 // as the case tree sends a dropped folder, then a record deleted and the views told; and a folder
 // without a case on the command line, reported in the errors pane rather than thrown; one file
 // dropped from the file explorer on the documents tree, registered; a
-// designation shown in the video editor, its extents and a new link saved through the window; and a
-// presentation renamed in place in the media bar.
+// designation shown in the video editor, its extents and a new link saved through the window; a
+// presentation renamed in place in the media bar; and two pages printed through the print dialog.
 using System;
 using System.Diagnostics;
 using System.Drawing;
@@ -266,6 +266,60 @@ namespace OblaRo.Tests
                 tree.PerformAction(Infragistics.Win.UltraWinTree.UltraTreeAction.ExitEditMode, false, false);
                 Assert.Equal(strName, cxPresentation.Name);
                 Assert.Equal(cxPresentation.GetText(EOCTextModes.Barcode), tree.SelectedNode.Text);
+            }
+        }
+
+        [Fact]
+        public void PrintDialog_TwoPagesWithEveryField_PrintsTheFieldsOfTheTemplate()
+        {
+            string strMedia = Path.Combine(m_strFolder, "Prn" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            CMainWnd wnd = ShowWnd("");
+            COCObject ocObject = new COCObject();
+            COCAppSettings appSettings = new COCAppSettings();
+            COCObjects selections = new COCObjects();
+            CCxL1Record cxDocument = null;
+            string[] astrFiles = null;
+
+            Directory.CreateDirectory(strMedia);
+            for (int i = 1; i <= 2; i++)
+                using (Bitmap bitmap = new Bitmap(64, 48))
+                    bitmap.Save(Path.Combine(strMedia, "page" + i + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+            Assert.True(wnd.CreateCase(Path.Combine(m_strFolder, "Case"), ""));
+            ocObject.SourceFolder = new COCSourceFolder(m_strFolder);
+            ocObject.SourceFolder.SubFolders.Add(new COCSourceFolder(strMedia));
+            ocObject.SourceFolder.FillRegistrationSources(wnd.CaseDatabase.SourceTypes);
+            Assert.True(Fire(wnd, EOCCommands.RegisterFiles, ocObject, null));
+            cxDocument = wnd.CaseDatabase.CxL1Records[0];
+            cxDocument.Fill();
+
+            // Both pages, the five field options and slip sheets on, the dialog opened as the main window opens it
+            appSettings.ApplicationFolder = COCHelper.GetApplicationFolder();
+            appSettings.PrinterSettings.Fields = 0x1F;
+            appSettings.PrinterSettings.SlipSheets = true;
+            foreach (CCxL2Record cxPage in cxDocument.CxL2Records)
+                selections.Add(new COCObject(cxPage));
+            using (CFPrinter cfPrinter = new CFPrinter())
+            {
+                cfPrinter.AppSettings = appSettings;
+                cfPrinter.CaseDatabase = wnd.CaseDatabase;
+                cfPrinter.UserSelections = selections;
+                Assert.True(cfPrinter.Initialize());
+                cfPrinter.Show();
+                ((Button)typeof(CFPrinter).GetField("m_ctrlPrint", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(cfPrinter)).PerformClick();
+                Assert.Equal(DialogResult.OK, cfPrinter.DialogResult);
+            }
+
+            // One job, named after the document; each page with the fields, then its slip sheet
+            astrFiles = Directory.GetFiles(Path.Combine(Path.GetTempPath(), "OblaRo_Printer"), cxDocument.MediaId + "_*.txt");
+            string[] astrLines = File.ReadAllLines(Assert.Single(astrFiles));
+            File.Delete(astrFiles[0]);
+            Assert.StartsWith("JOB\t" + cxDocument.MediaId + "\t", astrLines[0]);
+            Assert.Equal(5, astrLines.Length);
+            for (int i = 0; i < 2; i++)
+            {
+                string strBarcode = cxDocument.CxL2Records[i].GetBarcode();
+                Assert.Equal(string.Format("Name: \tBarcode: {0}\tBarcode Graphic: *{0}*\tPage Number: {1} of 2\tSource Barcode: \tFile: page{1}.png", strBarcode, i + 1), astrLines[1 + 2 * i]);
+                Assert.Equal("SLIP SHEET\t" + strBarcode, astrLines[2 + 2 * i]);
             }
         }
 
