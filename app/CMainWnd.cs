@@ -6,8 +6,9 @@
  * other panes in tabs on the right and the errors list under them. It answers the commands the
  * views fire, at once through OCCommandEvent or posted through the message filter, with the case
  * database and the dialogs of the parts, and then tells every view what changed. Its own menu
- * creates, opens and closes cases and checks for updates; accelerators go to the views. Errors
- * and harmless mistakes are listed in the errors pane, not thrown.
+ * creates, opens and closes cases, exports the case's exhibit list and checks for updates; F2
+ * opens the case preferences, other accelerators go to the views. Errors and harmless mistakes
+ * are listed in the errors pane, not thrown.
  */
 using System;
 using System.IO;
@@ -119,6 +120,8 @@ namespace RENLAREL.OblaRo
             ctrlFile.DropDownItems.Add(new ToolStripMenuItem("&New Case...", null, delegate { OnMenuNewCase(); }));
             ctrlFile.DropDownItems.Add(new ToolStripMenuItem("&Open Case...", null, delegate { OnMenuOpenCase(); }));
             ctrlFile.DropDownItems.Add(new ToolStripMenuItem("&Close Case", null, delegate { CloseCase(); }));
+            ctrlFile.DropDownItems.Add(new ToolStripSeparator());
+            ctrlFile.DropDownItems.Add(new ToolStripMenuItem("Export Exhi&bit List...", null, delegate { OnMenuExportExhibitList(); }));
             ctrlFile.DropDownItems.Add(new ToolStripSeparator());
             ctrlFile.DropDownItems.Add(new ToolStripMenuItem("Check for &Updates", null, delegate { OnMenuCheckForUpdates(); }));
             ctrlFile.DropDownItems.Add(new ToolStripSeparator());
@@ -349,6 +352,46 @@ namespace RENLAREL.OblaRo
             Cursor.Current = Cursors.Default;
 
             MessageBox.Show(this, strMessage, "Check for Updates", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>Exports the exhibit list of the whole case, with the exporter's settings dialog.</summary>
+        private void OnMenuExportExhibitList()
+        {
+            if (m_caseDatabase.CxL1Records == null)
+                m_sysEventTrigger.FireError(this, "ExportExhibitList", "There is no open case to export");
+            else
+                m_caseDatabase.Export(EOCExportFormats.ExhibitList);
+        }
+
+        /// <summary>
+        /// Lets the user edit the case's settings file with the preferences control. The database
+        /// and the views are told before and after, with whether the user cancelled; the database
+        /// then reloads the case settings the views read.
+        /// </summary>
+        private void OnSetCasePreferences()
+        {
+            AxOC_PREFERLib.AxOCPrefer axPrefer = new AxOC_PREFERLib.AxOCPrefer();
+            bool bCancelled = true;
+
+            m_caseDatabase.OnBeforeSetPreferences();
+            foreach (COCBaseView view in m_aViews)
+                view.OnBeforeSetPreferences();
+
+            try
+            {
+                axPrefer.Filename = m_caseDatabase.CaseSettings.XmlFileSpec;
+                axPrefer.CaseName = m_caseDatabase.CaseName;
+                axPrefer.CaseFolder = m_caseDatabase.Folder;
+                bCancelled = (axPrefer.Execute() != 0);
+            }
+            finally
+            {
+                axPrefer.Dispose();
+            }
+
+            m_caseDatabase.OnAfterSetPreferences(bCancelled);
+            foreach (COCBaseView view in m_aViews)
+                view.OnAfterSetPreferences(bCancelled);
         }
 
         #endregion
@@ -748,10 +791,30 @@ namespace RENLAREL.OblaRo
                         OpenCase(m_appSettings.MRU[0].ToString());
                     rProcessed = true;
                     return;
+
+                case EOCAccelerators.SetCasePreferences:
+                    // F2 is also a focused tree's own key to rename its node: the tree keeps it
+                    if (m_caseDatabase.CxL1Records != null && !IsFocusInTree())
+                    {
+                        OnSetCasePreferences();
+                        rProcessed = true;
+                    }
+                    return;
             }
 
             if ((view = GetActiveView()) != null)
                 rProcessed = view.OnPressAccelerator(eAccelerator);
+        }
+
+        /// <summary>True when the keyboard focus is in a case tree or in the box renaming its node.</summary>
+        private static bool IsFocusInTree()
+        {
+            for (Control ctrl = Control.FromHandle(RENLAREL.Win32.User.GetFocus()); ctrl != null; ctrl = ctrl.Parent)
+            {
+                if (ctrl is Infragistics.Win.UltraWinTree.UltraTree)
+                    return true;
+            }
+            return false;
         }
 
         private void OnKeyDown(object O, Keys eKey, Keys eModifiers, ref bool rProcessed)

@@ -3,11 +3,14 @@
 // as the case tree sends a dropped folder, then a record deleted and the views told; and a folder
 // without a case on the command line, reported in the errors pane rather than thrown; one file
 // dropped from the file explorer on the documents tree, registered; and a
-// designation shown in the video editor, its extents and a new link saved through the window.
+// designation shown in the video editor, its extents and a new link saved through the window;
+// the case preferences F2 opens, saved or cancelled; and the exhibit list the File menu exports.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using RENLAREL.OblaRo;
 using RENLAREL.OblaRo.Base.Views;
@@ -235,6 +238,94 @@ namespace OblaRo.Tests
             cxDesignation.Fill();
             Assert.Equal(1, cxDesignation.CxL4Records.Count);
             Assert.Equal(0, wnd.Errors.Count);
+        }
+
+        [Fact]
+        public void F2_EditsTheCaseSettings_OkSavesAndTheViewsReload_CancelKeepsTheFile()
+        {
+            CMainWnd wnd = ShowWnd("");
+            IMessageFilter keyboardHook = (IMessageFilter)typeof(CMainWnd).GetField("m_keyboardHook", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(wnd);
+            Message msg = Message.Create(IntPtr.Zero, 0x0100, (IntPtr)Keys.F2, IntPtr.Zero);
+            string strSettings = null, strSaved = null;
+
+            Assert.True(wnd.CreateCase(Path.Combine(m_strFolder, "Case"), ""));
+            strSettings = wnd.CaseDatabase.CaseSettings.XmlFileSpec;
+            foreach (string strAnswer in new string[] { "OK", "Cancel" })
+            {
+                // F2 in the tabs, as the keyboard hook sees it; the editor's pause value changed, then OK or Cancel
+                wnd.GetView(EOCAppViews.VideoEditor).Parent.Parent.Focus();
+                using (Timer timer = AnswerDialogs((form, aControls) =>
+                {
+                    aControls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single(r => "pauseIndicatorSecs".Equals(r.Cells[1].Value)).Cells[2].Value = strAnswer == "OK" ? "7" : "99";
+                    aControls.OfType<Button>().Single(b => b.Text == strAnswer).PerformClick();
+                }))
+                    Assert.True(keyboardHook.PreFilterMessage(ref msg));
+                if (strAnswer == "OK")
+                    strSaved = File.ReadAllText(strSettings);
+            }
+
+            Assert.Contains("<pauseIndicatorSecs Value=\"7\" />", strSaved);
+            Assert.DoesNotContain("\"99\"", File.ReadAllText(strSettings));
+            Assert.Equal(7, wnd.CaseDatabase.CaseSettings.PauseIndicatorSeconds);
+            Assert.Equal(7.0, typeof(CVCaseTree).GetField("m_dPauseIndicatorSeconds", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(wnd.GetView(EOCAppViews.Notebooks1)));
+        }
+
+        [Fact]
+        public void ExportExhibitListMenu_WritesTheCasesDocumentsAndVideos()
+        {
+            string strMedia = Path.Combine(m_strFolder, "Media");
+            string strList = Path.Combine(m_strFolder, "exhibits.txt");
+            CMainWnd wnd = ShowWnd("");
+            COCObject ocObject = new COCObject();
+
+            MakeMedia(strMedia);
+            Assert.True(wnd.CreateCase(Path.Combine(m_strFolder, "Case"), ""));
+            ocObject.SourceFolder = new COCSourceFolder(Directory.GetFiles(strMedia));
+            ocObject.SourceFolder.FillRegistrationSources(wnd.CaseDatabase.SourceTypes);
+            Assert.True(Fire(wnd, EOCCommands.RegisterFiles, ocObject, null));
+
+            // The File menu's item; its settings dialog OK, the file named in the save dialog
+            using (Timer timer = AnswerDialogs((form, aControls) =>
+            {
+                Button button = aControls.OfType<Button>().First(b => b.Visible && (b.Text.Replace("&", "") == "OK" || b.Text == "Save"));
+                if (button.Text == "Save")
+                    aControls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = strList;
+                button.PerformClick();
+            }))
+                ((ToolStripMenuItem)wnd.MainMenuStrip.Items[0]).DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text.StartsWith("Export Exhi")).PerformClick();
+
+            Assert.Equal("[Documents]\nMEDIA_DOCUMENT\t\nPAGES\t\n\n[Video]\nMEDIA_AUDIOVISUAL\t\n\n", File.ReadAllText(strList).Replace("\r", ""));
+            Assert.Equal(0, wnd.Errors.Count);
+        }
+
+        /// <summary>Answers each modal dialog once it shows, from the message queue.</summary>
+        private static Timer AnswerDialogs(Action<Form, Control[]> answer)
+        {
+            Timer timer = new Timer();
+            Dictionary<Form, int> aSeen = new Dictionary<Form, int>();
+
+            timer.Interval = 200;
+            timer.Tick += (O, Args) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+                {
+                    aSeen[form] = aSeen.ContainsKey(form) ? aSeen[form] + 1 : 1;
+                    if (aSeen[form] == 2)
+                        form.BeginInvoke((MethodInvoker)delegate { answer(form, AllControls(form).ToArray()); });
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in AllControls(control))
+                    yield return child;
+            }
         }
 
         private bool Fire(CMainWnd wnd, EOCCommands eCommand, COCObject ocObject, COCCommandParameters cmdParameters)

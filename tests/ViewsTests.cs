@@ -1,6 +1,6 @@
 // Tests of the views (part 022): a media tree on a case made for the test, driven as the main
 // window drives it (shared objects set, Initialize, then the open database), and the commands it
-// sends the host.
+// sends the host; the file explorer's registration sources for a folder picked in its tree.
 using System;
 using System.IO;
 using System.Linq;
@@ -115,6 +115,27 @@ namespace OblaRo.Tests
                 Assert.Equal(EOCMediaTypes.Document, sent.Objects[0].MediaType);
             }
             db.Close();
+            Directory.Delete(strFolder, true);
+        }
+
+        [Fact]
+        public void FileExplorer_FolderPickedInTheTree_RegistersItsFilesAndSubfolders()
+        {
+            string strFolder = Path.Combine(Path.GetTempPath(), "h9_pick_" + Guid.NewGuid().ToString("N"));
+            CVFileExplorer explorer = new CVFileExplorer();
+            COCSourceFolder userSelections = new COCSourceFolder();
+
+            Directory.CreateDirectory(Path.Combine(strFolder, "sub"));
+            foreach (string strImage in new[] { "a.png", Path.Combine("sub", "b.png") })
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(8, 8))
+                    bitmap.Save(Path.Combine(strFolder, strImage), System.Drawing.Imaging.ImageFormat.Png);
+            using (Form form = Show(explorer))
+            {
+                // What Register Files reads when nothing is selected in the list
+                Assert.True(explorer.SelectFolder(strFolder));
+                Assert.True((bool)typeof(CVFileExplorer).GetMethod("LoadTreeSelection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(explorer, new object[] { userSelections }));
+                Assert.Equal(2, userSelections.FillRegistrationSources(new COCSourceTypes()));
+            }
             Directory.Delete(strFolder, true);
         }
     }

@@ -360,10 +360,14 @@ namespace RENLAREL.OblaRo.Views
 					// Grab the currently selected node
 					selNode = m_axFoldersTree.SelectedNode;
 
-					// Add the currently selected folder
+					// Add the currently selected folder with its files and subfolders, which
+					// FillRegistrationSources reads
 					if (selNode.IsFolder)
 					{
 						userSelections.Initialize(selNode.FullPath);
+						userSelections.GetFiles();
+						foreach (string strFolder in Directory.GetDirectories(selNode.FullPath))
+							userSelections.SubFolders.Add(new COCSourceFolder(strFolder));
 						bNewValue = true;
 					}
 				}
@@ -1321,6 +1325,15 @@ namespace RENLAREL.OblaRo.Views
 		/// <param name="e">Event arguments</param>
 		private void m_axFoldersTree_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
+			ShellTreeNode clickedNode = null;
+
+			if (e.Button == MouseButtons.Right)
+			{
+				// The folder right-clicked is the one the popup's commands act on
+				if ((clickedNode = m_axFoldersTree.GetNodeAt(e.X, e.Y) as ShellTreeNode) != null)
+					m_axFoldersTree.SelectedNode = clickedNode;
+				SetContextMenuVisible(true);
+			}
 		}
 
 		/// <summary>
@@ -1330,6 +1343,8 @@ namespace RENLAREL.OblaRo.Views
 		/// <param name="e">Event arguments</param>
 		private void m_axFilesList_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
+			if (e.Button == MouseButtons.Right)
+				SetContextMenuVisible(false);
 		}
 		#endregion
 	}

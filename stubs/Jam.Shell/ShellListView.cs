@@ -1,6 +1,7 @@
 // Stand-in for Jam.Shell.ShellListView (the shell library's file list): a WinForms ListView over one file system
 // folder (folders first, then files), with the list styles of the shell view, going up a level, the selected
-// names, automatic refresh through a FileSystemWatcher, and the shell's drag of the selected files (FileDrop).
+// names, automatic refresh through a FileSystemWatcher, and the shell's drag of the selected files (FileDrop), a
+// press on one of several selected files dragging them all.
 // Carries only the members the file explorer view uses.
 using System;
 using System.Collections.Generic;
@@ -32,6 +33,7 @@ namespace Jam.Shell
 		private Color m_showColorCompressed = Color.Empty;
 		private Color m_showColorEncrypted = Color.Empty;
 		private ImageList m_thumbnails = null;
+		private readonly List<ListViewItem> m_aPressedSelection = new List<ListViewItem>();
 
 		public ShellListView()
 		{
@@ -355,8 +357,26 @@ namespace Jam.Shell
 			}
 		}
 
+		/// <summary>
+		/// A press on an item of a multi-selection keeps the selection for a drag, as the shell does: Mono's
+		/// list leaves only the pressed item selected, right after this.
+		/// </summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			ListViewItem item = GetItemAt(e.X, e.Y);
+
+			m_aPressedSelection.Clear();
+			if (e.Button == MouseButtons.Left && ModifierKeys == Keys.None && item != null && item.Selected)
+				foreach (ListViewItem selected in SelectedItems)
+					m_aPressedSelection.Add(selected);
+			base.OnMouseDown(e);
+		}
+
 		protected override void OnItemDrag(ItemDragEventArgs e)
 		{
+			if (m_aPressedSelection.Contains(e.Item as ListViewItem))
+				foreach (ListViewItem item in m_aPressedSelection)
+					item.Selected = true;
 			base.OnItemDrag(e);
 			List<string> aPaths = new List<string>();
 			foreach (string strItem in SelectedFiles)
