@@ -628,6 +628,7 @@ namespace Infragistics.Win.UltraWinToolbars
             item.DropDown.Opening += (s, e) => { if (cancel) e.Cancel = true; };
             item.DropDown.Opened += (s, e) => Manager?.OnAfterToolDropdown(this);
             item.DropDown.Closed += (s, e) => Manager?.OnAfterToolCloseup(this);
+            item.Disposed += (s, e) => item.DropDown.Dispose();
             return item;
         }
     }
@@ -970,7 +971,7 @@ namespace Infragistics.Win.UltraWinToolbars
             List<ToolStripItem> old = new List<ToolStripItem>();
             foreach (ToolStripItem i in items) old.Add(i);
             items.Clear();
-            foreach (ToolStripItem i in old) if (!(i is ToolStripControlHost)) i.Dispose();
+            foreach (ToolStripItem i in old) i.Dispose();
             foreach (ToolBase t in tools)
             {
                 if (t.InstanceProps.IsFirstInGroup && items.Count > 0) items.Add(new ToolStripSeparator());
