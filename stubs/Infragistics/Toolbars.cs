@@ -674,17 +674,22 @@ namespace Infragistics.Win.UltraWinToolbars
             ToolStripDropDownItem item = onMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
             ToolStripDropDown dd = new ToolStripDropDown();
             item.DropDown = dd;
-            dd.Opening += (s, e) =>
+            bool cancel = false;
+            // Mono shows a drop-down only if it has items once DropDownOpening has run, so the palette goes in there.
+            item.DropDownOpening += (s, e) =>
             {
                 UltraToolbarsManager m = Manager;
-                if (m == null || !m.OnBeforeToolDropdown(this)) { e.Cancel = true; return; }
+                cancel = m == null || !m.OnBeforeToolDropdown(this);
+                if (cancel) return;
                 PopupColorPickerTool root = (PopupColorPickerTool)Root;
                 root.m_openedBy = this;
-                dd.Items.Clear();
+                // One host per drop-down, kept: Mono's host disposes its control whenever the host is disposed or finalized.
+                if (dd.Items.Count > 0) return;
                 Control box = Control;
                 if (box.Parent != null) box.Parent.Controls.Remove(box);
                 dd.Items.Add(new ToolStripControlHost(box) { AutoSize = false, Size = box.Size });
             };
+            dd.Opening += (s, e) => { if (cancel) e.Cancel = true; };
             dd.Opened += (s, e) =>
             {
                 PopupColorPickerTool root = (PopupColorPickerTool)Root;
@@ -693,6 +698,7 @@ namespace Infragistics.Win.UltraWinToolbars
                 Manager?.OnAfterToolDropdown(this);
             };
             dd.Closed += (s, e) => Manager?.OnAfterToolCloseup(this);
+            item.Disposed += (s, e) => dd.Dispose();
             return item;
         }
 
@@ -717,7 +723,7 @@ namespace Infragistics.Win.UltraWinToolbars
     /// <summary>A drop-down that shows a control of the form (found by ControlName).</summary>
     public class PopupControlContainerTool : ToolBase
     {
-        private readonly List<ToolStripDropDown> m_dropDowns = new List<ToolStripDropDown>();
+        private Control m_control;
 
         public PopupControlContainerTool(string key) : base(key) { }
 
@@ -729,28 +735,43 @@ namespace Infragistics.Win.UltraWinToolbars
             foreach (ToolStripItem i in LiveItems()) { ToolStripDropDownItem d = i as ToolStripDropDownItem; if (d != null) d.HideDropDown(); }
         }
 
+        /// <summary>The control named by ControlName; once moved into a drop-down it is no longer on the form, so the root keeps it.</summary>
+        private Control FindNamedControl()
+        {
+            PopupControlContainerTool root = (PopupControlContainerTool)Root;
+            Control c = Manager != null ? Manager.FindControl(root.ControlName ?? ControlName) : null;
+            if (c != null) root.m_control = c;
+            return root.m_control != null && !root.m_control.IsDisposed ? root.m_control : null;
+        }
+
         internal override ToolStripItem CreateItem(bool onMenu)
         {
             ToolStripDropDownItem item = onMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
             ToolStripDropDown dd = new ToolStripDropDown();
             item.DropDown = dd;
-            dd.Opening += (s, e) =>
+            // The control shows only in the drop-down.
+            Control named = FindNamedControl();
+            if (named != null && !(named.Parent is ToolStrip)) named.Visible = false;
+            bool cancel = false;
+            // Filled in DropDownOpening: Mono shows a drop-down only if it has items after that event.
+            item.DropDownOpening += (s, e) =>
             {
-                UltraToolbarsManager m = Manager;
-                string name = ((PopupControlContainerTool)Root).ControlName ?? ControlName;
-                Control c = m != null ? m.FindControl(name) : null;
-                if (c == null || !m.OnBeforeToolDropdown(this)) { e.Cancel = true; return; }
-                dd.Items.Clear();
+                Control c = FindNamedControl();
+                cancel = c == null || Manager == null || !Manager.OnBeforeToolDropdown(this);
+                // One host per drop-down, kept, as for the colour picker.
+                if (cancel || dd.Items.Count > 0) return;
                 if (c.Parent != null) c.Parent.Controls.Remove(c);
                 c.Visible = true;
                 dd.Items.Add(new ToolStripControlHost(c) { AutoSize = false, Size = c.Size });
             };
+            dd.Opening += (s, e) => { if (cancel) e.Cancel = true; };
             dd.Opened += (s, e) =>
             {
                 foreach (ToolStripItem i in dd.Items) { ToolStripControlHost h = i as ToolStripControlHost; if (h != null) h.Control.Focus(); }
                 Manager?.OnAfterToolDropdown(this);
             };
             dd.Closed += (s, e) => Manager?.OnAfterToolCloseup(this);
+            item.Disposed += (s, e) => dd.Dispose();
             return item;
         }
     }
