@@ -169,6 +169,17 @@ namespace OblaRo.Tests
         }
 
         [Fact]
+        public void DropHighlight_AsksForARepaintOnlyWhenTheNodeOrPositionChanges()
+        {
+            COCCaseTreeNode na = new COCCaseTreeNode("A"), nb = new COCCaseTreeNode("B");
+            COCBaseTreeDrawFilter filter = new COCBaseTreeDrawFilter();
+            Assert.True(filter.SetDropHighlightNode(na, Point.Empty));     // first node
+            Assert.False(filter.SetDropHighlightNode(na, Point.Empty));    // same node and position
+            Assert.True(filter.SetDropHighlightNode(nb, Point.Empty));     // another node
+            Assert.True(filter.SetDropHighlightNode(null, Point.Empty));   // off the nodes
+        }
+
+        [Fact]
         public void LabelEditor_EditsMediaIdAndNameKeepingTheDelimiter()
         {
             COCCaseTreeCtrl tree = new COCCaseTreeCtrl();

@@ -167,9 +167,9 @@ namespace RENLAREL.OblaRo.Base.Controls
 			bool bRefreshTree;
 			try
 			{
-				// The result is whatever Update reports; an exception from Update makes this
-				// method return true.
-				bRefreshTree = Update(objNode, eDropLinePosition);
+				// The result is the opposite of Update's no-change flag; an exception from Update
+				// makes this method return true.
+				bRefreshTree = !Update(objNode, eDropLinePosition);
 			}
 			catch
 			{
@@ -253,21 +253,11 @@ namespace RENLAREL.OblaRo.Base.Controls
 		{
 			// if remaining in drop highlight mode and highlight is the same
 			// and still highlighted, skip update
-			bool bNoChange = true;
-			// The returned flag starts true, and it becomes a comparison of the new and stored
-			// positions in only two cases: a node is passed while one is already stored, or null
-			// is passed while none is stored. Example: with node A stored at OnNode, a call with
-			// node B at OnNode returns true, and a call with B at BelowNode returns false.
-			if (objNode != null)
-			{
-				if (m_DropHighlightNode != null ||
-					ReferenceEquals(m_DropHighlightNode, objNode))
-				{
-					bNoChange = (ePosition == m_eDropLinePosition);
-				}
-			}
-			else if (m_DropHighlightNode == null)
-				bNoChange = (ePosition == m_eDropLinePosition);
+			// The returned flag is true only if the same node (or none) is stored at the same
+			// position. Example: with node A stored at OnNode, a call with node B at OnNode, with
+			// A at BelowNode, or with no node returns false.
+			bool bNoChange = ReferenceEquals(m_DropHighlightNode, objNode) &&
+				(ePosition == m_eDropLinePosition);
 
 			// update current state
 			m_DropHighlightNode = objNode;
@@ -400,7 +390,8 @@ namespace RENLAREL.OblaRo.Base.Controls
 			if (objElement.GetType() != typeof(UltraTreeUIElement))
 				return;
 
-			Pen objPen = new Pen(m_ForeColorDropLine, m_iDropLineWidth);
+			using (Pen objPen = new Pen(m_ForeColorDropLine, m_iDropLineWidth))
+			{
 			Graphics objGraphics = drawParams.Graphics;
 			if (objPen == null || objGraphics == null)
 				return;
@@ -452,6 +443,7 @@ namespace RENLAREL.OblaRo.Base.Controls
 				objGraphics.DrawLine(objPen, iLeft + 1, iTop - 2, iLeft + 1, iTop + 1);
 				objGraphics.DrawLine(objPen, iRight, iTop - 3, iRight, iTop + 2);
 				objGraphics.DrawLine(objPen, iRight - 1, iTop - 2, iRight - 1, iTop + 1);
+			}
 			}
 		}
 
