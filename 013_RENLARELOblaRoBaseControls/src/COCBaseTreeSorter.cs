@@ -119,7 +119,8 @@ namespace RENLAREL.OblaRo.Base.Controls
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return (m_eSortOn.GetHashCode() * 31 + m_bAscending.GetHashCode()) * 31
+				+ m_bCaseSensitive.GetHashCode();
 		}
 
 
