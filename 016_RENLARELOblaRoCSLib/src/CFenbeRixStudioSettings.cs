@@ -493,7 +493,7 @@ namespace RENLAREL.OblaRo.CSLib
                         strProfileLabel = strProfileID;
                     }
 
-                    m_filteredWMVProfiles.Add( strProfileLabel, strProfileID );
+                    m_filteredWMVProfiles[strProfileLabel] = strProfileID;
 
                     ++i;
                 }
