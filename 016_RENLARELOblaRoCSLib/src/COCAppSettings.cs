@@ -185,7 +185,7 @@ namespace RENLAREL.OblaRo.CSLib
                     }
                 }
 
-                while (m_aMRU.Count > m_iMaxMRU)
+                while (m_aMRU.Count > 0 && m_aMRU.Count >= m_iMaxMRU)
                     m_aMRU.RemoveAt(m_aMRU.Count - 1);
 
                 strMRU = new string(strFolder.ToCharArray());
