@@ -186,7 +186,7 @@ namespace RENLAREL.OblaRo.CSLib
 			{
 				try
 				{
-					m_dFirstTime = Convert.ToDouble(designationFields[4]);
+					m_dFirstTime = Convert.ToDouble(designationFields[4], System.Globalization.CultureInfo.InvariantCulture);
 				}
 				catch
 				{
@@ -200,7 +200,7 @@ namespace RENLAREL.OblaRo.CSLib
 			{
 				try
 				{
-					m_dLastTime = Convert.ToDouble(designationFields[5]);
+					m_dLastTime = Convert.ToDouble(designationFields[5], System.Globalization.CultureInfo.InvariantCulture);
 				}
 				catch
 				{
