@@ -106,5 +106,22 @@ namespace OblaRo.Tests
                 aNames[i] = Path.GetFileName(((COCSourceFile)sourceFiles.GetAt(i)).FullPath.Replace('\\', '/'));
             Assert.Equal(new string[] { "0.txt", "a.pdf", "a.txt", "b.txt", "c.pdf" }, aNames);
         }
+
+        // Settings that are saved and read back (the case's folder profiles and their lock, the export options)
+
+        [Fact]
+        public void ExportSettings_ChangedOptions_AreLoadedBack()
+        {
+            COCXmlSettings xmlSettings = new COCXmlSettings();
+            COCExportSettings exportSettings = new COCExportSettings();
+            COCExportSettings exportSettings2 = new COCExportSettings();
+
+            Assert.True(xmlSettings.Open(Path.Combine(m_strFolder, "export.xml")));
+            exportSettings.Name = exportSettings2.Name = "Notebook";
+            exportSettings.AddQuotes = true;
+            exportSettings.Save(xmlSettings);
+            exportSettings2.Load(xmlSettings);
+            Assert.True(exportSettings2.AddQuotes);
+        }
     }
 }

@@ -124,6 +124,8 @@ namespace RENLAREL.OblaRo.CSLib
 			this.IncludeTreatments			= sourceSettings.IncludeTreatments;
 			this.AutoFilenames				= sourceSettings.AutoFilenames;
 			this.ConfirmOverwrite			= sourceSettings.ConfirmOverwrite;
+			this.SingleOutputFile			= sourceSettings.SingleOutputFile;
+			this.RefreshSource				= sourceSettings.RefreshSource;
 			this.Concatenate				= sourceSettings.Concatenate;
 			this.Concatenator				= sourceSettings.Concatenator;
 			this.UserConcatenator			= sourceSettings.UserConcatenator;
@@ -296,6 +298,16 @@ namespace RENLAREL.OblaRo.CSLib
 			if (xmlSettings.SetGroup(GetSettingsGroupName()))
 			{
 				xmlSettings.Write(SETTING_KEY_DELIMITER,					(int)Delimiter);
+				xmlSettings.Write(SETTING_KEY_ADD_QUOTES,					(bool)m_bAddQuotes);
+				xmlSettings.Write(SETTING_KEY_SUB_NOTEBOOKS,				(bool)m_bSubNotebooks);
+				xmlSettings.Write(SETTING_KEY_USE_DEFAULTS,					(bool)m_bUseDefaults);
+				xmlSettings.Write(SETTING_KEY_AUTO_FILENAMES,				(bool)m_bAutoFilenames);
+				xmlSettings.Write(SETTING_KEY_CRLF_REPLACEMENT,				(int)m_eCRLFReplacement);
+				xmlSettings.Write(SETTING_KEY_USER_CRLF_REPLACEMENT,		m_strUserCRLF);
+				// v3 settings
+				xmlSettings.Write(SETTING_KEY_CONCATENATE,					(bool)m_bConcatenate);
+				xmlSettings.Write(SETTING_KEY_CONCATENATOR,					(int)m_eConcatenator);
+				xmlSettings.Write(SETTING_KEY_USER_CONCATENATOR,			m_strUserConcatenator);
 				xmlSettings.Write(SETTING_KEY_CONFIRM_OVERWRITE,			m_bConfirmOverwrite);
 				xmlSettings.Write(SETTING_KEY_SINGLE_OUTPUT_FILE,			m_bSingleOutputFile);
 				xmlSettings.Write(SETTING_KEY_VIDEO_FORMAT,					(int)m_eVideoFormat);
