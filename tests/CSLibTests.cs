@@ -110,6 +110,19 @@ namespace OblaRo.Tests
         // Settings that are saved and read back (the case's folder profiles and their lock, the export options)
 
         [Fact]
+        public void FolderProfiles_FirstProfileAddedAndSaved_IsLoadedBack()
+        {
+            COCXmlSettings xmlSettings = new COCXmlSettings();
+            COCFolderProfiles folderProfiles = new COCFolderProfiles();
+
+            Assert.True(xmlSettings.Open(Path.Combine(m_strFolder, "profiles.xml")));
+            folderProfiles.Add();
+            folderProfiles.Save(xmlSettings);
+            folderProfiles.Load(xmlSettings);
+            Assert.Equal(1, folderProfiles.Count);
+        }
+
+        [Fact]
         public void ExportSettings_ChangedOptions_AreLoadedBack()
         {
             COCXmlSettings xmlSettings = new COCXmlSettings();

@@ -37,7 +37,7 @@ namespace RENLAREL.OblaRo.CSLib
         {
             // Example: with profiles 1 and 3 present, the new profile gets id 4 and the name "PATH
             // MAP 4".
-            int iMaxId = 1;
+            int iMaxId = 0;
             COCFolderProfile folderProfile = null;
             COCFolderProfile result;
 
