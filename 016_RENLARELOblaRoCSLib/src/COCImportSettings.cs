@@ -180,6 +180,12 @@ namespace RENLAREL.OblaRo.CSLib
 			if(xmlSettings.SetGroup(GetSettingsGroupName()))
 			{
 				xmlSettings.Write(SETTING_KEY_DELIMITER, (int)Delimiter);
+				xmlSettings.Write(SETTING_KEY_COMMENT_CHARACTERS, m_strCommentChars);
+				xmlSettings.Write(SETTING_KEY_EXPRESSION, m_strExpression);
+				xmlSettings.Write(SETTING_KEY_USER_CRLF, m_strUserCRLF);
+				xmlSettings.Write(SETTING_KEY_CRLF_CHAR, (int)m_eCRLFChars);
+				xmlSettings.Write(SETTING_KEY_DESIGNATION_MERGE_MODE, (int)m_eDesignationMergeMode);
+				xmlSettings.Write(SETTING_KEY_SKIP_FIRST_LINE, m_bSkipFirstLine);
 				xmlSettings.Write(SETTING_KEY_ONLY_DESIGNATIONS, m_bOnlyDesignations);
 				xmlSettings.Write(SETTING_KEY_UPDATE_PRESENTATIONS, m_bUpdatePresentations);
 				xmlSettings.Write(SETTING_KEY_CREATE_BACKUP, m_bCreateBackup);
@@ -225,7 +231,7 @@ namespace RENLAREL.OblaRo.CSLib
      		switch(e) 
 			{
 				case EOCImportDelimiters.Pipe:
-					return @"|(?!(?<=(?:^|,)\s*""(?:[^""]|""""|\\"")*,)(?:[^""]|""""|\\"")*""\s*(?:,|$))";
+					return @"\|(?!(?<=(?:^|,)\s*""(?:[^""]|""""|\\"")*,)(?:[^""]|""""|\\"")*""\s*(?:,|$))";
 				case EOCImportDelimiters.Comma:
 					return @",(?!(?<=(?:^|,)\s*""(?:[^""]|""""|\\"")*,)(?:[^""]|""""|\\"")*""\s*(?:,|$))";
 				case EOCImportDelimiters.Expression: 
