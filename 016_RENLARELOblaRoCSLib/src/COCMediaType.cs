@@ -49,7 +49,7 @@ namespace RENLAREL.OblaRo.CSLib
             m_eL1Type = eL1Type;
 
             // Example: Deposition gives Segment, then Designation, with files; Presentation sets
-            // only the second level, Scene, and marks the kind as having no files.
+            // the second level to Scene, clears the third, and marks the kind as having no files.
             switch (eL1Type)
             {
                 case EOCMediaTypes.Document:
@@ -72,6 +72,7 @@ namespace RENLAREL.OblaRo.CSLib
                 
                 case EOCMediaTypes.Presentation:
         	        m_eL2Type = EOCMediaTypes.Scene;
+                    m_eL3Type = default(EOCMediaTypes);
                     m_bHasFiles = false;
                     break;
 
