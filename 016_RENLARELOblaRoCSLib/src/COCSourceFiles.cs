@@ -131,7 +131,19 @@ namespace RENLAREL.OblaRo.CSLib
                     foreach (string strFilt in aFilter)
                     {
                         // A missing folder makes Directory.GetFiles throw out of Fill.
-                        aFile = Directory.GetFiles(strFolder, strFilt);
+                        try
+                        {
+                            aFile = Directory.GetFiles(strFolder, strFilt);
+                        }
+                        catch
+                        {
+                            if (bKeepSorted)
+                            {
+                                this.KeepSorted = true;
+                                this.Sort();
+                            }
+                            throw;
+                        }
                         if (aFile != null && aFile.GetUpperBound(0) >= 0)
                         {
                             foreach (string strFile in aFile)
