@@ -344,7 +344,16 @@ namespace RENLAREL.OblaRo.CSLib
 
             // Get the files first
             //
-            string[] filenames = Directory.GetFiles( strSearchFolder );
+            string[] filenames;
+
+            try
+            {
+                filenames = Directory.GetFiles( strSearchFolder );
+            }
+            catch( UnauthorizedAccessException )
+            {
+                return false;
+            }
 
             searchFolder.Files.KeepSorted = false;
 
@@ -369,7 +378,16 @@ namespace RENLAREL.OblaRo.CSLib
 
             // Then the Subfolders
             //
-            string[] subFolderNames = Directory.GetDirectories( strSearchFolder );
+            string[] subFolderNames;
+
+            try
+            {
+                subFolderNames = Directory.GetDirectories( strSearchFolder );
+            }
+            catch( UnauthorizedAccessException )
+            {
+                subFolderNames = new string[0];
+            }
 
             foreach( string subFolderName in subFolderNames )
             {
