@@ -601,6 +601,14 @@ namespace RENLAREL.OblaRo.CSLib
             {
                 m_sysEventTrigger.FireError(this, "GetFTPFileSize", m_errFormatter.Message(EF_GET_FTP_FILE_SIZE_EX, strUri, strUser), ex, false);
             }
+            finally
+            {
+                if (ftpResponse != null)
+                {
+                    try    {ftpResponse.Close();}
+                    catch {}
+                }
+            }
             return lFileSize;
         }
 
