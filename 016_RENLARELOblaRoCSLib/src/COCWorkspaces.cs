@@ -301,6 +301,10 @@ namespace RENLAREL.OblaRo.CSLib
 					// that Load reads.
 					Save( xmlSettings, strKey, this[i] );
 				}
+
+				// An entry with no file name after the last one ends the list for Load, so
+				// entries left from an earlier, longer list are not read back.
+				Save( xmlSettings, String.Format( "WS{0}", Count + 1 ), new COCWorkspace() );
 			}
 		}
 
