@@ -146,6 +146,7 @@ namespace RENLAREL.OblaRo.CSLib
 
             m_sourceFolder    = O.m_sourceFolder;
             m_eDataType       = O.DataType;
+            m_eMediaType      = O.m_eMediaType;
             m_INotebook       = O.m_INotebook;
             m_IL1Record       = O.m_IL1Record;
             m_IL2Record       = O.m_IL2Record;
@@ -709,8 +710,14 @@ namespace RENLAREL.OblaRo.CSLib
                 }
                 if (xmlFile.Open(strFileSpec))
                 {
-                    xmlFile.Write(this, strName, true);
-                    xmlFile.Close();
+                    try
+                    {
+                        xmlFile.Write(this, strName, true);
+                    }
+                    finally
+                    {
+                        xmlFile.Close();
+                    }
                     return true;
                 }
             }

@@ -195,7 +195,7 @@ namespace RENLAREL.OblaRo.Views
 				return;
 
 			// Check if scenes have been added
-			if (parentObject.MediaType == EOCMediaTypes.Presentation && object.ReferenceEquals(m_cxOwner, parentObject.GetMediaRecord()))
+			if (parentObject.MediaType == EOCMediaTypes.Presentation && m_cxOwner != null && object.ReferenceEquals(m_cxOwner, parentObject.GetMediaRecord()))
 			{
 				foreach (COCObject objectB in addObjects)
 				{
