@@ -303,6 +303,7 @@ namespace RENLAREL.OblaRo.CSLib.Xml
             XmlTextWriter xtWriter = null;
             XmlNode xmlNode = null;
             Boolean bSuccessful = false;
+            Boolean bOpened = false;
 
             try
             {
@@ -320,7 +321,7 @@ namespace RENLAREL.OblaRo.CSLib.Xml
 
                 // Open(true) provides the document and the m_xmlRoot element that the new node is
                 // appended to.
-                if (Open(true))
+                if ((bOpened = Open(true)))
                 {
 
                     // Serialize the command line to an XmlNode and add to root.
@@ -357,6 +358,16 @@ namespace RENLAREL.OblaRo.CSLib.Xml
                 // Trigger system event
                 m_sysEventTrigger.FireError(this, "Save",
                     m_errFormatter.Message(7, m_strFileSpec), e);
+
+                // Release the writer and the loaded document after a failed write.
+                if (xtWriter != null)
+                {
+                    try { xtWriter.Close(); } catch (Exception) { }
+                }
+                if (bOpened)
+                {
+                    Close();
+                }
             }
 
             // True only when every step through the write completed; an exception anywhere is
