@@ -34,6 +34,7 @@ namespace RENLAREL.OblaRo.CSLib.Xml
         public COCXmlComparer(long lSortOn)
         {
             m_lSortOn = lSortOn;
+            m_sysEventTrigger.Name = "XML Comparer";
         }
         /// <summary>
         /// Custom compare method
