@@ -8,6 +8,7 @@
  * from a time to the line's span, which the collection's time search relies on.
  */
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.XPath;
@@ -207,11 +208,11 @@ namespace RENLAREL.OblaRo.CSLib.Xml
 
 				strValue = xpNavigator.GetAttribute(COCXmlDepoLine.XML_ATTRIBUTE_DEPO_LINE_VIDEO_START, "");
 				if (strValue != null && strValue.Length > 0)
-					m_dVideoStart = Convert.ToDouble(strValue);
+					m_dVideoStart = Convert.ToDouble(strValue, CultureInfo.InvariantCulture);
 
 				strValue = xpNavigator.GetAttribute(COCXmlDepoLine.XML_ATTRIBUTE_DEPO_LINE_VIDEO_STOP, "");
 				if (strValue != null && strValue.Length > 0)
-					m_dVideoStop = Convert.ToDouble(strValue);
+					m_dVideoStop = Convert.ToDouble(strValue, CultureInfo.InvariantCulture);
 
 				strValue = xpNavigator.GetAttribute(COCXmlDepoLine.XML_ATTRIBUTE_DEPO_LINE_IS_EDITED, "");
 				if (strValue != null && strValue.Length > 0)
