@@ -2,7 +2,10 @@
 // instances, command parameters, message formatting on an error path, and sorted collections.
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
+using System.Threading;
+using System.Xml;
 using RENLAREL.OblaRo.CSLib;
 using RENLAREL.OblaRo.CSLib.Xml;
 using Xunit;
@@ -77,6 +80,34 @@ namespace OblaRo.Tests
 
             Assert.False(cmdLine.Open(false));
             Assert.Equal(strFile + " is not a valid OblaRo command line file.", strError);
+        }
+
+        [Fact]
+        public void Designation_SavedTimesReadBackAlike_WhereTheCultureHasADecimalComma()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                string strFile = Path.Combine(m_strFolder, "designation.xml");
+                COCXmlDesignation designation = new COCXmlDesignation();
+                designation.StartTime = 12.5;
+                designation.StopTime = 20.75;
+                Assert.True(designation.Save(strFile));
+                COCXmlDesignation loaded = new COCXmlDesignation();
+                Assert.True(loaded.Open(strFile, false));
+                Assert.Equal(12.5, loaded.StartTime);
+                Assert.Equal(20.75, loaded.StopTime);
+
+                COCXmlDepoLine line = new COCXmlDepoLine(), loadedLine = new COCXmlDepoLine();
+                line.VideoStart = 3.25;
+                Assert.True(loadedLine.SetProperties(line.ToXmlNode(new XmlDocument(), "")));
+                Assert.Equal(3.25, loadedLine.VideoStart);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

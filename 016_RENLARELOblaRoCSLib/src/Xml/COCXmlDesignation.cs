@@ -103,7 +103,7 @@ namespace RENLAREL.OblaRo.CSLib.Xml
     }	//constructor
 
     // Constructor taking a designation
-    public COCXmlDesignation( COCXmlDesignation O )
+    public COCXmlDesignation( COCXmlDesignation O ) : this()
     {
       if ( O != null ){
         Copy( O );
@@ -480,9 +480,9 @@ namespace RENLAREL.OblaRo.CSLib.Xml
         m_sysEventTrigger.FireError( this, "Open", m_errFormatter.Message( EF_OPEN_EX, GetFileSpec() ), exc );
       }
 
-      // delete on error
+      // delete on a failed load; Save's create keeps the unsaved data
       if ( !retVal ) {
-        Close(true);
+        Close(!bCreate);
       }
       return retVal;
     } //method
@@ -557,6 +557,15 @@ namespace RENLAREL.OblaRo.CSLib.Xml
       }
       catch (System.Exception exc)
       {
+        if ( xmlWriter != null ) {
+          try
+          {
+            xmlWriter.Close();
+          }
+          catch
+          {
+          }
+        }
         m_sysEventTrigger.FireError( this, "Save", m_errFormatter.Message( 7, GetFileSpec() ), exc );
       }
       if ( strBackSpec.Length > 0 ){
@@ -714,11 +723,11 @@ namespace RENLAREL.OblaRo.CSLib.Xml
         // and line extents
         strBuffer = xpNavigator.GetAttribute( XML_ATTRIBUTE_DESIGNATION_START_TIME, "" );
         if ( ( strBuffer != null ) && ( strBuffer.Length > 0 ) ) {
-          m_dStartTime = Convert.ToDouble(strBuffer);
+          m_dStartTime = Convert.ToDouble(strBuffer, System.Globalization.CultureInfo.InvariantCulture);
         }
         strBuffer = xpNavigator.GetAttribute( XML_ATTRIBUTE_DESIGNATION_STOP_TIME, "" );
         if ( ( strBuffer != null ) && ( strBuffer.Length > 0 ) ) {
-          m_dStopTime = Convert.ToDouble(strBuffer);
+          m_dStopTime = Convert.ToDouble(strBuffer, System.Globalization.CultureInfo.InvariantCulture);
         }
         // and line flags;
         strBuffer = xpNavigator.GetAttribute( XML_ATTRIBUTE_DESIGNATION_START_TUNED, "" );
