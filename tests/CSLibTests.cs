@@ -111,6 +111,17 @@ namespace OblaRo.Tests
         }
 
         [Fact]
+        public void Notebook_SaveWithNoNotebooksLoaded_KeepsTheFile()
+        {
+            string strFile = Path.Combine(m_strFolder, "notebooks.xml");
+            File.WriteAllText(strFile, "<oblaRo><notebook name=\"Trial\"/></oblaRo>");
+            COCXmlNotebook xmlNotebook = new COCXmlNotebook();
+
+            Assert.False(xmlNotebook.Save(strFile));
+            Assert.True(File.Exists(strFile));
+        }
+
+        [Fact]
         public void CommandParameters_AreFoundByEnumNameAndKeepTheirTypes()
         {
             COCCommandParameters cmdParameters = new COCCommandParameters();

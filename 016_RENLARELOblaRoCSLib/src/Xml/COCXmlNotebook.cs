@@ -76,7 +76,7 @@ namespace RENLAREL.OblaRo.CSLib.Xml
 
 			GetFileSpec();
 
-			if (m_strFileSpec.Length == 0)
+			if (m_strFileSpec.Length == 0 || m_notebookObjects == null)
 				return false;
 
 			if (File.Exists(m_strFileSpec))
@@ -115,6 +115,10 @@ namespace RENLAREL.OblaRo.CSLib.Xml
 			}
 			catch (Exception e) 
 			{
+				if (xmlFile != null)
+					try {xmlFile.Close();}
+					catch {}
+
 				m_sysEventTrigger.FireError(this, "Save",
 					m_errFormatter.Message(7, m_strFileSpec), e);
 			}
