@@ -713,6 +713,11 @@ namespace RENLAREL.OblaRo.CSLib.Xml {
         catch (Exception e) {
           m_sysEventTrigger.FireError(this, "Save", m_errFormatter.Message(EF_SAVE_FILE_EX, m_strFileSpec), e);
         }
+        finally {
+          if (xmlWriter != null) {
+            try { xmlWriter.Close(); } catch { }
+          }
+        }
 
         return (bRetVal);
       }
@@ -722,8 +727,9 @@ namespace RENLAREL.OblaRo.CSLib.Xml {
         XmlElement xmlRetVal   = null;
 
         if ((this.m_xmlGroup != null) && (this.m_xmlGroup.ChildNodes != null)) {
-          foreach (XmlElement xmlElem in this.m_xmlGroup.ChildNodes) {
-            if ((xmlElem.LocalName != null) && (string.Compare(xmlElem.LocalName, strKey, true) == 0)) {
+          foreach (XmlNode xmlNode in this.m_xmlGroup.ChildNodes) {
+            XmlElement xmlElem = xmlNode as XmlElement;
+            if ((xmlElem != null) && (xmlElem.LocalName != null) && (string.Compare(xmlElem.LocalName, strKey, true) == 0)) {
               xmlRetVal = xmlElem;
               break;
             }
@@ -756,6 +762,11 @@ namespace RENLAREL.OblaRo.CSLib.Xml {
         }
         catch (Exception e) {
           m_sysEventTrigger.FireError(this, "Create", m_errFormatter.Message(EF_CREATE_FILE_EX, strFileSpec), e);
+        }
+        finally {
+          if (xmlWriter != null) {
+            try { xmlWriter.Close(); } catch { }
+          }
         }
 
         return (bRetVal);
