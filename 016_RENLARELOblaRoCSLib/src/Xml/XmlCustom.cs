@@ -93,6 +93,7 @@ namespace RENLAREL.OblaRo.CSLib.Xml
 					if( FirstPGLN == ((COCXmlDepoVideo)O).FirstPGLN ) iRetVal = 0;
 					else if( FirstPGLN > ((COCXmlDepoVideo)O).FirstPGLN ) iRetVal = 1;
 				}
+				else if( ((COCXmlDepoVideo)O).FirstPGLN < 0 ) iRetVal = 0;
 			}
 			catch
 			{
@@ -140,13 +141,13 @@ namespace RENLAREL.OblaRo.CSLib.Xml
 				czAttr = xpNavigator.GetAttribute(XML_ATTRIBUTE_DEPO_VIDEO_START_TIME, "");
 				if( czAttr != null && czAttr.Length > 0 )
 				{
-					m_dStartTime = Convert.ToDouble(czAttr);
+					m_dStartTime = Convert.ToDouble(czAttr, System.Globalization.CultureInfo.InvariantCulture);
 				}
 
 				czAttr = xpNavigator.GetAttribute(XML_ATTRIBUTE_DEPO_VIDEO_STOP_TIME, "");
 				if( czAttr != null && czAttr.Length > 0 )
 				{
-					m_dStopTime = Convert.ToDouble(czAttr);
+					m_dStopTime = Convert.ToDouble(czAttr, System.Globalization.CultureInfo.InvariantCulture);
 				}
 
 				czAttr = xpNavigator.GetAttribute(XML_ATTRIBUTE_DEPO_VIDEO_FIRST_PGLN, "");
