@@ -165,11 +165,11 @@ namespace RENLAREL.OblaRo.CSLib.Xml
       {
         if (bVideos)
         {
-          foreach(COCXmlDepoVideo O2 in O.Videos)
+          if (O.Transcript != null)
           {
             foreach(COCXmlDepoLine O3 in O.Transcript)
             {
-              m_depoLines.Add(O3);
+              m_depoLines.Add(new COCXmlDepoLine(O3));
             }
           }
         }
@@ -531,6 +531,7 @@ namespace RENLAREL.OblaRo.CSLib.Xml
           xwWriter.Indentation              = 4;
           m_xmlDocument.Save(xwWriter);
           xwWriter.Close();
+          xwWriter = null;
           // Passes false so the loaded videos and transcript stay in memory after the file is
           // closed.
           Close(false);
@@ -554,6 +555,16 @@ namespace RENLAREL.OblaRo.CSLib.Xml
       {
         // AppMessage
         m_sysEventTrigger.FireError(this, "Save", m_errFormatter.Message(7, GetFileSpec()), ex);
+        if (xwWriter != null)
+        {
+          try
+          {
+            xwWriter.Close();
+          }
+          catch
+          {
+          }
+        }
       }
       // Reached with a non-empty strTempFile only when the save did not complete. It replaces
       // whatever was written at m_strFileSpec with the backup.
