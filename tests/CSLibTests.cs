@@ -165,6 +165,20 @@ namespace OblaRo.Tests
         }
 
         [Fact]
+        public void CaseSettings_FolderProfilesLockedThenUnlocked_LeaveTheCaseUnlocked()
+        {
+            string strFile = Path.Combine(m_strFolder, "case.xml");
+            COCCaseSettings caseSettings = new COCCaseSettings();
+            COCCaseSettings caseSettings2 = new COCCaseSettings();
+
+            Assert.True(caseSettings.Load("PC7", strFile));
+            Assert.NotNull(caseSettings.GetFolderProfiles(false, true));
+            Assert.True(caseSettings.UnlockFolderProfiles(false));
+            Assert.True(caseSettings2.Load("PC8", strFile));
+            Assert.Equal("", caseSettings2.FolderProfilesLock);
+        }
+
+        [Fact]
         public void ExportSettings_ChangedOptions_AreLoadedBack()
         {
             COCXmlSettings xmlSettings = new COCXmlSettings();

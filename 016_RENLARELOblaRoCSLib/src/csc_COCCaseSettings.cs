@@ -288,7 +288,7 @@ public class COCCaseSettings {
         string strMsg = ""; bool bOk = true;
         if (m_strXmlFileSpec.Length > 0 && m_folderProfiles != null) {
             if (bRefresh || bLock) {
-                Open(bRefresh, false);
+                bool bOpened = Open(bRefresh, false);
                 // After a refresh, the current id is looked up again so that the selection points
                 // at an entry of the reloaded list. Profile 1 is tried only when nothing was
                 // selected.
@@ -300,7 +300,9 @@ public class COCCaseSettings {
                         SetFolderProfile(1, false, true);
                     }
                 }
-                if (bLock) {
+                if (bLock && bOpened) {
+                    m_xmlSettings.SetGroup(OCXML_GROUP_NAME);
+                    m_strFolderProfilesLock = m_xmlSettings.Read(OCXML_KEY_FOLDER_PROFILES_LOCK, FolderProfilesLock);
                     // The comparison is case-insensitive. No prompt is shown when the file is
                     // unlocked or already locked by this station's key.
                     if (m_strFolderProfilesLock.Length > 0 &&
@@ -316,6 +318,7 @@ public class COCCaseSettings {
                         // re-taking the lock.
                         m_xmlSettings.SetGroup(OCXML_GROUP_NAME);
                         m_xmlSettings.Write(OCXML_KEY_FOLDER_PROFILES_LOCK, GetStationKey());
+                        m_strFolderProfilesLock = GetStationKey();
                         Save();
                     }
                 }
@@ -373,6 +376,7 @@ public class COCCaseSettings {
                 // the profile was found.
                 Open(false, false);
                 Save();
+                XmlClose();
             }
             bResult = true;
         }
@@ -454,6 +458,7 @@ public class COCCaseSettings {
                 SysEventTrigger.Attach(m_xmlSettings.SysEventTrigger);
                 // Fails when the file cannot be opened or lacks the case group.
                 if (!m_xmlSettings.Open(m_strXmlFileSpec) || !m_xmlSettings.SetGroup(OCXML_GROUP_NAME)) {
+                    XmlClose();
                     break;
                 }
                 if (bMembers) {
