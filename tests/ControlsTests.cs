@@ -432,6 +432,36 @@ namespace OblaRo.Tests
         }
 
         [Fact]
+        public void Links_SelectsTheLinkAskedForAndKeepsAFractionalTime()
+        {
+            CFenbeRixLinksCtrl links = new CFenbeRixLinksCtrl();
+            COCXmlDesignation desig = new COCXmlDesignation();
+            desig.StartTime = 0; desig.StopTime = 60; desig.HasText = false;
+            COCXmlLink first = new COCXmlLink(), second = new COCXmlLink();
+            first.VideoPos = 10.6; first.IsTuned = true; first.SourceMediaID = "DOC-1"; first.SourceDbID = "db-DOC-1";
+            second.VideoPos = 20; second.SourceMediaID = "DOC-2"; second.SourceDbID = "db-DOC-2";
+            desig.Links.Add(first); desig.Links.Add(second);
+            links.FenbeRixCtrlEvent += delegate (object s, CFenbeRixCtrlArgs e)
+            {
+                if (e.EventId == EFenbeRixCtrlEvents.QueryLinkSourceDbId) { e.LinkSourceDbId = "db-" + e.LinkSourceMediaId; e.QueryHandled = true; }
+            };
+            using (Form form = H6Ui.Show(links))
+            {
+                Assert.True(links.SetProperties("clip.wav", desig));
+                Assert.True(links.SetProperties(second));
+                Assert.Same(second, links.XmlLink);
+
+                // its row shows 10 s; left as it is, the link keeps 10.6 s and stays tuned
+                Assert.True(links.SetProperties(first));
+                Assert.Same(first, links.XmlLink);
+                Assert.False(links.IsModified(first, null));
+                Assert.True(links.SetAttributes(first));
+                Assert.Equal(10.6, first.VideoPos, 3);
+                Assert.True(first.IsTuned);
+            }
+        }
+
+        [Fact]
         public void Waveform_LoadsAWaveAndDragsItsMarkers()
         {
             string strWave = H6Ui.MakeWave(4.0);

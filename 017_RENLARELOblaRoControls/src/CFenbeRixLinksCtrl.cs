@@ -292,7 +292,7 @@ namespace RENLAREL.OblaRo.Controls
 
 		public override bool SetProperties(COCXmlLink xmlLink)
 		{
-			SetLink(m_xmlLink);
+			SetLink(xmlLink);
 
 			return true;
 		}
@@ -668,7 +668,7 @@ namespace RENLAREL.OblaRo.Controls
 
 				// Our video position is the HH MM SS calculated in seconds.
 				
-				dblVideoPos = iHH * 3600.0  +  iMM  * 60.0  +  dblSS;
+				dblVideoPos = GetClipPosition(iHH * 3600.0  +  iMM  * 60.0  +  dblSS, GetLink(row));
 
 				if (bInitialize  ||  m_xmlLink == null  ||  dblVideoPos != m_xmlLink.VideoPos)
 				{
@@ -2071,7 +2071,7 @@ namespace RENLAREL.OblaRo.Controls
 						}
 
 						if (iHH >= 0  &&  iMM >=0  && iSS >= 0)
-							xmlValues.VideoPos = iHH * 3600.0  +  iMM  * 60.0  +  iSS;
+							xmlValues.VideoPos = GetClipPosition(iHH * 3600.0  +  iMM  * 60.0  +  iSS, dr[GRID_COLUMN_INDEX_XML_LINK] as COCXmlLink);
 						else
 							xmlValues.VideoPos = -1.0;
 					}
@@ -2649,6 +2649,34 @@ namespace RENLAREL.OblaRo.Controls
 			return bResult;
 		}
 		
+		// ***************************************
+		// ***************************************
+		// ***************************************
+		
+		private double GetClipPosition(double dblPos, COCXmlLink xmlLink)
+		{
+			System.TimeSpan time;
+
+			if (xmlLink == null  ||  xmlLink.VideoPos <= 0.0)
+				return dblPos;
+
+			try
+			{
+				// The grid shows whole seconds; keep the stored position when the
+				// displayed values still match it.
+
+				time = System.TimeSpan.FromSeconds(xmlLink.VideoPos);
+
+				if (time.Hours * 3600.0  +  time.Minutes * 60.0  +  time.Seconds == dblPos)
+					return xmlLink.VideoPos;
+			}
+			catch
+			{
+			}
+
+			return dblPos;
+		}
+
 		// ***************************************
 		// ***************************************
 		// ***************************************
