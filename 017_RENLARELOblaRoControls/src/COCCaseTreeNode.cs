@@ -95,6 +95,8 @@ namespace RENLAREL.OblaRo.Controls
 					}
 					break ;
 			}
+			if ( ICaseRecord1 == null || ICaseRecord2 == null )
+				iReturn = ( ICaseRecord1 == null ? 0 : 1 ) - ( ICaseRecord2 == null ? 0 : 1 ) ;
 			return iReturn ;
 		}
 	
