@@ -366,6 +366,10 @@ namespace RENLAREL.OblaRo.Controls
 
 		protected override void Dispose( bool disposing )
 		{
+			if( disposing && components != null )
+			{
+				components.Dispose();
+			}
 			base.Dispose( disposing );
 		}
 		#endregion
