@@ -531,7 +531,7 @@ namespace RENLAREL.OblaRo.Controls {
 			COCXmlDepoLine foundLine = null;
 			ClearSearch();
 			m_strSearchFor = strSearchFor;
-			if (m_xmlDeposition != null && m_xmlDeposition.Transcript.Count > 0 && strSearchFor.Length > 0 && m_ctrlUltraGrid.Rows != null && m_ctrlUltraGrid.Rows.Count > 0) {
+			if (m_xmlDeposition != null && m_xmlDeposition.Transcript != null && m_xmlDeposition.Transcript.Count > 0 && strSearchFor.Length > 0 && m_ctrlUltraGrid.Rows != null && m_ctrlUltraGrid.Rows.Count > 0) {
 				m_xmlDeposition.Search(m_searchResults, m_strSearchFor, m_bSearchCaseSenstive, true);
 			}
 			if (m_searchResults.Count > 0) {
@@ -539,7 +539,7 @@ namespace RENLAREL.OblaRo.Controls {
 				// go to the first occurance of the search equal to
 				// or after the current line
 				foreach (COCXmlDepoLine xmlDepoLine in m_searchResults) {
-					if (xmlDepoLine.PGLN >= curLine.PGLN) {
+					if (curLine == null || xmlDepoLine.PGLN >= curLine.PGLN) {
 						foundLine = xmlDepoLine;
 						break;
 					}
@@ -935,6 +935,17 @@ namespace RENLAREL.OblaRo.Controls {
 		}
 
 		protected override void Dispose(bool disposing) {
+			if (disposing) {
+				if (components != null) {
+					components.Dispose();
+				}
+				if (m_docPrinter != null) {
+					m_docPrinter.Dispose();
+				}
+				if (m_printerFont != null && !object.ReferenceEquals(m_printerFont, this.Font)) {
+					m_printerFont.Dispose();
+				}
+			}
 			base.Dispose(disposing);
 		}
 
