@@ -328,8 +328,8 @@ namespace RENLAREL.OblaRo.Controls {
 					if(m_audioBuffer != null){
 						if(m_normalizeAudio){
 							m_audioBuffer = AudioCompressionManager.Normalize(
-								m_audioReader.ReadFormat(), m_audioBuffer);
-							m_ctrlWaveformVisualizer.Assign(m_audioReader.ReadFormat(), m_audioBuffer);
+								(m_waveformFormat != IntPtr.Zero) ? m_waveformFormat : m_audioReader.ReadFormat(), m_audioBuffer);
+							m_ctrlWaveformVisualizer.Assign((m_waveformFormat != IntPtr.Zero) ? m_waveformFormat : m_audioReader.ReadFormat(), m_audioBuffer);
 						}
 						else{
 							dMinTime = this.MinTime;
@@ -777,6 +777,20 @@ namespace RENLAREL.OblaRo.Controls {
 		//************************************************************
 		protected override void Dispose(bool disposing)
 		{
+			if(disposing){
+				CloseAudioReader();
+				if(m_dragTimer != null){
+					m_dragTimer.Dispose();
+					m_dragTimer = null;
+				}
+			}
+			if(m_waveformFormat != IntPtr.Zero){
+				try{
+					AudioCompressionManager.FreeFormat(m_waveformFormat);
+				}
+				catch{}
+				m_waveformFormat = IntPtr.Zero;
+			}
 			base.Dispose(disposing);
 		}//Dispose
 
@@ -826,7 +840,14 @@ namespace RENLAREL.OblaRo.Controls {
 							break;
 
 						case ".avi":
-							audioReader = new Alvas.Audio.AviReader(File.OpenRead(m_strFileSpec));
+							FileStream aviStream = File.OpenRead(m_strFileSpec);
+							try{
+								audioReader = new Alvas.Audio.AviReader(aviStream);
+							}
+							catch{
+								aviStream.Close();
+								throw;
+							}
 							if(((AviReader)audioReader).HasAudio){
 								break;
 							}
@@ -999,8 +1020,9 @@ namespace RENLAREL.OblaRo.Controls {
 		// <--- OnWaveformPaintBackground --->
 		void OnWaveformPaintBackground(object sender, PaintEventArgs e){
 			//null the background
-			SolidBrush brush = new SolidBrush(this.BackColor);
-			e.Graphics.FillRectangle(brush, e.ClipRectangle);
+			using(SolidBrush brush = new SolidBrush(this.BackColor)){
+				e.Graphics.FillRectangle(brush, e.ClipRectangle);
+			}
 		}//OnWaveformPaintBackground
 
 
@@ -1155,6 +1177,11 @@ namespace RENLAREL.OblaRo.Controls {
 			}
 			catch{
 			}
+			finally{
+				if(pen != null){
+					pen.Dispose();
+				}
+			}
 
 			return clickBounds;
 		}//DrawLine
@@ -1181,28 +1208,33 @@ namespace RENLAREL.OblaRo.Controls {
 				aPoints = new PointF[3];
 
 				aPoints[0].X = fOffset - (fSize / 2);
-				aPoints[0].Y = m_ctrlWaveformVisualizer.Height;
+				aPoints[0].Y = bAlignTop ? 0 : m_ctrlWaveformVisualizer.Height;
 
 				aPoints[1].X = fOffset;
-				aPoints[1].Y = m_ctrlWaveformVisualizer.Height - fSize;
+				aPoints[1].Y = bAlignTop ? fSize : m_ctrlWaveformVisualizer.Height - fSize;
 
 				aPoints[2].X = fOffset + (fSize / 2);
-				aPoints[2].Y = m_ctrlWaveformVisualizer.Height;
+				aPoints[2].Y = bAlignTop ? 0 : m_ctrlWaveformVisualizer.Height;
 
-				graphics.FillPolygon(brush, aPoints);
+				try{
+					graphics.FillPolygon(brush, aPoints);
+				}
+				finally{
+					brush.Dispose();
+				}
 
 				if(fSize <= 4){
 					clickBounds.X = fOffset - 2;
 					clickBounds.Width = 4;
 
-					clickBounds.Y = m_ctrlWaveformVisualizer.Height - 4;
+					clickBounds.Y = bAlignTop ? 0 : m_ctrlWaveformVisualizer.Height - 4;
 					clickBounds.Height = 4;
 				}
 				else{
 					clickBounds.X = aPoints[0].X;
 					clickBounds.Width = fSize;
 
-					clickBounds.Y = m_ctrlWaveformVisualizer.Height - fSize;
+					clickBounds.Y = bAlignTop ? 0 : m_ctrlWaveformVisualizer.Height - fSize;
 					clickBounds.Height = fSize;
 				}
 			}
@@ -1617,7 +1649,7 @@ namespace RENLAREL.OblaRo.Controls {
 			try{
 				m_timeLine.DrawColor = timeLineColor;
 				if(this.IsLoaded && this.TimeLineVisible){
-					this.Invalidate();
+					m_ctrlWaveformVisualizer.Invalidate();
 				}
 			}
 			catch{}
