@@ -540,6 +540,7 @@ namespace RENLAREL.OblaRo.Database
                                 {
                                     if (strMessage != null)
                                         strMessage = strValue + " contains invalid ID character(s)";
+                                    break;
                                 }
                                 else
                                     strValue = Database.FormatL1ID(strValue, MediaType);
