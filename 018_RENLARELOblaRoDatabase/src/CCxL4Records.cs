@@ -202,6 +202,7 @@ namespace RENLAREL.OblaRo.Database
                     m_dbFields[0].Value = cxL4Record.AutoId;
                     m_dbFields[1].Value = cxL4Record.L3Id;
                     m_dbFields[2].Value = cxL4Record.BarcodeId;
+                    m_dbFields[3].Value = cxL4Record.MediaType;
                     m_dbFields[4].Value = cxL4Record.DisplayOrder;
                     m_dbFields[5].Value = cxL4Record.Name;
                     m_dbFields[6].Value = cxL4Record.SourceId;
