@@ -269,6 +269,9 @@ namespace RENLAREL.OblaRo.Database
                 case LIMIT_PROP_STOP_TUNED:
                     ocProperty.Value = StopTuned;
                     break;
+                case LIMIT_PROP_MAX_LINE_TIME:
+                    ocProperty.Value = MaxLineTime;
+                    break;
                 // Ids not matched here go to the highlighter, so its rows refresh through this
                 // limit. With no highlighter the value is left unchanged.
                 default:
