@@ -444,6 +444,38 @@ namespace OblaRo.Tests
             Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
         }
 
+        [Fact]
+        public void Designations_EditedTogether_KeepTheirOwnHighlighters()
+        {
+            CCxL1Record cxPresentation = CreateWithPresentation();
+            CCxL1Record cxDepo = FindL1("DOE_J");
+            COCXmlDesignations xmlDesignations = new COCXmlDesignations();
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            COCObjects aScenes = new COCObjects();
+            COCObject ocObject = new COCObject(cxDepo.CxL2Records[0]);
+            COCObject ocSource = new COCObject();
+            long lSecond = m_db.CxHighlighters[1].AutoId;
+
+            // A second designation of the same lines with the second highlighter, played after the first
+            Assert.True(m_db.GetXmlDeposition(cxDepo, true, true).CreateDesignations(xmlDesignations, PGLN(1, 3), PGLN(1, 10), (int)lSecond));
+            ocSource.XmlDesignation = xmlDesignations[0];
+            ocObject.SourceObjects.Add(ocSource);
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()));
+            ocObject = new COCObject(cxPresentation);
+            ocObject.SourceObjects.Add(new COCObject(ocSource.GetMediaRecord()));
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()));
+
+            // Both scenes edited at once with unchanged extents and no highlighter given
+            foreach (CCxL2Record cxScene in cxPresentation.CxL2Records)
+                aScenes.Add(new COCObject(cxScene));
+            cmdParameters.Add(EOCCommandParameters.Mode, (int)EOCEditDesignationModes.Extents);
+            cmdParameters.Add(EOCCommandParameters.FirstPGLN, PGLN(1, 3));
+            cmdParameters.Add(EOCCommandParameters.LastPGLN, PGLN(1, 10));
+            Assert.True(m_db.EditDesignations(aScenes, cmdParameters, new CGarteLixResults()));
+            Assert.Equal(lSecond, ((CCxL3Record)cxPresentation.CxL2Records[1].GetSource()).CxLimit.HighlighterId);
+            Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
+        }
+
         private bool EditDesignation(CCxL2Record cxScene, EOCEditDesignationModes eMode, long lFirstPGLN, long lLastPGLN)
         {
             COCCommandParameters cmdParameters = new COCCommandParameters();

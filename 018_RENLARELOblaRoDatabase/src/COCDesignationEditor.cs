@@ -366,8 +366,6 @@ namespace RENLAREL.OblaRo.Database
                 {
                     if (m_cxDesignation.CxLimit != null)
                         m_cxHighlighter = m_caseDatabase.CxHighlighters.Find(m_cxDesignation.CxLimit.HighlighterId);
-                    if (m_cxHighlighter != null)
-                        m_lHighlighterID = m_cxHighlighter.AutoId;
                 }
 
                 // Make sure the we have something
@@ -533,6 +531,8 @@ namespace RENLAREL.OblaRo.Database
 
                         // Add entire set and delete current
                         cxScene = AddScenes(xmlDesignations, false, null);
+                        if (cxScene == null)
+                            return false;
 
                         // Preserve current scene ID
                         lScene = m_cxScene.BarcodeId;
@@ -544,7 +544,7 @@ namespace RENLAREL.OblaRo.Database
                         if (cxScene != null)
                         {
                             // Update the results if present
-                            if (m_dbResults.Selection != null)
+                            if (m_dbResults != null && m_dbResults.Selection != null)
                                 m_dbResults.Selection.SetRecord(cxScene);
                             cxScene.BarcodeId = lScene;
                             m_caseDatabase.Update(new COCObject(cxScene), null, null);
@@ -968,13 +968,16 @@ namespace RENLAREL.OblaRo.Database
                     bStatus = m_caseDatabase.Add(cxOwner, cmdParameters, results);
 
                     // Modify the caller's results
-                    if (bStatus && this.m_dbResults != null && results.Added.Count > 0)
+                    if (bStatus && results.Added.Count > 0)
                     {
                         if (results.Added[0].SubObjects.Count > 0)
                             cxScene = (CCxL2Record)results.Added[0].SubObjects[0].GetMediaRecord();
 
-                        foreach (COCObject added in results.Added)
-                            m_dbResults.Added.Add(added);
+                        if (this.m_dbResults != null)
+                        {
+                            foreach (COCObject added in results.Added)
+                                m_dbResults.Added.Add(added);
+                        }
                     }
                 }
             }
@@ -1144,6 +1147,8 @@ namespace RENLAREL.OblaRo.Database
                             m_dbResults.Added.Add(added);
                     }
                 }
+                else
+                    bStatus = false;
             }
             catch (Exception e)
             {
@@ -1211,7 +1216,7 @@ namespace RENLAREL.OblaRo.Database
 
                 // Move it
                 if (cxOwner != null)
-                    MoveLink(cxOwner, cxLink);
+                    bStatus = MoveLink(cxOwner, cxLink);
             }
             
             catch (System.Exception e)
