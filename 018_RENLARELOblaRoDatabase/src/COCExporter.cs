@@ -591,12 +591,13 @@ namespace RENLAREL.OblaRo.Database
                         this.m_lExported += xmlPresentation.XmlScenes.Count;
                     } else {    
                         this.AddMessage(this.m_errFormatter.Message(EF_XML_SAVE_FAILED, cxPresentation.GetBarcode(), 
-                                        cxPresentation.GetBarcode(), strFilespec),
+                                        strFilespec),
                                         RENLAREL.OblaRo.CSLib.EOCAlertLevels.Warning);
                     }
                 }
             } catch {
-                this.OnError(this.m_errFormatter.Message(EF_EXPORT_XML_PRESENTATION_EX, cxPresentation.MediaId), false);
+                if (this.OnError(this.m_errFormatter.Message(EF_EXPORT_XML_PRESENTATION_EX, cxPresentation.MediaId), false))
+                    bOk = false;
             }
                         
             // Cleanup
@@ -901,7 +902,8 @@ namespace RENLAREL.OblaRo.Database
                 if (xmlNotebook != null)
                     xmlNotebook.Notebooks = null;
                 if (xmlNotebooks != null) {
-                    m_lExported = xmlNotebooks.Count;
+                    if (bOk)
+                        m_lExported = xmlNotebooks.Count;
                     xmlNotebooks.Clear(true);
                     xmlNotebooks = null;
                 }
@@ -1056,7 +1058,7 @@ namespace RENLAREL.OblaRo.Database
                         if (!(bOk = ExportAscii(childRecord))) break;
                     }
                 }
-            } catch {}
+            } catch { bOk = false; }
             finally {
                 if (bUnload) 
                     cxNotebook.CxChildren.Clear();
@@ -2288,7 +2290,7 @@ namespace RENLAREL.OblaRo.Database
             try
             {
                 lHighlighter = cxDesignation.GetCxLimit().HighlighterId - (m_caseDatabase.GetMinHighlighterId() - 1);
-                var strHighlighter = m_caseDatabase.CxHighlighters.OfType<CCxHighlighter>().Where(h => h.AutoId == lHighlighter).FirstOrDefault();
+                var strHighlighter = m_caseDatabase.CxHighlighters.OfType<CCxHighlighter>().Where(h => h.AutoId == cxDesignation.GetCxLimit().HighlighterId).FirstOrDefault();
                 var strHL = (strHighlighter != null) ? strHighlighter.Name : lHighlighter.ToString();
                 lFirstPage = COCHelper.PGLNToPage(cxDesignation.FirstPGLN);
                 lLastPage = COCHelper.PGLNToPage(cxDesignation.LastPGLN);
@@ -2752,7 +2754,7 @@ namespace RENLAREL.OblaRo.Database
             }
             catch
             {
-                this.OnError(this.m_errFormatter.Message(EF_EXPORT_VIDEO_EX, cxScenes.CxL1.MediaId, strFileSpec));
+                this.AddMessage(this.m_errFormatter.Message(EF_EXPORT_CAPTIONS_FAILED, strFileSpec), EOCAlertLevels.Warning);
             }
 
             return bRetVal;
@@ -2819,7 +2821,7 @@ namespace RENLAREL.OblaRo.Database
                     TimeSpan samiStart = TimeSpan.FromSeconds(line.VideoStart) + offset;
 
                     if (highlighter != null)
-                        writer.WriteLine("\t  <SYNC start=\"{0}\"><P Class=\"ENCC\" STYLE=\"color: {1:X2}{2:X2}{3:X2};\">{4}",
+                        writer.WriteLine("\t  <SYNC start=\"{0}\"><P Class=\"ENCC\" STYLE=\"color: #{1:X2}{2:X2}{3:X2};\">{4}",
                             samiStart.TotalMilliseconds, highlighter.SysColor.R, highlighter.SysColor.G, highlighter.SysColor.B, line.Text);
                     else
                         writer.WriteLine("\t  <SYNC start=\"{0}\"><P Class=\"ENCC\">{1}",
@@ -2833,7 +2835,7 @@ namespace RENLAREL.OblaRo.Database
                     TimeSpan srtEnd = TimeSpan.FromSeconds(line.VideoStop) + offset;
 
                     writer.WriteLine(lineNumber);
-                    writer.WriteLine(@"{0:hh\:mm\:ss\.fff} --> {1:hh\:mm\:ss\.fff}", srtStart, srtEnd);
+                    writer.WriteLine(@"{0:hh\:mm\:ss\,fff} --> {1:hh\:mm\:ss\,fff}", srtStart, srtEnd);
 
                     if (highlighter != null)
                         writer.WriteLine("<font color=\"#{0:X2}{1:X2}{2:X2}\">{3}</font>", highlighter.SysColor.R, highlighter.SysColor.G, highlighter.SysColor.B, line.Text);
