@@ -416,8 +416,9 @@ namespace RENLAREL.OblaRo.Database
 					Cancelled = StatusForm.Cancelled;
 				}
 				
-				while (thThread.ThreadState == ThreadState.Running)
+				while (thThread.IsAlive)
 				{
+					System.Windows.Forms.Application.DoEvents();
 					Thread.Sleep(500);
 					if (iSleeps >= 500)
 						break;
@@ -920,9 +921,9 @@ namespace RENLAREL.OblaRo.Database
 					
 					asciiLine.Clear();
 					
-					if (strFields.Length > 0) {
+					if (strFields.Length > 4) {
 						asciiLine.DepositionID = strFields[0];
-						asciiLine.HighlighterID = strFields[6];
+						asciiLine.HighlighterID = strFields.Length > 6 ? strFields[6] : "";
 						
 						asciiLine.DataFields.Add(strFields[1]);
 						asciiLine.DataFields.Add(strFields[2]);
@@ -1186,7 +1187,7 @@ namespace RENLAREL.OblaRo.Database
 
 							foreach (CCxL2Record l2 in l1.CxL2Records)
 							{
-								if (!m_batesSkipExisting || string.IsNullOrWhiteSpace(l2.BatesNumber) || l2.BatesNumber.ToLower() == bates)
+								if (!m_batesSkipExisting || string.IsNullOrWhiteSpace(l2.BatesNumber) || string.Equals(l2.BatesNumber, bates, StringComparison.OrdinalIgnoreCase))
 								{
 									l2.BatesNumber = bates;
 
@@ -1210,7 +1211,7 @@ namespace RENLAREL.OblaRo.Database
 							{
 								if (l2.GetBarcode() == strID)
 								{
-									if (!m_batesSkipExisting || string.IsNullOrWhiteSpace(l2.BatesNumber) || l2.BatesNumber.ToLower() == bates)
+									if (!m_batesSkipExisting || string.IsNullOrWhiteSpace(l2.BatesNumber) || string.Equals(l2.BatesNumber, bates, StringComparison.OrdinalIgnoreCase))
 									{
 										l2.BatesNumber = bates;
 
@@ -2671,6 +2672,9 @@ namespace RENLAREL.OblaRo.Database
 			}
 			catch
 			{
+				AddMessage(EF_CREATE_XML_DESIGNATIONS, 
+					COCHelper.PGLNToString(asciiDesignation.FirstPGLN) + " -> " +
+					COCHelper.PGLNToString(asciiDesignation.LastPGLN));
 			}
 
 			return iAdded;
