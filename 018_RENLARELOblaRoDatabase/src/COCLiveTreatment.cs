@@ -155,7 +155,7 @@ namespace RENLAREL.OblaRo.Database
 			{
 				//strip file name off file spec
 			    m_strOCLiveFolder = Path.GetDirectoryName(strFileSpec);
-				if(!m_strOCLiveFolder.EndsWith(@"\"))
+				if(m_strOCLiveFolder.Length > 0 && !m_strOCLiveFolder.EndsWith(@"\"))
 					m_strOCLiveFolder += @"\";
 					
 				//parse filename from spec:
@@ -222,6 +222,7 @@ namespace RENLAREL.OblaRo.Database
 			catch(Exception e)
 			{
 				m_sysEventTrigger.FireError(this, "SplitFileSpec", m_errFormatter.Message(EF_SPLIT_FILESPEC_EX), e);
+				return false;
 			}
 			
 			return true;
