@@ -275,6 +275,28 @@ namespace OblaRo.Tests
         }
 
         [Fact]
+        public void Notebooks_MovedBeforeASibling_KeepTheNewOrder()
+        {
+            COCObject ocObject = new COCObject();
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+
+            Assert.True(m_db.Create(CaseFolder, "Smith", "alice"), string.Join("\n", m_aErrors));
+            AddNotebook(null, "Exhibits");
+            ocObject.SubObjects.Add(new COCObject());
+            ocObject.SubObjects[0].INotebook = AddNotebook(null, "Witnesses");
+            ocObject.SourceObjects.Add(new COCObject());
+            ocObject.SourceObjects[0].INotebook = AddNotebook(null, "Trial");
+            ocObject.DataType = EOCDataTypes.Notebook;
+            cmdParameters.Add(EOCCommandParameters.Before, true);
+            Assert.True(m_db.Move(ocObject, cmdParameters));
+
+            m_db.Close();
+            Assert.True(m_db.Open(CaseFolder, "alice"));
+            Assert.Equal(new[] { "Exhibits", "Trial", "Witnesses" }, m_db.CxNotebooks.Cast<CCxNotebookRecord>().Select(n => n.Name).ToArray());
+            Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
+        }
+
+        [Fact]
         public void RenumberBarcodes_FollowsTheOrder_AndLookupsFindTheRecords()
         {
             CCxL1Record cxImages = null;

@@ -481,7 +481,9 @@ namespace RENLAREL.OblaRo.Database {
                 }
                 if ((holdRecords != null) && (holdRecords.Count > 0)) {
                     foreach (CCxNotebookRecord cxItem in holdRecords) {
-                        updateRecords.AddList(cxItem);
+                        if (updateRecords.IndexOf(cxItem) < 0) {
+                            updateRecords.AddList(cxItem);
+                        }
                     }
                     holdRecords.Clear();
                 }
