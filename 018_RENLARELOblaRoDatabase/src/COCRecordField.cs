@@ -38,7 +38,7 @@ namespace RENLAREL.OblaRo.Database
 
             if ((xmlElement = xmlDocument.CreateElement(m_strName)) != null)
             {
-                xmlElement.SetAttribute("Value", this.Value.ToString());
+                xmlElement.SetAttribute("Value", this.Value == null ? "" : this.Value.ToString());
             }
             return xmlElement;
         }//ToXmlNode
