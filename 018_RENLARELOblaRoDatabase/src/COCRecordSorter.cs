@@ -99,6 +99,20 @@ namespace RENLAREL.OblaRo.Database
 						iResult = (iLevel1 > iLevel2)?1:-1;
 					}
 				}
+				else
+				{
+					int iType1 = (int)baseRecord1.GetDataType();
+					int iType2 = (int)baseRecord2.GetDataType();
+
+					if (iType1 != iType2)
+					{
+						iResult = (iType1 > iType2)?1:-1;
+					}
+					else
+					{
+						iResult = (baseRecord1.AutoId == baseRecord2.AutoId)?0:((baseRecord1.AutoId > baseRecord2.AutoId)?1:-1);
+					}
+				}
 			}
 			catch (Exception e)
 			{
