@@ -226,6 +226,7 @@ public class COCRegistrar
 		CCxTranscript		cxTranscript = null;
 		string				strTxtSpec = "";
 		bool				bRetval = false;
+		bool				bCopied = true;
 
 		try
 		{
@@ -251,7 +252,7 @@ public class COCRegistrar
 					}
 				}
 				else
-					bRetval = false;
+					bCopied = false;
 			}
 			if (xmlDeposition.Imported && File.Exists(xmlDeposition.FileSpec))
 			{
@@ -263,9 +264,9 @@ public class COCRegistrar
 				{
 				}
 			}
-			if (!m_bCancelRegistration)
+			if (!m_bCancelRegistration && bCopied)
 				cxDeposition.Add(cxTranscript);
-			bRetval = true;
+			bRetval = bCopied;
 		}
 		catch(Exception ex)
 		{
@@ -332,13 +333,15 @@ public class COCRegistrar
 		}
 		if (m_wndRegisterStatus != null)
 		{
-			if (m_wndRegisterStatus.ShowDialog() == DialogResult.Cancel)
+			CFRegisterStatus wndStatus = m_wndRegisterStatus;
+			if (wndStatus.ShowDialog() == DialogResult.Cancel)
 			{
 				m_bCancelRegistration = true;
 				if (m_sourceSplitter != null)
 					m_sourceSplitter.Cancelled = true;
 			}
 			m_wndRegisterStatus = null;
+			wndStatus.Dispose();
 		}
 		return true;
 	}
@@ -448,7 +451,7 @@ public class COCRegistrar
 				strBasePath = Database.GetCasePath(cxL1Record.MediaType);
 				if (strBasePath.EndsWith("\\"))
 					strBasePath = strBasePath.Substring(0, strBasePath.Length - 1);
-				if (!sourceFolder.FullPath.ToLower().StartsWith(strBasePath))
+				if (!sourceFolder.FullPath.ToLower().StartsWith(strBasePath.ToLower()))
 					goto case EOCSourceTypes.MultiPage;
 				break;
 			case EOCSourceTypes.MultiPage:
@@ -628,12 +631,15 @@ public class COCRegistrar
 		{
 			if ((m_registerFolder != null) && (!m_bCancelRegistration))
 			{
-				m_wndRegisterStatus.TotalRequested = m_registerFolder.GetTotalFolders(true);
+				CFRegisterStatus wndStatus = m_wndRegisterStatus;
+				if ((wndStatus != null) && (!wndStatus.IsDisposed))
+					wndStatus.TotalRequested = m_registerFolder.GetTotalFolders(true);
 				AddSource(m_registerFolder);
 			}
-			if ((m_wndRegisterStatus != null) && (!m_bCancelRegistration))
+			CFRegisterStatus wndFinished = m_wndRegisterStatus;
+			if ((wndFinished != null) && (!m_bCancelRegistration))
 			{
-				m_wndRegisterStatus.Finished = true;
+				wndFinished.Finished = true;
 				SetRegistrationStatus("Registration complete");
 			}
 		}
