@@ -64,6 +64,7 @@ namespace RENLAREL.OblaRo.Database
 			{
 				//We don't want to try to split again if the operation was cancelled...
 				m_bCancelled = false;
+				m_aPageFileSpecs.Clear();
 
 				//Clear the splitter's progress bar...
 				if(m_wndRegisterStatus != null)
@@ -228,7 +229,7 @@ namespace RENLAREL.OblaRo.Database
         public int SplitAndSave(string inputPath, string outputPath)
         {
             FileInfo fileInfo = new FileInfo(inputPath);
-            string baseName = fileInfo.Name.Substring(0, fileInfo.Name.LastIndexOf("."));
+            string baseName = Path.GetFileNameWithoutExtension(fileInfo.Name);
             using (PdfReader reader = new PdfReader(inputPath))
             {
                 for (int page = 1; page <= reader.NumberOfPages; page++)
@@ -264,7 +265,7 @@ namespace RENLAREL.OblaRo.Database
                 FireStatusChange("Splitting " + m_strSourceFileSpec);
 
                 FileInfo fileInfo = new FileInfo(m_strSourceFileSpec);
-                string baseName = fileInfo.Name.Substring(0, fileInfo.Name.LastIndexOf("."));
+                string baseName = Path.GetFileNameWithoutExtension(fileInfo.Name);
                 strFilename = System.IO.Path.GetFileName(m_strSourceFileSpec);
                 PdfReader reader = new PdfReader(new RandomAccessFileOrArray(m_strSourceFileSpec), null);
                 reader.Tampered = true;
@@ -344,6 +345,7 @@ namespace RENLAREL.OblaRo.Database
                             }
                         }
                     }
+                    m_aPageFileSpecs.Clear();
                     if (SplitPDF2())
                     {
                         bSplit = true;
@@ -401,7 +403,7 @@ namespace RENLAREL.OblaRo.Database
                     strFilename = System.IO.Path.GetFileName(m_strSourceFileSpec);
 
                     FormFlatteningOptions flattenOption = null;
-                    if (m_registerSettings.PdfSplitterFlatten)
+                    if (m_registerSettings != null && m_registerSettings.PdfSplitterFlatten)
                     {
                         flattenOption = new FormFlatteningOptions();
                     }
@@ -795,6 +797,13 @@ namespace RENLAREL.OblaRo.Database
 				m_sysEventTrigger.FireDiagnostic(this, "CheckPDFColors", error);
 				//Default to colors on error...
 				bColors = true;
+			}
+			finally
+			{
+				if(objBitmap != null)
+				{
+					objBitmap.Dispose();
+				}
 			}
 
 			return bColors;
