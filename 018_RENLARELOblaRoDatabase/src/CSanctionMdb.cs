@@ -209,6 +209,7 @@ namespace RENLAREL.OblaRo.Database
 				m_sysEventTrigger.FireError(this, "CreateXmlDeposition", m_errFormatter.Message(EF_CREATE_XML_DEPOSITION_EX, strMdbFileSpec), except);
 			} 
   
+			Close();
 			return m_bSuccessful;
         
 		}
@@ -506,11 +507,13 @@ namespace RENLAREL.OblaRo.Database
 					{
 						// A row with the same page and line as the previous one is a continuation.
 						// Its text is appended to the existing line and its time code is written
-						// to that line's VideoStart, so no new line is created.
+						// to that line's VideoStart only when that line is unsynchronized, so no
+						// new line is created.
 						if (oldDepoLine != null && oldDepoLine.Line == lLineNum && oldDepoLine.Page == lPageNum)
 						{
 							oldDepoLine.Text += strTempOfLine;
-							oldDepoLine.VideoStart = (double)fTimeCode;
+							if (!oldDepoLine.IsSynched)
+								oldDepoLine.VideoStart = (double)fTimeCode;
 						}
 						else
 						{
