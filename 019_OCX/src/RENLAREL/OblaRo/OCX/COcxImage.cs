@@ -2255,7 +2255,16 @@ namespace RENLAREL.OblaRo.OCX
                 if ((m_sAxError = m_ctrlOCImage.SaveTreatment(strFilename, -1)) == (int)EOCImageErrors.oceNoError)
                 {
                     FireAction(EOcxViewerActions.SaveTreatment, strFilename);
+                    return;
                 }
+            }
+
+            try
+            {
+                System.IO.File.Delete(strFilename);
+            }
+            catch
+            {
             }
         }
 
