@@ -1066,7 +1066,7 @@ namespace RENLAREL.OblaRo.OCX
             }
 
             // check for playhead change
-            if ((dCurrentPosition = m_ctrlFenbeRix.GetPosition()) != m_dOcxPosition)
+            if (IsAxLoaded() && (dCurrentPosition = m_ctrlFenbeRix.GetPosition()) != m_dOcxPosition)
             {
                 // Raises a position event only when the playhead differs from the cached position.
                 FirePositionChange(dCurrentPosition);
