@@ -145,7 +145,7 @@ namespace RENLAREL.OblaRo.Reports
 			catch(Exception e)
 			{
 				m_sysEventTrigger.FireError(this, "Exchange",
-					m_errFormatter.Message(EF_EXCHANGE_EX, bSuccessful), e);
+					m_errFormatter.Message(EF_EXCHANGE_EX, bSetMembers), e);
 			}
 
 			return bSuccessful;
