@@ -384,5 +384,31 @@ namespace OblaRo.Tests
             Assert.True(Shows(strPdf, 3, db.CxHighlighters[1].SysColor));
             db.Close();
         }
+
+        [Fact]
+        public void TranscriptDialog_APresentationOfExhibitsIsNotListed_AndADepositionWithNoTranscriptKeepsItOpen()
+        {
+            string strFolder;
+            COCCaseDatabase db = NewCase(out strFolder);
+            COCTranscriptReportSettings options = new COCTranscriptReportSettings();
+            options.OutputFolder = Path.Combine(strFolder, "out");
+            options.OpenViewer = false;
+            CFRGTranscript dlg = new CFRGTranscript();
+            dlg.CaseDatabase = db;
+            dlg.AppSettings = db.AppSettings;
+            dlg.UserSelections = new COCObjects();
+            dlg.UserSelections.Add(new COCObject(Presentation(db)));
+            dlg.UserSelections.Add(new COCObject(db.AddL1Record(EOCMediaTypes.Deposition, "DEPO-1", "Smith")));
+            dlg.Options = options;
+            Assert.True(dlg.Prepare());
+
+            Assert.NotEqual(DialogResult.OK, H7Ui.Modal(dlg, () =>
+            {
+                Assert.Equal("", H7Ui.Ctl<Label>(dlg, "m_ctrlPresentations").Text);
+                H7Ui.Ctl<Button>(dlg, "m_ctrlOk").PerformClick();
+                Assert.True(dlg.Visible);       // no report written: the dialog stays open
+            }));
+            db.Close();
+        }
     }
 }

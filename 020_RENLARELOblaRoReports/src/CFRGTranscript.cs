@@ -202,7 +202,7 @@ namespace RENLAREL.OblaRo.Reports
 				}
 				catch(Exception Exc)
 				{
-					m_sysEventTrigger.FireError(this, "Exchange", m_errFormatter.Message(EF_EXCHANGE_EX, bExchange), Exc);
+					m_sysEventTrigger.FireError(this, "Exchange", m_errFormatter.Message(EF_EXCHANGE_EX, bSetMembers), Exc);
 				}
 				return bExchange;
 			}
@@ -663,7 +663,7 @@ namespace RENLAREL.OblaRo.Reports
 				COCObject objSource						= null;
 				CCxL1Record cxDeposition				= null;
 				CCxL2Records cxScenes					= null;
-				bool bPresentation						= true;
+				bool bPresentation						= false;
 				bool bAdded								= false;
 
 				try
@@ -863,7 +863,7 @@ namespace RENLAREL.OblaRo.Reports
 					foreach(COCObject objSource in m_reportGroups)
 					{
 						if(!Generate(objSource))
-							break;
+							return;
 					}
 					bFinished = true;
 				}
