@@ -201,7 +201,12 @@ namespace RENLAREL.OblaRo.Reports
 			catch(Exception e)
 			{
 				m_sysEventTrigger.FireError(this, "Save", m_errFormatter.Message(7, GetFileSpec()), e);
-			};
+			}
+			finally
+			{
+				if(xmlWriter != null)
+					xmlWriter.Close();
+			}
 			return bResult;
 		}
 
