@@ -42,6 +42,8 @@ namespace RENLAREL.OblaRo.Reports
             //to get the font heights for drawing text
             System.Drawing.Font UserDrawingFont = new System.Drawing.Font(m_UserFontName.Name, (float)m_UFontSize);
             System.Drawing.Font UserDrawingFontBold = new System.Drawing.Font(m_UserBFontName.Name, (float)m_UFontSize);
+            UserDrawingFont.Dispose();
+            UserDrawingFontBold.Dispose();
             //*************************************************
 
             m_UFontSize_C = 6;
@@ -121,11 +123,17 @@ namespace RENLAREL.OblaRo.Reports
             Document doc = new Document();
 
             XmlTextReader reader = new XmlTextReader(XMLFilename);
-            reader.XmlResolver = null;
-            reader.WhitespaceHandling = WhitespaceHandling.None;
             XmlDocument xmlDoc = new XmlDocument();
-            xmlDoc.Load(reader);
-            reader.Close();
+            try
+            {
+                reader.XmlResolver = null;
+                reader.WhitespaceHandling = WhitespaceHandling.None;
+                xmlDoc.Load(reader);
+            }
+            finally
+            {
+                reader.Close();
+            }
             XmlNode xmlNode = xmlDoc.DocumentElement;
 
             if (this.PdfType == PDFType.TRANSCRIPT_STANDARD)
@@ -264,7 +272,7 @@ namespace RENLAREL.OblaRo.Reports
 					    {
                             rowHCnt++;
 
-						    if( rowHCnt == 1 || rowHCnt == 5 )
+						    if( rowHCnt % 4 == 1 )
 						    {
 							    rowH = tblColorKey.Rows.Add( 5 );
 						    }
@@ -572,7 +580,7 @@ namespace RENLAREL.OblaRo.Reports
 					    {
                             rowHCnt++;
 
-						    if( rowHCnt == 1 || rowHCnt == 5 )
+						    if( rowHCnt % 4 == 1 )
 						    {
 							    rowH = tblColorKey.Rows.Add( 5 );
 						    }
@@ -749,7 +757,7 @@ namespace RENLAREL.OblaRo.Reports
 					    {
                             rowHCnt++;
 
-						    if( rowHCnt == 1 || rowHCnt == 5 )
+						    if( rowHCnt % 4 == 1 )
 						    {
 							    rowH = tblColorKey.Rows.Add( 5 );
 						    }
@@ -933,7 +941,7 @@ namespace RENLAREL.OblaRo.Reports
 					    {
                             rowHCnt++;
 
-						    if( rowHCnt == 1 || rowHCnt == 5 )
+						    if( rowHCnt % 4 == 1 )
 						    {
 							    rowH = tblColorKey.Rows.Add( 5 );
 						    }
