@@ -451,7 +451,8 @@ namespace RENLAREL.OblaRo.Reports
 							fLine = Regex.Replace(fLine.ToString().Trim(), "     ", " ");
 							fLine = fLine.Replace("   ", " ");
 							if (m_UserwordWrapEnabled == "no")
-								fLine = clipText(fLine, new System.Drawing.Font(m_UserBFontName.Name, ftsz2), m_textCellWidth + WORD_WRAP_OVERRUN);
+								using (System.Drawing.Font clipFont = new System.Drawing.Font(m_UserBFontName.Name, ftsz2))
+									fLine = clipText(fLine, clipFont, m_textCellWidth + WORD_WRAP_OVERRUN);
 							Cell2 trans002Tbl002Row2Cell7 = trans002Tbl002Row.Cells.Add(fLine, m_UserBFontName, ftsz2, RgbColor.Black, transcriptTextColor, 0);
 							trans002Tbl002Row2Cell7.Border.Bottom.Width = 4;
 							trans002Tbl002Row2Cell7.Border.Left.Width = 0;
@@ -468,7 +469,8 @@ namespace RENLAREL.OblaRo.Reports
 							
 							fLine = Regex.Replace(fLine.ToString().Trim(), "     ", " ");
 							if (m_UserwordWrapEnabled == "no")
-								fLine = clipText(fLine, new System.Drawing.Font(m_UserBFontName.Name, ftsz2), m_textCellWidth + WORD_WRAP_OVERRUN);
+								using (System.Drawing.Font clipFont = new System.Drawing.Font(m_UserBFontName.Name, ftsz2))
+									fLine = clipText(fLine, clipFont, m_textCellWidth + WORD_WRAP_OVERRUN);
 							Cell2 trans002Tbl002Row2Cell7 = trans002Tbl002Row.Cells.Add(fLine, m_UserFontName, ftsz2, RgbColor.Black, RgbColor.White, 0);
 							trans002Tbl002Row2Cell7.Border.Color = RgbColor.White;
 							trans002Tbl002Row2Cell7.Border.Bottom.Width = 4;
