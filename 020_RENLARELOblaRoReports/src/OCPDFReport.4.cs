@@ -1076,7 +1076,10 @@ namespace RENLAREL.OblaRo.Reports
                                     prString = Regex.Replace(prString.ToString().Trim(), "     ", " ");
                                     if (m_UserwordWrapEnabled == "no")
                                     {
-                                        prString = clipText(prString, new System.Drawing.Font(m_UserBFontName.Name, fFontII), m_textCellWidth + WORD_WRAP_OVERRUN);
+                                        using (System.Drawing.Font clipFont = new System.Drawing.Font(m_UserBFontName.Name, fFontII))
+                                        {
+                                            prString = clipText(prString, clipFont, m_textCellWidth + WORD_WRAP_OVERRUN);
+                                        }
                                     }
                                     Cell2 cellB = row.Cells.Add(prString, m_UserBFontName, fFontII, RgbColor.Black, c, 0);
                                     cellB.Border.Color = RgbColor.White;
@@ -1095,7 +1098,10 @@ namespace RENLAREL.OblaRo.Reports
                                     prString = Regex.Replace(prString.ToString().Trim(), "     ", " ");
                                     if (m_UserwordWrapEnabled == "no")
                                     {
-                                        prString = clipText(prString, new System.Drawing.Font(m_UserBFontName.Name, fFontII), m_textCellWidth + WORD_WRAP_OVERRUN);
+                                        using (System.Drawing.Font clipFont = new System.Drawing.Font(m_UserBFontName.Name, fFontII))
+                                        {
+                                            prString = clipText(prString, clipFont, m_textCellWidth + WORD_WRAP_OVERRUN);
+                                        }
                                     }
                                     Cell2 cellB = row.Cells.Add(prString, m_UserFontName, fFontII, RgbColor.Black, RgbColor.White, 0);
                                     cellB.Border.Bottom.Width = 4;
