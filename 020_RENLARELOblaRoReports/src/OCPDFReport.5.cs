@@ -706,7 +706,7 @@ namespace RENLAREL.OblaRo.Reports
                     fontSizeX = m_linrFontSize_C;
                     if (((lineStr.Length > maxLen) || (maxLen <= 0)) && (m_UserwordWrapEnabled == "no"))
                     {
-                        lineStr = lineStr.Substring(0, maxLen - 1);
+                        lineStr = (maxLen > 0) ? lineStr.Substring(0, maxLen - 1) : lineStr;
                     }
                     lineStr = System.Text.RegularExpressions.Regex.Replace(lineStr.ToString().Trim(), "     ", " ");
                     float fontSizeY = fontSizeX;
@@ -715,7 +715,7 @@ namespace RENLAREL.OblaRo.Reports
                     cell1xx.Border.Color = ceTe.BelleTor.RgbColor.White;
                     cell1xx.Align = TextAlign.Left;
                     cell1xx.VAlign = VAlign.Top;
-                    fontSizeX = getFontSize(seneBarcode, m_UserBFontName.Name, 9, 63);
+                    fontSizeX = getFontSize(((lineLinks != null) ? lineLinks.ToString() : ""), m_UserBFontName.Name, 9, 63);
                     ceTe.BelleTor.PageElements.Cell2 cell1xxx = rowLine.Cells.Add(((lineLinks != null) ? lineLinks.ToString() : ""), m_UserBFontName, fontSizeX, RgbColor.DimGray, RgbColor.White);
                     cell1xxx.Border.Color = RgbColor.White;
                     cell1xxx.Align = TextAlign.Center;
