@@ -659,8 +659,14 @@ namespace RENLAREL.OblaRo.Reports
             textReader.WhitespaceHandling = WhitespaceHandling.None;
             textReader.XmlResolver = null;
             XmlDocument docs = new XmlDocument();
-            docs.Load(textReader);
-            textReader.Close();
+            try
+            {
+                docs.Load(textReader);
+            }
+            finally
+            {
+                textReader.Close();
+            }
             XmlNode doc = docs.DocumentElement;
 
 			m_linePerPage ="0";
@@ -791,7 +797,14 @@ namespace RENLAREL.OblaRo.Reports
 						else if (attr.Name.ToLower() == "fontsize")
 						{
 							m_UserFontSize = attr.Value;
-							m_UFontSize = float.Parse(m_UserFontSize == null || m_UserFontSize == string.Empty ? "12" : m_UserFontSize);
+							try
+							{
+								m_UFontSize = float.Parse(m_UserFontSize == null || m_UserFontSize == string.Empty ? "12" : m_UserFontSize);
+							}
+							catch
+							{
+								m_UFontSize = 12;
+							}
 						}
 						else if (attr.Name.ToLower() == "wordwrapenabled")
 						{
@@ -950,21 +963,18 @@ namespace RENLAREL.OblaRo.Reports
                 }
                 else
                 {
+                    if (xnod.HasChildNodes)
+                    {
+                        XmlNode child = xnod.FirstChild;
+                        while (child != null)
+                        {
+                            reclusiveSeneDesignation(child);
+                            child = child.NextSibling;
+                        }
+                    }
                     if (firstSeneDesignation != null && firstSeneDesignation != string.Empty && lastSeneDesignation != null && lastSeneDesignation != string.Empty)
                     {
                         seneDesignation = firstSeneDesignation + "-" + lastSeneDesignation;
-                    }
-                    else
-                    {
-                        if (xnod.HasChildNodes)
-                        {
-                            XmlNode child = xnod.FirstChild;
-                            while (child != null)
-                            {
-                                reclusiveSeneDesignation(child);
-                                child = child.NextSibling;
-                            }
-                        }
                     }
                 }
             }
@@ -977,8 +987,14 @@ namespace RENLAREL.OblaRo.Reports
             textReader.WhitespaceHandling = WhitespaceHandling.None;
             textReader.XmlResolver = null;
             XmlDocument docs = new XmlDocument();
-            docs.Load(textReader);
-            textReader.Close();
+            try
+            {
+                docs.Load(textReader);
+            }
+            finally
+            {
+                textReader.Close();
+            }
             XmlNode doc = docs.DocumentElement;
 
             reclusiveTranscriptNames(doc);
