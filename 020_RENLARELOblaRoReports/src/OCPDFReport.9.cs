@@ -51,13 +51,19 @@ namespace RENLAREL.OblaRo.Reports
         {
             if (text != null && text != string.Empty)
             {
-                SizeF sizeF = grp.MeasureString(text, new System.Drawing.Font(fontName, fontSize));
-                do
+                SizeF sizeF;
+                using (System.Drawing.Font startFont = new System.Drawing.Font(fontName, fontSize))
+                {
+                    sizeF = grp.MeasureString(text, startFont);
+                }
+                while (sizeF.Width > cellWidth)
                 {
                     fontSize = fontSize - 0.5f;
-                    sizeF = grp.MeasureString(text, new System.Drawing.Font(fontName, fontSize));
+                    using (System.Drawing.Font stepFont = new System.Drawing.Font(fontName, fontSize))
+                    {
+                        sizeF = grp.MeasureString(text, stepFont);
+                    }
                 }
-                while (sizeF.Width > cellWidth) ;
             }
             return fontSize;
         }
