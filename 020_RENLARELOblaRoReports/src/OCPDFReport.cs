@@ -227,7 +227,7 @@ namespace RENLAREL.OblaRo.Reports
                 {
                     m_lineFontSize = m_UFontSize;
 
-                    sizeM = grp.MeasureString("88", new System.Drawing.Font(m_UserFontName.Name , m_UFontSize));   // Page No
+                    using (System.Drawing.Font mFont = new System.Drawing.Font(m_UserFontName.Name , m_UFontSize)) sizeM = grp.MeasureString("88", mFont);   // Page No
                     m_pageLineCellWidth  = (int )Math.Ceiling( sizeM.Width);
 
                     m_textCellWidth      = 404 - m_pageLineCellWidth;
@@ -239,7 +239,7 @@ namespace RENLAREL.OblaRo.Reports
                 {
                     m_lineFontSize = m_UFontSize;
 
-                    sizeM = grp.MeasureString("88", new System.Drawing.Font(m_UserFontName.Name, m_UFontSize));   // Page No
+                    using (System.Drawing.Font mFont = new System.Drawing.Font(m_UserFontName.Name, m_UFontSize)) sizeM = grp.MeasureString("88", mFont);   // Page No
                     m_pageLineCellWidth = (int)Math.Ceiling(sizeM.Width);
 
                     m_textCellWidth = 404 - m_pageLineCellWidth;
@@ -257,7 +257,7 @@ namespace RENLAREL.OblaRo.Reports
                     }
                     m_linrFontSize_C = m_UFontSize_C;
 
-                    sizeM = grp.MeasureString("888", new System.Drawing.Font(m_UserFontName_C.Name, m_UFontSize_C));   // Page No
+                    using (System.Drawing.Font mFont = new System.Drawing.Font(m_UserFontName_C.Name, m_UFontSize_C)) sizeM = grp.MeasureString("888", mFont);   // Page No
                     m_pageLineCellWidth_C = (int)Math.Ceiling(sizeM.Width);
 
                     m_textCellWidth_C = 200 - m_pageLineCellWidth_C;
