@@ -126,12 +126,18 @@ namespace RENLAREL.OblaRo.Studio
                     xmlWriter.Indentation   = 4;
                     m_xmlDocument.Save(xmlWriter);
                     xmlWriter.Close();
+                    xmlWriter = null;
                     Close(false);
                 }
             }
             catch (Exception E)
             {
                 m_sysEventTrigger.FireError(this, "Save", m_errFormatter.Message(EF_XML_SAVE, GetFileSpec()), E);
+            }
+            finally
+            {
+                if (xmlWriter != null)
+                    try { xmlWriter.Close(); } catch { }
             }
 
             return bDone;
