@@ -169,7 +169,7 @@ namespace RENLAREL.OblaRo.Views
 					LoadWinFileExplorerSelections(openFileDlg.FileNames, sourceFolderSel))
 				{
 					// Send them a register command
-					SendRegisterCommand(sourceFolderSel);
+					bNewValue = SendRegisterCommand(sourceFolderSel);
 				}
 			}
 			catch (Exception e)
