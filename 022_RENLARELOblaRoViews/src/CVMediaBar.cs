@@ -253,6 +253,7 @@ namespace RENLAREL.OblaRo.Views
 
     public override bool Initialize(COCXmlSettings xmlSettings) {
       int iChildViewId = 1;
+      bool bResult = true;
 
       if (!base.Initialize(xmlSettings))
         return false;
@@ -265,11 +266,12 @@ namespace RENLAREL.OblaRo.Views
       m_mediaBarDesktop.Initialize(xmlSettings); // Initialized before the trees so that attachments are parsed before loading from XML.
 
       foreach (CVCaseTree caseTree in m_treeControls.Values) {
-        Initialize(caseTree, iChildViewId, xmlSettings);
+        if (!Initialize(caseTree, iChildViewId, xmlSettings))
+          bResult = false;
         iChildViewId++;
 			}
 
-            return true;
+            return bResult;
     }
 
     public override void Terminate(COCXmlSettings xmlSettings) {
@@ -1500,8 +1502,10 @@ namespace RENLAREL.OblaRo.Views
           caseTree.LoadSettings(GetGroupKey(caseTree), xmlSettings);
         }
       }
-      catch
+      catch(Exception e)
       {
+        m_sysEventTrigger.FireError(this, "Initialize",
+          "Exception while attempting to initialize the tree " + caseTree.Name, e);
         bResult = false;
       }
 
