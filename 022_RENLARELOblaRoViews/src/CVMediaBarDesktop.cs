@@ -590,6 +590,10 @@ namespace RENLAREL.OblaRo.Views
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && components != null)
+			{
+				components.Dispose();
+			}
 			base.Dispose(disposing);
 
 		}
