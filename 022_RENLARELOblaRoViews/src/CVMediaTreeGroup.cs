@@ -340,7 +340,10 @@ namespace RENLAREL.OblaRo.Views
                     UltraTreeNode activeNode = m_mediaTree.TreeCtrl.TopNode;
 
                     Clear();
-                    m_mediaTree.TreeCtrl.Nodes.Clear();
+                    if (m_mediaTreeNode == null)
+                    {
+                        m_mediaTree.TreeCtrl.Nodes.Clear();
+                    }
 
                     m_aL1Nodes.Clear();
                     m_aL1Nodes.AddRange(aTmpL1Nodes);
