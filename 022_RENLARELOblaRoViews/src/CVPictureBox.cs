@@ -28,7 +28,9 @@ namespace RENLAREL.OblaRo.Views
                 {
                     if (m_ctrlPictureBox.Image != null)
                     {
+                        System.Drawing.Image imgOld = m_ctrlPictureBox.Image;
                         m_ctrlPictureBox.Image = null;
+                        imgOld.Dispose();
                     }
 
                     if (m_strFileSpec.Length > 0 && System.IO.File.Exists(m_strFileSpec))
