@@ -306,6 +306,7 @@ namespace RENLAREL.OblaRo.Views
 				box.CxScene = m_cxScene;
 				box.CxDeposition = m_cxSource.CxL2.CxL1;
 				bResult = (box.ShowDialog() == DialogResult.OK);
+				box.Dispose();
 			}
 			else if (m_cxSource.MediaType == EOCMediaTypes.Clip)
 			{
@@ -317,14 +318,15 @@ namespace RENLAREL.OblaRo.Views
 				box.XmlDesignation = m_xmlDesignation;
 				box.CaseDatabase = m_caseDatabase;
 				box.CxClip = m_cxSource;
-				box.CxSegment = (CCxL2Record)m_cxOwner;
-				box.CxAudioVisual = ((CCxL2Record)m_cxOwner).CxL1;
+				box.CxSegment = m_cxSource.CxL2;
+				box.CxAudioVisual = m_cxSource.CxL2.CxL1;
 				if (m_cxOwner.MediaType == EOCMediaTypes.Presentation)
 				{
 					box.CxPresentation = (CCxL1Record)m_cxOwner;
 					box.CxScene = m_cxScene;
 				}
 				bResult = (box.ShowDialog() == DialogResult.OK);
+				box.Dispose();
 			}
 
 			// Update the modified extents
@@ -357,6 +359,7 @@ namespace RENLAREL.OblaRo.Views
 					m_xmlDesignation.ModifiedOn	= m_cxSource.ModifiedOn.ToString();
 					m_xmlDesignation.Save();
 				}
+				box.Dispose();
 			}
 			catch (Exception exception)
 			{
@@ -397,12 +400,14 @@ namespace RENLAREL.OblaRo.Views
 				if (cxFoundCaseRecord.MediaType == EOCMediaTypes.Scene)
 				{
 					cxFoundCaseRecord = ((CCxL2Record)cxFoundCaseRecord).GetSource();
-					e.LinkSourceMediaId = cxFoundCaseRecord.GetBarcode();
+					if (cxFoundCaseRecord != null)
+						e.LinkSourceMediaId = cxFoundCaseRecord.GetBarcode();
 				}
 				else if (cxFoundCaseRecord.MediaType == EOCMediaTypes.Link)
 				{
 					cxFoundCaseRecord = ((CCxL4Record)cxFoundCaseRecord).GetSource();
-					e.LinkSourceMediaId = cxFoundCaseRecord.GetBarcode();
+					if (cxFoundCaseRecord != null)
+						e.LinkSourceMediaId = cxFoundCaseRecord.GetBarcode();
 				}
 			}
 			if (cxFoundCaseRecord != null)
@@ -1190,6 +1195,7 @@ namespace RENLAREL.OblaRo.Views
 					}
 					if (box.ApplyAutomatic == true)
 						m_bApplyAutomatic = true;
+					box.Dispose();
 				}
 			}
 			if (changes != null)
@@ -1408,6 +1414,7 @@ namespace RENLAREL.OblaRo.Views
 				if (strJVideoName == null || strJVideoName.Length == 0)
 				{
 					m_sysEventTrigger.FireError(this, "GetSourceXmlDesignation", m_errFormatter.Message(EF_GET_SOURCE_XML_NO_VIDEO, cxSource));
+					xmlDesignation.Close();
 					xmlDesignation = null;
 				}
 				else
