@@ -47,6 +47,14 @@ namespace RENLAREL.OblaRo.Views
 				{
 					iReturn = Compare((CCxL3Record)baseRecord1, (CCxL3Record)baseRecord2);
 				}
+				else if(baseRecord1.GetMediaLevel() != baseRecord2.GetMediaLevel())
+				{
+					iReturn = baseRecord1.GetMediaLevel().CompareTo(baseRecord2.GetMediaLevel());
+				}
+				else
+				{
+					iReturn = 0;
+				}
 			}
 			catch(Exception e)
 			{
@@ -69,7 +77,11 @@ namespace RENLAREL.OblaRo.Views
 				{
 					cxScene1 = GetSceneFromSource(cxL3Record1);
 					cxScene2 = GetSceneFromSource(cxL3Record2);
-					if(cxScene1 != null && cxScene2 != null)
+					if(cxScene1 == null || cxScene2 == null)
+					{
+						iReturn = (cxScene1 == null ? 0 : 1) - (cxScene2 == null ? 0 : 1);
+					}
+					else if(cxScene1 != null && cxScene2 != null)
 					{
 						if(cxScene1.DisplayOrder == cxScene2.DisplayOrder)
 						{
