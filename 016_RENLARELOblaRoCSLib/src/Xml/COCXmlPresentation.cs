@@ -349,6 +349,10 @@ namespace RENLAREL.OblaRo.CSLib.Xml
 			}
 			catch(Exception ex)
 			{
+				if(xmlWriter != null)
+				{
+					try { xmlWriter.Close(); } catch {}
+				}
 				// Fire error.
 				m_sysEventTrigger.FireError(this, "Save", m_errFormatter.Message(7, GetFileSpec()), ex);
 			}
