@@ -1,4 +1,4 @@
-// Tests of part 012 (licence check): each activation path through COCLicenseService ends in the licensing
+// Tests of RENLAREL.OblaRo.Admin (licence check): each activation path through COCLicenseService ends in the licensing
 // stand-ins' refusal with the status the program reports, and the proxy dialog's OK keeps the settings.
 using System;
 using System.IO;

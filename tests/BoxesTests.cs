@@ -1,4 +1,4 @@
-// Tests of part 015 (dialogs): each dialog is shown modally under Xvfb, driven through its own controls
+// Tests of RENLAREL.OblaRo.Boxes (dialogs): each dialog is shown modally under Xvfb, driven through its own controls
 // once shown, and checked through the settings object its caller reads back.
 using System;
 using System.Collections.Generic;

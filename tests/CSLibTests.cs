@@ -1,4 +1,4 @@
-// Tests of part 016 (CSLib): the application settings file, the command line hand-off between
+// Tests of RENLAREL.OblaRo.CSLib: the application settings file, the command line hand-off between
 // instances, command parameters, message formatting on an error path, and sorted collections.
 using System;
 using System.Drawing;

@@ -1,4 +1,4 @@
-// Tests of the control parts (013 base controls, 017 controls): each control is placed on a form shown
+// Tests of the controls (RENLAREL.OblaRo.Base.Controls, RENLAREL.OblaRo.Controls): each control is placed on a form shown
 // under Xvfb and driven through its own methods and handlers as its host view does.
 using System;
 using System.Collections;

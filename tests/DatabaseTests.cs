@@ -1,4 +1,4 @@
-// Tests of part 018 (Database): the case database on the SQLite stand-in for the Jet engine.
+// Tests of RENLAREL.OblaRo.Database: the case database on the SQLite stand-in for the Jet engine.
 using System;
 using System.Diagnostics;
 using System.Drawing;

@@ -1,4 +1,4 @@
-// Tests of the OCX viewers (019) over the ActiveX stand-ins, and of PDF rasterizing (006) as registration splits a PDF.
+// Tests of the OCX viewers (RENLAREL.OblaRo.OCX) over the ActiveX stand-ins, and of PDF rasterizing (ceTe.BelleTor.Rasterizer) as registration splits a PDF.
 using System;
 using System.Collections.Generic;
 using System.Drawing;

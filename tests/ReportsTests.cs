@@ -1,4 +1,4 @@
-// Tests of the PDF reports (part 020, drawn on the ceTe.BelleTor stand-in): the transcript report in its
+// Tests of the PDF reports (RENLAREL.OblaRo.Reports, drawn on the ceTe.BelleTor stand-in): the transcript report in its
 // three styles, the presentation run report (standard and summary), and the options dialogs. Each report
 // is checked by reading the PDF it wrote with poppler (pdftotext, pdftoppm).
 using System;

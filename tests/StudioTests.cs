@@ -1,4 +1,4 @@
-// Tests of part 021 (video export): a job of clips cut from a short test video is joined into one file by
+// Tests of RENLAREL.OblaRo.Studio (video export): a job of clips cut from a short test video is joined into one file by
 // CRallaLiaTranscoder with its progress dialog, using the system's ffmpeg; a job whose clip file is missing
 // ends with the error instead of leaving the dialog open.
 using System;

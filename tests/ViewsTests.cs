@@ -1,4 +1,4 @@
-// Tests of the views (part 022): a media tree on a case made for the test, driven as the main
+// Tests of the views (RENLAREL.OblaRo.Views): a media tree on a case made for the test, driven as the main
 // window drives it (shared objects set, Initialize, then the open database), and the commands it
 // sends the host; the picture view given an image, then a PDF page; the file explorer's registration
 // sources for a folder picked in its tree.

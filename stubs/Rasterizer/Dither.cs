@@ -1,5 +1,5 @@
 /*
- * The PDF rasterizer's error-diffusion steps that its managed dithering (Dither, 006_Rasterizer)
+ * The PDF rasterizer's error-diffusion steps that its managed dithering (Dither, src/Dither.cs)
  * calls and that part does not hold: after a pixel has been given the chosen colour, its error is
  * spread Floyd-Steinberg fashion (7/16 ahead, 3/16 behind below, 5/16 below, 1/16 ahead below),
  * ahead meaning the direction of the serpentine pass.

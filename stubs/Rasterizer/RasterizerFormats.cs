@@ -1,5 +1,5 @@
 /*
- * The PDF rasterizer library's declarations that its managed part (006_Rasterizer) and the
+ * The PDF rasterizer library's declarations that its managed part (src/ceTe/BelleTor/Rasterizer) and the
  * registration's page splitter (COCSourceSplitter) use and that part does not hold: the option
  * enums, PixelSize, the JPEG, PNG and TIFF image formats and the PNG and TIFF colour formats, in
  * the shape of the BMP and GIF formats beside them.
