@@ -70,7 +70,7 @@ namespace RENLAREL.OblaRo.CSLib
 						// Other ASCII...
 						for (int i=0; i<asciiSubStrings.Count; i++)
 						{
-							ParseDataFields(asciiSubStrings[i], strDelimiters, bStripEmpty && (bool)(i == (asciiSubStrings.Count-1)));
+							ParseDataFields(asciiSubStrings[i], strDelimiters, bStripEmpty && i == (asciiSubStrings.Count-1));
 						}
 					}
 

@@ -298,33 +298,33 @@ namespace RENLAREL.OblaRo.CSLib
 			if (xmlSettings.SetGroup(GetSettingsGroupName()))
 			{
 				xmlSettings.Write(SETTING_KEY_DELIMITER,					(int)Delimiter);
-				xmlSettings.Write(SETTING_KEY_ADD_QUOTES,					(bool)m_bAddQuotes);
-				xmlSettings.Write(SETTING_KEY_SUB_NOTEBOOKS,				(bool)m_bSubNotebooks);
-				xmlSettings.Write(SETTING_KEY_USE_DEFAULTS,					(bool)m_bUseDefaults);
-				xmlSettings.Write(SETTING_KEY_AUTO_FILENAMES,				(bool)m_bAutoFilenames);
+				xmlSettings.Write(SETTING_KEY_ADD_QUOTES,					m_bAddQuotes);
+				xmlSettings.Write(SETTING_KEY_SUB_NOTEBOOKS,				m_bSubNotebooks);
+				xmlSettings.Write(SETTING_KEY_USE_DEFAULTS,					m_bUseDefaults);
+				xmlSettings.Write(SETTING_KEY_AUTO_FILENAMES,				m_bAutoFilenames);
 				xmlSettings.Write(SETTING_KEY_CRLF_REPLACEMENT,				(int)m_eCRLFReplacement);
 				xmlSettings.Write(SETTING_KEY_USER_CRLF_REPLACEMENT,		m_strUserCRLF);
 				// v3 settings
-				xmlSettings.Write(SETTING_KEY_CONCATENATE,					(bool)m_bConcatenate);
+				xmlSettings.Write(SETTING_KEY_CONCATENATE,					m_bConcatenate);
 				xmlSettings.Write(SETTING_KEY_CONCATENATOR,					(int)m_eConcatenator);
 				xmlSettings.Write(SETTING_KEY_USER_CONCATENATOR,			m_strUserConcatenator);
 				xmlSettings.Write(SETTING_KEY_CONFIRM_OVERWRITE,			m_bConfirmOverwrite);
 				xmlSettings.Write(SETTING_KEY_SINGLE_OUTPUT_FILE,			m_bSingleOutputFile);
 				xmlSettings.Write(SETTING_KEY_VIDEO_FORMAT,					(int)m_eVideoFormat);
-				xmlSettings.Write(SETTING_KEY_INCLUDE_DEPOSITIONS,			(bool)m_bIncludeDepositions);
-				xmlSettings.Write(SETTING_KEY_INCLUDE_TREATMENTS,			(bool)m_bIncludeTreatments);
-				xmlSettings.Write(SETTING_KEY_REFRESH_SOURCE,				(bool)m_bRefreshSource);
+				xmlSettings.Write(SETTING_KEY_INCLUDE_DEPOSITIONS,			m_bIncludeDepositions);
+				xmlSettings.Write(SETTING_KEY_INCLUDE_TREATMENTS,			m_bIncludeTreatments);
+				xmlSettings.Write(SETTING_KEY_REFRESH_SOURCE,				m_bRefreshSource);
 				// version 11 settings
 				xmlSettings.Write(SETTING_KEY_DESIGNATION_FORMAT_INDEX,		m_iDesignationFormatIndex);
 				xmlSettings.Write(SETTING_KEY_OUTPUT_FOLDER,				m_strOutputFolder);
 				// version 13 settings
-				xmlSettings.Write(SETTING_KEY_INCLUDE_DOCUMENTS_IN_EXHIBITLIST,	(bool)m_bIncludeDocumentsInExhibitList);
-				xmlSettings.Write(SETTING_KEY_INCLUDE_VIDEO_IN_EXHIBITLIST,		(bool)m_bIncludeVideosInExhibitList);
-				xmlSettings.Write(SETTING_KEY_INCLUDE_TRANSCRIPTS_IN_EXHIBITLIST, (bool)m_bIncludeTranscriptsInExhibitList);
+				xmlSettings.Write(SETTING_KEY_INCLUDE_DOCUMENTS_IN_EXHIBITLIST,	m_bIncludeDocumentsInExhibitList);
+				xmlSettings.Write(SETTING_KEY_INCLUDE_VIDEO_IN_EXHIBITLIST,		m_bIncludeVideosInExhibitList);
+				xmlSettings.Write(SETTING_KEY_INCLUDE_TRANSCRIPTS_IN_EXHIBITLIST, m_bIncludeTranscriptsInExhibitList);
 
 				// version 18 settings
-				xmlSettings.Write(SETTING_KEY_INCLUDE_CLOSED_CAPTIONS,			(bool)m_bIncludeClosedCaptions);
-				xmlSettings.Write(SETTING_KEY_USE_HIGHLIGHTERS_IN_CLOSED_CAPTIONS,(bool)m_bUseHighlightersInClosedCaptions);
+				xmlSettings.Write(SETTING_KEY_INCLUDE_CLOSED_CAPTIONS,			m_bIncludeClosedCaptions);
+				xmlSettings.Write(SETTING_KEY_USE_HIGHLIGHTERS_IN_CLOSED_CAPTIONS,m_bUseHighlightersInClosedCaptions);
 				xmlSettings.Write(SETTING_KEY_CLOSED_CAPTION_FORMAT,			m_closedCaptionFormat);
 
 				xmlSettings.Write(SETTING_KEY_WMV_PROFILE,					m_selectedWMVProfile);

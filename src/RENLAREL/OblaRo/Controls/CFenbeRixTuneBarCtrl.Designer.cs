@@ -118,10 +118,10 @@ namespace RENLAREL.OblaRo.Controls {
 				if (ComparePositions(m_dPosition, StartPosition) != 0) {
 					// Yes, create string
 					if (aDescriptions != null) {
-						strMessage = (string)String.Format("The start position changed from {0} to {1}",
+						strMessage = String.Format("The start position changed from {0} to {1}",
 							COCHelper.SecondsToString(StartPosition, m_iTimeStampPrecision),
 							COCHelper.SecondsToString(m_dPosition, m_iTimeStampPrecision));
-						aDescriptions.Add((string)strMessage);
+						aDescriptions.Add(strMessage);
 					}
 					bModified = true;
 				}
@@ -131,10 +131,10 @@ namespace RENLAREL.OblaRo.Controls {
 				if (ComparePositions(m_dPosition, StopPosition) != 0) {
 					// Yes, create string
 					if (aDescriptions != null) {
-						strMessage = (string)String.Format("The stop position changed from {0} to {1}",
+						strMessage = String.Format("The stop position changed from {0} to {1}",
 							COCHelper.SecondsToString(StopPosition, m_iTimeStampPrecision),
 							COCHelper.SecondsToString(m_dPosition, m_iTimeStampPrecision));
-						aDescriptions.Add((string)strMessage);
+						aDescriptions.Add(strMessage);
 					}
 					bModified = true;
 				}
@@ -198,10 +198,10 @@ namespace RENLAREL.OblaRo.Controls {
 				if (ComparePositions(m_dPosition, LinkPosition) != 0) {
 					// Yes, create string
 					if (aDescriptions != null) {
-						strMessage = (string)String.Format("The link tuned position changed from {0} to {1}",
+						strMessage = String.Format("The link tuned position changed from {0} to {1}",
 							COCHelper.SecondsToString(LinkPosition, m_iTimeStampPrecision),
 							COCHelper.SecondsToString(m_dPosition, m_iTimeStampPrecision));
-						aDescriptions.Add((string)strMessage);
+						aDescriptions.Add(strMessage);
 					}
 					bModified = true;
 				}

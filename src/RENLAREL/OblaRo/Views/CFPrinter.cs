@@ -1478,27 +1478,27 @@ namespace RENLAREL.OblaRo.Views
 		{
 			// Each box follows its mask bit; enabled states are not touched. A mask of 0x0012
 			// checks page ID (0x0002) and page numbers (0x0010) and clears the other three boxes.
-			if (((int) iSelections & DATA_FIELDS_MASK_NAME) == DATA_FIELDS_MASK_NAME)
+			if ((iSelections & DATA_FIELDS_MASK_NAME) == DATA_FIELDS_MASK_NAME)
 				m_ctrlFieldName.Checked = true;
 			else
 				m_ctrlFieldName.Checked = false;
 
-			if (((int) iSelections & DATA_FIELDS_MASK_BARCODE) == DATA_FIELDS_MASK_BARCODE)
+			if ((iSelections & DATA_FIELDS_MASK_BARCODE) == DATA_FIELDS_MASK_BARCODE)
 				m_ctrlFieldPageID.Checked = true;
 			else
 				m_ctrlFieldPageID.Checked = false;
 
-			if (((int) iSelections & DATA_FIELDS_MASK_GRAPHIC) == DATA_FIELDS_MASK_GRAPHIC)
+			if ((iSelections & DATA_FIELDS_MASK_GRAPHIC) == DATA_FIELDS_MASK_GRAPHIC)
 				m_ctrlFieldBarcode.Checked = true;
 			else
 				m_ctrlFieldBarcode.Checked = false;
 
-			if (((int) iSelections & DATA_FIELDS_MASK_SOURCE_BARCODE) == DATA_FIELDS_MASK_SOURCE_BARCODE)
+			if ((iSelections & DATA_FIELDS_MASK_SOURCE_BARCODE) == DATA_FIELDS_MASK_SOURCE_BARCODE)
 				m_ctrlFieldSourceID.Checked = true;
 			else
 				m_ctrlFieldSourceID.Checked = false;
 
-			if (((int) iSelections & DATA_FIELDS_MASK_PAGENUM) == DATA_FIELDS_MASK_PAGENUM)
+			if ((iSelections & DATA_FIELDS_MASK_PAGENUM) == DATA_FIELDS_MASK_PAGENUM)
 				m_ctrlFieldPageNumbers.Checked = true;
 			else
 				m_ctrlFieldPageNumbers.Checked = false;
