@@ -327,9 +327,9 @@ namespace RENLAREL.OblaRo.Controls {
 
 					if(m_audioBuffer != null){
 						if(m_normalizeAudio){
-							m_audioBuffer = AudioCompressionManager.Normalize(
-								(m_waveformFormat != IntPtr.Zero) ? m_waveformFormat : m_audioReader.ReadFormat(), m_audioBuffer);
-							m_ctrlWaveformVisualizer.Assign((m_waveformFormat != IntPtr.Zero) ? m_waveformFormat : m_audioReader.ReadFormat(), m_audioBuffer);
+							IntPtr format = (m_waveformFormat != IntPtr.Zero) ? m_waveformFormat : m_audioReader.ReadFormat();
+							m_audioBuffer = AudioCompressionManager.Normalize(format, m_audioBuffer);
+							m_ctrlWaveformVisualizer.Assign(format, m_audioBuffer);
 						}
 						else{
 							dMinTime = this.MinTime;

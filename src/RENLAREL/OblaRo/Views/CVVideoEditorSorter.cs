@@ -81,7 +81,7 @@ namespace RENLAREL.OblaRo.Views
 					{
 						iReturn = (cxScene1 == null ? 0 : 1) - (cxScene2 == null ? 0 : 1);
 					}
-					else if(cxScene1 != null && cxScene2 != null)
+					else
 					{
 						if(cxScene1.DisplayOrder == cxScene2.DisplayOrder)
 						{
