@@ -222,6 +222,41 @@ namespace OblaRo.Tests
             Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
         }
 
+        [Fact]
+        public void Reorder_WithSomeChildrenLeftOutOrAnExtraRecord_KeepsEachChildOnce()
+        {
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            COCObject ocObject = new COCObject();
+            CCxL1Record cxPresentation = null;
+
+            CreateWithMedia();
+            ocObject.DataType = EOCDataTypes.Media;
+            ocObject.MediaType = EOCMediaTypes.Presentation;
+            cmdParameters.Add(EOCCommandParameters.MediaID, "PRES1");
+            Assert.True(m_db.Add(ocObject, cmdParameters, new CGarteLixResults()));
+            cxPresentation = FindL1("PRES1");
+            ocObject = new COCObject(cxPresentation);
+            ocObject.SourceObjects.Add(new COCObject(FindL1("MEDIA_DOCUMENT")));
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()));
+            CCxL2Record[] aScenes = cxPresentation.CxL2Records.Cast<CCxL2Record>().ToArray();
+
+            // Only the second scene given: the first stays a child
+            ocObject = new COCObject(cxPresentation);
+            ocObject.SubObjects.Add(new COCObject(aScenes[1]));
+            Assert.True(m_db.Reorder(ocObject));
+            Assert.Equal(2, cxPresentation.CxL2Records.Count);
+            Assert.Contains(aScenes[0], cxPresentation.CxL2Records.Cast<CCxL2Record>());
+
+            // Both scenes and a page that is not one of them: nothing is listed twice
+            ocObject = new COCObject(cxPresentation);
+            ocObject.SubObjects.Add(new COCObject(aScenes[0]));
+            ocObject.SubObjects.Add(new COCObject(aScenes[1]));
+            ocObject.SubObjects.Add(new COCObject(FindL1("PAGES")));
+            Assert.True(m_db.Reorder(ocObject));
+            Assert.Equal(cxPresentation.CxL2Records.Count, cxPresentation.CxL2Records.Cast<object>().Distinct().Count());
+            Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
+        }
+
         private CCxNotebookRecord AddNotebook(CCxNotebookRecord cxParent, string strName)
         {
             COCObject ocObject = new COCObject();

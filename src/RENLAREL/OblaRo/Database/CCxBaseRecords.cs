@@ -172,10 +172,10 @@ namespace RENLAREL.OblaRo.Database
 						cxOrder.Update(cxOrder[iIndex2]);
 					}
 				}
-				else {
-					cxSorted.AddList(cxReordered[iIndex]);
-				}
 			}
+			foreach (CCxCaseRecord val in cxOrder)
+				if (cxReordered.IndexOf(val) < 0)
+					cxSorted.AddList(val);
 			cxOrder.Clear();
 			foreach (CCxCaseRecord val in cxReordered)
 				cxOrder.AddList(val);
