@@ -533,6 +533,31 @@ namespace OblaRo.Tests
             Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
         }
 
+        [Fact]
+        public void DeleteScene_KeepsADesignationAnotherSceneStillPlays()
+        {
+            CCxL1Record cxPresentation = CreateWithPresentation();
+            CCxL3Record cxDesignation = (CCxL3Record)cxPresentation.CxL2Records[0].GetSource();
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            COCObject ocObject = new COCObject(cxPresentation);
+
+            // A second scene that plays the same designation
+            ocObject.SourceObjects.Add(new COCObject(cxDesignation));
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()));
+            CCxL2Record cxSecond = cxPresentation.CxL2Records[1];
+            cxSecond.SourceId = m_db.GetUniqueId(cxDesignation);
+            cxSecond.CxSource = cxDesignation;
+            Assert.True(cxPresentation.CxL2Records.Update(cxSecond));
+
+            ocObject = new COCObject(cxPresentation);
+            ocObject.SubObjects.Add(new COCObject(cxPresentation.CxL2Records[0]));
+            cmdParameters.Add(EOCCommandParameters.DeleteMode, (int)EOCDeleteModes.DeleteFromDatabase);
+            Assert.True(m_db.Delete(ocObject, cmdParameters, new CGarteLixResults()));
+            Assert.NotNull(m_db.GetCaseRecord(m_db.GetUniqueId(cxDesignation), true));
+            Assert.True(File.Exists(cxDesignation.GetFileSpec()));
+            Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
+        }
+
         private bool EditDesignation(CCxL2Record cxScene, EOCEditDesignationModes eMode, long lFirstPGLN, long lLastPGLN)
         {
             COCCommandParameters cmdParameters = new COCCommandParameters();

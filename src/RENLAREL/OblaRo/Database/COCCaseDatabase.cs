@@ -6432,8 +6432,9 @@ namespace RENLAREL.OblaRo.Database
 		//
 		private bool DeleteSource(CCxCaseRecords cxSources)
 		{
-			// Each deposition or designation source is deleted as a one-child group under its
-			// parent, passing true so its files go too. Other source types are left alone.
+			// Each deposition or designation source that no scene still plays is deleted as a
+			// one-child group under its parent, passing true so its files go too. Other source
+			// types are left alone.
 			// Exceptions are reported, and the call always returns true.
 			CCxScenes cxScenes = null;
 			COCObject cxChild = null;
@@ -6446,6 +6447,8 @@ namespace RENLAREL.OblaRo.Database
 					if(cxSource.MediaType == EOCMediaTypes.Designation ||
 						cxSource.MediaType == EOCMediaTypes.Clip)
 					{
+						cxScenes.CxSource = cxSource;
+						cxScenes.Fill();
 						if(cxScenes.Count == 0)
 						{
 							cxChild = new COCObject(cxSource.GetParent());
