@@ -558,6 +558,41 @@ namespace OblaRo.Tests
             Assert.True(m_aErrors.Count == 0, string.Join("\n", m_aErrors));
         }
 
+        [Fact]
+        public void Merge_TwoPresentations_GivesANewOneWithTheirScenes()
+        {
+            System.Collections.Generic.List<string> aShown = new System.Collections.Generic.List<string>();
+            CCxL1Record cxPresentation = CreateWithPresentation();
+            COCCommandParameters cmdParameters = new COCCommandParameters();
+            COCObject mergeObject = new COCObject();
+            COCObject ocObject = new COCObject();
+
+            // A second presentation RUN2 that plays the same designation
+            ocObject.DataType = EOCDataTypes.Media;
+            ocObject.MediaType = EOCMediaTypes.Presentation;
+            cmdParameters.Add(EOCCommandParameters.MediaID, "RUN2");
+            Assert.True(m_db.Add(ocObject, cmdParameters, new CGarteLixResults()));
+            ocObject = new COCObject(FindL1("RUN2"));
+            ocObject.SourceObjects.Add(new COCObject(cxPresentation.CxL2Records[0].GetSource()));
+            Assert.True(m_db.Add(ocObject, null, new CGarteLixResults()));
+
+            mergeObject.DataType = EOCDataTypes.Media;
+            mergeObject.MediaType = EOCMediaTypes.Presentation;
+            mergeObject.SubObjects.Add(new COCObject(cxPresentation));
+            mergeObject.SubObjects.Add(new COCObject(FindL1("RUN2")));
+            System.Windows.Forms.Timer timer = AnswerDialogs("", aShown);
+            try
+            {
+                Assert.True(m_db.Merge(mergeObject, new CGarteLixResults()), Messages(aShown));
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            Assert.Equal(2, ((CCxL1Record)mergeObject.ReturnObject.GetMediaRecord()).CxL2Records.Count);
+            Assert.True(m_aErrors.Count == 0 && aShown.Count == 0, Messages(aShown));
+        }
+
         private bool EditDesignation(CCxL2Record cxScene, EOCEditDesignationModes eMode, long lFirstPGLN, long lLastPGLN)
         {
             COCCommandParameters cmdParameters = new COCCommandParameters();

@@ -3866,6 +3866,7 @@ namespace RENLAREL.OblaRo.Database
 						}
 					} // end foreach mergeObject subobject
 
+					InsertScenes(cxMergeFile, originalObjects, addedObjects, null, null);
 					addedObjects.Clear();
 					originalObjects.Clear();
 
