@@ -354,6 +354,35 @@ namespace OblaRo.Tests
         }
 
         [Fact]
+        public void Player_RefreshesWithoutDepoLineControls()
+        {
+            // the video editor resets its tuner when a database opens, before its tab was ever shown
+            Assert.True(new CFenbeRixTunerCtrl().SetProperties("", (COCXmlDesignation)null));
+
+            // a player set to show no depo lines still loads and moves
+            string strWave = H6Ui.MakeWave(4.0);
+            CFenbeRixPlayerCtrl player = new CFenbeRixPlayerCtrl();
+            player.AppSettings = new COCAppSettings();
+            player.VisibleDepoLines = 0;
+            COCXmlDesignation desig = new COCXmlDesignation();
+            desig.StartTime = 1.0; desig.StopTime = 3.0; desig.HasText = false;
+            try
+            {
+                using (Form form = H6Ui.Show(player, 400, 320))
+                {
+                    Assert.True(player.SetProperties(strWave, desig));
+                    Assert.True(player.SetPosition(2.0, false));
+                    H6Ui.Pump(200);
+                    Assert.Equal(2.0, player.PlayerPosition, 1);
+                }
+            }
+            finally
+            {
+                File.Delete(strWave);
+            }
+        }
+
+        [Fact]
         public void Links_AddsLinksThatCarryTheirPageAndLine()
         {
             CFenbeRixLinksCtrl links = new CFenbeRixLinksCtrl();

@@ -1136,7 +1136,7 @@ namespace RENLAREL.OblaRo.Controls
                 // fill the depoline controls forward from the index
                 iCtrlIndex = m_iDepoLineCtrlIndex;
                 iLineIndex = 0;
-                while (iCtrlIndex < m_aDepoLineCtrls.Count)
+                while (m_aDepoLineCtrls != null && iCtrlIndex < m_aDepoLineCtrls.Count)
                 {
                     UpdateDepoLineCtrl(iCtrlIndex, m_iDepoLineIndex - iLineIndex);
                     iCtrlIndex++;
@@ -1162,7 +1162,7 @@ namespace RENLAREL.OblaRo.Controls
             else
             {
                 // clear the depoline controls
-                for (iCtrlIndex = 0; iCtrlIndex < m_aDepoLineCtrls.Count; iCtrlIndex++)
+                for (iCtrlIndex = 0; m_aDepoLineCtrls != null && iCtrlIndex < m_aDepoLineCtrls.Count; iCtrlIndex++)
                 {
                     UpdateDepoLineCtrl(iCtrlIndex, -1);
                 }
