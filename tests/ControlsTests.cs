@@ -383,6 +383,29 @@ namespace OblaRo.Tests
         }
 
         [Fact]
+        public void Player_PlaysContentLoadedWithoutADesignation()
+        {
+            string strWave = H6Ui.MakeWave(4.0);
+            CFenbeRixTunerCtrl tuner = new CFenbeRixTunerCtrl();
+            tuner.AppSettings = new COCAppSettings();
+            try
+            {
+                using (Form form = H6Ui.Show(tuner, 400, 320))
+                {
+                    Assert.True(tuner.SetProperties(strWave, (COCXmlDesignation)null));
+                    ClickTool(tuner.VideoPlayerCtrl, "PlayPause");
+                    H6Ui.Pump(600);
+                    ClickTool(tuner.VideoPlayerCtrl, "PlayPause");
+                    Assert.True(tuner.PlayerPosition > 0.2, "position " + tuner.PlayerPosition);
+                }
+            }
+            finally
+            {
+                File.Delete(strWave);
+            }
+        }
+
+        [Fact]
         public void Links_AddsLinksThatCarryTheirPageAndLine()
         {
             CFenbeRixLinksCtrl links = new CFenbeRixLinksCtrl();

@@ -619,7 +619,7 @@ namespace RENLAREL.OblaRo.Controls
             {
                 m_ctrlViewer.Pause();
             }
-            else if (m_ctrlViewer.OcxPosition >= m_xmlDesignation.StopTime - VIDEO_CUE_TOLERANCE)
+            else if (m_xmlDesignation != null && m_ctrlViewer.OcxPosition >= m_xmlDesignation.StopTime - VIDEO_CUE_TOLERANCE)
             {
                 if (m_eTunePosition == EFenbeRixCtrlTunePositions.None)
                 {
