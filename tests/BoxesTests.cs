@@ -240,13 +240,13 @@ namespace OblaRo.Tests
         }
 
         [Fact]
-        public void RegistrationStatus_ShowsProgressErrorsAndConflicts_AndSavesTheErrorsWithoutClosing()
+        public void RegistrationStatus_ShowsProgressErrorsAndConflicts_SavesTheErrorsWithoutClosing_AndClosesWithOK()
         {
             string strSaved = Path.Combine(Environment.CurrentDirectory, "_oblaro_registration_errors.txt");
             File.Delete(strSaved);
             CFRegisterStatus form = new CFRegisterStatus("OblaRo File Registration");
 
-            H7Ui.Modal(form, () =>
+            DialogResult result = H7Ui.Modal(form, () =>
             {
                 form.TotalRequested = 4;
                 form.TotalComplete = 1;
@@ -261,8 +261,10 @@ namespace OblaRo.Tests
                 Assert.Equal("&OK", H7Ui.Ctl<Button>(form, "m_ctrlClose").Text);
                 H7Ui.Ctl<Button>(form, "m_ctrlSaveErrors").PerformClick();
                 Assert.Equal(DialogResult.None, form.DialogResult);
+                H7Ui.Ctl<Button>(form, "m_ctrlClose").PerformClick();
             });
 
+            Assert.Equal(DialogResult.OK, result);
             Assert.Contains("Unable to read exhibit 12.pdf", File.ReadAllText(strSaved));
         }
 

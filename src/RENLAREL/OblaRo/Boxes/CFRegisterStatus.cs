@@ -720,6 +720,7 @@ namespace RENLAREL.OblaRo.Boxes
       this.m_ctrlClose.Size = new System.Drawing.Size(89, 23);
       this.m_ctrlClose.TabIndex = 23;
       this.m_ctrlClose.Text = "&Cancel";
+      this.m_ctrlClose.Click += new System.EventHandler(this.OnClickClose);
       // 
       // CFRegisterStatus
       // 
