@@ -192,5 +192,18 @@ namespace OblaRo.Tests
             exportSettings2.Load(xmlSettings);
             Assert.True(exportSettings2.AddQuotes);
         }
+
+        [Fact]
+        public void UpdatesManager_DefaultAddressSavedByAnEarlierRun_IsLoadedBackOverHttps()
+        {
+            COCXmlSettings xmlSettings = new COCXmlSettings();
+            COCUpdatesManager updatesManager = new COCUpdatesManager();
+
+            Assert.True(xmlSettings.Open(Path.Combine(m_strFolder, "updates.xml")));
+            Assert.True(xmlSettings.SetGroup("OblaRoUpdates"));
+            xmlSettings.Write("UpdatesAddress", "http://vendor.example/files/updates/app/");
+            updatesManager.Load(xmlSettings);
+            Assert.Equal("https://vendor.example/files/updates/app/", updatesManager.GetUpdatesAddress());
+        }
     }
 }

@@ -45,7 +45,7 @@ namespace RENLAREL.OblaRo.CSLib
 
         #region Constants
 
-        private const string  UPDATES_DEFAULT_URI       = "http://vendor.example/files/updates/app/";
+        private const string  UPDATES_DEFAULT_URI       = "https://vendor.example/files/updates/app/";
         private const string  UPDATES_DEFAULT_USER_NAME = "";
         private const string  UPDATES_DEFAULT_PASSWORD  = "";
         private const string  UPDATES_AVAILABLE_FILENAME= "_available_updates.xml";
@@ -147,7 +147,8 @@ namespace RENLAREL.OblaRo.CSLib
             m_strUpdatesPassword    = xmlSettings.Read       (OCXML_KEY_UPDATES_PASSWORD,   m_strUpdatesPassword);
             // Pick up the new default address, if still in use.
             if (!string.IsNullOrEmpty(m_strUpdatesAddress) &&
-                 m_strUpdatesAddress.ToLower() == "ftp://vendor.example/updates/")
+                (m_strUpdatesAddress.ToLower() == "ftp://vendor.example/updates/" ||
+                 m_strUpdatesAddress.ToLower() == "http://vendor.example/files/updates/app/"))
             {
                 m_strUpdatesAddress = UPDATES_DEFAULT_URI;
                 m_strUpdatesUserName = UPDATES_DEFAULT_USER_NAME;
