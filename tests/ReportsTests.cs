@@ -240,6 +240,30 @@ namespace OblaRo.Tests
             Assert.Equal(Path.Combine(strFolder, "changed"), reloaded.OutputFolder);
         }
 
+        [Fact]
+        public void PresentationXml_OfOneDeponentWithATranscript_NamesTheDeponentAndTheDepositionDate()
+        {
+            string strFolder;
+            COCCaseDatabase db = NewCase(out strFolder);
+            Assert.NotNull(db.AddL1Record(EOCMediaTypes.Deposition, "DEPO-1", "Smith"));
+            db.Close();     // the deposition as the case holds it when opened, ready to take its transcript
+            db = new COCCaseDatabase();
+            db.AppSettings = new COCAppSettings();
+            Assert.True(db.Open(Path.Combine(strFolder, "case"), "tester"));
+            CCxL1Record cxDepo = (CCxL1Record)db.GetRecordFromBarcode("DEPO-1", true);
+            CCxTranscript cxTranscript = new CCxTranscript(cxDepo);
+            cxTranscript.Deponent = "Smith, John";
+            cxTranscript.DepositionDate = "2004-03-05";
+            Assert.True(cxDepo.Add(cxTranscript));
+            CREPresentation rePresentation = new CREPresentation();
+            rePresentation.CxDeponents.AddList(cxDepo);
+
+            System.Xml.XmlNode xmlNode = rePresentation.ToXmlNode(new System.Xml.XmlDocument(), "");
+            Assert.Equal("Smith, John", xmlNode.Attributes["deponent"].Value);
+            Assert.Equal("03/05/2004", xmlNode.Attributes["date"].Value);
+            db.Close();
+        }
+
         [Theory]
         [InlineData(EOCTranscriptReportStyles.Standard, 4, "Standard Transcript Report")]
         [InlineData(EOCTranscriptReportStyles.Condensed, 2, "Condensed Transcript Report")]

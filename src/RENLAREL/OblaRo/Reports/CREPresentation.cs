@@ -57,7 +57,7 @@ namespace RENLAREL.OblaRo.Reports
 			XmlNode xmlNode = null;
 			bool bComplete = false;
 			string strTagName = "";
-			string strDeponent = "";
+			string strDeponent = Deponent;
 			
 			if (strName != null && strName.Length > 0)
 				strTagName = strName;
@@ -74,7 +74,7 @@ namespace RENLAREL.OblaRo.Reports
 						break;
 					if (!AddAttribute(xmlElement, XML_ATTRIBUTE_PRESENTATION_DEPONENT, strDeponent))
 						break;
-					if (!AddAttribute(xmlElement, XML_ATTRIBUTE_PRESENTATION_DEPONENT, strDeponent))
+					if (!AddAttribute(xmlElement, XML_ATTRIBUTE_PRESENTATION_DEPOSITION_DATE, DepositionDate))
 						break;
 					if (!AddAttribute(xmlElement, XML_ATTRIBUTE_PRESENTATION_MAX_LINE_LENGTH, GetMaxLineLength()))
 						break;
@@ -179,7 +179,7 @@ namespace RENLAREL.OblaRo.Reports
 		{
 			if (m_cxTranscript == null && 
                 m_cxDeponents != null && 
-                (m_cxDeponents as IList).Count == 1)
+                m_cxDeponents.Count == 1)
 			{
                 m_cxTranscript = m_cxDeponents[0].GetCxTranscript();
 			}
