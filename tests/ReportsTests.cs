@@ -154,6 +154,44 @@ namespace OblaRo.Tests
             db.Close();
         }
 
+        [Theory]
+        [InlineData(EOCPresentationRunReportStyles.Standard, "PRES-1 - Opening.pdf")]
+        [InlineData(EOCPresentationRunReportStyles.Summary, "PRES-1 - Opening - summary.pdf")]
+        public void PresentationRunReport_APresentationOfManySources_ListsThemAllOnCoverPages(EOCPresentationRunReportStyles eStyle, string strFile)
+        {
+            string strFolder;
+            COCCaseDatabase db = NewCase(out strFolder);
+            CCxL1Record cxPresentation = db.AddL1Record(EOCMediaTypes.Presentation, "PRES-1", "Opening", EOCPresentationTypes.MixedMedia);
+            COCObjects sources = new COCObjects();
+            for (int i = 1; i <= 60; i++)
+            {
+                CCxL1Record cxExhibit = db.AddL1Record(EOCMediaTypes.Document, "EXH-" + i, "Exhibit");
+                CCxL2Record cxPage = new CCxL2Record(cxExhibit);
+                cxPage.MediaType = EOCMediaTypes.Page;
+                cxPage.Filename = "page.png";
+                cxPage.DisplayOrder = cxPage.BarcodeId = 1;
+                Assert.True(cxExhibit.Add(cxPage));
+                sources.Add(new COCObject(cxPage));
+            }
+            Assert.True(db.InsertScenes(cxPresentation, sources, new COCObjects(), null, null));
+            COCPresentationRunReportSettings options = new COCPresentationRunReportSettings();
+            options.OutputFolder = Path.Combine(strFolder, "out");
+            options.OpenViewer = false;
+            options.Style = eStyle;
+            Directory.CreateDirectory(options.OutputFolder);
+            CFRGPresentationRun dlg = RunDialog(db, cxPresentation, options);
+            CCxL1Records cxBatch = new CCxL1Records();
+            cxBatch.AddList(cxPresentation);
+            Assert.True((bool)Call(dlg, "Generate", cxBatch));
+
+            // the cover's list of sources goes on over further cover pages, none drawn past a page's foot
+            string strPdf = Path.Combine(options.OutputFolder, strFile);
+            string strCovers = string.Join("\n", Enumerable.Range(1, Pages(strPdf)).Select(i => Text(strPdf, i)).Where(t => t.StartsWith("Designation")));
+            for (int i = 1; i <= 60; i++)
+                Assert.Contains("EXH-" + i + ".1\n", strCovers);
+            db.Close();
+        }
+
         [Fact]
         public void RunOptions_AnEmptyOutputFolderTakesTheCaseReportsFolder_OneThatCannotBeMadeIsRefused()
         {
@@ -333,6 +371,40 @@ namespace OblaRo.Tests
                 string strQuarter = Text(strPdf, 2, string.Format("-x {0} -y {1} -W 306 -H 396", 306 * (bAcross ? i % 2 : i / 2), 396 * (bAcross ? i / 2 : i % 2)));
                 Assert.Equal(25, strQuarter.Split('\n').Count(l => l.Contains("Testimony on page " + (i + 1) + " line ")));
             }
+            db.Close();
+        }
+
+        [Fact]
+        public void TranscriptReport_ManyDepositions_TheCoverListGoesOnOverAPageOfItsOwn()
+        {
+            string strFolder;
+            COCCaseDatabase db = NewCase(out strFolder);
+            COCTranscriptReportSettings options = new COCTranscriptReportSettings();
+            options.OutputFolder = Path.Combine(strFolder, "out");
+            options.OpenViewer = false;
+            Directory.CreateDirectory(options.OutputFolder);
+            CRGTranscript report = new CRGTranscript();
+            report.ReportSettings = options;
+            report.CoverTitle = "Opening";
+            report.Highlighters.Fill(db.CxHighlighters);
+            for (int i = 1; i <= 30; i++)
+            {
+                COCXmlDeposition xmlDeposition = Deposition();
+                xmlDeposition.SetDeponentName("Smith" + i + ", John");
+                report.Transcripts.Add(new CRETranscript(xmlDeposition));
+            }
+            string strXml = Path.Combine(options.OutputFolder, "RUN1 - transcript.xml");
+            Assert.True(report.Save(strXml));
+            CFRGTranscript dlg = new CFRGTranscript();
+            dlg.Options = options;
+            dlg.AppSettings = db.AppSettings;
+            Assert.True((bool)Call(dlg, "CreatePDFReport", strXml, Call(dlg, "GetPDFType", EOCTranscriptReportStyles.Standard)));
+
+            // the first transcript page keeps its lines, and the rest of the cover's list is on a page with no testimony
+            string strPdf = Path.ChangeExtension(strXml, "pdf");
+            Assert.Contains("Testimony on page 1 line 1", Text(strPdf, 2));
+            string strCover2 = Enumerable.Range(3, Pages(strPdf) - 2).Select(i => Text(strPdf, i)).First(t => t.Contains("Smith30, John"));
+            Assert.DoesNotContain("Testimony", strCover2);
             db.Close();
         }
 

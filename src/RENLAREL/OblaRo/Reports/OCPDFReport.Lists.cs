@@ -44,10 +44,8 @@ namespace RENLAREL.OblaRo.Reports
                 {
                     coverSheetPageYPos = 70;
                     // Create a new page.    
-                    page = new Page();
-
                     // Add the page to the PDF document.    
-                    document.Pages.Add(page);
+                    document.Pages.Add(new Page());
 
                     coverSheetPageIndex = document.Pages.Count - 1;
                     Path logoStaticPath = new Path(50, 150, RgbColor.Blue, RgbColor.Yellow, 3, LineStyle.Solid, true);
@@ -126,10 +124,8 @@ namespace RENLAREL.OblaRo.Reports
             {
                 coverSheetPageYPos = 250;
                 // Create a new page.    
-                page = new Page();
-
                 // Add the page to the PDF document.    
-                document.Pages.Add(page);
+                document.Pages.Add(new Page());
 
                 coverSheetPageIndex = document.Pages.Count - 1;
                 Path logoStaticPath = new Path(50, 150, RgbColor.Blue, RgbColor.Yellow, 3, LineStyle.Solid, true);
@@ -293,10 +289,8 @@ namespace RENLAREL.OblaRo.Reports
                     {
                         coverSheetPageYPos = 70;
                         // Create a new page.    
-                        page = new Page();
-
                         // Add the page to the PDF document.    
-                        document.Pages.Add(page);
+                        document.Pages.Add(new Page());
 
                         coverSheetPageIndex = document.Pages.Count - 1;
                         Path logoStaticPath = new Path(50, 150, RgbColor.Blue, RgbColor.Yellow, 3, LineStyle.Solid, true);
@@ -361,6 +355,60 @@ namespace RENLAREL.OblaRo.Reports
                     {
                         foreach (DataRow dr in tblTranscriptLists.Rows)
                         {
+                            if (coverSheetPageYPos >= 500)
+                            {
+                                coverSheetPageYPos = 70;
+                                // Create a new page.    
+                                document.Pages.Add(new Page());
+
+                                coverSheetPageIndex = document.Pages.Count - 1;
+                                Path logoStaticPath = new Path(50, 150, RgbColor.Blue, RgbColor.Yellow, 3, LineStyle.Solid, true);
+                                document.Pages[coverSheetPageIndex].Elements.Add(logoStaticPath);
+
+                                //Outer rectangle
+                                Rectangle outerRectangle101 = new Rectangle(0.0f, 5.0f, 510.0f, 670.0f, RgbColor.Black,
+                                                                          RgbColor.DimGray, 1.0f, LineStyle.Solid);
+                                outerRectangle101.CornerRadius = 20.0f;
+
+                                //Inner Rectanngle
+                                Rectangle innerRectangle105 = new Rectangle(0.0f, 25.0f, 510.0f, 630.0f, RgbColor.Black,
+                                                                          RgbColor.White, 1.0f, LineStyle.Solid);
+                                innerRectangle105.CornerRadius = 25.0f;
+
+                                //ID Label
+                                Label IDLbl105 = new Label("", 30.0f, 685, 200, 12, m_UserBFontName, 9, RgbColor.White);
+                                //Company Logo
+                                Image logoStatic = null;
+                                if (m_ImageUrl != null && m_ImageUrl != string.Empty)
+                                {
+                                    try
+                                    {
+                                        logoStatic = new Image(m_ImageUrl, 200.0f, 570.0f);
+                                    }
+                                    catch
+                                    {
+                                        logoStatic = null;
+                                        //No logo found.
+                                    }
+                                }
+
+                                //Add the text to the page.    
+                                document.Pages[coverSheetPageIndex].Elements.Add(outerRectangle101);
+                                document.Pages[coverSheetPageIndex].Elements.Add(innerRectangle105);
+                                document.Pages[coverSheetPageIndex].Elements.Add(IDLbl105);
+                                if (logoStatic != null)
+                                {
+                                    //Logo Height and Width
+                                    logoStatic.Height = 60.0f;
+                                    logoStatic.Width = 120;
+                                    //Add the text to the page. 
+                                    document.Pages[coverSheetPageIndex].Elements.Add(logoStatic);
+                                }
+
+                                document.Pages[coverSheetPageIndex].Elements.Add(new Label((coverID == null || coverID == string.Empty) ? "" : "ID:" + coverID, 20.0f, 682, 300, 12, m_UserBFontName, 9, TextAlign.Left, RgbColor.White));
+                                document.Pages[coverSheetPageIndex].Elements.Add(new Label("Designation Summary Report", 10.0f, -7, 500, 50,
+                                                                                              m_UserBFontName, 11, TextAlign.Center, RgbColor.White));
+                            }
                             if (dr["Name"] != null && dr["Name"].ToString() != string.Empty)
                             {
                                 document.Pages[coverSheetPageIndex].Elements.Add(new Label(dr["Name"] + "", 0.0f, coverSheetPageYPos + 5, 500, 12, m_UserBFontName, 11, TextAlign.Center, RgbColor.Black));
@@ -377,10 +425,8 @@ namespace RENLAREL.OblaRo.Reports
             {
                 coverSheetPageYPos = 250;
                 // Create a new page.    
-                page = new Page();
-
                 // Add the page to the PDF document.    
-                document.Pages.Add(page);
+                document.Pages.Add(new Page());
 
                 coverSheetPageIndex = document.Pages.Count - 1;
                 Path logoStaticPath = new Path(50, 150, RgbColor.Blue, RgbColor.Yellow, 3, LineStyle.Solid, true);
