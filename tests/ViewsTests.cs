@@ -119,6 +119,44 @@ namespace OblaRo.Tests
             Directory.Delete(strFolder, true);
         }
 
+        private static object Call(CVMediaTree tree, string strMethod, Type[] types, params object[] args)
+        {
+            return typeof(CVCaseTree).GetMethod(strMethod, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, types, null).Invoke(tree, args);
+        }
+
+        [Fact]
+        public void MediaTree_NewBeforeAScene_SendsAddWithTheNewPresentationsIdAndType()
+        {
+            string strFolder;
+            COCCaseDatabase db = NewCase(out strFolder);
+            CCxL1Record cxPresentation = db.AddL1Record(EOCMediaTypes.Presentation, "PRES-1", "", EOCPresentationTypes.MixedMedia);
+            CCxL1Record cxExhibit = db.AddL1Record(EOCMediaTypes.Document, "EXH-1", "Exhibit");
+            CCxL2Record cxPage = new CCxL2Record(cxExhibit);
+            cxPage.MediaType = EOCMediaTypes.Page;
+            cxPage.Filename = "page.png";
+            cxPage.DisplayOrder = cxPage.BarcodeId = 1;
+            Assert.True(cxExhibit.Add(cxPage));
+            COCObjects sources = new COCObjects();
+            sources.Add(new COCObject(cxPage));
+            Assert.True(db.InsertScenes(cxPresentation, sources, new COCObjects(), null, null));
+            CVMediaTree tree = NewTree(EOCMediaTypes.Presentation, EOCPresentationTypes.MixedMedia, db);
+            COCCommandArgs sent = null;
+            tree.OCCommandEvent += (sender, Args) => { sent = Args; Args.Successful = true; };
+            using (Form form = Show(tree))
+            {
+                Assert.True(tree.Select(new COCObject(cxPresentation.CxL2Records[0]), false, true));
+                object sceneNode = Call(tree, "GetSelection", Type.EmptyTypes);
+                Call(tree, "OnCmdNew", new[] { typeof(COCCaseTreeNode), typeof(bool), typeof(bool), typeof(EOCPresentationTypes) }, sceneNode, true, true, EOCPresentationTypes.MixedMedia);
+
+                Assert.Equal(EOCCommands.Add, sent.Command);
+                Assert.True(sent.Parameters.Find(EOCCommandParameters.Before).AsBoolean());
+                Assert.StartsWith("New Presentation", sent.Parameters.Find(EOCCommandParameters.MediaID).AsString());
+                Assert.Equal((int)EOCPresentationTypes.MixedMedia, sent.Parameters.Find(EOCCommandParameters.FixedPresentationType).AsInteger());
+            }
+            db.Close();
+            Directory.Delete(strFolder, true);
+        }
+
         [Fact]
         public void PictureBox_ShowsAnImage_AndNothingForAPdfPage()
         {

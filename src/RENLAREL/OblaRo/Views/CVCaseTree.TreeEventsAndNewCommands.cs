@@ -474,7 +474,6 @@ namespace RENLAREL.OblaRo.Views
 				if (caseNode.Parent == null || caseNode.MediaLevel != EOCMediaLevels.L2)
 					return;
 
-				cmdParms = new COCCommandParameters();
 				cmdParms.Add(EOCCommandParameters.Before, bBefore);
 
 				command = GetCommandObject((COCCaseTreeNode)caseNode.Parent, false);
