@@ -158,6 +158,27 @@ namespace OblaRo.Tests
         }
 
         [Fact]
+        public void DocumentsTree_FilesDraggedOverAnExhibit_AreToBeAddedToTheTree()
+        {
+            string strFolder;
+            COCCaseDatabase db = NewCase(out strFolder);
+            Assert.NotNull(db.AddL1Record(EOCMediaTypes.Document, "EXH-1", "First exhibit"));
+            CVMediaTree tree = NewTree(EOCMediaTypes.Document, EOCPresentationTypes.Unknown, db);
+            using (Form form = Show(tree))
+            {
+                // a single-type tree has no header node for its type: the drop goes to the tree itself
+                tree.OnStartRegisterDrag(EOCSourceTypes.Document);
+                System.Drawing.Rectangle bounds = tree.TreeCtrl.Nodes[0].Bounds;
+                System.Drawing.Point pt = tree.TreeCtrl.PointToScreen(new System.Drawing.Point(bounds.Left + 2, bounds.Top + bounds.Height / 2));
+                DragEventArgs e = new DragEventArgs(new DataObject(), 0, pt.X, pt.Y, DragDropEffects.All, DragDropEffects.None);
+                Call(tree, "OnDragOver", new[] { typeof(object), typeof(DragEventArgs) }, tree, e);
+                Assert.Equal(DragDropEffects.Copy, e.Effect);
+            }
+            db.Close();
+            Directory.Delete(strFolder, true);
+        }
+
+        [Fact]
         public void PictureBox_ShowsAnImage_AndNothingForAPdfPage()
         {
             string strFolder = Path.Combine(Path.GetTempPath(), "h9_picture_" + Guid.NewGuid().ToString("N"));

@@ -466,7 +466,8 @@ namespace RENLAREL.OblaRo.Views
                 {
                     if (m_dropDestination.node.MediaType == m_eSourceMediaType)
                     {
-                        m_dropDestination.node = m_mediaGroups.GetNode(m_eSourceMediaType);
+                        if ((m_dropDestination.node = m_mediaGroups.GetNode(m_eSourceMediaType)) == null)
+                            return;
 
                         CursorPosition.X = m_dropDestination.node.Bounds.Left + (m_dropDestination.node.Bounds.Width / 2);
                         CursorPosition.Y = m_dropDestination.node.Bounds.Top  + (m_dropDestination.node.Bounds.Height / 2);       
