@@ -179,6 +179,24 @@ namespace OblaRo.Tests
         }
 
         [Fact]
+        public void Multimedia_ScrubberOnADocument_ReportsSuccess()
+        {
+            string strFolder;
+            COCCaseDatabase db = NewCase(out strFolder);
+            CVMultimedia view = new CVMultimedia();
+            view.AppSettings = db.AppSettings;
+            COCObjects objects = new COCObjects();
+            objects.Add(new COCObject(db.AddL1Record(EOCMediaTypes.Document, "EXH-1", "No pages yet")));
+            COCCommandParameters cmdParms = new COCCommandParameters();
+            cmdParms.Add(EOCCommandParameters.Actions, 1L);
+
+            Assert.True(view.ExecuteScrubber(new COCCommandArgs(EOCCommands.Scrubber, -1, -1, objects, cmdParms)));
+            Assert.Equal(EOCObjectStates.Processed, objects[0].State);
+            db.Close();
+            Directory.Delete(strFolder, true);
+        }
+
+        [Fact]
         public void PictureBox_ShowsAnImage_AndNothingForAPdfPage()
         {
             string strFolder = Path.Combine(Path.GetTempPath(), "h9_picture_" + Guid.NewGuid().ToString("N"));

@@ -399,6 +399,7 @@ namespace RENLAREL.OblaRo.Views
                             }
                         }
                     }
+                    bStatus = true;
                  }
                  else
                  {
