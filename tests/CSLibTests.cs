@@ -40,6 +40,8 @@ namespace OblaRo.Tests
             appSettings.LoadLastCase = !appSettings.LoadLastCase;
             appSettings.DrawColor = Color.FromArgb(12, 34, 56);
             appSettings.ScrubberSettings.PageRotation = 45;
+            appSettings.VideoStudioSettings.CodecFilterMode = EOCCodecFilterMode.Custom;
+            appSettings.VideoStudioSettings.FilterCodecs.Add("MPEG Video Decoder");
             appSettings.Save(xmlSettings);
             Assert.True(xmlSettings.Save(COCAppSettings.OBLARO_APP_SETTINGS_VERSION));
 
@@ -52,6 +54,8 @@ namespace OblaRo.Tests
             Assert.Equal(appSettings.LoadLastCase, appSettings2.LoadLastCase);
             Assert.Equal(Color.FromArgb(12, 34, 56).ToArgb(), appSettings2.DrawColor.ToArgb());
             Assert.Equal(45.0, appSettings2.ScrubberSettings.PageRotation);
+            Assert.Equal(EOCCodecFilterMode.Custom, appSettings2.VideoStudioSettings.CodecFilterMode);
+            Assert.Equal(new[] { "MPEG Video Decoder" }, appSettings2.VideoStudioSettings.FilterCodecs.ToArray());
         }
 
         [Fact]

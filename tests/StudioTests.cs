@@ -90,6 +90,19 @@ namespace OblaRo.Tests
         }
 
         [Fact]
+        public void VideoJob_SaveThatCannotWriteTheVideos_KeepsTheFileSavedBefore()
+        {
+            CRallaLiaJob job = Job("source.avi", "exported.mpg", 0.0, 1.0);
+            job.SetFileSpec(Path.Combine(H7Ui.TempDir(), "job.xml"));
+            Assert.True(job.Save());
+            string strSaved = File.ReadAllText(job.GetFileSpec());
+
+            job.StudioVideos = null;
+            Assert.False(job.Save());
+            Assert.Equal(strSaved, File.ReadAllText(job.GetFileSpec()));
+        }
+
+        [Fact]
         public void VideoExport_ClipFileMissing_EndsWithTheErrorMessage()
         {
             string strDir = H7Ui.TempDir();
@@ -106,6 +119,30 @@ namespace OblaRo.Tests
             Assert.NotEqual("", studio.ErrorMessage);
             Assert.False(File.Exists(Path.Combine(strDir, "exported.mpg")));
             guard.Dispose();
+        }
+
+        [Fact]
+        public void VideoExport_SecondVideoOfTheJobFailsAfterTheDialogClosed_LeavesTheProgramRunning()
+        {
+            string strDir = H7Ui.TempDir();
+            string strSource = Path.Combine(strDir, "source.avi");
+            H7Ui.Ffmpeg("-f lavfi -i testsrc=duration=2:size=160x120:rate=25 \"" + strSource + "\"");
+            CRallaLiaJob job = Job(strSource, Path.Combine(strDir, "first.mpg"), 0.0, 1.0);
+            job.StudioVideos.Add(Job(Path.Combine(strDir, "missing.avi"), Path.Combine(strDir, "second.mpg"), 0.0, 1.0).StudioVideos[0]);
+
+            // The dialog closes when the first video is complete; the worker then fails on the second,
+            // while the dialog is going or after Execute has released it
+            CRallaLiaTranscoder studio = Studio();
+            H7Ui.DismissMessageBoxes(() =>
+            {
+                studio.Execute(job);
+                for (int i = 0; i < 60; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+            });
+            Assert.True(File.Exists(Path.Combine(strDir, "first.mpg")));
         }
 
         [Fact]

@@ -552,6 +552,11 @@ namespace RENLAREL.OblaRo.CSLib
                 xmlSettings.Write( SETTING_KEY_SOURCE_STRETCH_MODE,     m_eSourceStretchMode );
                 xmlSettings.Write( SETTING_KEY_CODEC_FILTER_MODE,       m_eCodecFilterMode );
 
+                // FilterCodecs as Codec1, Codec2 and so on, ended by an empty entry for Load to stop at
+                for ( int iCodec = 0; iCodec < m_filterCodecs.Count && iCodec < 24; ++iCodec )
+                    xmlSettings.Write( SETTING_KEY_CODEC_BASE + ( iCodec + 1 ).ToString(), m_filterCodecs[iCodec] );
+                xmlSettings.Write( SETTING_KEY_CODEC_BASE + ( Math.Min( m_filterCodecs.Count, 24 ) + 1 ).ToString(), "" );
+
                 // Profiles are seeded from the registered list only while no filtered profiles
                 // exist; registered A and B produce WMVProfile1 with ID A and WMVProfile2 with ID
                 // B, both with empty labels, which the next Load turns into labels A and B.

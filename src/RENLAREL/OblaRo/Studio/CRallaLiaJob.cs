@@ -89,6 +89,7 @@ namespace RENLAREL.OblaRo.Studio
             XmlTextWriter   xmlWriter   = null;
             XmlNode         xmlNode     = null;
             bool            bDone       = false;
+            string          strBackup   = null;
 
             try
             {
@@ -97,11 +98,13 @@ namespace RENLAREL.OblaRo.Studio
                     if (GetFileSpec().Length == 0)
                         break;
 
-                    // delete any existing file with this name
+                    // set any existing file with this name aside until the new one is written
                     if (System.IO.File.Exists(m_strFileSpec))
                     {
                         try
                         {
+                            System.IO.File.Copy(m_strFileSpec, m_strFileSpec + ".bak", true);
+                            strBackup = m_strFileSpec + ".bak";
                             System.IO.File.Delete(m_strFileSpec);
                         }
                         catch
@@ -138,6 +141,9 @@ namespace RENLAREL.OblaRo.Studio
             {
                 if (xmlWriter != null)
                     try { xmlWriter.Close(); } catch { }
+                // put the earlier file back when the new one wasn't written
+                if (strBackup != null)
+                    try { if (!bDone) System.IO.File.Copy(strBackup, m_strFileSpec, true); System.IO.File.Delete(strBackup); } catch { }
             }
 
             return bDone;

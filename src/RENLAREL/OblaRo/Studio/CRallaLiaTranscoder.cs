@@ -374,12 +374,19 @@ namespace RENLAREL.OblaRo.Studio
                 OnError("Transcode", m_errFormatter.Message(EF_TRANSCODE_EX, studioVideo.FileSpec), ex);
                 CFStudioStatus wndStatus = m_wndStatus;
                 if (!m_bUserCancelled)
-                ControlExtensions.Invoke(wndStatus, new MethodInvoker(delegate
+                try
                 {
-                    MessageBox.Show(m_wndStatus.Owner, "An error occurred while exporting the video.", "Export Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    wndStatus.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-                    wndStatus.Close();
-                } ));
+                    ControlExtensions.Invoke(wndStatus, new MethodInvoker(delegate
+                    {
+                        MessageBox.Show(wndStatus.Owner, "An error occurred while exporting the video.", "Export Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        wndStatus.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                        wndStatus.Close();
+                    } ));
+                }
+                catch
+                {
+                    // the status window was already closed and released by Execute
+                }
             }
             finally
             {
