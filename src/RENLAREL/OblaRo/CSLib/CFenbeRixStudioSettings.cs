@@ -3,7 +3,7 @@
  * grouped XML settings store. Every field starts at the public default constants, and Clear puts
  * the scalar values and the codec filter list back to those defaults. Load selects the group and
  * reads each key with the current field value as its fallback, then settles the codec filter mode
- * against the filter list. Save writes the same scalar keys back and seeds numbered profile
+ * against the filter list. Save writes the same scalar keys and codec names back and seeds numbered profile
  * entries from the registered list. Each instance builds and names its own event trigger, which
  * Copy leaves alone.
  */
@@ -61,7 +61,7 @@ namespace RENLAREL.OblaRo.CSLib
         private const string SETTING_KEY_SOURCE_STRETCH_MODE        = "SourceStretchMode";
         private const string SETTING_KEY_CODEC_FILTER_MODE          = "CodecFilterMode";
         /// <summary>
-        /// Prefix for numbered codec keys, which Load reads as Codec1, Codec2 and so on.
+        /// Prefix for numbered codec keys, which Save writes and Load reads as Codec1, Codec2 and so on.
         /// </summary>
         private const string SETTING_KEY_CODEC_BASE                 = "Codec";
 
